@@ -1,0 +1,10 @@
+namespace Ixtario.Controls
+{
+    public enum EventTableConfiguration
+    {
+        TableTop,
+        TableLeft,
+        Vertical,
+        Horizontal
+    }
+}

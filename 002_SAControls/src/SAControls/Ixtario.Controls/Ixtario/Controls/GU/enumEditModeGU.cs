@@ -1,0 +1,11 @@
+namespace Ixtario.Controls
+{
+    public enum enumEditModeGU
+    {
+        None,
+        SetKoordinate,
+        EditKoordinate,
+        DelKoordinate,
+        BeginDrag,
+    }
+}

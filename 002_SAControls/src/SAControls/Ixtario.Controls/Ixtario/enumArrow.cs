@@ -1,0 +1,10 @@
+namespace Ixtario
+{
+    public enum enumArrow
+    {
+        None,
+        Start,
+        End,
+        Both,
+    }
+}

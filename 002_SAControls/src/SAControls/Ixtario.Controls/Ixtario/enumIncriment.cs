@@ -1,0 +1,13 @@
+namespace Ixtario
+{
+    /// <summary>
+    /// Инкремент задержки
+    /// </summary>
+    public enum enumIncriment
+    {
+        Whole,
+        OneDecimal,
+        OneHundredth,
+        OneThousand
+    }
+}

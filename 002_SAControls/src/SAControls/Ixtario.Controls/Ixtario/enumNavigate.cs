@@ -1,0 +1,11 @@
+namespace Ixtario
+{
+    /// <summary>
+    /// undo-redo
+    /// </summary>
+    public enum enumNavigate
+    {
+        Forward,
+        Back,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ixtario
+{
+    /// <summary>
+    /// Состояния элемента
+    /// </summary>
+    public enum enumStatusOfElement
+    {
+        None,
+        Passive,
+        Active,
+        Alarm
+    }
+}

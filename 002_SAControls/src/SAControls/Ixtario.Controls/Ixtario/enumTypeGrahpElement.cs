@@ -1,0 +1,24 @@
+namespace Ixtario
+{
+    /// <summary>
+    /// Типы графических элементов
+    /// </summary>
+    public enum enumTypeGrahpElement
+    {
+        Groupe,
+        Fone,
+        Line,
+        Rectangle,
+        Ellipse,
+        Arc,
+        Pie,
+        MultyLine,
+        Region,
+        TextHand,
+        TextBD,
+        PictureHand,
+        PictureBD,
+        Icon,
+        IconAct
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixtario
+{
+    public enum enumViewIpDns
+    {
+        IP,
+        DNS,
+        IPandDNS,
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Linq;
+using Ixtario.DataBase;
+using Ixtario.DataBase.ObjectExtantions;
+using System.Data;
+
+namespace Ixtario.Classes
+{
+    public class KeyAlarm : KeyEvent
+    {
+        public KeyAlarm()
+        { }
+
+        public KeyAlarm(int id, Ixtario.DataBase.SqlServerDatabase connectdb)
+        {
+            db = connectdb;
+
+
+            DataTable sqlquery = db.SelectTableQuery("Select * from [qKeyAlarm] where ID =" + id);
+            foreach (DataRow dr in sqlquery.Rows)
+            {
+                row = dr;
+                if (row["ID"] != DBNull.Value) { ID = (int)row["ID"]; };
+                if (row["IDClass"] != DBNull.Value) { IDClass = (int)row["IDClass"]; };
+                if (row["Caption"] != DBNull.Value) { Caption = (string)row["Caption"]; };
+                if (row["State"] != DBNull.Value) { State = (byte)row["State"]; };
+                if (row["ChangeDate"] != DBNull.Value) { ChangeDate = (DateTime)row["ChangeDate"]; };
+                if (row["CreateDate"] != DBNull.Value) { CreateDate = (DateTime)row["CreateDate"]; };
+                if (row["Number"] != DBNull.Value) { Number = (int)row["Number"]; };
+                if (row["IDIdentificator"] != DBNull.Value) { IDIdentificator = (int)row["IDIdentificator"]; };
+                if (row["IDDevice"] != DBNull.Value) { IDDevice = (int)row["IDDevice"]; };
+            }
+        }
+        public override int WriteToDatabase()
+        {
+            int outid = 0;
+
+            string query = "KeyAlarm";
+            string variables = "@ID = " + ID +
+                                ", @IDClass = " + IDClass +
+                                ", @State = " + State +
+                                ", @ChangeDate = " + ChangeDate +
+                                ", @CreateDate = " + CreateDate +
+                                ", @Number = " + Number +
+                                ", @IDIdentificator = " + IDIdentificator +
+                                ", @IDDevice = " + IDDevice;
+            if (ID == 0)
+                query = "Insert" + query;
+            else
+                query = "Update" + query;
+
+            outid = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + query + "] " + variables + "; Select @id");
+
+            return outid;
+        }
+    }
+}

@@ -1,0 +1,84 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Ixtario.DataBase;
+
+namespace Ixtario.Classes
+{
+    public class ProxomityCard : Identificator
+    {
+    
+    public ProxomityCard()
+        {}
+    
+    public ProxomityCard(int id, SqlServerDatabase connectdb)
+        {
+            this.db = connectdb;
+      
+            DataTable table = this.db.SelectTableQuery("Select * from [qProxomityCard] where ID =" + id);
+            foreach (DataRow r in table.Rows)
+            {
+                this.row = r;
+                if (this.row["ID"] != DBNull.Value)
+                {
+                    this.ID = (Int32)this.row["ID"];
+                }
+                if (this.row["IDClass"] != DBNull.Value)
+                {
+                    this.IDClass = (Int32)this.row["IDClass"];
+                }
+                if (this.row["Caption"] != DBNull.Value)
+                {
+                    this.Caption = (String)this.row["Caption"];
+                }
+                if (this.row["State"] != DBNull.Value)
+                {
+                    this.State = (Byte)this.row["State"];
+                }
+                if (this.row["ChangeDate"] != DBNull.Value)
+                {
+                    this.ChangeDate = (DateTime)this.row["ChangeDate"];
+                }
+                if (this.row["CreateDate"] != DBNull.Value)
+                {
+                    this.CreateDate = (DateTime)this.row["CreateDate"];
+                }
+                if (this.row["Descriptor"] != DBNull.Value)
+                {
+                    this.Descriptor = (String)this.row["Descriptor"];
+                }
+                if (this.row["IDPersona"] != DBNull.Value)
+                {
+                    this.IDPersona = (Int32)this.row["IDPersona"];
+                }
+                if (this.row["IDPost"] != DBNull.Value)
+                {
+                    this.IDPost = (Int32)this.row["IDPost"];
+                }
+            }
+        }
+
+        
+        public override int WriteToDatabase()
+        {
+            int result = 0;
+            String StoreName = "ProxomityCard";
+            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + this.ChangeDate + ", @CreateDate = " + this.CreateDate + ", @Descriptor = " + SqlString(this.Descriptor) + ", @IDPersona = " + this.IDPersona + ", @IDPost = " + this.IDPost;
+            if (this.ID == 0)
+            {
+                StoreName = "Insert" + StoreName;
+            }
+            else
+            {
+                StoreName = "Update" + StoreName;
+            }
+            result = this.db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + StoreName + "] " + Parameters + "; Select @id");
+            return result;
+        }
+
+        private static String SqlString(String value)
+        {
+            return value == null ? "NULL" : "N'" + value.Replace("'", "''") + "'";
+        }
+    }
+}

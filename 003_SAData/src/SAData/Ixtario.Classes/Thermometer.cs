@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using Ixtario.DataBase;
+
+namespace Ixtario.Classes
+{
+    public sealed class Thermometer : Sensor
+    {
+        public Thermometer()
+            : base() { }
+
+        public Thermometer(int id, SqlServerDatabase connectdb)
+        {
+            this.db = connectdb;
+            DataTable tbl1 = db.SelectTableQuery("Select * from [qThermometer] where ID =" + id);
+
+            foreach (DataRow row1 in tbl1.Rows)
+            {
+                this.row = row1;
+                if (row["ID"] != DBNull.Value) this.ID = (int)row["ID"];
+                if (row["IDClass"] != DBNull.Value) this.IDClass = (int)row["IDClass"];
+                if (row["Caption"] != DBNull.Value) this.Caption = (String)row["Caption"];
+                if (row["State"] != DBNull.Value) this.State = (Byte)row["State"];
+                if (row["ChangeDate"] != DBNull.Value) this.ChangeDate = (DateTime)row["ChangeDate"];
+                if (row["CreateDate"] != DBNull.Value) this.CreateDate = (DateTime)row["CreateDate"];
+                if (row["Condition"] != DBNull.Value) this.Condition = (int)row["Condition"];
+                if (row["ConditionTime"] != DBNull.Value) this.ConditionTime = (DateTime)row["ConditionTime"];
+                if (row["IDLine"] != DBNull.Value) this.IDLine = (int)row["IDLine"];
+            }
+        }
+
+        public override int WriteToDatabase()
+        {
+            int intRes = 0;
+            String strProcedure = "Thermometer";
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = N'" + (Caption ?? "").Replace("'", "''") + "'" + ", @State = " + State + ", @ChangeDate = " + ChangeDate
+                        + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @IDLine = " + IDLine
+                            ;
+            if (ID == 0)
+                strProcedure = "Insert" + strProcedure;
+            else
+                strProcedure = "Update" + strProcedure;
+
+            intRes = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + strProcedure + "] " + strParam + "; Select @id");
+
+            return intRes;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace SettingPribors
+{
+	public partial class Granit : Pribor
+	{
+	}
+}
