@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Timers;
-using SAStruct;
 using AHash;
 
 namespace Ixtario.ANet

@@ -20,7 +20,8 @@ namespace AHash
         ASHA384Managed,
         ASHA512Cng,
         ASHA512Crypto,
-        ASHA512Managed
+        ASHA512Managed,
+        Not = ANone
     }
     public static class AHasher
     {
