@@ -1,0 +1,97 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace Ixtario.DataBase
+{
+    /// <summary>
+    /// Связь с базой данных SQL Server (сущности, события, процедуры Insert/Update/Check)
+    /// </summary>
+    public class SqlServerDatabase
+    {
+        /// <summary>
+        /// Подключение к базе данных
+        /// </summary>
+        public SqlConnection DBConnection { get; set; }
+
+        public SqlServerDatabase(string connectionString)
+        {
+            DBConnection = new SqlConnection(connectionString);
+        }
+
+        private SqlCommand GetCommand(string sql)
+        {
+            if (DBConnection.State != ConnectionState.Open)
+            {
+                DBConnection.Open();
+            }
+            return new SqlCommand(sql, DBConnection);
+        }
+
+        /// <summary>
+        /// Выполняет запрос и возвращает таблицу с его результатом
+        /// </summary>
+        public DataTable SelectTableQuery(string sql)
+        {
+            DataTable table = new DataTable();
+            using (SqlCommand cmd = GetCommand(sql))
+            using (SqlDataReader reader = cmd.ExecuteReader())
+            {
+                table.Load(reader);
+            }
+            return table;
+        }
+
+        /// <summary>
+        /// Выполняет пакет (Execute @id = [dbo].[InsertX] ...; Select @id) и возвращает первое значение первой строки, -1 если его нет
+        /// </summary>
+        public int ExecuteProcedure(string sql)
+        {
+            return SelectScalarValue(sql);
+        }
+
+        /// <summary>
+        /// Первое значение первой строки как целое, -1 если строки нет
+        /// </summary>
+        public int SelectScalarValue(string sql)
+        {
+            using (SqlCommand cmd = GetCommand(sql))
+            {
+                object value = cmd.ExecuteScalar();
+                return value == null || value == DBNull.Value ? -1 : Convert.ToInt32(value);
+            }
+        }
+
+        /// <summary>
+        /// Первое значение первой строки как строка, null если строки нет
+        /// </summary>
+        public string SelectStringValue(string sql)
+        {
+            using (SqlCommand cmd = GetCommand(sql))
+            {
+                object value = cmd.ExecuteScalar();
+                return value == null || value == DBNull.Value ? null : value.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Выполняет вставку и возвращает ключ новой записи (наибольшее значение ключевого поля таблицы)
+        /// </summary>
+        public int ExecuteInsertCommand(string sql, string table, string idField)
+        {
+            ExecuteUpdateCommand(sql);
+            return SelectScalarValue("Select Max(" + idField + ") from " + table);
+        }
+
+        /// <summary>
+        /// Выполняет изменение и возвращает число затронутых строк
+        /// </summary>
+        public int ExecuteUpdateCommand(string sql)
+        {
+            using (SqlCommand cmd = GetCommand(sql))
+            {
+                return cmd.ExecuteNonQuery();
+            }
+        }
+    }
+}
