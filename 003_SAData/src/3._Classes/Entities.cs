@@ -388,6 +388,8 @@ namespace Ixtario.Classes
             NoData = 180,
             Norm = 181,
             Fail = 182,
+            Break = 183,
+            BreakDPLS = 187,
         };
     }
     public sealed class ChannelEthernet: Channel

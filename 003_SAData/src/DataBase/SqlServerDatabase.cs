@@ -31,7 +31,7 @@ namespace Ixtario.DataBase
         /// <summary>
         /// Выполняет запрос и возвращает таблицу с его результатом
         /// </summary>
-        public DataTable SelectTableQuery(string sql)
+        public virtual DataTable SelectTableQuery(string sql)
         {
             DataTable table = new DataTable();
             using (SqlCommand cmd = GetCommand(sql))
@@ -45,7 +45,7 @@ namespace Ixtario.DataBase
         /// <summary>
         /// Выполняет пакет (Execute @id = [dbo].[InsertX] ...; Select @id) и возвращает первое значение первой строки, -1 если его нет
         /// </summary>
-        public int ExecuteProcedure(string sql)
+        public virtual int ExecuteProcedure(string sql)
         {
             return SelectScalarValue(sql);
         }
@@ -53,7 +53,7 @@ namespace Ixtario.DataBase
         /// <summary>
         /// Первое значение первой строки как целое, -1 если строки нет
         /// </summary>
-        public int SelectScalarValue(string sql)
+        public virtual int SelectScalarValue(string sql)
         {
             using (SqlCommand cmd = GetCommand(sql))
             {
@@ -65,7 +65,7 @@ namespace Ixtario.DataBase
         /// <summary>
         /// Первое значение первой строки как строка, null если строки нет
         /// </summary>
-        public string SelectStringValue(string sql)
+        public virtual string SelectStringValue(string sql)
         {
             using (SqlCommand cmd = GetCommand(sql))
             {
@@ -77,7 +77,7 @@ namespace Ixtario.DataBase
         /// <summary>
         /// Выполняет вставку и возвращает ключ новой записи (наибольшее значение ключевого поля таблицы)
         /// </summary>
-        public int ExecuteInsertCommand(string sql, string table, string idField)
+        public virtual int ExecuteInsertCommand(string sql, string table, string idField)
         {
             ExecuteUpdateCommand(sql);
             return SelectScalarValue("Select Max(" + idField + ") from " + table);
@@ -86,7 +86,7 @@ namespace Ixtario.DataBase
         /// <summary>
         /// Выполняет изменение и возвращает число затронутых строк
         /// </summary>
-        public int ExecuteUpdateCommand(string sql)
+        public virtual int ExecuteUpdateCommand(string sql)
         {
             using (SqlCommand cmd = GetCommand(sql))
             {

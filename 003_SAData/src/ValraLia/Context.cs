@@ -1,4 +1,4 @@
-using Ixtario.Metadata;
+using static Ixtario.MetaData.Metadata;
 using System;
 using System.Linq;
 

@@ -1,5 +1,5 @@
 using Ixtario.DataBase;
-using Ixtario.Metadata;
+using static Ixtario.MetaData.Metadata;
 using System.Collections.Generic;
 using System.Linq;
 

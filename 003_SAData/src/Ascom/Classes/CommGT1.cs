@@ -319,12 +319,4 @@ namespace Ixtario.Classes
             return result;  
         }
     }
-    internal static class SqlText
-    {
-        public static string Quote(string value)
-        {
-            if (value == null) { return "NULL"; }
-            return "N'" + value.Replace("'", "''") + "'";
-        }
-    }
 }

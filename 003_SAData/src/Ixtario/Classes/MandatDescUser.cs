@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Ixtario.DataBase;
-using Ixtario.DataBase.ObjectExtantions;
 using System.Data;
 
 namespace Ixtario.Classes

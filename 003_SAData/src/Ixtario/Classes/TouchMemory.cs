@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Data.SqlClient;
 using Ixtario.DataBase;
-using Ixtario.DataBase.ObjectExtantions;
 using System.Data;
 
 namespace Ixtario.Classes
