@@ -1320,6 +1320,7 @@ namespace Ixtario.ANet
                 lastBuf[8] = (byte)data.Command;//тип пакета
                 byte[] guidBuf = data.ID.ToByteArray();
                 Array.Copy(guidBuf, 0, lastBuf, 9, guidBuf.Length);//идентификатор запроса
+                BitConverter.GetBytes(lastBuf.Length).CopyTo(lastBuf, 0);//длина до хеширования: получатель считает хэш по посылке с длиной
                 //делаем хеширование
                 byte[] hashBytes = AHash.AHasher.GetHash(lastBuf, 0, lastBuf.Length - AHash.AHasher.HashLength(hash), hash);
                 if (hashBytes.Length == 0)
