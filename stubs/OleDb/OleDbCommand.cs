@@ -128,6 +128,11 @@ namespace System.Data.OleDb
                     sb.Append(sql, i, j - i);
                     i = j;
                 }
+                else if (c == '!' && i > 0 && sql[i - 1] == ']')
+                {
+                    sb.Append('.');
+                    i++;
+                }
                 else if (c == '&')
                 {
                     sb.Append("||");
