@@ -42,6 +42,15 @@ namespace System.Data.OleDb
             return t == typeof(long) ? typeof(int) : t;
         }
 
+        public override DataTable GetSchemaTable()
+        {
+            DataTable schema = reader.GetSchemaTable();
+            foreach (DataRow row in schema.Rows)
+                if (row["DataType"] as Type == typeof(long))
+                    row["DataType"] = typeof(int);
+            return schema;
+        }
+
         public override int GetValues(object[] values)
         {
             int count = Math.Min(values.Length, FieldCount);
@@ -62,7 +71,6 @@ namespace System.Data.OleDb
         public override string GetName(int ordinal) { return reader.GetName(ordinal); }
         public override int GetOrdinal(string name) { return reader.GetOrdinal(name); }
         public override string GetDataTypeName(int ordinal) { return reader.GetDataTypeName(ordinal); }
-        public override DataTable GetSchemaTable() { return reader.GetSchemaTable(); }
         public override bool IsDBNull(int ordinal) { return reader.IsDBNull(ordinal); }
         public override bool GetBoolean(int ordinal) { return Convert.ToBoolean(GetValue(ordinal)); }
         public override byte GetByte(int ordinal) { return Convert.ToByte(GetValue(ordinal)); }
