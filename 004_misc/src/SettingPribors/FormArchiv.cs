@@ -217,7 +217,7 @@ namespace SettingPribors
             try
             {
                 if (idPr != idPriborDBPribor)
-                    Func.getUpdateDb(connIntegr, "delete from Pribors where Id = " + idPr);
+                    Func.getUpdatеDb(connIntegr, "delete from Pribors where Id = " + idPr);
                 else MessageBox.Show("Эта конфигурация загружена в данный момент. Удалить её нельзя.");
             }
             catch { }

@@ -147,7 +147,7 @@ namespace SettingPribors
 					cmd.ExecuteNonQuery();
 
 					DataView dvZone = Func.getSelectDb(connIntegr, "select Max(КОД_ЗОНЫ) from ЗОНА");
-					List<RR> list = arrRR.FindAll(delegate(RR r) { return r._numZone == ind; });
+					List<RR> list = arrRR.FindAll(delegate(RR r) { return r._nummLine == ind; });
 
 					foreach (RR rr in list)
 					{
@@ -507,7 +507,7 @@ namespace SettingPribors
 					cmd.ExecuteNonQuery();
 
 					DataView dvZone = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + ind);
-					List<RR> list = arrRR.FindAll(delegate(RR r) { return r._numZone == ind; });
+					List<RR> list = arrRR.FindAll(delegate(RR r) { return r._nummLine == ind; });
 
 					foreach (RR rr in list)
 					{

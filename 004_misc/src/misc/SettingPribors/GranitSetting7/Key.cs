@@ -32,6 +32,8 @@ namespace SettingPribors
 
 		public int _partition { get; set; }
 
+		public int _idMode { get; set; }
+
 		public int _idPerson
 		{
 			get

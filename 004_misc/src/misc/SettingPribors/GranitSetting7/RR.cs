@@ -30,6 +30,8 @@ namespace SettingPribors
 
 		public int _indexGraph { get; set; }
 
+		public int _type { get; set; }
+
 		public RR(int nummDevice)
 		{
 			_nummDevice = nummDevice;
