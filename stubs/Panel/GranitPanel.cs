@@ -376,8 +376,8 @@ namespace GranitPanel
                 case 4:     // выбор устройства для чтения страницы 55
                     selectDevice = bt[21];
                     return state(0, 0);
-                case 5:     // периоды радиорасширителя: [20] - контроль, [21] - опрос
-                    if (bt[20] == 0 || bt[21] == 0)
+                case 5:     // периоды радиорасширителя: [20] - контроль, [21] - опрос; контроль больше 36/25 опроса
+                    if (bt[21] == 0 || bt[20] <= bt[21] * 36 / 25)
                         return state(9, 0);
                     memory[(pageRR - 1) * pageSize + 2] = bt[20];
                     memory[(pageRR - 1) * pageSize + 3] = bt[21];
