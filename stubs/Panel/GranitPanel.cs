@@ -192,7 +192,7 @@ namespace GranitPanel
             }
         }
 
-        // ответ на пакет от программы (null - пакет не полон)
+        // ответ на пакет от программы
         public byte[] answer(byte[] bt)
         {
             if (calcCheckSumm(bt) != bt[bt.Length - 1])
@@ -464,12 +464,13 @@ namespace GranitPanel
                     string s = "/dev/ttyUSB" + n;
                     if (Syscall.access(s, AccessModes.F_OK) != 0)
                     {
-                        Syscall.unlink(s);      // висячая ссылка от прежнего запуска
+                        if (isLink(s))
+                            Syscall.unlink(s);      // висячая ссылка от прежнего запуска
                         link = s;
                     }
                 }
             }
-            else
+            else if (isLink(link))
                 Syscall.unlink(link);
             if (Syscall.symlink(slave, link) != 0)
             {
@@ -487,6 +488,12 @@ namespace GranitPanel
             Syscall.unlink(link);
             Syscall.close(fdSlave);
             return 0;
+        }
+
+        static bool isLink(string path)
+        {
+            Stat st;
+            return Syscall.lstat(path, out st) == 0 && (st.st_mode & FilePermissions.S_IFMT) == FilePermissions.S_IFLNK;
         }
 
         // приём пакетов (первый байт - длина) и ответы
