@@ -18,15 +18,15 @@ namespace GranitPanel
     public class Panel
     {
         public const int pageSize = 16;
-        public const int countPage = 228;          // страницы 1..228: 3632 байта dataSettings + страница ключа ТМ
+        public const int countPage = 227;          // страницы 1..227: 3632 байта dataSettings
+        const int pageKey = 228;                   // ключ ТМ
         const int addrRR = 3472;                   // 32 радиоустройства по 5 байт
         const int pageRR = 55;                     // команды радиорасширителя
 
         byte[] memory = new byte[countPage * pageSize];
-        byte[] meta = new byte[17];                // ответ на страницу 0 (pocketNull)
+        byte[] meta;                               // ответ на страницу 0 (pocketNull)
         string fileName;
         bool isBinary;                             // образ dataSettings или файл страниц
-        int lengthBinary;
 
         bool isWrite;                              // запись конфигурации (страница 0: 0 - начало, 3 - конец)
         bool[] isKommWrite = new bool[2];          // запись коммуникатора (85 - начало, 51 - конец)
@@ -68,15 +68,14 @@ namespace GranitPanel
             return b;
         }
 
-        // чтение памяти: образ dataSettings (3632 байта, или 3648 со страницей 228) или файл страниц "номер: байты"
+        // чтение памяти: образ dataSettings (3632 байта) или файл страниц "номер: байты"
         void load()
         {
             byte[] b = File.ReadAllBytes(fileName);
-            if (b.Length == 3632 || b.Length == memory.Length)
+            if (b.Length == memory.Length)
             {
                 isBinary = true;
-                lengthBinary = b.Length;
-                Array.Copy(b, memory, b.Length);
+                memory = b;
                 return;
             }
             foreach (string line in File.ReadAllLines(fileName))
@@ -99,11 +98,7 @@ namespace GranitPanel
         {
             string tmp = fileName + ".tmp";
             if (isBinary)
-            {
-                byte[] b = new byte[lengthBinary];
-                Array.Copy(memory, b, b.Length);
-                File.WriteAllBytes(tmp, b);
-            }
+                File.WriteAllBytes(tmp, memory);
             else
             {
                 StringBuilder sb = new StringBuilder();
@@ -223,7 +218,7 @@ namespace GranitPanel
                 }
                 return data(page, b);
             }
-            if (page == countPage)
+            if (page == pageKey)
             {
                 // ключ ТМ: [0] = 1 - ключ приложен, [1..7] - номер
                 byte[] b = new byte[pageSize];
@@ -235,7 +230,7 @@ namespace GranitPanel
                 }
                 return data(page, b);
             }
-            if (page >= 1 && page < countPage)
+            if (page >= 1 && page <= countPage)
                 return data(page, getPage(page));
             return error();
         }
