@@ -4,7 +4,6 @@ using System.Text;
 using System.Drawing.Imaging;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using SAControls;
 
 namespace Ixtario.Controls
 {

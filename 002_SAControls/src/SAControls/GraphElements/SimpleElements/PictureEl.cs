@@ -5,7 +5,6 @@ using System.Text;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using SAControls;
 
 namespace Ixtario.Controls
 {

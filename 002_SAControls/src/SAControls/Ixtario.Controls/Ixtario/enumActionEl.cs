@@ -19,6 +19,14 @@ namespace Ixtario
         newPictureBD = 11,
         newIcon = 12,
         newActIcon = 13,
+        /// <summary>
+        /// граница: с newIcon элементы ставятся щелчком (рамка 20x20), до неё - рисуются рамкой
+        /// </summary>
+        withMapArea = newIcon,
+        /// <summary>
+        /// граница: за ней действия, не создающие элементов
+        /// </summary>
+        SingleTS = 14,
         Mark = 50,
         Select = 51,
         addCoverageArea = 63

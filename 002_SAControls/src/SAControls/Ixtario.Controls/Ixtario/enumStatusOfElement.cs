@@ -8,6 +8,7 @@ namespace Ixtario
         None,
         Passive,
         Active,
-        Alarm
+        Alarm,
+        statusNewElement
     }
 }

@@ -19,6 +19,10 @@ namespace Ixtario
         PictureHand,
         PictureBD,
         Icon,
-        IconAct
+        IconAct,
+        /// <summary>
+        /// граница: элементы до неё входят в группу
+        /// </summary>
+        ElProgres
     }
 }
