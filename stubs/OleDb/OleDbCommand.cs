@@ -15,16 +15,6 @@ namespace System.Data.OleDb
         private OleDbConnection connection;
         private readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
 
-        public OleDbCommand()
-        {
-            CommandText = "";
-        }
-
-        public OleDbCommand(string cmdText)
-        {
-            CommandText = cmdText;
-        }
-
         public OleDbCommand(string cmdText, OleDbConnection connection)
         {
             CommandText = cmdText;
@@ -141,10 +131,9 @@ namespace System.Data.OleDb
                 else if (c == '@')
                 {
                     int j = i + 1;
-                    while (j < n && (sql[j] == '@' || char.IsLetterOrDigit(sql[j]) || sql[j] == '_'))
+                    while (j < n && (char.IsLetterOrDigit(sql[j]) || sql[j] == '_'))
                         j++;
-                    string name = sql.Substring(i, j - i);
-                    sb.Append(string.Equals(name, "@@IDENTITY", StringComparison.OrdinalIgnoreCase) ? "last_insert_rowid()" : "?");
+                    sb.Append('?');
                     i = j;
                 }
                 else if (char.IsLetter(c) || c == '_')
@@ -162,12 +151,10 @@ namespace System.Data.OleDb
                         sb.Append(Reserved(lower) ? "[" + word + "]" : word);
                         i = j;
                     }
-                    else if (lower == "now" || (lower == "date" && call))
+                    else if (lower == "now")
                     {
-                        sb.Append(lower == "now" ? "datetime('now','localtime')" : "date('now','localtime')");
+                        sb.Append("datetime('now','localtime')");
                         i = j;
-                        if (call && SkipSpaces(sql, k + 1) < n && sql[SkipSpaces(sql, k + 1)] == ')')
-                            i = SkipSpaces(sql, k + 1) + 1;
                     }
                     else if (lower == "true" || lower == "false")
                     {

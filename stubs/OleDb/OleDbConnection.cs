@@ -12,10 +12,6 @@ namespace System.Data.OleDb
         private string connectionString = "";
         internal SqliteConnection sqlite;
 
-        public OleDbConnection()
-        {
-        }
-
         public OleDbConnection(string connectionString)
         {
             ConnectionString = connectionString;

@@ -6,15 +6,6 @@ namespace System.Data.OleDb
 {
     public sealed class OleDbDataAdapter : DbDataAdapter
     {
-        public OleDbDataAdapter()
-        {
-        }
-
-        public OleDbDataAdapter(OleDbCommand selectCommand)
-        {
-            SelectCommand = selectCommand;
-        }
-
         public OleDbDataAdapter(string selectCommandText, OleDbConnection selectConnection)
         {
             SelectCommand = new OleDbCommand(selectCommandText, selectConnection);
