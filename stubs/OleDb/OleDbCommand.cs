@@ -4,7 +4,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Globalization;
 using System.Text;
 using Mono.Data.Sqlite;
 
@@ -26,12 +25,6 @@ namespace System.Data.OleDb
         public override CommandType CommandType { get; set; }
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get; set; }
-
-        public new OleDbConnection Connection
-        {
-            get { return connection; }
-            set { connection = value; }
-        }
 
         protected override DbConnection DbConnection
         {
