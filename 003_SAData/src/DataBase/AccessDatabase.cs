@@ -29,40 +29,63 @@ namespace Ixtario.DataBase
         }
 
         /// <summary>
-        /// Выполняет запрос и возвращает таблицу с его результатом
+        /// Выполняет запрос и возвращает таблицу с его результатом (пустую, если запрос не выполнен)
         /// </summary>
         public DataTable SelectTableQuery(string sql)
         {
             DataTable table = new DataTable();
-            using (OleDbCommand cmd = GetCommand(sql))
-            using (OleDbDataReader reader = cmd.ExecuteReader())
+            try
             {
-                table.Load(reader);
+                using (OleDbCommand cmd = GetCommand(sql))
+                using (OleDbDataReader reader = cmd.ExecuteReader())
+                {
+                    table.Load(reader);
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Ошибка в SelectTableQuery:" + e.Message);
             }
             return table;
         }
 
         /// <summary>
-        /// Первое значение первой строки как целое, -1 если строки нет
+        /// Первое значение первой строки как целое, -1 если строки (или значения) нет или запрос не выполнен
         /// </summary>
         public int SelectScalarValue(string sql)
         {
-            using (OleDbCommand cmd = GetCommand(sql))
+            try
             {
-                object value = cmd.ExecuteScalar();
-                return value == null || value == DBNull.Value ? -1 : Convert.ToInt32(value);
+                using (OleDbCommand cmd = GetCommand(sql))
+                {
+                    object value = cmd.ExecuteScalar();
+                    return value == null || value == DBNull.Value ? -1 : Convert.ToInt32(value);
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Ошибка в SelectScalarValue:" + e.Message);
+                return -1;
             }
         }
 
         /// <summary>
-        /// Первое значение первой строки как строка, null если строки нет
+        /// Первое значение первой строки как строка, null если строки (или значения) нет или запрос не выполнен
         /// </summary>
         public string SelectStringValue(string sql)
         {
-            using (OleDbCommand cmd = GetCommand(sql))
+            try
             {
-                object value = cmd.ExecuteScalar();
-                return value == null || value == DBNull.Value ? null : value.ToString();
+                using (OleDbCommand cmd = GetCommand(sql))
+                {
+                    object value = cmd.ExecuteScalar();
+                    return value == null || value == DBNull.Value ? null : value.ToString();
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Ошибка в SelectStringValue:" + e.Message);
+                return null;
             }
         }
 

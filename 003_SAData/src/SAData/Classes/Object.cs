@@ -238,7 +238,7 @@ namespace Ixtario.Monitoring
     }
     private int GetRelationID(AccessDatabase ldb, int parentobjectid)
     {
-      return ldb.SelectScalarValue(" Select IDRelation from ([Object]  left join Category on Category.IDCategory=[Object].IDCategory)  left join Relation on Category.IDCategory=Relation.IDChild  where [Object].IDObject = " + IDObject + " and Relation.IDParent in(" + GetCategoryID(ldb, parentobjectid) +")");
+      return ldb.SelectScalarValue(" Select IDRelation from ([Object]  left join Category on Category.IDCategory=[Object].IDCategory)  left join Relation on Category.IDCategory=Relation.IDChild  where [Object].IDObject = " + IDObject + " and Relation.IDParent in(Select IDCategory from [Object] where IDObject=" + parentobjectid + ")");
     }
 
     private static String EscapeSql(String value)
