@@ -49,9 +49,10 @@ namespace SettingPribors.Tests
                 Assert.True(client.Start());
                 // приветствие прошло проверку хэша, сервер создан и ответил GreetingYes
                 Assert.True(connected.WaitOne(20000), "сервер не принял приветствие");
-                Thread.Sleep(500);
-                client.TransferData(data);
-                Assert.True(arrived.WaitOne(20000), "данные не дошли до сервера");
+                // передача, пока клиент не разобрал GreetingYes (он очищает очередь), повторяется
+                for (int i = 0; i < 10 && !arrived.WaitOne(i == 0 ? 0 : 2000); i++)
+                    client.TransferData(data);
+                Assert.True(arrived.WaitOne(2000), "данные не дошли до сервера");
                 Assert.Equal(data, received);
                 Assert.True(listen.IsListen);
             }
