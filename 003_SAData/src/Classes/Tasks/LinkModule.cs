@@ -278,7 +278,8 @@ namespace Ixtario.Tasks
         }
 
         /// <summary>
-        /// Ключ страницы шифрования (Cryptokey.Number)
+        /// Ключ страницы шифрования (Cryptokey.Number). Алгоритма шифрования модемов в исходниках нет:
+        /// посылка шифруется наложением (XOR) ключа страницы со смещения, передаваемого в посылке
         /// </summary>
         private byte[] GetCryptoKey(byte page)
         {
