@@ -9,13 +9,6 @@ using VIBlend.WinForms.DataGridView;
 using VIBlend.WinForms.Controls;
 using VIBlend.Utilities;
 
-using Raldador.Controls;
-using Raldador.Func;
-using Raldador.GraphDesign.Nodes;
-using Raldador.GraphDesign.Connector;
-using Raldador.GraphDesign;
-using Raldador.GraphDesign.Style;
-using Raldador.GraphDesign.Lang;
 
 using Ixtario.Controls;
 

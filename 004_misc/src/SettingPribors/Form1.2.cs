@@ -5,15 +5,9 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Threading;
-using Lzma.IO.Compression;
 using System.IO;
-using Lzma;
-using SettingPribors.Readers;
-using Lzma.IO;
-using SAControls;
 using VIBlend.WinForms.DataGridView;
 using System.Drawing;
-using Lzma7.Algorithm.Base;
 
 namespace SettingPribors
 {

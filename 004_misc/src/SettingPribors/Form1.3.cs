@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Ixtario.Controls;
-using Ixtario.Core.ImageEditor.Model;
-using Ixtario.Data.Lib;
-using Ixtario.Model;
-using Ixtario.Model.CacheUpdater;
-using Ixtario.Tools;
 using System.Threading;
 using System.Data;
 

@@ -9,7 +9,6 @@ using VIBlend.WinForms.Controls;
 using VIBlend.WinForms.DataGridView;
 using es = System.Data.OleDb;
 using System.Text.RegularExpressions;
-using VectorNet;
 
 namespace SettingPribors
 {

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using VIBlend.WinForms.DataGridView;
 using VIBlend.WinForms.Controls;
 using System.Reflection.Emit;
-using ProgressChecDialogl;
-using Lzma;
 
 namespace SettingPribors
 {

@@ -5,13 +5,11 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Ixtario.RaldadorUsb;
-using Lzma;
 using System.Drawing.Printing;
 using System.Data.OleDb;
 using Microsoft.Win32;
 using Ixtario.Controls;
 using System.Text.RegularExpressions;
-using Ixtario.RaldadorUsb.Devises;
 
 namespace SettingPribors
 {

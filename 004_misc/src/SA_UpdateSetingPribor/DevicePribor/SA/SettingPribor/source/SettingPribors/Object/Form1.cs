@@ -1,9 +1,5 @@
-using SAControls;
 using ServerPort;
-using SettingPribors.ControlMy;
-using SettingPribors.IntegrWork;
 using SettingPribors.Objects;
-using SettingPribors.taskKTE;
 using System;
 using System.Data;
 using System.Data.OleDb;

@@ -14,10 +14,8 @@ using ServerPort;
 using VIBlend.WinForms.DataGridView;
 using VIBlend.WinForms.Controls;
 using VIBlend.Utilities;
-using GrLib;
 using System.Net;
 using System.Net.Cache;
-using ListViewToBox;
 namespace SettingPribors
 {
     public partial class Form1 : Form
