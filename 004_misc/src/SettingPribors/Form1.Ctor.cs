@@ -20,7 +20,7 @@ namespace SettingPribors
         private vComboBox cb;
         private TextBox tb;
         private IPDNS tbIP;
-        private vComboBox vCB;
+        private vControlBox vCB;
         private vTreeView vTV;
 
         // формы
@@ -150,9 +150,9 @@ namespace SettingPribors
 
             //Дерево держателей ключей в выпадающем списке
             vTV = new vTreeView();
-            vCB = new vComboBox();
+            vCB = new vControlBox();
             vCB.Visible = false;
-            vCB.DropDownControl = vTV;
+            vCB.ContentControl = vTV;
 
             queue = new Queue<ObjPockets>();
             cteatePribor();
