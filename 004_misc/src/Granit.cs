@@ -1,16 +1,11 @@
-using AppCommonServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using SettingPribors.Properties;
 using System.Data;
 using System.Data.OleDb;
-using Localization;
 using System.Net.Sockets;
-using SACrypt;
 using System.Net;
-using SettingPribors.StructIntegr;
 
 namespace SettingPribors
 {

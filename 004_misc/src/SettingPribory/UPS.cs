@@ -7,8 +7,8 @@ using System.Data.OleDb;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using SA7;
 using SevenZip.Compression.LZMA;
+using Encoder = SevenZip.Compression.LZMA.Encoder;
 #endregion
 
 
