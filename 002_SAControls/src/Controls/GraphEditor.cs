@@ -4,7 +4,6 @@ using Microsoft.Win32;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using SAData;
 using VIBlend.WinForms.Utilities;
 
 namespace Ixtario.Controls
@@ -141,43 +140,31 @@ namespace Ixtario.Controls
         //RichTextBox для вывода сообщения при наведении курсора на элемент схеммы
         private System.Windows.Forms.RichTextBox rTB;
         //Делегат добавления/удаления активных иконок                   		
-        public delegate void DelegatOfAddingActIcon();
         DelegatOfAddingActIcon delegatOfAddingActIcon;
         //Делегат удаления  активных иконок                   		
-        public delegate void DelegatOfDeleting();
         DelegatOfDeleting delegatOfDeleting;
         //Делегат добавления зоны покрытия                  		
-        public delegate void DelegatOfAddedCoverageArea();
         DelegatOfAddedCoverageArea delegatOfAddedCoverageArea;
         //Делегат по изменению возможности редактирования схемы
-        public delegate void DelegatOfChangeEditStatus(bool p);
         DelegatOfChangeEditStatus delegatOfChangeEditStatus;
         //Делегат для события печати страницы                    		
-        public delegate void DelegatOfPrintPage(object sender, PrintPageEventArgs e);
         DelegatOfPrintPage delegatOfPrintPage;
         //Делегат для события перехода по ссылке из схемы
-        public delegate void DelegatOfClickHelp(string type, string question, string docName);
         DelegatOfClickHelp delegatOfClickHelp;
-        public delegate void DelegatOfClickNavigate(object sender, EventArgs e, string s);
         DelegatOfClickNavigate delegatOfClickNavigate;
-        public delegate void DelegatOfClickSaveInDB(ArrayList ar);
 
         DelegatOfClickSaveInDB delegatOfClickSaveInDB;
 
         //Для регистрации делегатов событий мыши
-        public delegate void DelegatOfMouseDownEllement(Object sender, MouseEventArgs e);
 
         DelegatOfMouseDownEllement delegatOfMouseDownEllement;
 
-        public delegate void DelegatOfMouseUpEllement(Object sender, MouseEventArgs e);
 
         DelegatOfMouseUpEllement delegatOfMouseUpEllement;
 
-        public delegate void DelegatOfMouseClickEllement(Object sender, MouseEventArgs e);
 
         DelegatOfMouseClickEllement delegatOfMouseClickEllement;
 
-        public delegate void DelegatOfMouseDoubleClickEllement(Object sender, MouseEventArgs e);
 
         DelegatOfMouseDoubleClickEllement delegatOfMouseDoubleClickEllement;
 

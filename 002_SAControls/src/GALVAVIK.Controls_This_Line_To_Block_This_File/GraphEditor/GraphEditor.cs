@@ -480,7 +480,7 @@ namespace Ixtario.Controls
         private void graphPanel1_MouseClickEllement(object source, MouseEventArgs e, GraphEllement ge, int index)
         {
             if (mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (bo != null) bo(this, e, ge, index);
+            if (MouseClickEllement != null) MouseClickEllement(this, e, ge);
         }
         /// <summary>
         /// При двойном нажатии на кнопку мыши в режиме просмотра
@@ -488,7 +488,7 @@ namespace Ixtario.Controls
         private void graphPanel1_MouseDoubleClickEllement(object source, MouseEventArgs e, GraphEllement ge, int index)
         {
             if (mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (bq != null) bq(this, e, ge, index);
+            if (MouseDoubleClickEllement != null) MouseDoubleClickEllement(this, e, ge);
         }
         /// <summary>
         /// При нажатии и удержании кнопки мыши в режиме просмотра
@@ -530,7 +530,7 @@ namespace Ixtario.Controls
              }
 
              if (mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-             if (bl != null) bl(this, e, ge, index);
+             if (MouseDownEllement != null) MouseDownEllement(this, e, ge);
         }
         /// <summary>
         /// При отпускании кнопки мыши в режиме просмотра
@@ -538,14 +538,14 @@ namespace Ixtario.Controls
         private void graphPanel1_MouseUpEllement(object source, MouseEventArgs e, GraphEllement ge, int index)
         {
             if (mouseIconOnly && ge.TypeEl != enumTypeGrahpElement.IconAct) return;
-            if (bn != null) bn(this, e, ge, index);
+            if (MouseUpEllement != null) MouseUpEllement(this, e, ge);
         }
         /// <summary>
         /// Событие возникает когда добавлена новая зона покрытия
         /// </summary> 
         private void graphPanel1_AddedCoverageArea(object source, IconEl ic)
         {
-            if (bf != null) bf(this,ic); 
+            if (AddedCoverageArea != null) AddedCoverageArea(this, ic.IdEl, ic.Selected, ic.SelectedMark);
         }
         /// <summary>
         /// Обрабатывает перемещение панели GraphPanel при редактировании в EditMode (регулирует положение скролл области(panel2))
@@ -658,9 +658,11 @@ namespace Ixtario.Controls
                         IconEl icElem = ge as IconEl;
                         if (icElem!=null)
                         {
-                            if (be != null)
+                            if (Deleting != null)
                                 {
-                                    be(this,ref Cansel, icElem);
+                                    bool flDelete = true, flDeleteGrObject = true;
+                                    Deleting(this, icElem, ref flDelete, ref flDeleteGrObject);
+                                    Cansel = !(flDelete && flDeleteGrObject);
                                     return;
                                 }
                         }

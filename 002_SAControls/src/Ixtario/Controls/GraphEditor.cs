@@ -32,6 +32,342 @@ namespace Ixtario.Controls
     /// </summary>
     public partial class GraphEditor : UserControl
     {
+        //Положение панели graphPanel1 в области прокрутки panel2
+        private Point PozGP = new Point(0, 0);
+        //Перемещение панели мышью в режиме просмотра
+        private bool flMove;
+        //Элементы управления шрифтом заполняются из текущего элемента
+        private bool flLoadFontFromControl;
+        //Номер поля из TableRelayFields для текстового или графического поля из БД
+        private int indexAddField = -1;
+        //Класс шаблона добавляемой иконки
+        private int idAddIcon;
+
+        public GraphEditor()
+        {
+            InitializeComponent();
+            for (int i = 0; i < vComboBox1.Items.Count; i++)
+                imageList1.Images.Add(LineSample(i, System.Drawing.Drawing2D.DashStyle.Solid));
+            for (int i = 0; i < vComboBox2.Items.Count; i++)
+                imageList2.Images.Add(LineSample(1, (System.Drawing.Drawing2D.DashStyle)i));
+            vComboBox1.SelectedIndex = 1;
+            vComboBox2.SelectedIndex = 0;
+            comboBox1.SelectedItem = "8";
+            vFontComboBox1.SelectedFont = new Font("Arial", 8);
+            graphPanel1.MouseWheel += new MouseEventHandler(graphPanel1_MouseWheel);
+            ConfigurationEditor();
+        }
+
+        //Образец линии для списков толщины и вида линии
+        private static Bitmap LineSample(int width, System.Drawing.Drawing2D.DashStyle style)
+        {
+            Bitmap b = new Bitmap(60, 10);
+            if (width > 0)
+            {
+                Graphics g = Graphics.FromImage(b);
+                Pen p = new Pen(Color.Black, width);
+                p.DashStyle = style;
+                g.DrawLine(p, 0, 5, 60, 5);
+                g.Dispose();
+            }
+            return b;
+        }
+
+        #region Свойства
+        /// <summary>
+        /// Схема: графическое представление, таблица связей и координаты интерактивных элементов
+        /// </summary>
+        public GraphSchema Schema
+        {
+            get
+            {
+                schema.ArrMap = graphPanel1.MapToArray();
+                schema.TableRelayElements = graphPanel1.TableRelayElements;
+                schema._listEll = new System.Collections.Generic.List<listIdEllXY>();
+                foreach (GraphEllement ge in graphPanel1._GraphObjects)
+                    if (ge.TypeEl == enumTypeGrahpElement.IconAct)
+                        schema._listEll.Add(new listIdEllXY(ge.IdEl, ge.OutRect.X + ge.OutRect.Width / 2, ge.OutRect.Y + ge.OutRect.Height / 2));
+                return schema;
+            }
+            set
+            {
+                schema = value == null ? new GraphSchema() : value;
+                graphPanel1.ClearGraphObjects();
+                graphPanel1.TableRelayElements = schema.TableRelayElements;
+                bool editMode = graphPanel1.EditMode;
+                graphPanel1.EditMode = true;
+                graphPanel1.MapFromArray(schema.ArrMap);
+                graphPanel1.EditMode = editMode;
+                graphPanel1.EditedIt = false;
+                Holst = new Size(graphPanel1.BeginWidth, graphPanel1.BeginHeight);
+            }
+        }
+
+        /// <summary>
+        /// Режим редактирования (false - просмотр)
+        /// </summary>
+        public bool EditMode
+        {
+            get { return graphPanel1.EditMode; }
+            set
+            {
+                graphPanel1.EditMode = value;
+                ConfigurationEditor();
+                panel2_Resize(panel2, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Признак изменения схемы
+        /// </summary>
+        public bool EditStatusOfPanel
+        {
+            get { return graphPanel1.EditedIt; }
+            set { graphPanel1.EditedIt = value; }
+        }
+
+        /// <summary>
+        /// Разрешено ли менять размер и фон холста
+        /// </summary>
+        public bool EnableEditHolst
+        {
+            get { return frHolst.Enabled; }
+            set { frHolst.Enabled = value; }
+        }
+
+        /// <summary>
+        /// Размер холста
+        /// </summary>
+        public Size Holst
+        {
+            get { return new Size(graphPanel1.BeginWidth, graphPanel1.BeginHeight); }
+            set
+            {
+                graphPanel1.BeginWidth = value.Width;
+                graphPanel1.BeginHeight = value.Height;
+                widthHolst.Value = graphPanel1.BeginWidth;
+                heightHolst.Value = graphPanel1.BeginHeight;
+                panel2_Resize(panel2, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Фоновое изображение холста
+        /// </summary>
+        public Bitmap Picture
+        {
+            get { return graphPanel1.HolstPicture; }
+            set
+            {
+                graphPanel1.HolstPicture = value;
+                widthHolst.Value = graphPanel1.BeginWidth;
+                heightHolst.Value = graphPanel1.BeginHeight;
+            }
+        }
+
+        /// <summary>
+        /// События мыши только от интерактивных иконок
+        /// </summary>
+        public bool MouseIconOnly
+        {
+            get { return mouseIconOnly; }
+            set { mouseIconOnly = value; }
+        }
+
+        /// <summary>
+        /// Печатать имя документа над схемой
+        /// </summary>
+        public bool PrintDocumentName
+        {
+            get { return printDocumentName; }
+            set { printDocumentName = value; }
+        }
+
+        /// <summary>
+        /// Имя документа для печати
+        /// </summary>
+        public string DocumentName
+        {
+            get { return documentName; }
+            set { documentName = value; }
+        }
+
+        /// <summary>
+        /// Таблица связей графических элементов с полями
+        /// </summary>
+        public DataTable TableRelayFields
+        {
+            get { return graphPanel1.TableRelayFields; }
+            set { graphPanel1.TableRelayFields = value; }
+        }
+
+        public DataTable _TableRelayFields
+        {
+            get { return TableRelayFields; }
+            set { TableRelayFields = value; }
+        }
+
+        /// <summary>
+        /// Текущая запись в TableRelayFields
+        /// </summary>
+        public int CurrentRowInTableRelayFields
+        {
+            get { return graphPanel1.CurrentRowInTableRelayFields; }
+            set { graphPanel1.CurrentRowInTableRelayFields = value; }
+        }
+
+        /// <summary>
+        /// Количество графических элементов схемы
+        /// </summary>
+        public int countGraphEl
+        {
+            get { return graphPanel1.CountGraphObjects; }
+        }
+        #endregion
+
+        /// <summary>
+        /// Очистить схему
+        /// </summary>
+        public void ClearMap()
+        {
+            if (graphPanel1.TableRelayElements != null)
+                graphPanel1.TableRelayElements.Rows.Clear();
+            graphPanel1.ClearGraphObjects();
+            graphPanel1.Invalidate();
+        }
+
+        /// <summary>
+        /// Добавить шаблон иконки (см. GraphPanel.AddTemplateIcon)
+        /// </summary>
+        public void AddTemplateIcon(int idCl, bool flInter, Bitmap b, string nam, string toolT)
+        {
+            graphPanel1.AddTemplateIcon(idCl, flInter, b, nam, toolT);
+        }
+
+        /// <summary>
+        /// Состав панели инструментов по режиму и текущему элементу
+        /// </summary>
+        private void ConfigurationEditor()
+        {
+            bool em = graphPanel1.EditMode;
+            foreach (ToolStripItem it in toolStrip1.Items)
+                if (it != GroupButton && it != UnGroupButton)
+                    it.Visible = em || it == FileDropDownButton || it == HelpButton || it == btnBack || it == btnForward;
+            if (!em) GroupButton.Visible = UnGroupButton.Visible = false;
+            OpenMenuItem.Visible = em;
+            SaveMenuDB.Visible = em;
+            ToolPanelMenuItem.Visible = em;
+            panel1.Visible = em && ToolPanelMenuItem.Checked;
+            if (!em) return;
+            ZoneButton.Enabled = graphPanel1.GetCurrentEl() != null && graphPanel1.GetCurrentEl().TypeEl == enumTypeGrahpElement.IconAct;
+            CopyButton.Enabled = graphPanel1.GetCurrentEl() != null;
+            StringEl se = graphPanel1.GetCurrentEl() as StringEl;
+            if (se != null)
+            {
+                flLoadFontFromControl = true;
+                vFontComboBox1.SelectedFont = se.FontText;
+                comboBox1.SelectedItem = ((int)se.FontText.Size).ToString();
+                checkBox6.Checked = se.FontText.Bold;
+                checkBox7.Checked = se.FontText.Italic;
+                checkBox8.Checked = se.FontText.Underline;
+                checkBox9.Checked = se.FontText.Strikeout;
+                vColorPicker3.SelectedColor = se.ColorFont;
+                flLoadFontFromControl = false;
+            }
+        }
+
+        /// <summary>
+        /// Масштаб в режиме просмотра: изменить ширину панели на delta точек
+        /// </summary>
+        private void Zoom(int delta)
+        {
+            if (graphPanel1.BeginWidth <= 0 || graphPanel1.BeginHeight <= 0) return;
+            if (graphPanel1.Width + delta < 10) return;
+            graphPanel1.Width += delta;
+            graphPanel1.Height = (int)(graphPanel1.Width * ((float)graphPanel1.BeginHeight / (float)graphPanel1.BeginWidth));
+            graphPanel1.Left = graphPanel1.Width < panel2.Width ? (panel2.Width - graphPanel1.Width) / 2 : panel2.AutoScrollPosition.X;
+            graphPanel1.Top = graphPanel1.Height < panel2.Height ? (panel2.Height - graphPanel1.Height) / 2 : panel2.AutoScrollPosition.Y;
+            graphPanel1.Invalidate();
+        }
+
+        /// <summary>
+        /// Сдвиг схемы мышью в режиме просмотра
+        /// </summary>
+        private void MoveGP(int dx, int dy)
+        {
+            panel2.AutoScrollPosition = new Point(-panel2.AutoScrollPosition.X + dx, -panel2.AutoScrollPosition.Y + dy);
+        }
+
+        #region Кнопки панели инструментов
+        //Новый элемент: действие в Tag пункта меню
+        private void newElementMenuItem_Click(object sender, EventArgs e)
+        {
+            graphPanel1.ActionEl = (enumActionEl)Convert.ToInt32(((ToolStripItem)sender).Tag);
+        }
+
+        //Новая иконка по шаблону: класс в Tag, интерактивная - из меню IconActMenuItem
+        private void dropDownItemIcon_Click(object sender, EventArgs e)
+        {
+            ToolStripItem it = (ToolStripItem)sender;
+            idAddIcon = Convert.ToInt32(it.Tag);
+            graphPanel1.ActionEl = it.Name == IconActMenuItem.Name ? enumActionEl.newActIcon : enumActionEl.newIcon;
+        }
+
+        private void MarkButton_Click(object sender, EventArgs e)
+        {
+            graphPanel1.ActionEl = enumActionEl.Mark;
+        }
+
+        private void SelectedButton_Click(object sender, EventArgs e)
+        {
+            graphPanel1.ActionEl = enumActionEl.Select;
+        }
+
+        private void HelpButton_Click(object sender, EventArgs e)
+        {
+            if (ClickHelp != null)
+                ClickHelp(this, e);
+        }
+
+        //Навигация: направление в Tag кнопки (enumNavigate)
+        private void NavigateButton_Click(object sender, EventArgs e)
+        {
+            if (ClickNavigate != null)
+                ClickNavigate(sender, e);
+        }
+
+        private void SaveMenuDB_Click(object sender, EventArgs e)
+        {
+            if (ClickSaveInDB != null)
+                ClickSaveInDB(this, e);
+        }
+
+        private void PrintMenuItem_Click(object sender, EventArgs e)
+        {
+            f1 = new FrmPrint(documentName == null ? "" : documentName);
+            f1.PrintPage += new FrmPrint.DelegatOfPrintPage(f1_PrintPage);
+            f1.ShowDialog();
+        }
+
+        private void ToolPanelMenuItem_Click(object sender, EventArgs e)
+        {
+            panel1.Visible = ToolPanelMenuItem.Checked;
+        }
+
+        //Фоновое изображение холста из файла
+        private void btnOpenFile_Click(object sender, EventArgs e)
+        {
+            openFileDialog1.Filter = "Изображения (*.bmp;*.jpg;*.gif;*.png)|*.bmp;*.jpg;*.jpeg;*.gif;*.png";
+            if (openFileDialog1.ShowDialog() == DialogResult.OK)
+                Picture = new Bitmap(openFileDialog1.FileName);
+        }
+
+        private void tbnDelBmp_Click(object sender, EventArgs e)
+        {
+            Picture = null;
+        }
+        #endregion
+
         private void graphPanel1_GiveCoordinates(object source, Rectangle e, Point bp, Point ep)
         {
             GraphPanel gp = source as GraphPanel;
