@@ -213,7 +213,6 @@ namespace VIBlend.WinForms.Controls
 
     public class vToolStripProfessionalRenderer : ToolStripProfessionalRenderer
     {
-        public bool RoundedEdges { get; set; }
         public VIBLEND_THEME VIBlendTheme { get; set; }
     }
 

@@ -39,6 +39,7 @@ namespace VIBlend.WinForms.Controls
         }
 
         public object Value { get; set; }
+        public string Description { get; set; }
         public bool Enabled { get; set; }
         public int ImageIndex { get; set; }
         public object Tag { get; set; }

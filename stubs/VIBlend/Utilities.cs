@@ -58,3 +58,39 @@ namespace VIBlend.WinForms.Utilities
         }
     }
 }
+
+namespace VIBlend.Utilities
+{
+    /// <summary>How a grid cell is filled, normally and when selected.</summary>
+    public class GridCellStyle
+    {
+        public FillStyle FillStyle { get; set; }
+        public FillStyle FillStyleSelected { get; set; }
+        public Color TextColor { get; set; }
+        public Color TextColorSelected { get; set; }
+    }
+
+    /// <summary>The default look of the grid for a theme: a new style each time.</summary>
+    public class GridTheme
+    {
+        private readonly GridCellStyle gridCellStyle;
+
+        private GridTheme(GridCellStyle style)
+        {
+            gridCellStyle = style;
+        }
+
+        public GridCellStyle GridCellStyle
+        {
+            get { return gridCellStyle; }
+        }
+
+        public static GridTheme GetDefaultTheme(VIBLEND_THEME theme)
+        {
+            GridCellStyle style = new GridCellStyle();
+            style.FillStyle = new FillStyleSolid(Color.White);
+            style.FillStyleSelected = new FillStyleSolid(Color.FromArgb(190, 215, 245));
+            return new GridTheme(style);
+        }
+    }
+}
