@@ -27,6 +27,7 @@ namespace GranitPanel
         byte[] meta;                               // ответ на страницу 0 (pocketNull)
         string fileName;
         bool isBinary;                             // образ dataSettings или файл страниц
+        DateTime timeFile;                         // время файла при последнем чтении или записи
 
         bool isWrite;                              // запись конфигурации (страница 0: 0 - начало, 3 - конец)
         bool[] isKommWrite = new bool[2];          // запись коммуникатора (85 - начало, 51 - конец)
@@ -71,6 +72,7 @@ namespace GranitPanel
         // чтение памяти: образ dataSettings (3632 байта) или файл страниц "номер: байты"
         void load()
         {
+            timeFile = File.GetLastWriteTimeUtc(fileName);
             byte[] b = File.ReadAllBytes(fileName);
             if (b.Length == memory.Length)
             {
@@ -78,6 +80,7 @@ namespace GranitPanel
                 memory = b;
                 return;
             }
+            memory = new byte[countPage * pageSize];
             foreach (string line in File.ReadAllLines(fileName))
             {
                 string s = line.Split('#')[0].Trim();
@@ -116,6 +119,14 @@ namespace GranitPanel
                 File.WriteAllText(tmp, sb.ToString());
             }
             Syscall.rename(tmp, fileName);
+            timeFile = File.GetLastWriteTimeUtc(fileName);
+        }
+
+        // файл изменён извне (например, состояния зон): память читается заново
+        void reload()
+        {
+            if (File.Exists(fileName) && File.GetLastWriteTimeUtc(fileName) != timeFile)
+                load();
         }
 
         public static byte calcCheckSumm(byte[] bt)
@@ -192,6 +203,7 @@ namespace GranitPanel
         {
             if (calcCheckSumm(bt) != bt[bt.Length - 1])
                 return error();
+            reload();
             int page = bt[5];
             if (bt[2] == 61 && bt.Length == 7)
                 return read(page);
