@@ -86,7 +86,7 @@ namespace Ixtario.Controls
                 schema._listEll = new System.Collections.Generic.List<listIdEllXY>();
                 foreach (GraphEllement ge in graphPanel1._GraphObjects)
                     if (ge.TypeEl == enumTypeGrahpElement.IconAct)
-                        schema._listEll.Add(new listIdEllXY(ge.IdEl, ge.OutRect.X + ge.OutRect.Width / 2, ge.OutRect.Y + ge.OutRect.Height / 2));
+                        schema._listEll.Add(new listIdEllXY(ge.IdEl, (ge.KoordEl[0].X + ge.KoordEl[1].X) / 2, (ge.KoordEl[0].Y + ge.KoordEl[1].Y) / 2));
                 return schema;
             }
             set
