@@ -3,7 +3,11 @@ global using Func = Ixtario.SupportClass.Func;
 using System;
 using System.Data;
 using System.Data.OleDb;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using Ixtario.Controls;
+using Ixtario.RaldadorUsb.TypeDevises;
 
 namespace Ixtario.SupportClass
 {
@@ -260,6 +264,69 @@ namespace Ixtario.SupportClass
 					return 4;
 			}
 			return 28;
+		}
+
+		// класс элемента карты конфигурации (тип датчика или 29, 33, 34) -> КОД_ТИПА_ЭЛЕМЕНТА Лавины
+		public static int convertTypeDeviceConfOfRaldador(int idClass)
+		{
+			switch ((DeviceRele)idClass)
+			{
+				case DeviceRele.Polus2:
+					return 1;
+				case DeviceRele.Prizma2:
+				case DeviceRele.Prizma2M:
+					return 2;
+				case DeviceRele.Rapid2:
+					return 3;
+				case DeviceRele.DIP2:
+					return 4;
+				case DeviceRele.IPR2:
+					return 36;
+				case DeviceRele.Pribor:
+					return 34;
+				case DeviceRele.Razdel:
+					return 33;
+				case DeviceRele.Zona:
+					return 29;
+			}
+			return idClass;
+		}
+
+		// КОД_ТИПА_ДАТЧИКА Лавины -> тип устройства конфигурации (прибор хранит код Лавины)
+		public static int convertTypeDeviceRaldadorOfConf(int idTypeDevice)
+		{
+			return idTypeDevice;
+		}
+
+		#endregion
+
+		#region Карты
+
+		public static byte[] Serializ(GraphSchema shema)
+		{
+			MemoryStream ms = new MemoryStream();
+			new BinaryFormatter().Serialize(ms, shema);
+			return ms.ToArray();
+		}
+
+		public static GraphSchema DeSerializ(byte[] arr)
+		{
+			return (GraphSchema)new BinaryFormatter().Deserialize(new MemoryStream(arr));
+		}
+
+		// пустая таблица связей элементов карты (столбцы, с которыми работает GraphPanel)
+		public static DataTable fillTableRelay()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("IdElement", typeof(int));
+			table.Columns.Add("IdClassOfElement", typeof(int));
+			table.Columns.Add("IdExamle", typeof(int));
+			table.Columns.Add("IdClassOfExamle", typeof(int));
+			table.Columns.Add("Status", typeof(int));
+			table.Columns.Add("ToolTipText", typeof(string));
+			table.Columns.Add("DescrTextRTF", typeof(string));
+			table.Columns.Add("State", typeof(int));
+			return table;
 		}
 
 		#endregion
