@@ -81,6 +81,10 @@ namespace SettingPribors.Tests
                 byte[] memory = PanelMemory();
                 Granit saved = NewPribor();
                 saved.convertArrInField(memory, connIntegr);
+                // карта объекта 640x480 со значком зоны 2 (Form1.btCreateMap_Click, graphEditor2_AddingActIcon)
+                System.Data.DataTable relay = Func.fillTableRelay();
+                relay.Rows.Add(0, 29, 1, Func.getTypeTableOfEll(29), 0, "Зона 2", "Зона 2", 0);
+                saved._arrGraphShema.Add(new GShema("План этажа", new Ixtario.Controls.GraphSchema("План этажа", new byte[] { 128, 2, 224, 1 }, relay), new byte[300]));
                 int idPribor = saved.createPriborDB("Прибор №1", connIntegr, connGraph, connArchiv, memory);
                 Assert.True(idPribor > 0);
 
@@ -101,6 +105,8 @@ namespace SettingPribors.Tests
                 Assert.Equal("CDAB8967452301", loaded._arrKey[0]._tmk);
                 Assert.Equal(1, loaded._arrKey[0]._tma);
                 Assert.Equal(1, loaded._arrKey[0]._partition);
+                Assert.Equal("План этажа", loaded._arrGraphShema[0]._nameShema);
+                Assert.Equal(1, loaded._arrGraphShema[0]._shema.TableRelayElements.Rows.Count);
             }
         }
     }
