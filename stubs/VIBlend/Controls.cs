@@ -160,7 +160,11 @@ namespace VIBlend.WinForms.Controls
         [Browsable(false)]
         public int TitleHeight
         {
-            get { return TabCount > 0 ? GetTabRect(0).Bottom : ItemSize.Height; }
+            get
+            {
+                int height = Math.Max(TabCount > 0 && IsHandleCreated ? GetTabRect(0).Bottom : 0, ItemSize.Height);
+                return height > 0 ? height : Font.Height + 8;
+            }
         }
 
         public vTabPageAlignment TabAlignment

@@ -43,7 +43,7 @@ namespace VIBlend.WinForms.Utilities
             VIBlend.WinForms.Controls.ListItem li = item as VIBlend.WinForms.Controls.ListItem;
             int x = e.Bounds.X + 2;
             int imageIndex = li != null ? li.ImageIndex : -1;
-            if (imageIndex < 0 && li == null) imageIndex = e.Index;
+            if (imageIndex < 0) imageIndex = e.Index;
             if (images != null && imageIndex >= 0 && imageIndex < images.Images.Count)
             {
                 Image img = images.Images[imageIndex];
