@@ -570,10 +570,12 @@ namespace VIBlend.WinForms.DataGridView
             grid.CellChanged(row, column);
         }
 
+        /// <summary>Selects the cell; without MultipleSelectionEnabled it is then the only one selected.</summary>
         public void SelectCell(HierarchyItem row, HierarchyItem column)
         {
             GridCell cell = new GridCell(grid, row, column);
             if (selected.Contains(cell)) return;
+            if (!grid.MultipleSelectionEnabled) ClearSelection();
             selected.Add(cell);
             grid.CellChanged(row, column);
             grid.RaiseCellSelectionChanged(cell);
@@ -748,6 +750,7 @@ namespace VIBlend.WinForms.DataGridView
             inner.CellFormatting += InnerCellFormatting;
             inner.CellPainting += InnerCellPainting;
             inner.ColumnWidthChanged += InnerColumnWidthChanged;
+            inner.Scroll += delegate { CloseEditor(true); };
             Controls.Add(inner);
             ScrollBarsEnabled = true;
         }
@@ -1171,6 +1174,15 @@ namespace VIBlend.WinForms.DataGridView
                 PaintTwoLevelHeader(e);
                 return;
             }
+            if (e.ColumnIndex == -1 && e.RowIndex >= 0)
+            {
+                // row header: the caption, without the grid's current-row glyph
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentBackground & ~DataGridViewPaintParts.ContentForeground);
+                TextRenderer.DrawText(e.Graphics, Convert.ToString(e.Value), e.CellStyle.Font, Rectangle.Inflate(e.CellBounds, -3, 0), e.CellStyle.ForeColor,
+                    TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                e.Handled = true;
+                return;
+            }
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= rowsHierarchy.Items.Count || e.ColumnIndex >= leafColumns.Count) return;
             HierarchyItem row = rowsHierarchy.Items[e.RowIndex], column = leafColumns[e.ColumnIndex];
             IEditor editor;
@@ -1267,7 +1279,7 @@ namespace VIBlend.WinForms.DataGridView
             if (!cell.Selected && rowsHierarchy.Items.Contains(cell.RowItem))
             {
                 bool add = MultipleSelectionEnabled && (ModifierKeys & Keys.Control) != 0;
-                if (!add) foreach (GridCell other in cellsArea.SelectedCells) cellsArea.UnSelectCell(other.RowItem, other.ColumnItem);
+                if (!add) cellsArea.ClearSelection();
                 if (SelectionMode == SELECTION_MODE.FULL_ROW_SELECT)
                 {
                     if (!add) foreach (HierarchyItem other in rowsHierarchy.SelectedItems) if (other != cell.RowItem) other.Selected = false;
