@@ -188,24 +188,9 @@ namespace VIBlend.WinForms.Controls
                 this.owner = owner;
             }
 
-            public TabPage this[int index]
-            {
-                get { return owner.GetTabPages()[index]; }
-            }
-
-            public int Count
-            {
-                get { return owner.GetTabPages().Count; }
-            }
-
             public void Add(TabPage page)
             {
                 if (!owner.GetTabPages().Contains(page)) owner.GetTabPages().Add(page);
-            }
-
-            public void Remove(TabPage page)
-            {
-                owner.GetTabPages().Remove(page);
             }
         }
 
@@ -282,10 +267,6 @@ namespace VIBlend.WinForms.Controls
         {
         }
 
-        public vTreeNode(string text) : base(text)
-        {
-        }
-
         public object Value { get; set; }
         public bool UseThemeBackground { get; set; }
         public bool UseThemeTextColor { get; set; }
@@ -307,7 +288,6 @@ namespace VIBlend.WinForms.Controls
 
     public class vTreeView : TreeView
     {
-        public VIBLEND_THEME VIBlendTheme { get; set; }
     }
 
     /// <summary>A box with a drop-down arrow whose drop-down shows ContentControl.</summary>
@@ -365,11 +345,12 @@ namespace VIBlend.WinForms.Controls
         public bool UseThemeFont { get; set; }
         public VIBLEND_THEME VIBlendTheme { get; set; }
 
-        public void ShowDropDown()
+        private void ShowDropDown()
         {
             if (host == null) return;
             Size size = dropDown.Size;
-            if (size.Width < 10 || size.Height < 10) size = new Size(Width, content.Height);
+            if (size.Width < Width) size.Width = Width;
+            if (size.Height < 10) size.Height = content.Height;
             dropDown.Size = size;
             host.Size = dropDown.DisplayRectangle.Size;
             dropDown.Show(this, new Point(0, Height));

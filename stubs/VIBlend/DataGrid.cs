@@ -131,8 +131,6 @@ namespace VIBlend.WinForms.DataGridView
             set { caption = value ?? ""; Changed(false); }
         }
 
-        public object Value { get; set; }
-
         /// <summary>The index among the items of the same parent.</summary>
         public int ItemIndex
         {
@@ -380,11 +378,6 @@ namespace VIBlend.WinForms.DataGridView
         public int CompactStyleRenderingItemsIndent { get; set; }
         public bool AutoStretchColumns { get; set; }
 
-        public void SelectItem(HierarchyItem item)
-        {
-            SetItemSelected(item, true);
-        }
-
         public void UnSelectItem(HierarchyItem item)
         {
             SetItemSelected(item, false);
@@ -444,12 +437,6 @@ namespace VIBlend.WinForms.DataGridView
         public HierarchyItem ColumnItem
         {
             get { return columnItem; }
-        }
-
-        public object Value
-        {
-            get { return grid.CellsArea.GetCellValue(rowItem, columnItem); }
-            set { grid.CellsArea.SetCellValue(rowItem, columnItem, value); }
         }
 
         public bool Selected
@@ -709,7 +696,6 @@ namespace VIBlend.WinForms.DataGridView
 
         public event CellMouseEventHandler CellMouseDown;
         public event CellMouseEventHandler CellMouseMove;
-        public event CellMouseEventHandler CellMouseUp;
         public event CellEventHandler CellValueChanged;
         public event CellEventHandler CellSelectionChanged;
         public event HierarchyItemEventHandler HierarchyItemSelectionChanged;
@@ -1331,10 +1317,6 @@ namespace VIBlend.WinForms.DataGridView
 
         internal void InnerMouseUp(MouseEventArgs e)
         {
-            System.Windows.Forms.DataGridView.HitTestInfo hit = inner.HitTest(e.X, e.Y);
-            GridCell cell;
-            if (hit.Type == DataGridViewHitTestType.Cell && TryGetCell(hit.RowIndex, hit.ColumnIndex, out cell) && CellMouseUp != null)
-                CellMouseUp(this, new CellMouseEventArgs(cell, e));
             OnMouseUp(e);
         }
 

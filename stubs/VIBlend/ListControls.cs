@@ -42,7 +42,6 @@ namespace VIBlend.WinForms.Controls
         public string Description { get; set; }
         public bool Enabled { get; set; }
         public int ImageIndex { get; set; }
-        public object Tag { get; set; }
 
         public override string ToString()
         {
@@ -73,31 +72,6 @@ namespace VIBlend.WinForms.Controls
         public void Add(ListItem item)
         {
             list.Add(item);
-        }
-
-        public void Add(string text)
-        {
-            list.Add(new ListItem(text));
-        }
-
-        public void Insert(int index, ListItem item)
-        {
-            list.Insert(index, item);
-        }
-
-        public void Remove(ListItem item)
-        {
-            list.Remove(item);
-        }
-
-        public void RemoveAt(int index)
-        {
-            list.RemoveAt(index);
-        }
-
-        public int IndexOf(ListItem item)
-        {
-            return list.IndexOf(item);
         }
 
         public void Clear()
@@ -217,7 +191,6 @@ namespace VIBlend.WinForms.Controls
         public Font SelectedFont
         {
             get { return SelectedIndex < 0 ? null : new Font((string)base.SelectedItem, Font.Size); }
-            set { if (value != null) SelectedIndex = base.Items.IndexOf(value.Name); }
         }
 
         public VIBLEND_THEME VIBlendTheme { get; set; }
