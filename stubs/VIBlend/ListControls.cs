@@ -191,6 +191,7 @@ namespace VIBlend.WinForms.Controls
         public Font SelectedFont
         {
             get { return SelectedIndex < 0 ? null : new Font((string)base.SelectedItem, Font.Size); }
+            set { if (value != null) SelectedIndex = base.Items.IndexOf(value.FontFamily.Name); }
         }
 
         public VIBLEND_THEME VIBlendTheme { get; set; }
