@@ -179,6 +179,9 @@ namespace SettingPribors
             {
                 isDBRaldador = false;
             }
+            //таблицы прежней локальной базы (Pribors, LineParamm, ...) лежат в базе Integrity
+            conn = connIntegr;
+            connLocal = connIntegr;
             pribor._isDBRaldador = isDBRaldador;
             if (isDBRaldador)
             {
