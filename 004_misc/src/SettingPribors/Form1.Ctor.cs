@@ -131,6 +131,8 @@ namespace SettingPribors
             Application.DoEvents();
 
             InitializeComponent();
+            vLabelInfoKey.Text = "";
+            labelInfo.Text = "";
 
             //Редакторы ячеек гридов
             cb = new vComboBox();
