@@ -104,6 +104,7 @@ namespace VIBlend.WinForms.DataGridView
         private readonly HierarchyItemsCollection items;
         private string caption = "";
         internal int width = 100;
+        internal bool widthSet;
         private int height;
         private bool hidden;
         private bool enabled = true;
@@ -152,7 +153,7 @@ namespace VIBlend.WinForms.DataGridView
             get { return parent; }
         }
 
-        /// <summary>The width of a column (of a parent: the sum of its sub-items).</summary>
+        /// <summary>The width of a column (of a parent: the sum of its sub-items); of a row, the width of the row headers.</summary>
         public int Width
         {
             get
@@ -164,6 +165,7 @@ namespace VIBlend.WinForms.DataGridView
             }
             set
             {
+                widthSet = true;
                 if (items.Count == 0) width = Math.Max(0, value);
                 else foreach (HierarchyItem item in items) item.width = Math.Max(0, value / items.Count);
                 Changed(false);
@@ -1034,6 +1036,8 @@ namespace VIBlend.WinForms.DataGridView
             row.HeaderCell.Value = item.Caption;
             row.Visible = !item.Hidden;
             if (item.Height > 0) row.Height = item.Height;
+            if (item.widthSet && item.width > 3 && inner.RowHeadersWidth != item.width) inner.RowHeadersWidth = item.width;
+            else if (!item.widthSet) FitRowHeaders(item);
             inner.InvalidateRow(r);
         }
 
@@ -1081,6 +1085,7 @@ namespace VIBlend.WinForms.DataGridView
                 HierarchyItem item = leafColumns[i];
                 DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
                 column.SortMode = DataGridViewColumnSortMode.NotSortable;
+                column.MinimumWidth = 2;
                 column.HeaderText = item.Caption;
                 column.Width = Math.Max(2, item.Width);
                 column.Visible = !item.Hidden && item.Width > 0 && (item.ItemAbove == null || !item.ItemAbove.Hidden);
@@ -1105,9 +1110,18 @@ namespace VIBlend.WinForms.DataGridView
                 DataGridViewRow row = inner.Rows[r];
                 row.HeaderCell.Value = item.Caption;
                 if (item.Height > 0) row.Height = item.Height;
+                if (item.widthSet && item.width > 3) inner.RowHeadersWidth = item.width;
+                else if (!item.widthSet) FitRowHeaders(item);
                 if (item.Hidden) row.Visible = false;
                 foreach (HierarchyItem column in leafColumns) CellChanged(item, column);
             }
+        }
+
+        /// <summary>Widens the row headers to a caption that does not fit.</summary>
+        private void FitRowHeaders(HierarchyItem item)
+        {
+            int needed = TextRenderer.MeasureText(item.Caption, inner.RowHeadersDefaultCellStyle.Font ?? Font).Width + 10;
+            if (needed > inner.RowHeadersWidth) inner.RowHeadersWidth = needed;
         }
 
         private void InnerColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
@@ -1165,7 +1179,7 @@ namespace VIBlend.WinForms.DataGridView
                 // row header: the caption, without the grid's current-row glyph
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentBackground & ~DataGridViewPaintParts.ContentForeground);
                 TextRenderer.DrawText(e.Graphics, Convert.ToString(e.Value), e.CellStyle.Font, Rectangle.Inflate(e.CellBounds, -3, 0), e.CellStyle.ForeColor,
-                    TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                    TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine);
                 e.Handled = true;
                 return;
             }
