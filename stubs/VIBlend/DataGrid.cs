@@ -823,7 +823,11 @@ namespace VIBlend.WinForms.DataGridView
                 int y = 0;
                 for (int i = 0; i < inner.RowCount; i++)
                 {
-                    if (y + inner.Rows[i].Height > value) { inner.FirstDisplayedScrollingRowIndex = i; return; }
+                    if (y + inner.Rows[i].Height > value)
+                    {
+                        if (inner.Rows[i].Visible) try { inner.FirstDisplayedScrollingRowIndex = i; } catch (InvalidOperationException) { }
+                        return;
+                    }
                     y += inner.Rows[i].Height;
                 }
             }
