@@ -109,5 +109,36 @@ namespace SettingPribors.Tests
                 Assert.Equal(1, loaded._arrGraphShema[0]._shema.TableRelayElements.Rows.Count);
             }
         }
+
+        [Fact]
+        public void SavingAgainUpdatesTheDeviceAndItsCommunicator()
+        {
+            dynamic connIntegr = Open("Integrity"), connGraph = Open("Graphical"), connArchiv = Open("Archive");
+            Func.getInsertDb(connIntegr, "insert into ИДЕНТИФИКАТОР(ИДЕНТИФИКАТОР, НОМЕР_ИДЕНТИФИКАТОРА) values ('XX00000000000001', 1)");
+            byte[] memory = PanelMemory();
+            Granit pribor = NewPribor();
+            pribor.convertArrInField(memory, connIntegr);
+            pribor._komm1 = "GT";                 // основной коммуникатор GSM (Form1.DrawMetaData)
+            ModemGSM gsm = (ModemGSM)pribor._arrModem[0];
+            gsm._countSIM = 1;
+            gsm._nummOwnSim1 = "9161234567";
+            gsm._numm7 = new byte[] { 1, 1, 2, 255, 255, 255, 255, 255, 255, 255, 255, 255, 255, 255, 255, 255, 255 };
+            gsm._UDPPortLocal = 49301;
+            gsm._UDPPortRemout = 49302;
+            int idPribor = pribor.createPriborDB("Прибор №1", connIntegr, connGraph, connArchiv, memory);
+
+            gsm._nummOwnSim1 = "9167654321";
+            Assert.Equal(idPribor, pribor.createPriborDB("Прибор №1", connIntegr, connGraph, connArchiv, memory));
+
+            Assert.Equal(1, Convert.ToInt32(Func.getSelectDb(connIntegr, "select Count(*) from ПРИБОР")[0][0]));
+            Assert.Equal(1, Convert.ToInt32(Func.getSelectDb(connIntegr, "select Count(*) from МОДЕМ")[0][0]));
+            Granit loaded = NewPribor();
+            loaded.createArrRR(null);
+            loaded.fillFieldInDB(connIntegr, connGraph, idPribor);
+            ModemGSM back = (ModemGSM)loaded._arrModem[0];
+            Assert.Equal("9167654321", back._nummOwnSim1);
+            Assert.Equal(new byte[] { 1, 1, 2, 255 }, new[] { back._numm7[0], back._numm7[1], back._numm7[2], back._numm7[3] });
+            Assert.Equal(49301, back._UDPPortLocal);
+        }
     }
 }

@@ -184,30 +184,27 @@ namespace Ixtario.SupportClass
 			return arr;
 		}
 
-		// номер телефона в памяти прибора (цифры 0-9, 251 = "+", 238 = "W") -> строка, по символу на байт
+		// номер телефона в памяти прибора (15 байт: цифры 0-9, 251 = "+", 238 = "W", 255 - конец номера)
+		// -> строка из 15 символов, после номера "\0"
 		public static string getStringFromArrBytesPhone(byte[] arr)
 		{
-			StringBuilder sb = new StringBuilder();
-			foreach (byte b in arr)
+			char[] chars = new char[15];
+			for (int i = 0; i < chars.Length && i < arr.Length && arr[i] != 255; i++)
 			{
-				if (b <= 9)
+				if (arr[i] <= 9)
 				{
-					sb.Append((char)('0' + b));
+					chars[i] = (char)('0' + arr[i]);
 				}
-				else if (b == 251)
+				else if (arr[i] == 251)
 				{
-					sb.Append('+');
+					chars[i] = '+';
 				}
-				else if (b == 238)
+				else if (arr[i] == 238)
 				{
-					sb.Append('W');
-				}
-				else
-				{
-					sb.Append((char)b);
+					chars[i] = 'W';
 				}
 			}
-			return sb.ToString();
+			return new string(chars);
 		}
 
 		// строка телефона -> 17 байт памяти прибора, после номера 255
