@@ -44,10 +44,10 @@ namespace SettingPribors.Tests
                 Assert.NotNull(tr);
                 Assert.True(tr.IsAlive);
                 Assert.Equal("findPort", tr.Name);
-                vTabControl tabs = Find<vTabControl>(form);
+                TabControl tabs = Find<vTabControl>(form);
                 List<string> names = new List<string>();
-                for (int i = 0; i < tabs.TabPages.Count; i++)
-                    names.Add(tabs.TabPages[i].Text);
+                foreach (TabPage page in tabs.TabPages)
+                    names.Add(page.Text);
                 Assert.Equal(new[] { "Основные настройки", "Зоны", "Ключи", "Радиоустройства", "Коммуникаторы", "Карты", "Состояния" }, names);
                 Assert.True(form.Visible);
             }
