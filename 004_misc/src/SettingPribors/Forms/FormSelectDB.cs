@@ -30,34 +30,34 @@ namespace SettingPribors
         {
             Label label = new Label();
             label.Location = new Point(12, 12);
-            label.Size = new Size(420, 20);
-            label.Text = "Папка с базами данных АРМ Инженера (Integrity.sar, Graphical.sar, Archive.sar)";
+            label.Size = new Size(420, 30);
+            label.Text = "Папка с базами данных АРМ Инженера\r\n(Integrity.sar, Graphical.sar, Archive.sar)";
 
             this.tbDir = new TextBox();
-            this.tbDir.Location = new Point(12, 36);
+            this.tbDir.Location = new Point(12, 46);
             this.tbDir.Size = new Size(340, 20);
 
             this.btBrowse = new Button();
-            this.btBrowse.Location = new Point(358, 34);
+            this.btBrowse.Location = new Point(358, 44);
             this.btBrowse.Size = new Size(75, 24);
             this.btBrowse.Text = "Обзор...";
             this.btBrowse.Click += new EventHandler(btBrowse_Click);
 
             this.btOk = new Button();
-            this.btOk.Location = new Point(277, 70);
+            this.btOk.Location = new Point(277, 80);
             this.btOk.Size = new Size(75, 25);
             this.btOk.Text = "OK";
             this.btOk.Click += new EventHandler(btOk_Click);
 
             this.btCancel = new Button();
-            this.btCancel.Location = new Point(358, 70);
+            this.btCancel.Location = new Point(358, 80);
             this.btCancel.Size = new Size(75, 25);
             this.btCancel.Text = "Отмена";
             this.btCancel.DialogResult = DialogResult.Cancel;
 
             this.AcceptButton = this.btOk;
             this.CancelButton = this.btCancel;
-            this.ClientSize = new Size(445, 107);
+            this.ClientSize = new Size(445, 117);
             this.Controls.Add(label);
             this.Controls.Add(this.tbDir);
             this.Controls.Add(this.btBrowse);
