@@ -67,7 +67,7 @@ namespace SettingPribors
         private int columnGrid;
         private int columnHS;
         private int configCode;
-        private int configState;
+        private int configState = 198; // состояние конфигурации по умолчанию, как в Granit
         private int countAttempt;
         private int countByte;
         private int countCMDforPercent;
