@@ -4,15 +4,6 @@ using System.Drawing;
 
 namespace Ixtario.Controls
 {
-    public enum enumTypeStatus { Exist, Action, Expression, Device, Connect, Processing, Technologists };
-    public enum enumStatusExist { Deny, NotExist, Exist };
-    public enum enumStatusAction { NotActive, ArchActive, RTActive, Active };
-    public enum enumStatusExpression { Correct, Defferent, NotDefined };
-    public enum enumStatusDevice { NotDevice, Working, NotWorking };
-    public enum enumStatusConnect { NotConnect, Connect, LostConnect };
-    public enum enumStatusProcessing { NotProcessing, Processing, Damage };
-    public enum enumStatusTechnologists { NotIncludes, Included };
-
     /// <summary> Имитация мнемосимвола </summary>
     public partial class Pict : UserControl
     {

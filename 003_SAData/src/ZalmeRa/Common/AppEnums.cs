@@ -8,7 +8,13 @@ namespace Ixtario
         None = 0,   //Ничего, и без этих значений ничего не работает 
         Add = 1,    //Добавить новую запись, пока не записанную в базу
         Edit = 2,   //Изменить значение у записи этого объекта
-        Del = 3     //Удалить эту запись из базы
+        Del = 3,    //Удалить эту запись из базы
+        // имена редакторов расписания (IntEditor, TableShed)
+        Nothing = None,
+        New = Add,
+        Modify = Edit,
+        Delete = Del,
+        Old = 4     //Запись, прочитанная из базы и не изменённая
      };
     public enum enumDataType
     {
@@ -53,7 +59,10 @@ namespace Ixtario
     public enum enumLogicSheduler
     {
         AllDeny = 0,
-        AllAllow = 1
+        AllAllow = 1,
+        // имена IntEditor
+        Forbidden = AllDeny,
+        Allowed = AllAllow
     }
 	public enum enumTypeDay
 	{
@@ -67,49 +76,111 @@ namespace Ixtario
 		Friday = 8,
 		Saturday = 9,
 		Sunday = 10,
-		OnDay = 11
+		OnDay = 11,
+		// имена TableShed и BlocIntervals (номер дня = индекс в списке + 1)
+		WorkDay = WorkDays,
+		Weekend = SatSun,
+		Monday = Mondey,
+		Date = OnDay
 	};
 	public enum enumStatusAction
 	{
 		None = 0,
 		Passiv = 1,
 		HalfActiv = 2,
-		Activ = 3
+		Activ = 3,
+		// имена Pict
+		NotActive = None,
+		ArchActive = Passiv,
+		RTActive = HalfActiv,
+		Active = Activ,
+		// имена GuardUnit: снят, частично, под охраной
+		Resolved = Passiv,
+		Reg = HalfActiv,
+		Provided = Activ
 	};
 	public enum enumStatusConnect
 	{
 		None = 0,
 		Normal = 1,
-		Alarm = 2
+		Alarm = 2,
+		// имена Pict
+		NotConnect = None,
+		Connect = Normal,
+		LostConnect = Alarm,
+		// имена GuardUnit и MapsUC
+		Disabled = None,
+		LowQuality = Alarm,
+		OK = Normal,
+		Bad = Alarm
 	};
 	public enum enumStatusDevice
 	{
 		None = 0,
 		Normal = 1,
-		Alarm = 2
+		Alarm = 2,
+		// имена Pict
+		NotDevice = None,
+		Working = Normal,
+		NotWorking = Alarm,
+		// имена GuardUnit и MapsUC
+		Disabled = None,
+		OK = Normal,
+		Bad = Alarm
 	};
 	public enum enumStatusExist
 	{
 		Del = 0,
 		Off = 1,
-		On = 2
+		On = 2,
+		// имена Pict
+		Deny = Del,
+		NotExist = Off,
+		Exist = On,
+		// имена GuardUnit
+		Unknown = Del,
+		NoExisted = Off,
+		Existed = On
 	};
 	public enum enumStatusExpression
 	{
 		Normal = 0,
 		Attention = 1,
-		Alarm = 2
+		Alarm = 2,
+		// имена Pict
+		Correct = Normal,
+		Defferent = Attention,
+		NotDefined = Alarm,
+		// имена GuardUnit и MapsUC
+		None = Normal,
+		Motion = Attention
 	};
 	public enum enumStatusProcessing
 	{
 		Processed = 0,
 		InTreatment = 1,
-		StartProcessing = 2
+		StartProcessing = 2,
+		// имена Pict
+		NotProcessing = Processed,
+		Processing = InTreatment,
+		Damage = StartProcessing,
+		// имена GuardUnit, MapsUC (рамка: Received_ красная, ToResponse жёлтая) и PanelPict (Аварийное красная, Внимание жёлтая)
+		None = Processed,
+		W_New = StartProcessing,
+		Received_ = StartProcessing,
+		ToResponse = InTreatment,
+		Неопределено = Processed,
+		Аварийное = StartProcessing,
+		Внимание = InTreatment
 	};
 	public enum enumStatusTechnologists
 	{
 		None = 0,
-		OnTesting = 1
+		OnTesting = 1,
+		// имена Pict и GuardUnit
+		NotIncludes = None,
+		Included = OnTesting,
+		One = OnTesting
 	};
 	public enum enumTypeStatus
 	{

@@ -9,7 +9,13 @@ namespace Ixtario.Controls
         InProcessing = 0x02,
         InAlarm = 0x04,
         InBadOrder = 0x08,
-        WhenConnectionIsBroken = 0x10
+        WhenConnectionIsBroken = 0x10,
+        // имена GuardUnit
+        Normal = None,
+        Processing = InProcessing,
+        Expression = InAlarm,
+        Device = InBadOrder,
+        Connect = WhenConnectionIsBroken
 
     }
 }

@@ -5,6 +5,7 @@ namespace Ixtario.Controls
     /// </summary>
     public enum TypeLayer
     {
+        Null = 0x0000,
         MailMap = 0x0002,
         MailSat = 0x0004,
         YandexMap = 0x0006,
