@@ -675,7 +675,7 @@ namespace Ixtario.Controls
         {
             if (this.CountVisibleInt() < maxCountInt)
             {
-                LInt.Add(new TimeInterval(newInt.BeginTime, newInt.EndTime));
+                LInt.Add(new TimeInterval(newInt.BeginTime, newInt.EndTime, newInt.EditMode));
                 this.Invalidate();
             }
         }

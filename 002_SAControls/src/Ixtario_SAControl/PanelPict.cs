@@ -23,7 +23,7 @@ namespace Ixtario.Controls
         
         private float kWH = 0.65f;
 
-        private List<GuardUnit> lGU;
+        private List<GuardUnit> lGU = new List<GuardUnit>(); // до InitializeComponent: под Mono Resize приходит из него
         private List<GuardUnit> blinkGU;
         bool UpdPic = false;
         private int distance;
