@@ -75,6 +75,133 @@ namespace SettingPribors.Tests
             }
         }
 
+        [Fact]
+        public void BoundEditorSetsAThresholdDraggedOnTheScaleWithItsMessage()
+        {
+            BoundEditor be = new BoundEditor();
+            using (Form f = Host(be, 600, 200))
+            {
+                be.Minimum = 0;
+                be.Maximum = 100;
+                be.AddTemp(new TempEvent(5, "Перегрев", Color.Red));
+                be.AddTemp(new TempScript(9, "Включить вентиляцию"));
+                be.AddBound(new Bound { Value = 50 });
+                be.EditMode = true;
+                be.Refresh();
+
+                // шкала от 26 до Width-26: порог 50 тянем на 70
+                float pixl = (be.Width - 52) / 100f;
+                int y = be.Controls["SendUp"].Height + 10;
+                Mouse(be, "OnMouseDown", 26 + (int)(50 * pixl), y);
+                Mouse(be, "OnMouseMove", 26 + (int)Math.Ceiling(70 * pixl), y);
+                Mouse(be, "OnMouseUp", 26 + (int)Math.Ceiling(70 * pixl), y);
+                be.Refresh();
+                Assert.Equal(70m, be.ListBounds[0].Value);
+
+                // выбранному порогу - сообщение при переходе вверх и действие при переходе вниз
+                ComboBox up = (ComboBox)be.Controls["SendUp"], actDown = (ComboBox)be.Controls["ActDown"];
+                Assert.True(up.Visible);
+                up.SelectedIndex = up.Items.IndexOf(up.Items.Cast<object>().First(o => o.ToString() == "Перегрев"));
+                actDown.SelectedIndex = actDown.Items.IndexOf(actDown.Items.Cast<object>().First(o => o.ToString() == "Включить вентиляцию"));
+                Assert.Equal(5, be.ListBounds[0].SendMessageUp);
+                Assert.Equal(9, be.ListBounds[0].ActionDown);
+                Assert.Equal(0, be.ListBounds[0].SendMessageDown);
+            }
+        }
+
+        [Fact]
+        public void PanelPictShowsTheStatusOfAGuardUnit()
+        {
+            PanelPict pp = new PanelPict();
+            using (Form f = Host(pp, 200, 160))
+            {
+                bool inProcessing = false;
+                pp.MaxCountGU = 10;
+                pp.ChangedProsessing += (s, p) => inProcessing = p;
+                // объект под охраной (164 - Object.Condition_Enum.On), устройство и связь в норме
+                GuardUnit gu = new GuardUnit(new GuardedObject(12, 3, "Склад", 0, 2, 164, 0, 1, 1, 0, false, "Склад №3", 0));
+                pp.ListGU.Add(gu);
+                Assert.Same(gu, pp.ListGU[12]);
+
+                int x = pp.Width / 2, y = pp.Height / 10;
+                using (Bitmap b = Picture(pp))
+                    Assert.Equal(Color.FromArgb(255, 255, 255, 160).ToArgb(), b.GetPixel(x, y).ToArgb());
+
+                gu.StExpression = enumStatusExpression.Alarm;
+                using (Bitmap b = Picture(pp))
+                    Assert.Equal(Color.Tomato.ToArgb(), b.GetPixel(x, y).ToArgb());
+
+                gu.StProcessing = enumStatusProcessing.Аварийное;
+                Assert.True(inProcessing);
+                gu.StProcessing = enumStatusProcessing.Неопределено;
+                Assert.False(inProcessing);
+
+                pp.ListGU.Remove(gu);
+                Assert.Equal(0, pp.ListGU.Count);
+            }
+        }
+
+        [Fact]
+        public void MapsUCCentresTheMapAndPlacesAUnit()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "maps" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "map"));
+            using (Stubs.TileServer tiles = new Stubs.TileServer())
+            {
+                Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
+                MapsUC mu = new MapsUC();
+                try
+                {
+                    using (Form f = Host(mu, 512, 400))
+                    {
+                        mu.PathCache = Path.Combine(root, "map");
+                        PointF kremlin = new PointF(37.6173f, 55.7520f);
+                        mu.SetCentr(kremlin, 15);
+                        for (int i = 0; i < 200 && (tiles.Served < 6 || Directory.GetDirectories(root).Length < 2); i++)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(25);
+                        }
+                        Application.DoEvents();
+
+                        GuardUnit gu = new GuardUnit(new GuardedObject(4, 4, "Кремль", 0, 2, 164, 0, 1, 1, 0, false, "", 0));
+                        gu.GeographCoordinat = kremlin;
+                        mu.ListGU.Add(gu);
+                        using (Bitmap b = Picture(mu))
+                        {
+                            Assert.Equal(Stubs.TileServer.Background.ToArgb(), b.GetPixel(40, 40).ToArgb());
+                            Point c = Centre(gu.OutRectangle);
+                            Assert.InRange(c.X, 255, 257);
+                            Assert.InRange(c.Y, 199, 201);
+                        }
+
+                        // в режиме правки объект перетаскивается мышью на новое место
+                        mu.EditMode = true;
+                        Mouse(mu, "OnMouseDown", 256, 200);
+                        Mouse(mu, "OnMouseMove", 306, 230);
+                        Mouse(mu, "OnMouseUp", 306, 230);
+                        Assert.True(gu.GeographCoordinat.X > kremlin.X && gu.GeographCoordinat.Y < kremlin.Y);
+                        using (Bitmap b = Picture(mu))
+                        {
+                            Point c = Centre(gu.OutRectangle);
+                            Assert.InRange(c.X, 305, 307);
+                            Assert.InRange(c.Y, 229, 231);
+                        }
+                    }
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("http_proxy", null);
+                    Directory.Delete(root, true);
+                }
+            }
+        }
+
+        static Point Centre(Rectangle r)
+        {
+            return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
         static IntEditor FindEditor(Control c)
         {
             foreach (Control x in c.Controls)

@@ -44,6 +44,7 @@ namespace Ixtario.Controls
         /// </summary>
         public void IniWriteValue(string section, string key, string value)
         {
+            if (path == null) return;
             List<string> lines = new List<string>();
             if (File.Exists(path)) lines.AddRange(File.ReadAllLines(path, Encoding.Default));
             string current = null;
