@@ -9,7 +9,7 @@ using VIBlend.Utilities;
 
 using Ixtario.DataBase;
 using Ixtario.MetaData;
-using Ixtario.MetaData.Metadata;
+using static Ixtario.MetaData.Metadata;
 
 namespace Ixtario.Controls
 {

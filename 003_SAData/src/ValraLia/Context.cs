@@ -183,7 +183,13 @@ namespace Ixtario.MetaData
         {
             Create = 1,
             Update = 2,
-            Delete = 3
+            Delete = 3,
+            // имена DBEditor
+            Insert = Create,
+            // имена DBExplorer: новый экземпляр, изменение (и связи), удаление
+            ENTIRETY = Create,
+            CONNECTION = Update,
+            DELETION = Delete
         }
     }
 }

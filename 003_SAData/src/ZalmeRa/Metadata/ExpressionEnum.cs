@@ -16,6 +16,10 @@ namespace Ixtario.MetaData
 		TSQL_Function_check = 30,
 		TSQL_Function_init = 31,
 		TSQL_Function_system = 32,
-		CSharp_ClassDefinition = 40
+		CSharp_ClassDefinition = 40,
+		// имена DBEditor: запрос списка значений реквизита, ограничение реквизита (IDMember > 0) и формы (IDMember = 0)
+		Query = SQL_select,
+		MemberConstraint = SQL_restriction,
+		FormConstraint = SQL_restriction
 	}
 }
