@@ -9,6 +9,9 @@ using System.Windows.Forms;
 using Ixtario;
 using Ixtario.Controls;
 using Ixtario.Monitoring;
+using Ixtario.DataBase;
+using Ixtario.MetaData;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SettingPribors.Tests
@@ -200,6 +203,86 @@ namespace SettingPribors.Tests
         static Point Centre(Rectangle r)
         {
             return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+        }
+
+        // Test double: the rows live in SQL Server, which can't be had here: an SQLite file (through AccessDatabase and the
+        // OleDb stand-in) holds them, and the server's table function [GetClassChildren&](id) is read from a table.
+        class SqlServerOverSqlite : SqlServerDatabase
+        {
+            public readonly AccessDatabase Db;
+            public SqlServerOverSqlite(string file) : base("Data Source=127.0.0.1,1;Connect Timeout=1")
+            {
+                Db = new AccessDatabase("Data Source=" + file);
+            }
+            public override DataTable SelectTableQuery(string sql)
+            {
+                return Db.SelectTableQuery(Regex.Replace(sql, @"\[GetClassChildren&\]\((\d+)\)", "ClassChildren where Root=$1"));
+            }
+            public override string SelectStringValue(string sql) { return Db.SelectStringValue(sql); }
+        }
+
+        static void Run(AccessDatabase db, string batch)
+        {
+            foreach (string sql in batch.Split(';'))
+                if (sql.Trim().Length > 0) db.ExecuteUpdateCommand(sql);
+        }
+
+        [Fact]
+        public void DBExplorerBuildsItsTreesFromTheMetadata()
+        {
+            string file = OleDbDatabaseTests.MakeDatabase("Metadata");
+            AccessDatabase ldb = new AccessDatabase("Data Source=" + file);
+            Run(ldb, @"
+insert into mTable values (1, 'Object', ''); insert into mTable values (2, 'Line', '');
+insert into mField values (1, 1, 0, 0, 0, 'ID', ''); insert into mField values (2, 1, 0, 0, 1, 'IDClass', '');
+insert into mField values (3, 1, 0, 0, 1, 'Caption', ''); insert into mField values (4, 2, 0, 0, 0, 'ID', '');
+insert into mField values (5, 2, 0, 0, 1, 'IDObject', '');
+insert into mClass values (1, 0, 1, 1, 0, 'Entity', 'Объекты', '', 0, '2,3', '0', '', 1);
+insert into mClass values (2, 1, 2, 1, 2, 'Object', 'Охраняемый объект', '', 1, '', '1', '', 0);
+insert into mClass values (3, 1, 3, 2, 2, 'Line', 'Шлейф', '', 1, '', '1', '', 0);
+insert into mMember values (1, 1, 0, 1, 0, 'ID', 'Код', '', 1, 1, 0, 0, 0, 0, 0, 0, '', '');
+insert into mMember values (2, 1, 0, 2, 0, 'IDClass', 'Класс', '', 1, 2, 0, 1, 0, 0, 0, 0, '', '');
+insert into mMember values (3, 1, 0, 3, 0, 'Caption', 'Наименование', '', 1, 3, 0, 2, 0, 0, 0, 0, '', '');
+insert into mMember values (4, 3, 0, 5, 0, 'IDObject', 'Объект', '', 2, 0, 1, 3, 0, 0, 2, 1, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition, ReferClass) values (4, 3, 0, 2, 0, '', '', 2)");
+            Metadata.mdb = ldb;
+
+            string server = Path.Combine(Path.GetDirectoryName(file), "Lavina.sar");
+            File.WriteAllBytes(server, new byte[0]);
+            SqlServerOverSqlite sdb = new SqlServerOverSqlite(server);
+            Run(sdb.Db, @"
+create table [Object] (ID integer, IDClass integer, Caption text); create table mClass (IDClass integer, ParentList text);
+create table ClassChildren (Root integer, IDClass integer);
+insert into [Object] values (12, 2, 'Склад №3'); insert into [Object] values (13, 2, 'Офис');
+insert into mClass values (2, '1'); insert into ClassChildren values (2, 2)");
+
+            var ex = new Ixtario.Controls.DBExplorer.DBExplorer();
+            using (Form f = Host(ex, 300, 300))
+            {
+                Context selected = null;
+                ex.InstanceSelectedEvent += c => selected = c;
+                ex.SetControl(sdb, ldb);
+
+                TreeView classes = Field<TreeView>(ex, "\u0421TV"), instances = Field<TreeView>(ex, "ITV");
+                Assert.Single(classes.Nodes);
+                Assert.Equal("Объекты", classes.Nodes[0].Text);
+                Assert.Equal(new[] { "Охраняемый объект", "Шлейф" }, classes.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(Color.Blue, classes.Nodes[0].Nodes[0].ForeColor);
+
+                // выбор класса строит дерево его экземпляров с их связями и сообщает о выбранном классе
+                Mouse(Field<Control>(ex, "TreeBox"), "OnMouseDown", 5, 5);    // дерево классов - в выпадающем списке
+                Application.DoEvents();
+                classes.SelectedNode = classes.Nodes[0].Nodes[0];
+                Assert.Equal(2, selected.AbsClsID);
+                Assert.Equal(new[] { "Склад №3", "Офис" }, instances.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal("Шлейф", instances.Nodes[0].Nodes.Cast<TreeNode>().Single().Text);
+                Assert.Equal(12, ((Context)instances.Nodes[0].Tag).InsID);
+            }
+        }
+
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
         }
 
         static IntEditor FindEditor(Control c)

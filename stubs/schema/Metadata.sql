@@ -3,7 +3,7 @@
 -- Integrity.sql: Long = INTEGER, Text/Memo = TEXT, autonumber = INTEGER PRIMARY KEY AUTOINCREMENT.
 CREATE TABLE mClass (IDClass INTEGER PRIMARY KEY, IDParent INTEGER, IDEntity INTEGER, IDTable INTEGER,
   ClassType INTEGER, ClassName TEXT, ClassCaption TEXT, ClassDescription TEXT, ClassLevel INTEGER,
-  ChildrenList TEXT, ParentList TEXT, ClassPath TEXT);
+  ChildrenList TEXT, ParentList TEXT, ClassPath TEXT, IsRoot INTEGER);
 CREATE TABLE mMember (IDMember INTEGER PRIMARY KEY, IDClass INTEGER, IDDomain INTEGER, IDField INTEGER,
   IsVirtual INTEGER, MemberName TEXT, MemberCaption TEXT, MemberDescription TEXT, MemberType INTEGER,
   MemberRole INTEGER, MemberLevel INTEGER, MemberIndex INTEGER, IsHidden INTEGER, UpdateTime INTEGER,
