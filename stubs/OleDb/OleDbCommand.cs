@@ -4,7 +4,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Globalization;
 using System.Text;
 using Mono.Data.Sqlite;
 
@@ -14,16 +13,6 @@ namespace System.Data.OleDb
     {
         private OleDbConnection connection;
         private readonly OleDbParameterCollection parameters = new OleDbParameterCollection();
-
-        public OleDbCommand()
-        {
-            CommandText = "";
-        }
-
-        public OleDbCommand(string cmdText)
-        {
-            CommandText = cmdText;
-        }
 
         public OleDbCommand(string cmdText, OleDbConnection connection)
         {
@@ -36,12 +25,6 @@ namespace System.Data.OleDb
         public override CommandType CommandType { get; set; }
         public override bool DesignTimeVisible { get; set; }
         public override UpdateRowSource UpdatedRowSource { get; set; }
-
-        public new OleDbConnection Connection
-        {
-            get { return connection; }
-            set { connection = value; }
-        }
 
         protected override DbConnection DbConnection
         {
@@ -141,10 +124,9 @@ namespace System.Data.OleDb
                 else if (c == '@')
                 {
                     int j = i + 1;
-                    while (j < n && (sql[j] == '@' || char.IsLetterOrDigit(sql[j]) || sql[j] == '_'))
+                    while (j < n && (char.IsLetterOrDigit(sql[j]) || sql[j] == '_'))
                         j++;
-                    string name = sql.Substring(i, j - i);
-                    sb.Append(string.Equals(name, "@@IDENTITY", StringComparison.OrdinalIgnoreCase) ? "last_insert_rowid()" : "?");
+                    sb.Append('?');
                     i = j;
                 }
                 else if (char.IsLetter(c) || c == '_')
@@ -162,12 +144,10 @@ namespace System.Data.OleDb
                         sb.Append(Reserved(lower) ? "[" + word + "]" : word);
                         i = j;
                     }
-                    else if (lower == "now" || (lower == "date" && call))
+                    else if (lower == "now")
                     {
-                        sb.Append(lower == "now" ? "datetime('now','localtime')" : "date('now','localtime')");
+                        sb.Append("datetime('now','localtime')");
                         i = j;
-                        if (call && SkipSpaces(sql, k + 1) < n && sql[SkipSpaces(sql, k + 1)] == ')')
-                            i = SkipSpaces(sql, k + 1) + 1;
                     }
                     else if (lower == "true" || lower == "false")
                     {
