@@ -43,7 +43,7 @@ namespace VIBlend.WinForms.Utilities
             VIBlend.WinForms.Controls.ListItem li = item as VIBlend.WinForms.Controls.ListItem;
             int x = e.Bounds.X + 2;
             int imageIndex = li != null ? li.ImageIndex : -1;
-            if (imageIndex < 0 && li == null) imageIndex = e.Index;
+            if (imageIndex < 0) imageIndex = e.Index;
             if (images != null && imageIndex >= 0 && imageIndex < images.Images.Count)
             {
                 Image img = images.Images[imageIndex];
@@ -55,6 +55,42 @@ namespace VIBlend.WinForms.Utilities
                 : ((e.State & System.Windows.Forms.DrawItemState.Selected) != 0 ? SystemColors.HighlightText : e.ForeColor);
             System.Windows.Forms.TextRenderer.DrawText(e.Graphics, text, font, new Rectangle(x, e.Bounds.Y, e.Bounds.Right - x, e.Bounds.Height), color,
                 System.Windows.Forms.TextFormatFlags.VerticalCenter | System.Windows.Forms.TextFormatFlags.Left);
+        }
+    }
+}
+
+namespace VIBlend.Utilities
+{
+    /// <summary>How a grid cell is filled, normally and when selected.</summary>
+    public class GridCellStyle
+    {
+        public FillStyle FillStyle { get; set; }
+        public FillStyle FillStyleSelected { get; set; }
+        public Color TextColor { get; set; }
+        public Color TextColorSelected { get; set; }
+    }
+
+    /// <summary>The default look of the grid for a theme: a new style each time.</summary>
+    public class GridTheme
+    {
+        private readonly GridCellStyle gridCellStyle;
+
+        private GridTheme(GridCellStyle style)
+        {
+            gridCellStyle = style;
+        }
+
+        public GridCellStyle GridCellStyle
+        {
+            get { return gridCellStyle; }
+        }
+
+        public static GridTheme GetDefaultTheme(VIBLEND_THEME theme)
+        {
+            GridCellStyle style = new GridCellStyle();
+            style.FillStyle = new FillStyleSolid(Color.White);
+            style.FillStyleSelected = new FillStyleSolid(Color.FromArgb(190, 215, 245));
+            return new GridTheme(style);
         }
     }
 }
