@@ -238,8 +238,8 @@ insert into mField values (1, 1, 0, 0, 0, 'ID', ''); insert into mField values (
 insert into mField values (3, 1, 0, 0, 1, 'Caption', ''); insert into mField values (4, 2, 0, 0, 0, 'ID', '');
 insert into mField values (5, 2, 0, 0, 1, 'IDObject', '');
 insert into mClass values (1, 0, 1, 1, 0, 'Entity', 'Объекты', '', 0, '2,3', '0', '', 1);
-insert into mClass values (2, 1, 2, 1, 2, 'Object', 'Охраняемый объект', '', 1, '', '1', '', 0);
-insert into mClass values (3, 1, 3, 2, 2, 'Line', 'Шлейф', '', 1, '', '1', '', 0);
+insert into mClass values (2, 1, 2, 1, 2, 'Object', 'Охраняемый объект', '', 1, '0', '1', '', 0);
+insert into mClass values (3, 1, 3, 2, 2, 'Line', 'Шлейф', '', 1, '0', '1', '', 0);
 insert into mMember values (1, 1, 0, 1, 0, 'ID', 'Код', '', 1, 1, 0, 0, 0, 0, 0, 0, '', '');
 insert into mMember values (2, 1, 0, 2, 0, 'IDClass', 'Класс', '', 1, 2, 0, 1, 0, 0, 0, 0, '', '');
 insert into mMember values (3, 1, 0, 3, 0, 'Caption', 'Наименование', '', 1, 3, 0, 2, 0, 0, 0, 0, '', '');
@@ -277,6 +277,53 @@ insert into mClass values (2, '1'); insert into ClassChildren values (2, 2)");
                 Assert.Equal(new[] { "Склад №3", "Офис" }, instances.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal("Шлейф", instances.Nodes[0].Nodes.Cast<TreeNode>().Single().Text);
                 Assert.Equal(12, ((Context)instances.Nodes[0].Tag).InsID);
+            }
+        }
+
+        [Fact]
+        public void DBEditorBuildsTheFieldsOfARecordFromTheMetadata()
+        {
+            string file = OleDbDatabaseTests.MakeDatabase("Metadata");
+            AccessDatabase ldb = new AccessDatabase("Data Source=" + file);
+            Run(ldb, @"
+insert into mTable values (701, 'Object', 'Объекты');
+insert into mField values (711, 701, 0, 0, 0, 'ID', ''); insert into mField values (712, 701, 0, 0, 1, 'IDClass', '');
+insert into mField values (713, 701, 0, 0, 1, 'Caption', ''); insert into mField values (714, 701, 0, 0, 1, 'Address', '');
+insert into mClass values (701, 0, 701, 701, 0, 'Entity', 'Объекты', '', 0, '702', '0', '', 1);
+insert into mClass values (702, 701, 702, 701, 2, 'Object', 'Охраняемый объект', '', 1, '0', '701', '', 0);
+insert into mMember values (721, 701, 0, 711, 0, 'ID', 'Код', 'Код', 1, 1, 0, 0, 0, 0, 0, 0, '', '');
+insert into mMember values (722, 701, 0, 712, 0, 'IDClass', 'Класс', 'Класс', 1, 2, 0, 1, 0, 0, 0, 0, '', '');
+insert into mMember values (723, 701, 0, 713, 0, 'Caption', 'Наименование', 'Наименование', 1, 3, 0, 2, 0, 0, 0, 0, '', '');
+insert into mMember values (724, 702, 0, 714, 0, 'Address', 'Адрес', 'Адрес объекта', 1, 0, 1, 3, 0, 0, 0, 0, '', '');
+insert into mMember values (725, 702, 0, 0, 0, 'Arm', 'Взять под охрану', 'Взять под охрану', 5, 0, 1, 4, 0, 0, 0, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (721, 701, 0, 1, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (722, 701, 0, 1, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (723, 701, 0, 2, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (724, 702, 0, 2, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (725, 702, 0, 2, 0, '', '')");
+            Metadata.mdb = ldb;
+
+            string server = Path.Combine(Path.GetDirectoryName(file), "Lavina.sar");
+            File.WriteAllBytes(server, new byte[0]);
+            SqlServerOverSqlite sdb = new SqlServerOverSqlite(server);
+            // представление q<Класс>: значения реквизитов, затем их текст
+            Run(sdb.Db, @"
+create table qObject (ID integer, IDClass integer, Caption text, Address text, ID_ text, IDClass_ text, Caption_ text, Address_ text);
+insert into qObject values (12, 702, 'Склад №3', 'ул. Заводская, 5', '12', 'Охраняемый объект', 'Склад №3', 'ул. Заводская, 5')");
+
+            DBEditor ed = new DBEditor();
+            using (Form f = Host(ed, 500, 400))
+            {
+                ed.SetControl(sdb, ldb, new Context { AbsClsID = 702, InsID = 12 });
+
+                ListView fields = Field<ListView>(ed, "LVP");
+                Assert.Equal(new[] { "ID", "IDClass", "Caption", "Address" }, fields.Items.Cast<ListViewItem>().Select(i => i.Name));
+                Assert.Equal("Адрес объекта", fields.Items["Address"].Text);
+                Assert.Equal("ул. Заводская, 5", fields.Items["Address"].SubItems[1].Text);
+                Assert.Equal(Color.Gray, fields.Items["IDClass"].ForeColor);
+                Assert.Equal("Охраняемый объект:  Склад №3", Field<Label>(ed, "Caption").Text);
+                Assert.Equal(702, ed.InstanceContext[0].InsClsID);
+                Assert.Contains(Field<ToolStrip>(ed, "ts").Items.Cast<ToolStripItem>(), i => i.Text == "Взять под охрану");   // метод класса
             }
         }
 
