@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using System.Drawing;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -16,6 +17,7 @@ using Xunit;
 
 namespace SettingPribors.Tests
 {
+    [Collection("Metadata.mdb")]        // Metadata.mdb is one for the process
     public class ControlsTests
     {
         // события мыши так, как их передаёт окно
@@ -152,6 +154,8 @@ namespace SettingPribors.Tests
             using (Stubs.TileServer tiles = new Stubs.TileServer())
             {
                 Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
+                IWebProxy proxy = WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();   // http_proxy read anew, if a test has already used the web
                 MapsUC mu = new MapsUC();
                 try
                 {
@@ -195,6 +199,7 @@ namespace SettingPribors.Tests
                 finally
                 {
                     Environment.SetEnvironmentVariable("http_proxy", null);
+                    WebRequest.DefaultWebProxy = proxy;
                     Directory.Delete(root, true);
                 }
             }
@@ -233,18 +238,20 @@ namespace SettingPribors.Tests
             string file = OleDbDatabaseTests.MakeDatabase("Metadata");
             AccessDatabase ldb = new AccessDatabase("Data Source=" + file);
             Run(ldb, @"
-insert into mTable values (1, 'Object', ''); insert into mTable values (2, 'Line', '');
-insert into mField values (1, 1, 0, 0, 0, 'ID', ''); insert into mField values (2, 1, 0, 0, 1, 'IDClass', '');
-insert into mField values (3, 1, 0, 0, 1, 'Caption', ''); insert into mField values (4, 2, 0, 0, 0, 'ID', '');
-insert into mField values (5, 2, 0, 0, 1, 'IDObject', '');
-insert into mClass values (1, 0, 1, 1, 0, 'Entity', 'Объекты', '', 0, '2,3', '0', '', 1);
-insert into mClass values (2, 1, 2, 1, 2, 'Object', 'Охраняемый объект', '', 1, '0', '1', '', 0);
-insert into mClass values (3, 1, 3, 2, 2, 'Line', 'Шлейф', '', 1, '0', '1', '', 0);
-insert into mMember values (1, 1, 0, 1, 0, 'ID', 'Код', '', 1, 1, 0, 0, 0, 0, 0, 0, '', '');
-insert into mMember values (2, 1, 0, 2, 0, 'IDClass', 'Класс', '', 1, 2, 0, 1, 0, 0, 0, 0, '', '');
-insert into mMember values (3, 1, 0, 3, 0, 'Caption', 'Наименование', '', 1, 3, 0, 2, 0, 0, 0, 0, '', '');
-insert into mMember values (4, 3, 0, 5, 0, 'IDObject', 'Объект', '', 2, 0, 1, 3, 0, 0, 2, 1, '', '');
-insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition, ReferClass) values (4, 3, 0, 2, 0, '', '', 2)");
+insert into mTable values (831, 'Object', ''); insert into mTable values (832, 'Line', '');
+insert into mField values (821, 831, 0, 0, 0, 'ID', ''); insert into mField values (822, 831, 0, 0, 1, 'IDClass', '');
+insert into mField values (823, 831, 0, 0, 1, 'Caption', ''); insert into mField values (824, 832, 0, 0, 0, 'ID', '');
+insert into mField values (825, 832, 0, 0, 1, 'IDObject', '');
+insert into mClass values (801, 0, 801, 831, 0, 'Entity', 'Объекты', '', 0, '802,803', '0', '', 1);
+insert into mClass values (802, 801, 802, 831, 2, 'Object', 'Охраняемый объект', '', 1, '0', '801', '', 0);
+insert into mClass values (803, 801, 803, 832, 2, 'Line', 'Шлейф', '', 1, '0', '801', '', 0);
+insert into mMember values (811, 801, 0, 821, 0, 'ID', 'Код', '', 1, 1, 0, 0, 0, 0, 0, 0, '', '');
+insert into mMember values (812, 801, 0, 822, 0, 'IDClass', 'Класс', '', 1, 2, 0, 1, 0, 0, 0, 0, '', '');
+insert into mMember values (813, 801, 0, 823, 0, 'Caption', 'Наименование', '', 1, 3, 0, 2, 0, 0, 0, 0, '', '');
+insert into mMember values (814, 803, 0, 825, 0, 'IDObject', 'Объект', '', 2, 0, 1, 3, 0, 0, 802, 1, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition, ReferClass) values (814, 803, 0, 2, 0, '', '', 802);
+insert into mMember values (815, 801, 0, 0, 0, 'Arm', 'Взять под охрану', '', 5, 0, 1, 4, 0, 0, 0, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition, ReferClass) values (815, 801, 0, 2, 0, '', '', 0)");
             Metadata.mdb = ldb;
 
             string server = Path.Combine(Path.GetDirectoryName(file), "Lavina.sar");
@@ -253,8 +260,8 @@ insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [D
             Run(sdb.Db, @"
 create table [Object] (ID integer, IDClass integer, Caption text); create table mClass (IDClass integer, ParentList text);
 create table ClassChildren (Root integer, IDClass integer);
-insert into [Object] values (12, 2, 'Склад №3'); insert into [Object] values (13, 2, 'Офис');
-insert into mClass values (2, '1'); insert into ClassChildren values (2, 2)");
+insert into [Object] values (12, 802, 'Склад №3'); insert into [Object] values (13, 802, 'Офис');
+insert into mClass values (802, '801'); insert into ClassChildren values (802, 802)");
 
             var ex = new Ixtario.Controls.DBExplorer.DBExplorer();
             using (Form f = Host(ex, 300, 300))
@@ -273,10 +280,23 @@ insert into mClass values (2, '1'); insert into ClassChildren values (2, 2)");
                 Mouse(Field<Control>(ex, "TreeBox"), "OnMouseDown", 5, 5);    // дерево классов - в выпадающем списке
                 Application.DoEvents();
                 classes.SelectedNode = classes.Nodes[0].Nodes[0];
-                Assert.Equal(2, selected.AbsClsID);
+                Assert.Equal(802, selected.AbsClsID);
                 Assert.Equal(new[] { "Склад №3", "Офис" }, instances.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal("Шлейф", instances.Nodes[0].Nodes.Cast<TreeNode>().Single().Text);
                 Assert.Equal(12, ((Context)instances.Nodes[0].Tag).InsID);
+
+                // правый щелчок по экземпляру: меню методов его класса, выбор пункта передаётся программе
+                Context menu = null;
+                ex.ContextMenuClickEvent += c => menu = c;
+                typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(instances,
+                    new object[] { new TreeNodeMouseClickEventArgs(instances.Nodes[1], MouseButtons.Right, 1, 10, 10) });
+                Assert.Equal(13, selected.InsID);
+                ContextMenuStrip cm = Field<ContextMenuStrip>(ex, "ConMenu");
+                Assert.Equal("Взять под охрану", cm.Items.Cast<ToolStripItem>().Single().Text);
+                typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cm,
+                    new object[] { new ToolStripItemClickedEventArgs(cm.Items[0]) });   // щелчок по пункту
+                cm.Close();
+                Assert.Equal(13, menu.InsID);
             }
         }
 

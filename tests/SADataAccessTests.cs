@@ -7,6 +7,7 @@ using Xunit;
 
 namespace SettingPribors.Tests
 {
+    [Collection("Metadata.mdb")]
     public class SADataAccessTests
     {
         [Fact]

@@ -97,6 +97,7 @@ namespace Ixtario.Controls.DBExplorer
             // 
             this.ConMenu.Name = "ConMenu";
             this.ConMenu.Size = new System.Drawing.Size(61, 4);
+            this.ConMenu.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.ConMenu_ItemClicked);
             // 
             // DBExplorer
             // 
