@@ -17,7 +17,6 @@ using Xunit;
 
 namespace SettingPribors.Tests
 {
-    [Collection("Metadata.mdb")]        // Metadata.mdb is one for the process
     public class ControlsTests
     {
         // события мыши так, как их передаёт окно
@@ -164,12 +163,11 @@ namespace SettingPribors.Tests
                         mu.PathCache = Path.Combine(root, "map");
                         PointF kremlin = new PointF(37.6173f, 55.7520f);
                         mu.SetCentr(kremlin, 15);
-                        for (int i = 0; i < 200 && (tiles.Served < 6 || Directory.GetDirectories(root).Length < 2); i++)
+                        for (int i = 0; i < 400 && !Tiled(mu); i++)     // тайлы пришли через http_proxy и легли в кэш
                         {
                             Application.DoEvents();
                             Thread.Sleep(25);
                         }
-                        Application.DoEvents();
 
                         GuardUnit gu = new GuardUnit(new GuardedObject(4, 4, "Кремль", 0, 2, 164, 0, 1, 1, 0, false, "", 0));
                         gu.GeographCoordinat = kremlin;
@@ -203,6 +201,55 @@ namespace SettingPribors.Tests
                     Directory.Delete(root, true);
                 }
             }
+        }
+
+        [Fact]
+        public void MapsKeepsItsPlaceZoomAndMapTypeInGlgMapIni()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "maps" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(root, "map");
+            Directory.CreateDirectory(dir);
+            using (Stubs.TileServer tiles = new Stubs.TileServer())
+            {
+                Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
+                IWebProxy proxy = WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();
+                try
+                {
+                    PointF tver = new PointF(35.9006f, 56.8587f);
+                    Maps first = new Maps();
+                    using (Form f = Host(first, 400, 300))
+                    {
+                        first.PathCache = dir;
+                        first.MapType = TypeMap.OpenStreetMapnik;
+                        first.SetCentr(tver, 12);
+                    }                                                   // окно закрыто: место записано в GlgMap.ini
+
+                    Maps second = new Maps();
+                    using (Form f = Host(second, 400, 300))
+                    {
+                        second.PathCache = dir;
+                        Assert.Equal(12, second.Zoom);
+                        Assert.Equal(TypeMap.OpenStreetMapnik, second.MapType);
+                        LatLong centre = second.GetGeographicCoordinats(new Point(200, 150), 12);
+                        Assert.InRange(centre.Longitude, 35.89, 35.91);
+                        Assert.InRange(centre.Latitude, 56.85, 56.87);
+                    }
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("http_proxy", null);
+                    WebRequest.DefaultWebProxy = proxy;
+                    Directory.Delete(root, true);
+                }
+            }
+        }
+
+        static bool Tiled(Control map)
+        {
+            using (Bitmap b = Picture(map))
+                return b.GetPixel(40, 40).ToArgb() == Stubs.TileServer.Background.ToArgb()
+                    && b.GetPixel(map.Width - 40, map.Height - 40).ToArgb() == Stubs.TileServer.Background.ToArgb();
         }
 
         static Point Centre(Rectangle r)

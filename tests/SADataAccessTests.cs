@@ -7,7 +7,6 @@ using Xunit;
 
 namespace SettingPribors.Tests
 {
-    [Collection("Metadata.mdb")]
     public class SADataAccessTests
     {
         [Fact]
