@@ -145,8 +145,8 @@ namespace SettingPribors.Tests
             }
         }
 
-        [Fact]
-        public void MapsUCCentresTheMapAndPlacesAUnit()
+        // карта в папке кэша под временной папкой; тайлы - от заглушки на 127.0.0.1, названной в http_proxy
+        static void WithTiles(Action<string> test)
         {
             string root = Path.Combine(Path.GetTempPath(), "maps" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "map"));
@@ -155,44 +155,9 @@ namespace SettingPribors.Tests
                 Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
                 IWebProxy proxy = WebRequest.DefaultWebProxy;
                 WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();   // http_proxy read anew, if a test has already used the web
-                MapsUC mu = new MapsUC();
                 try
                 {
-                    using (Form f = Host(mu, 512, 400))
-                    {
-                        mu.PathCache = Path.Combine(root, "map");
-                        PointF kremlin = new PointF(37.6173f, 55.7520f);
-                        mu.SetCentr(kremlin, 15);
-                        for (int i = 0; i < 400 && !Tiled(mu); i++)     // тайлы пришли через http_proxy и легли в кэш
-                        {
-                            Application.DoEvents();
-                            Thread.Sleep(25);
-                        }
-
-                        GuardUnit gu = new GuardUnit(new GuardedObject(4, 4, "Кремль", 0, 2, 164, 0, 1, 1, 0, false, "", 0));
-                        gu.GeographCoordinat = kremlin;
-                        mu.ListGU.Add(gu);
-                        using (Bitmap b = Picture(mu))
-                        {
-                            Assert.Equal(Stubs.TileServer.Background.ToArgb(), b.GetPixel(40, 40).ToArgb());
-                            Point c = Centre(gu.OutRectangle);
-                            Assert.InRange(c.X, 255, 257);
-                            Assert.InRange(c.Y, 199, 201);
-                        }
-
-                        // в режиме правки объект перетаскивается мышью на новое место
-                        mu.EditMode = true;
-                        Mouse(mu, "OnMouseDown", 256, 200);
-                        Mouse(mu, "OnMouseMove", 306, 230);
-                        Mouse(mu, "OnMouseUp", 306, 230);
-                        Assert.True(gu.GeographCoordinat.X > kremlin.X && gu.GeographCoordinat.Y < kremlin.Y);
-                        using (Bitmap b = Picture(mu))
-                        {
-                            Point c = Centre(gu.OutRectangle);
-                            Assert.InRange(c.X, 305, 307);
-                            Assert.InRange(c.Y, 229, 231);
-                        }
-                    }
+                    test(Path.Combine(root, "map"));
                 }
                 finally
                 {
@@ -203,46 +168,113 @@ namespace SettingPribors.Tests
             }
         }
 
+        static readonly PointF kremlin = new PointF(37.6173f, 55.7520f);
+
+        static GuardUnit Unit(int id, PointF at)
+        {
+            GuardUnit gu = new GuardUnit(new GuardedObject(id, id, "Объект", 0, 2, 164, 0, 1, 1, 0, false, "", 0));
+            gu.GeographCoordinat = at;
+            return gu;
+        }
+
+        [Fact]
+        public void MapsUCCentresTheMapAndPlacesAUnit()
+        {
+            WithTiles(dir =>
+            {
+                MapsUC mu = new MapsUC();
+                using (Form f = Host(mu, 512, 400))
+                {
+                    mu.PathCache = dir;
+                    mu.SetCentr(kremlin, 15);
+                    for (int i = 0; i < 400 && !Tiled(mu); i++)     // тайлы пришли через http_proxy и легли в кэш
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(25);
+                    }
+
+                    GuardUnit gu = Unit(4, kremlin);
+                    mu.ListGU.Add(gu);
+                    using (Bitmap b = Picture(mu))
+                    {
+                        Assert.Equal(Stubs.TileServer.Background.ToArgb(), b.GetPixel(40, 40).ToArgb());
+                        Point c = Centre(gu.OutRectangle);
+                        Assert.InRange(c.X, 255, 257);
+                        Assert.InRange(c.Y, 199, 201);
+                    }
+
+                    // в режиме правки объект перетаскивается мышью на новое место
+                    mu.EditMode = true;
+                    Mouse(mu, "OnMouseDown", 256, 200);
+                    Mouse(mu, "OnMouseMove", 306, 230);
+                    Mouse(mu, "OnMouseUp", 306, 230);
+                    Assert.True(gu.GeographCoordinat.X > kremlin.X && gu.GeographCoordinat.Y < kremlin.Y);
+                    using (Bitmap b = Picture(mu))
+                    {
+                        Point c = Centre(gu.OutRectangle);
+                        Assert.InRange(c.X, 305, 307);
+                        Assert.InRange(c.Y, 229, 231);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void MapsUCMovesToAUnitOnlyOnTheAlarmsItIsToldTo()
+        {
+            WithTiles(dir =>
+            {
+                MapsUC mu = new MapsUC();
+                using (Form f = Host(mu, 512, 400))
+                {
+                    mu.PathCache = dir;
+                    mu.SetCentr(kremlin, 15);
+                    mu.MoveOnAlarm = enumMoveOnAlarm.InAlarm;
+                    GuardUnit away = Unit(5, new PointF(kremlin.X + 0.01f, kremlin.Y - 0.005f)), off = Unit(6, new PointF(kremlin.X - 0.01f, kremlin.Y));
+                    mu.ListGU.Add(away);
+                    mu.ListGU.Add(off);
+
+                    away.StDevice = enumStatusDevice.Alarm;             // неисправность: не ведено
+                    Assert.Equal(kremlin.X, mu.GetGeographicCoordinats(new Point(256, 200), 15).Pf.X, 3);
+
+                    off.StExist = enumStatusExist.NoExisted;            // снят с охраны: тревога не принимается
+                    off.StExpression = enumStatusExpression.Alarm;
+                    Assert.Equal(enumStatusExpression.None, off.StExpression);
+                    Assert.Equal(kremlin.X, mu.GetGeographicCoordinats(new Point(256, 200), 15).Pf.X, 3);
+
+                    away.StExpression = enumStatusExpression.Alarm;    // тревога: карта переходит к объекту
+                    LatLong c = mu.GetGeographicCoordinats(new Point(256, 200), 15);
+                    Assert.Equal(away.GeographCoordinat.X, c.Pf.X, 3);
+                    Assert.Equal(away.GeographCoordinat.Y, c.Pf.Y, 3);
+                }
+            });
+        }
+
         [Fact]
         public void MapsKeepsItsPlaceZoomAndMapTypeInGlgMapIni()
         {
-            string root = Path.Combine(Path.GetTempPath(), "maps" + Guid.NewGuid().ToString("N"));
-            string dir = Path.Combine(root, "map");
-            Directory.CreateDirectory(dir);
-            using (Stubs.TileServer tiles = new Stubs.TileServer())
+            WithTiles(dir =>
             {
-                Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
-                IWebProxy proxy = WebRequest.DefaultWebProxy;
-                WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();
-                try
+                PointF tver = new PointF(35.9006f, 56.8587f);
+                Maps first = new Maps();
+                using (Form f = Host(first, 400, 300))
                 {
-                    PointF tver = new PointF(35.9006f, 56.8587f);
-                    Maps first = new Maps();
-                    using (Form f = Host(first, 400, 300))
-                    {
-                        first.PathCache = dir;
-                        first.MapType = TypeMap.OpenStreetMapnik;
-                        first.SetCentr(tver, 12);
-                    }                                                   // окно закрыто: место записано в GlgMap.ini
+                    first.PathCache = dir;
+                    first.MapType = TypeMap.OpenStreetMapnik;
+                    first.SetCentr(tver, 12);
+                }                                                   // окно закрыто: место записано в GlgMap.ini
 
-                    Maps second = new Maps();
-                    using (Form f = Host(second, 400, 300))
-                    {
-                        second.PathCache = dir;
-                        Assert.Equal(12, second.Zoom);
-                        Assert.Equal(TypeMap.OpenStreetMapnik, second.MapType);
-                        LatLong centre = second.GetGeographicCoordinats(new Point(200, 150), 12);
-                        Assert.InRange(centre.Longitude, 35.89, 35.91);
-                        Assert.InRange(centre.Latitude, 56.85, 56.87);
-                    }
-                }
-                finally
+                Maps second = new Maps();
+                using (Form f = Host(second, 400, 300))
                 {
-                    Environment.SetEnvironmentVariable("http_proxy", null);
-                    WebRequest.DefaultWebProxy = proxy;
-                    Directory.Delete(root, true);
+                    second.PathCache = dir;
+                    Assert.Equal(12, second.Zoom);
+                    Assert.Equal(TypeMap.OpenStreetMapnik, second.MapType);
+                    LatLong centre = second.GetGeographicCoordinats(new Point(200, 150), 12);
+                    Assert.InRange(centre.Longitude, 35.89, 35.91);
+                    Assert.InRange(centre.Latitude, 56.85, 56.87);
                 }
-            }
+            });
         }
 
         static bool Tiled(Control map)
