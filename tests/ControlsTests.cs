@@ -145,6 +145,38 @@ namespace SettingPribors.Tests
             }
         }
 
+        [Fact]
+        public void FrmFECutsTheFramedPartOfAPictureForFotoEditor()
+        {
+            Bitmap picture = new Bitmap(400, 400);
+            using (Graphics g = Graphics.FromImage(picture))
+            {
+                g.FillRectangle(Brushes.Red, 0, 0, 200, 400);
+                g.FillRectangle(Brushes.Blue, 200, 0, 200, 400);
+            }
+            FotoEditor fe = new FotoEditor { Width = 100, Height = 120 };
+            using (FrmFE f = new FrmFE(fe, picture))
+            {
+                f.Show();
+                Application.DoEvents();
+                f.Refresh();                                           // рамка - посередине картинки
+                Rectangle frame = Field<Rectangle>(f, "FrameRect");
+                Assert.Equal(100, fe.Foto.Width);
+                Assert.Equal(120, fe.Foto.Height);
+
+                Point c = Centre(frame);                               // рамка перетаскивается на левую половину
+                Mouse(f, "OnMouseDown", c.X, c.Y);
+                Mouse(f, "OnMouseMove", c.X - frame.Width, c.Y);
+                Mouse(f, "OnMouseUp", c.X - frame.Width, c.Y);
+                Assert.Equal(Color.Red.ToArgb(), ((Bitmap)fe.Foto).GetPixel(50, 60).ToArgb());
+
+                Mouse(f, "OnMouseDown", c.X - frame.Width, c.Y);       // и на правую
+                Mouse(f, "OnMouseMove", c.X + frame.Width, c.Y);
+                Mouse(f, "OnMouseUp", c.X + frame.Width, c.Y);
+                Assert.Equal(Color.Blue.ToArgb(), ((Bitmap)fe.Foto).GetPixel(50, 60).ToArgb());
+            }
+        }
+
         // карта в папке кэша под временной папкой; тайлы - от заглушки на 127.0.0.1, названной в http_proxy
         static void WithTiles(Action<string> test)
         {
