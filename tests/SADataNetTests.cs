@@ -58,7 +58,8 @@ namespace SettingPribors.Tests
             }
             finally
             {
-                client.Finish();
+                // клиент не завершается: после GreetingYes его поток делает RSA-ключ в 16384 бита (под Mono минуты),
+                // и Finish освободил бы этот ключ под ним (ObjectDisposedException в потоке завершает процесс)
                 if (server != null) server.Finish();
                 listen.Finish();
             }

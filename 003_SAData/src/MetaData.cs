@@ -278,7 +278,7 @@ namespace Ixtario.MetaData
                     IsHidden = (int)dr["IsHidden"];
                     UpdateTime = (int)dr["UpdateTime"];
                     Reference = (int)dr["Reference"];
-                    Relation = (int)dr["UpdateTime"];
+                    Relation = (int)dr["Relation"];
                     if (dr["ServerFormat"] != DBNull.Value) ServerFormat = (String)dr["ServerFormat"];
                     if (dr["AccessFormat"] != DBNull.Value) AccessFormat = (String)dr["AccessFormat"];
                 }
