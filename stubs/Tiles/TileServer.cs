@@ -1,6 +1,6 @@
 // Stand-in for the internet tile servers of Maps (Google, Yandex, OpenStreetMap, 2GIS, Navitel):
 // a small HTTP proxy on 127.0.0.1 that answers every GET with a 256x256 PNG tile drawn for the
-// requested URL (plain background, border, the request's x/y/z written on it).
+// requested URL (plain background and border; no text: libgdiplus' text drawing is not safe beside the UI thread's).
 // Point Mono at it with the http_proxy variable (http_proxy=http://127.0.0.1:<Port>).
 using System;
 using System.Drawing;
@@ -9,7 +9,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Stubs
@@ -69,22 +68,15 @@ namespace Stubs
             }
         }
 
-        /// <summary> Тайл для адреса: x, y, z берутся из параметров или из пути .../z/x/y.png </summary>
+        /// <summary> Тайл для адреса </summary>
         public static byte[] Tile(string url)
         {
-            string text = url;
-            Match m = Regex.Match(url, @"[?&]x=(\d+).*?[?&]y=(\d+).*?[?&]z=(\d+)");
-            if (m.Success) text = "z" + m.Groups[3].Value + " x" + m.Groups[1].Value + " y" + m.Groups[2].Value;
-            else if ((m = Regex.Match(url, @"/(\d+)/(\d+)/(\d+)\.png")).Success)
-                text = "z" + m.Groups[1].Value + " x" + m.Groups[2].Value + " y" + m.Groups[3].Value;
             using (Bitmap bmp = new Bitmap(256, 256))
             {
                 using (Graphics g = Graphics.FromImage(bmp))
-                using (Font f = new Font(FontFamily.GenericSansSerif, 10))
                 {
                     g.Clear(Background);
                     g.DrawRectangle(Pens.Silver, 0, 0, 255, 255);
-                    g.DrawString(text, f, Brushes.Gray, 4, 4);
                 }
                 using (MemoryStream ms = new MemoryStream())
                 {
