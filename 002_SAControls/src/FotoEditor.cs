@@ -6,7 +6,7 @@ namespace Ixtario.Controls
 {
     /// <summary>
     /// Редактор изображения элемента: показывает фото в своих габаритах,
-    /// по двойному щелчку загружает его из файла
+    /// по двойному щелчку берёт его из файла, по меню - из файла, WEB-камеры или сканера (FrmFE)
     /// </summary>
     public class FotoEditor : UserControl
     {
@@ -17,6 +17,10 @@ namespace Ixtario.Controls
         {
             DoubleBuffered = true;
             MouseDoubleClick += new MouseEventHandler(FotoEditor_MouseDoubleClick);
+            ContextMenuStrip = new ContextMenuStrip();
+            ContextMenuStrip.Items.Add("Из файла...", null, delegate { FotoEditor_MouseDoubleClick(this, null); });
+            ContextMenuStrip.Items.Add("Из WEB-камеры...", null, delegate { new FrmFE(this, "WEBCAM").ShowDialog(); });
+            ContextMenuStrip.Items.Add("Со сканера...", null, delegate { new FrmFE(this, "TWAIN").ShowDialog(); });
         }
 
         /// <summary>
@@ -55,7 +59,7 @@ namespace Ixtario.Controls
             if (ofd.ShowDialog() == DialogResult.OK)
             {
                 fileName = ofd.FileName;
-                Foto = new Bitmap(new Bitmap(fileName), ClientSize);
+                new FrmFE(this, new Bitmap(fileName)).ShowDialog();
             }
         }
     }
