@@ -67,7 +67,7 @@ namespace SettingPribors
         private int columnGrid;
         private int columnHS;
         private int configCode;
-        private int configState;
+        private int configState = 198; // состояние конфигурации по умолчанию, как в Granit
         private int countAttempt;
         private int countByte;
         private int countCMDforPercent;
@@ -131,6 +131,8 @@ namespace SettingPribors
             Application.DoEvents();
 
             InitializeComponent();
+            vLabelInfoKey.Text = "";
+            labelInfo.Text = "";
 
             //Редакторы ячеек гридов
             cb = new vComboBox();
@@ -179,6 +181,9 @@ namespace SettingPribors
             {
                 isDBRaldador = false;
             }
+            //таблицы прежней локальной базы (Pribors, LineParamm, ...) лежат в базе Integrity
+            conn = connIntegr;
+            connLocal = connIntegr;
             pribor._isDBRaldador = isDBRaldador;
             if (isDBRaldador)
             {
