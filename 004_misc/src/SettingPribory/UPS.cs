@@ -206,13 +206,13 @@ namespace SettingPribors
 							if (dvPerson != null && dvPerson.Count != 0)
 							{
 								sql = "insert into ИДЕНТИФИКАТОР(ИДЕНТИФИКАТОР, КОД_ПОДРАЗДЕЛЕНИЯ, КОД_ПРЕДПРИЯТИЯ, КОД_ПЕРСОНАЛА, СТАТУС, НОМЕР_ИДЕНТИФИКАТОРА, КОД_ТИПА_ИДЕНТИФИКАТОРА) values ('" +
-								sqlText(k._tmk) + "', " + dvPerson[0]["КОД_ПОДРАЗДЕЛЕНИЯ"] + ", " + dvPerson[0]["КОД_ПРЕДПРИЯТИЯ"] + ", " + k._idPerson + ", 1, " + (Convert.ToInt32(dv[0][0]) + 1) + ", " + typeTM + ")";
+								sqlText(k._tmk) + "', " + dvPerson[0]["КОД_ПОДРАЗДЕЛЕНИЯ"] + ", " + dvPerson[0]["КОД_ПРЕДПРИЯТИЯ"] + ", " + k._idPerson + ", 1, " + (Convert.ToInt32(dv[0][0] as int?) + 1) + ", " + typeTM + ")";
 								Func.getInsertDb(connIntegr, sql);
 							}
 							else
 							{
 								sql = "insert into ИДЕНТИФИКАТОР(ИДЕНТИФИКАТОР, КОД_ПЕРСОНАЛА, СТАТУС, НОМЕР_ИДЕНТИФИКАТОРА, КОД_ТИПА_ИДЕНТИФИКАТОРА) values ('" +
-								sqlText(tmkl) + "', 1, 0, " + (Convert.ToInt32(dv[0][0]) + 1) + ", " + typeTM + ")";
+								sqlText(tmkl) + "', 1, 0, " + (Convert.ToInt32(dv[0][0] as int?) + 1) + ", " + typeTM + ")";
 								Func.getInsertDb(connIntegr, sql);
 							}
 
@@ -470,7 +470,7 @@ namespace SettingPribors
 					dataLineIn[1] = (byte)p._delSet;
 					dataLineIn[2] = (byte)p._silent;
 					dataLineIn[3] = (byte)p._delSir;
-					dataLineIn[5] = (byte)p._numPcnFault;
+					dataLineIn[4] = (byte)p._numPcnFault;
 					dataLineIn[6] = (byte)p._delSet;
 					dataLineIn[8] = (byte)p._delSirZv;
 					Int32 idPartition = -1;
@@ -515,8 +515,8 @@ namespace SettingPribors
 							rr._addressDevice + " and КОД_ПРИБОРА = " + idPribor);
 						if (dvSensor != null && dvSensor.Count != 0 && rr._typeDevice == -1)
 						{
-							Func.getInsertDb(connIntegr, "delete ДАТЧИК where КОД_ДАТЧИКА = " + Convert.ToInt32(dvSensor[0]["КОД_ДАТЧИКА"]));
-							Func.getInsertDb(connIntegr, "delete ЭЛЕМЕНТЫ_КАРТЫ where ССЫЛКА = " + Convert.ToInt32(dvSensor[0]["КОД_ДАТЧИКА"]));
+							Func.getInsertDb(connIntegr, "delete from ДАТЧИК where КОД_ДАТЧИКА = " + Convert.ToInt32(dvSensor[0]["КОД_ДАТЧИКА"]));
+							Func.getInsertDb(connIntegr, "delete from ЭЛЕМЕНТЫ_КАРТЫ where ССЫЛКА = " + Convert.ToInt32(dvSensor[0]["КОД_ДАТЧИКА"]));
 						}
 						else if (dvSensor != null && dvSensor.Count != 0 && rr._typeDevice != -1)
 						{

@@ -49,7 +49,7 @@ namespace SettingPribors
 
             fireNoGet = arrByte[11] != 0 ? 0 : 1;
 
-            fault220 = arrByte[50];
+            fault220 = arrByte[1196];
             
             IWork = Convert.ToInt32(dv[0]["ИНТЕРВАЛ_ТЕСТОВЫХ_СООБЩЕНИЙ"])/6;
             
@@ -119,7 +119,7 @@ namespace SettingPribors
                 DataView dvRR = Func.getSelectDb(connIntegr, "select КОД_ТИПА_ДАТЧИКА, КОД_ЗОНЫ, НОМЕР_ДАТЧИКА from ДАТЧИК where КОД_ЗОНЫ = " + drv["КОД_ЗОНЫ"].ToString());
                 foreach (DataRowView drvRR in dvRR)
                 {
-                    int nummDev = Convert.ToInt32(drvRR["НОМЕР_ДАТЧИКА"]);
+                    int nummDev = Convert.ToInt32(drvRR["НОМЕР_ДАТЧИКА"]) - 1;
 
                     arrRR[nummDev]._typeDevice = Convert.ToInt32(drvRR["КОД_ТИПА_ДАТЧИКА"]);
 
