@@ -104,6 +104,7 @@ namespace VIBlend.WinForms.DataGridView
         private readonly HierarchyItemsCollection items;
         private string caption = "";
         internal int width = 100;
+        internal bool widthSet;
         private int height;
         private bool hidden;
         private bool enabled = true;
@@ -131,8 +132,6 @@ namespace VIBlend.WinForms.DataGridView
             set { caption = value ?? ""; Changed(false); }
         }
 
-        public object Value { get; set; }
-
         /// <summary>The index among the items of the same parent.</summary>
         public int ItemIndex
         {
@@ -154,7 +153,7 @@ namespace VIBlend.WinForms.DataGridView
             get { return parent; }
         }
 
-        /// <summary>The width of a column (of a parent: the sum of its sub-items).</summary>
+        /// <summary>The width of a column (of a parent: the sum of its sub-items); of a row, the width of the row headers.</summary>
         public int Width
         {
             get
@@ -166,6 +165,7 @@ namespace VIBlend.WinForms.DataGridView
             }
             set
             {
+                widthSet = true;
                 if (items.Count == 0) width = Math.Max(0, value);
                 else foreach (HierarchyItem item in items) item.width = Math.Max(0, value / items.Count);
                 Changed(false);
@@ -380,11 +380,6 @@ namespace VIBlend.WinForms.DataGridView
         public int CompactStyleRenderingItemsIndent { get; set; }
         public bool AutoStretchColumns { get; set; }
 
-        public void SelectItem(HierarchyItem item)
-        {
-            SetItemSelected(item, true);
-        }
-
         public void UnSelectItem(HierarchyItem item)
         {
             SetItemSelected(item, false);
@@ -444,12 +439,6 @@ namespace VIBlend.WinForms.DataGridView
         public HierarchyItem ColumnItem
         {
             get { return columnItem; }
-        }
-
-        public object Value
-        {
-            get { return grid.CellsArea.GetCellValue(rowItem, columnItem); }
-            set { grid.CellsArea.SetCellValue(rowItem, columnItem, value); }
         }
 
         public bool Selected
@@ -709,7 +698,6 @@ namespace VIBlend.WinForms.DataGridView
 
         public event CellMouseEventHandler CellMouseDown;
         public event CellMouseEventHandler CellMouseMove;
-        public event CellMouseEventHandler CellMouseUp;
         public event CellEventHandler CellValueChanged;
         public event CellEventHandler CellSelectionChanged;
         public event HierarchyItemEventHandler HierarchyItemSelectionChanged;
@@ -835,7 +823,11 @@ namespace VIBlend.WinForms.DataGridView
                 int y = 0;
                 for (int i = 0; i < inner.RowCount; i++)
                 {
-                    if (y + inner.Rows[i].Height > value) { inner.FirstDisplayedScrollingRowIndex = i; return; }
+                    if (y + inner.Rows[i].Height > value)
+                    {
+                        if (inner.Rows[i].Visible) try { inner.FirstDisplayedScrollingRowIndex = i; } catch (InvalidOperationException) { }
+                        return;
+                    }
                     y += inner.Rows[i].Height;
                 }
             }
@@ -1048,6 +1040,8 @@ namespace VIBlend.WinForms.DataGridView
             row.HeaderCell.Value = item.Caption;
             row.Visible = !item.Hidden;
             if (item.Height > 0) row.Height = item.Height;
+            if (item.widthSet && item.width > 3 && inner.RowHeadersWidth != item.width) inner.RowHeadersWidth = item.width;
+            else if (!item.widthSet) FitRowHeaders(item);
             inner.InvalidateRow(r);
         }
 
@@ -1095,6 +1089,7 @@ namespace VIBlend.WinForms.DataGridView
                 HierarchyItem item = leafColumns[i];
                 DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
                 column.SortMode = DataGridViewColumnSortMode.NotSortable;
+                column.MinimumWidth = 2;
                 column.HeaderText = item.Caption;
                 column.Width = Math.Max(2, item.Width);
                 column.Visible = !item.Hidden && item.Width > 0 && (item.ItemAbove == null || !item.ItemAbove.Hidden);
@@ -1119,9 +1114,18 @@ namespace VIBlend.WinForms.DataGridView
                 DataGridViewRow row = inner.Rows[r];
                 row.HeaderCell.Value = item.Caption;
                 if (item.Height > 0) row.Height = item.Height;
+                if (item.widthSet && item.width > 3) inner.RowHeadersWidth = item.width;
+                else if (!item.widthSet) FitRowHeaders(item);
                 if (item.Hidden) row.Visible = false;
                 foreach (HierarchyItem column in leafColumns) CellChanged(item, column);
             }
+        }
+
+        /// <summary>Widens the row headers to a caption that does not fit.</summary>
+        private void FitRowHeaders(HierarchyItem item)
+        {
+            int needed = TextRenderer.MeasureText(item.Caption, inner.RowHeadersDefaultCellStyle.Font ?? Font).Width + 10;
+            if (needed > inner.RowHeadersWidth) inner.RowHeadersWidth = needed;
         }
 
         private void InnerColumnWidthChanged(object sender, DataGridViewColumnEventArgs e)
@@ -1179,7 +1183,7 @@ namespace VIBlend.WinForms.DataGridView
                 // row header: the caption, without the grid's current-row glyph
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentBackground & ~DataGridViewPaintParts.ContentForeground);
                 TextRenderer.DrawText(e.Graphics, Convert.ToString(e.Value), e.CellStyle.Font, Rectangle.Inflate(e.CellBounds, -3, 0), e.CellStyle.ForeColor,
-                    TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                    TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine);
                 e.Handled = true;
                 return;
             }
@@ -1331,10 +1335,6 @@ namespace VIBlend.WinForms.DataGridView
 
         internal void InnerMouseUp(MouseEventArgs e)
         {
-            System.Windows.Forms.DataGridView.HitTestInfo hit = inner.HitTest(e.X, e.Y);
-            GridCell cell;
-            if (hit.Type == DataGridViewHitTestType.Cell && TryGetCell(hit.RowIndex, hit.ColumnIndex, out cell) && CellMouseUp != null)
-                CellMouseUp(this, new CellMouseEventArgs(cell, e));
             OnMouseUp(e);
         }
 
