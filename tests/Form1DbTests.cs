@@ -4,8 +4,10 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Ixtario.SupportClass;
+using VIBlend.WinForms.DataGridView;
 using Xunit;
 
 namespace SettingPribors.Tests
@@ -16,7 +18,7 @@ namespace SettingPribors.Tests
     {
         readonly Queue<Func<Form, bool>> answers;
         readonly HashSet<Form> seen = new HashSet<Form>();
-        readonly Timer timer = new Timer();
+        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         readonly DateTime deadline = DateTime.Now.AddSeconds(30);
         public readonly List<string> Shown = new List<string>();
 
@@ -106,8 +108,67 @@ namespace SettingPribors.Tests
             return f;
         }
 
+        // Память Гранита-8 (dataSettings): общие настройки, зоны 1-4 в разделе 1 и 5-8 в разделе 2, один ключ
+        // раздела 1, радиодатчики Полюс-Р2 в зоне 2 и Рапид-Р2 в зоне 3, заводской номер 0x00BC614E
+        static byte[] PanelMemory()
+        {
+            byte[] data = new byte[3632];
+            for (int i = 0; i < 864; i++)
+                data[i] = 255; // коммуникаторов нет
+            byte[] general = { 0x0E, 0x2D, 0x01, 0x00, 20, 1, 198, 128, 0, 0, 60, 120, 0x34, 0x12, 4, 1 };
+            Array.Copy(general, 0, data, 3200, general.Length);
+            for (int zone = 0; zone < 8; zone++)
+            {
+                data[3072 + zone * 4] = (byte)(zone == 1 || zone == 2 ? 0x05 : 0x25); // тактика 0 у зон 2, 3
+                data[3072 + zone * 4 + 3] = (byte)(zone < 4 ? 1 : 2);
+            }
+            byte[] key = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 1, 0x0F, 0, 0, 0, 0, 0, 0, 1 };
+            Array.Copy(key, 0, data, 1024, key.Length);
+            Array.Copy(BitConverter.GetBytes(12345678), 0, data, 3340, 4);
+            data[3472] = 1;  // адрес 1: Полюс-Р2, зона 2
+            data[3473] = 2;
+            data[3477] = 3;  // адрес 2: Рапид-Р2, зона 3
+            data[3478] = 3;
+            return data;
+        }
+
+        // Прибор на порту: поиск порта (поток findPort) приостановлен, и в Form1 положено то, что этот поток
+        // оставляет после ответа прибора на страницу 0 (Гранит-8Р с радиорасширителем) и чтения конфигурации
+        // ("Считать из прибора": toolStripButton1_Click создаёт радиоустройства, ChangeConfig заполняет гриды)
+        static void ReadFromPanel(Form1 f, byte[] memory)
+        {
+            Thread tr = Field<Thread>(f, "tr");
+            if ((tr.ThreadState & ThreadState.Suspended) == 0)
+                tr.Suspend();
+            Application.DoEvents();
+            foreach (string name in new[] { "countZone", "countZonePribor" })
+                typeof(Form1).GetField(name, NP).SetValue(f, 8);
+            typeof(Form1).GetField("identifPribor", NP).SetValue(f, BitConverter.ToInt32(memory, 3340));
+            foreach (string name in new[] { "isConnect", "typeRRPribor", "isRRKomm" })
+                typeof(Form1).GetField(name, NP).SetValue(f, true);
+            Field<Granit>(f, "pribor")._typeRRPribor = true;
+            typeof(Form1).GetField("dataSettings", NP).SetValue(f, (byte[])memory.Clone());
+            Field<Granit>(f, "pribor").createArrRR(null);
+            typeof(Form1).GetMethod("ChangeConfig", NP).Invoke(f, null);
+            Application.DoEvents();
+        }
+
+        // "Обновить" на вкладке состояний: прибор отвечает страницами состояния 209-213 и радиоустройств
+        // 216-227 (их записи с 3472 в памяти), поток вызывает ChangeStateLineRR по последним страницам
+        static void UpdateStateFromPanel(Form1 f, byte[] memory)
+        {
+            typeof(Form1).GetMethod("btUpdateStateGen_Click", NP).Invoke(f, new object[] { null, EventArgs.Empty });
+            Array.Copy(memory, 3328, Field<byte[]>(f, "dataSettings"), 3328, 3632 - 3328);
+            foreach (int page in new[] { 213, 227 })
+                typeof(Form1).GetMethod("ChangeStateLineRR", NP).Invoke(f, new object[] { page });
+            Application.DoEvents();
+        }
+
         static void Close(Form1 f)
         {
+            Thread tr = Field<Thread>(f, "tr");
+            if ((tr.ThreadState & ThreadState.Suspended) != 0)
+                tr.Resume();
             using (new Dialogs(Dialogs.Message(DialogResult.OK)))
                 f.Close();
         }
@@ -145,6 +206,69 @@ namespace SettingPribors.Tests
             Form1 g = Start();
             Assert.EndsWith(dir, g.Text);
             Close(g);
+        }
+
+        static Func<Form, bool> Name(string name)
+        {
+            return Dialogs.Answer<InputText>(t => { t._text = name; t.DialogResult = DialogResult.Yes; });
+        }
+
+        static object Scalar(string dir, string db, string sql)
+        {
+            return Query(dir, db, sql)[0][0];
+        }
+
+        [Fact]
+        public void SaveToArchiveWritesTheDeviceAndASecondSaveUpdatesIt()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            try
+            {
+                SelectDb(f, dir);
+                // ключ раздела 3, в котором нет зон: сохранение отказано
+                byte[] memory = PanelMemory();
+                memory[1024 + 15] = 3;
+                ReadFromPanel(f, memory);
+                Assert.Equal(new[] { "MessageBoxForm: Не все ключи закреплены за разделами содержащими зоны!" },
+                    Click(f, "toolStripButton7", Dialogs.Message(DialogResult.OK)));
+                Assert.Equal(0, Query(dir, "Integrity", "select * from ПРИБОР").Count);
+
+                ReadFromPanel(f, PanelMemory());
+                UpdateStateFromPanel(f, PanelMemory());
+                Assert.Equal(new[] { "InputText: Имя конфигурации" }, Click(f, "toolStripButton7", Name("Склад, 2 этаж")));
+                DataView pr = Query(dir, "Integrity", "select КОД_ПРИБОРА, ХАРАКТЕРИСТИКА, ЗАВОДСКОЙ_НОМЕР, КОД_ТП, РЕЖИМ from ПРИБОР");
+                Assert.Equal(1, pr.Count);
+                int id = Convert.ToInt32(pr[0][0]);
+                Assert.Equal(new object[] { "Склад, 2 этаж", "12345678", 26, 3 }, new[] { pr[0][1], pr[0][2], pr[0][3], pr[0][4] });
+                Assert.Equal(8, Query(dir, "Integrity", "select * from ЗОНА where КОД_ПРИБОРА = " + id).Count);
+                Assert.Equal(3, Query(dir, "Integrity", "select * from ВЫХОД where КОД_ПРИБОРА = " + id).Count);
+                Assert.Equal(new[] { 1, 2 }, Query(dir, "Integrity", "select НОМЕР_РАЗДЕЛА from РАЗДЕЛ order by 1").Cast<DataRowView>().Select(r => Convert.ToInt32(r[0])));
+                Assert.Equal("1:1 2:3", string.Join(" ", Query(dir, "Integrity", "select НОМЕР_ДАТЧИКА, КОД_ТИПА_ДАТЧИКА from ДАТЧИК order by 1").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
+                Assert.Equal("XXCDAB8967452301", Scalar(dir, "Integrity", "select ИДЕНТИФИКАТОР from ИДЕНТИФИКАТОР"));
+                Assert.Equal(1, Query(dir, "Integrity", "select * from КЛЮЧИ where КОД_ПРИБОРА = " + id).Count);
+                Assert.Equal("1 2 " + id + " Прибор", string.Join(" ", Query(dir, "Archive", "select B, D, C, G from Journal")[0].Row.ItemArray));
+
+                // датчик с адресом 2 удалён из прибора (отмечен в списке радиоустройств, "Удалить", прибор подтвердил)
+                vDataGridView dz = Field<vDataGridView>(f, "DGVDeviceZone");
+                Assert.Equal("2", dz.RowsHierarchy.Items[1].Caption);
+                dz.CellsArea.SetCellValue(dz.RowsHierarchy.Items[1], dz.ColumnsHierarchy.Items[0], true);
+                Assert.Equal(new[] { "MessageBoxForm: Вы действительно хотите удалить устройство?" }, Click(f, "toolStripButton8", Dialogs.Message(DialogResult.Yes)));
+                typeof(Form1).GetMethod("ChangeAnalisType", NP).Invoke(f, new object[] { "delDev" });
+                // пустое имя - имя по номеру прибора
+                Click(f, "toolStripButton7", Name(""));
+                pr = Query(dir, "Integrity", "select КОД_ПРИБОРА, ХАРАКТЕРИСТИКА from ПРИБОР");
+                Assert.Equal(1, pr.Count);
+                Assert.Equal(new object[] { id, "Прибор №1" }, new[] { Convert.ToInt32(pr[0][0]), pr[0][1] });
+                Assert.Equal(8, Query(dir, "Integrity", "select * from ЗОНА").Count);
+                Assert.Equal("1:1", string.Join(" ", Query(dir, "Integrity", "select НОМЕР_ДАТЧИКА, КОД_ТИПА_ДАТЧИКА from ДАТЧИК").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
+                Assert.Equal(1, Query(dir, "Integrity", "select * from КЛЮЧИ").Count);
+                Assert.Equal(1, Query(dir, "Archive", "select * from Journal where B = 3 and D = 2 and C = " + id).Count);
+            }
+            finally
+            {
+                Close(f);
+            }
         }
     }
 }

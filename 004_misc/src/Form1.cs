@@ -347,7 +347,7 @@ namespace SettingPribors
         {
             for (int i = 0; i < countZone; i++)//цикл для всех строк
             {
-                int index = pribor._arrPartition.FindIndex(x => x._arrZone[i] == 2);//Получение индекса раздела в котором находится данная зона
+                int index = pribor._arrPartition.FindIndex(x => x._arrZone[i] == 1);//Получение индекса раздела в котором находится данная зона
                 DGVSHParamm.CellsArea.SetCellValue(DGVSHParamm.RowsHierarchy.Items[i], DGVSHParamm.ColumnsHierarchy.Items[1], index == -1 ? "" : "Раздел №" + (index + 1));
                 pribor._arrLineIN[i]._partition = index + 1;
             }
