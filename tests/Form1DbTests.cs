@@ -270,5 +270,65 @@ namespace SettingPribors.Tests
                 Close(f);
             }
         }
+
+        // запись прибора в архив, как в предыдущем тесте: считан, состояние обновлено, "Сохранить в архив"
+        static void SaveFromPanel(Form1 f, byte[] memory, string name)
+        {
+            ReadFromPanel(f, memory);
+            UpdateStateFromPanel(f, memory);
+            Assert.Equal(new[] { "InputText: Имя конфигурации" }, Click(f, "toolStripButton7", Name(name)));
+        }
+
+        [Fact]
+        public void LoadFromArchiveFillsTheGridsWithTheChosenDevice()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            SelectDb(f, dir);
+            SaveFromPanel(f, PanelMemory(), "Склад");
+            byte[] office = PanelMemory();
+            Array.Copy(BitConverter.GetBytes(87654321), 0, office, 3340, 4);
+            office[3072 + 4 * 4 + 3] = 1;   // зона 5 в разделе 1
+            office[1024 + 7] = 2;           // ключ: снятие
+            office[3477] = 0;               // без датчика с адресом 2
+            office[3201] = 0x2F;            // извещение об отсутствии 220В на ПЦН1
+            SaveFromPanel(f, office, "Офис");
+            Close(f);
+
+            // при следующем запуске: прибор Гранит-8Р без конфигурации, "Загрузить из архива", второй из списка
+            Form1 g = Start();
+            try
+            {
+                byte[] empty = PanelMemory();
+                Array.Clear(empty, 1024, 16);
+                Array.Clear(empty, 3472, 160);
+                ReadFromPanel(g, empty);
+                List<string> items = null;
+                Click(g, "toolStripButton2", Dialogs.Answer<FormArchiv>(a =>
+                {
+                    ListView lb = Field<ListView>(a, "LBArchive");
+                    items = lb.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                    lb.Items[0].Selected = false; // щелчок по второй строке
+                    lb.Items[1].Selected = true;
+                    a.DialogResult = DialogResult.OK;
+                }));
+                Assert.Equal(new[] { "Склад (12345678)", "Офис (87654321)" }, items);
+
+                Granit p = Field<Granit>(g, "pribor");
+                Assert.Equal(new[] { 1, 1, 1, 1, 1, 2, 2, 2 }, p._arrLineIN.Select(l => l._partition));
+                Assert.Equal("CDAB8967452301", p._arrKey[0]._tmk);
+                Assert.Equal(2, p._arrKey[0]._tma);
+                Assert.Equal(1, p._fault220);
+                Assert.Equal(new[] { 1 }, p._arrRR.Where(r => r._typeDevice != -1).Select(r => r._addressDevice));
+                Assert.Equal(1, p._arrRR[0]._typeDevice);
+                vDataGridView zones = Field<vDataGridView>(g, "DGVSHParamm");
+                Assert.Equal("Раздел №1", zones.CellsArea.GetCellValue(zones.RowsHierarchy.Items[4], zones.ColumnsHierarchy.Items[1]));
+                Assert.Equal(1, Field<vDataGridView>(g, "DGVDeviceZone").RowsHierarchy.Items.Count);
+            }
+            finally
+            {
+                Close(g);
+            }
+        }
     }
 }
