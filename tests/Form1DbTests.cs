@@ -330,5 +330,36 @@ namespace SettingPribors.Tests
                 Close(g);
             }
         }
+
+        [Fact]
+        public void PrintCardPreviewShowsItsPages()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            try
+            {
+                SelectDb(f, dir);
+                ReadFromPanel(f, PanelMemory());
+                UpdateStateFromPanel(f, PanelMemory());
+                decimal pages = 0;
+                Func<Form, bool> preview = w =>
+                {
+                    if (!(w is Ixtario.Controls.FrmPrint))
+                        return false;
+                    pages = Field<decimal>(w, "countPage");
+                    if (Field<NumericUpDown>(w, "numericUpDown1").Maximum != pages || pages == 0)
+                        return false; // страницы ещё строятся
+                    w.Close();
+                    return true;
+                };
+                Assert.Equal(new[] { "FrmPrint" }, Click(f, "toolStripButton6", preview).Select(t => t.Split(':')[0]));
+                // основные настройки и зоны, ключи, радиоустройства
+                Assert.Equal(3, pages);
+            }
+            finally
+            {
+                Close(f);
+            }
+        }
     }
 }
