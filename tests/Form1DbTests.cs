@@ -361,5 +361,86 @@ namespace SettingPribors.Tests
                 Close(f);
             }
         }
+
+        // значок из меню редактора карт "Интерактивный значок" ставится щелчком в (x, y) на холсте
+        static List<string> PutIcon(Form1 f, string icon, int x, int y, params Func<Form, bool>[] answers)
+        {
+            Ixtario.Controls.GraphEditor ge = Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2");
+            using (Dialogs d = new Dialogs(answers))
+            {
+                Field<ToolStripMenuItem>(ge, "IconActMenuItem").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == icon).PerformClick();
+                Control gp = Field<Control>(ge, "graphPanel1");
+                foreach (string on in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+                    typeof(Control).GetMethod(on, NP).Invoke(gp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                Application.DoEvents();
+                return d.Shown;
+            }
+        }
+
+        static Func<Form, bool> Choose(int index)
+        {
+            return Dialogs.Answer<FormSelect>(s => { Field<ListBox>(s, "lbItems").SelectedIndex = index; s.DialogResult = DialogResult.OK; });
+        }
+
+        [Fact]
+        public void MapWithZonePartitionAndSensorIconsIsSavedLoadedAndDeleted()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            try
+            {
+                SelectDb(f, dir);
+                ReadFromPanel(f, PanelMemory());
+                UpdateStateFromPanel(f, PanelMemory());
+                Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 5; // вкладка "Карты"
+                Field<Button>(f, "btCreateMap").PerformClick();
+                ListView maps = Field<ListView>(f, "LVListMaps");
+                Assert.Equal(new[] { "Карта №1" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+                Assert.Equal(new[] { "FormSelect: Выбор зоны" }, PutIcon(f, "Зона", 100, 80, Choose(1)));
+                Assert.Equal(new[] { "FormSelect: Выбор раздела" }, PutIcon(f, "Раздел", 300, 80, Choose(1)));
+                Assert.Equal(new[] { "FormSelectZone: Радиоустройство на карте" }, PutIcon(f, "Полюс-Р2", 200, 200,
+                    Dialogs.Answer<FormSelectZone>(z => z.DialogResult = DialogResult.OK)));
+                Assert.Equal(3, Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2").Schema.TableRelayElements.Rows.Count);
+
+                Click(f, "toolStripButton7", Name("Склад"));
+                Assert.Equal("Карта №1", Scalar(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ"));
+                Assert.True(((byte[])Scalar(dir, "Graphical", "select Pressed from Picture")).Length > 0);
+                // элементы карты ссылаются на зону 2, раздел 2 и датчик с адресом 1 этого прибора
+                Assert.Equal("29:2 33:2 1:1", string.Join(" ", Query(dir, "Integrity",
+                    "select ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА, coalesce(ЗОНА.НОМЕР_ЗОНЫ, РАЗДЕЛ.НОМЕР_РАЗДЕЛА, ДАТЧИК.НОМЕР_ДАТЧИКА) from ЭЛЕМЕНТЫ_КАРТЫ " +
+                    "left join ЗОНА on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 29 and ЗОНА.КОД_ЗОНЫ = ССЫЛКА " +
+                    "left join РАЗДЕЛ on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 33 and РАЗДЕЛ.КОД_РАЗДЕЛА = ССЫЛКА " +
+                    "left join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 1 and ДАТЧИК.КОД_ДАТЧИКА = ССЫЛКА order by НОМЕР").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
+                Assert.Equal(3, Query(dir, "Integrity", "select * from ТОЧКА").Count);
+                Assert.Equal(1, Query(dir, "Archive", "select * from Journal where G = 'Карта'").Count);
+            }
+            finally
+            {
+                Close(f);
+            }
+
+            Form1 g = Start();
+            try
+            {
+                ReadFromPanel(g, PanelMemory());
+                Click(g, "toolStripButton2", Dialogs.Answer<FormArchiv>(a => a.DialogResult = DialogResult.OK));
+                ListView maps = Field<ListView>(g, "LVListMaps");
+                Assert.Equal(new[] { "Карта №1" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal(3, Field<Ixtario.Controls.GraphEditor>(g, "graphEditor2").Schema.TableRelayElements.Rows.Count);
+
+                Field<VIBlend.WinForms.Controls.vTabControl>(g, "vTabControl2").SelectedIndex = 5;
+                using (new Dialogs(Dialogs.Message(DialogResult.Yes)))
+                    Field<Button>(g, "btDeleteMap").PerformClick();
+                Assert.Empty(maps.Items);
+                Click(g, "toolStripButton7", Name("Склад"));
+                Assert.Equal(0, Query(dir, "Integrity", "select * from КАРТЫ_ОБЪЕКТОВ").Count);
+                Assert.Equal(0, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
+            }
+            finally
+            {
+                Close(g);
+            }
+        }
     }
 }

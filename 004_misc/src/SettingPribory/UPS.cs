@@ -391,7 +391,7 @@ namespace SettingPribors
 								}
 								break;
 							case 4:
-								dvRef = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + drvEl["IdExamle"].ToString());
+								dvRef = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + (Convert.ToInt32(drvEl["IdExamle"]) + 1));
 								dvNum = Func.getSelectDb(connIntegr, "select IIf(Max(НОМЕР)>0,Max(НОМЕР),0) from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + idMap);
 								if (dvNum != null && dvNum.Count != 0)
 								{
@@ -796,7 +796,7 @@ namespace SettingPribors
 									}
 									break;
 								case 4:
-									dvRef = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + drvEl["IdExamle"].ToString());
+									dvRef = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + (Convert.ToInt32(drvEl["IdExamle"]) + 1));
 									dvNum = Func.getSelectDb(connIntegr, "select IIf(Max(НОМЕР)>0,Max(НОМЕР),0) from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + idMap);
 									if (dvNum != null && dvNum.Count != 0)
 									{
@@ -928,7 +928,7 @@ namespace SettingPribors
 									}
 									break;
 								case 4:
-									dvRef = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + drvEl["IdExamle"].ToString());
+									dvRef = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_ЗОНЫ = " + (Convert.ToInt32(drvEl["IdExamle"]) + 1));
 									dvNum = Func.getSelectDb(connIntegr, "select IIf(Max(НОМЕР)>0,Max(НОМЕР),0) from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + gs._idDbShema);
 									if (dvNum != null && dvNum.Count != 0)
 									{

@@ -22,7 +22,7 @@ namespace Ixtario.Controls
         protected int idClass;
         protected int idClassExmpl;
         protected int idExmpl;
-        protected Color[] C = new Color[4];		// иcпользуется для определения цвета объекта в зависимости от его статуса
+        protected Color[] C = new Color[5];		// иcпользуется для определения цвета объекта в зависимости от его статуса
         public Byte Alpha = 255;
 
         #endregion
