@@ -131,6 +131,8 @@ namespace SettingPribors
             Application.DoEvents();
 
             InitializeComponent();
+            vLabelInfoKey.Text = "";
+            labelInfo.Text = "";
 
             //Редакторы ячеек гридов
             cb = new vComboBox();
@@ -179,6 +181,9 @@ namespace SettingPribors
             {
                 isDBRaldador = false;
             }
+            //таблицы прежней локальной базы (Pribors, LineParamm, ...) лежат в базе Integrity
+            conn = connIntegr;
+            connLocal = connIntegr;
             pribor._isDBRaldador = isDBRaldador;
             if (isDBRaldador)
             {
