@@ -442,5 +442,71 @@ namespace SettingPribors.Tests
                 Close(g);
             }
         }
+
+        // нажатие левой кнопки мыши на ячейке грида (строка row, верхний столбец column), как его передаёт окно
+        static void CellClick(Form1 f, string grid, int row, int column)
+        {
+            vDataGridView g = Field<vDataGridView>(f, grid);
+            DataGridView inner = (DataGridView)typeof(vDataGridView).GetProperty("Inner", NP | BindingFlags.Public).GetValue(g);
+            int c = Field<Dictionary<HierarchyItem, int>>(g, "columnIndex")[g.ColumnsHierarchy.Items[column]];
+            System.Drawing.Rectangle r = inner.GetCellDisplayRectangle(c, row, false);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                typeof(Control).GetMethod(on, NP).Invoke(inner, new object[] { e });
+            Application.DoEvents();
+        }
+
+        static string Cell(Form1 f, string grid, int row, int column)
+        {
+            vDataGridView g = Field<vDataGridView>(f, grid);
+            return Convert.ToString(g.CellsArea.GetCellValue(g.RowsHierarchy.Items[row], g.ColumnsHierarchy.Items[column]));
+        }
+
+        [Fact]
+        public void EditedSettingsAndPartitionsAreSaved()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            try
+            {
+                SelectDb(f, dir);
+                ReadFromPanel(f, PanelMemory());
+                Granit p = Field<Granit>(f, "pribor");
+
+                // "Режим работы ПЦН 1": список режимов под ячейкой, выбран другой
+                CellClick(f, "DGVGenParamm", 0, 0);
+                VIBlend.WinForms.Controls.vComboBox cb = Field<VIBlend.WinForms.Controls.vComboBox>(f, "cb");
+                Assert.True(cb.Visible);
+                int before = p._pcn1mode;
+                int other = Enumerable.Range(0, cb.Items.Count).First(i => Convert.ToInt32(((VIBlend.WinForms.Controls.ListItem)cb.Items[i]).Value) != before);
+                cb.SelectedIndex = other;
+                Application.DoEvents();
+                ListItemOf(cb, other, out int mode, out string text);
+                Assert.Equal(mode, p._pcn1mode);
+                Assert.Equal(text, Cell(f, "DGVGenParamm", 0, 0));
+                Assert.False(cb.Visible);
+
+                // таблица разделов: зона 5 переносится в раздел 1
+                Assert.Equal("Раздел №2", Cell(f, "DGVSHParamm", 4, 1));
+                CellClick(f, "DGVPartition", 0, 4);
+                Assert.Equal(1, p._arrLineIN[4]._partition);
+                Assert.Equal("Раздел №1", Cell(f, "DGVSHParamm", 4, 1));
+
+                Click(f, "toolStripButton7", Name("Склад"));
+                Assert.Equal(mode, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_РЕЖИМА from ВЫХОД where НОМЕР_ВЫХОДА = 1 and КОД_ТИПА_ВЫХОДА = 1")));
+                Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select НОМЕР_РАЗДЕЛА from ЗОНА inner join РАЗДЕЛ on ЗОНА.КОД_РАЗДЕЛА = РАЗДЕЛ.КОД_РАЗДЕЛА where НОМЕР_ЗОНЫ = 5")));
+            }
+            finally
+            {
+                Close(f);
+            }
+        }
+
+        static void ListItemOf(VIBlend.WinForms.Controls.vComboBox cb, int index, out int value, out string text)
+        {
+            VIBlend.WinForms.Controls.ListItem item = (VIBlend.WinForms.Controls.ListItem)cb.Items[index];
+            value = Convert.ToInt32(item.Value);
+            text = item.Text;
+        }
     }
 }
