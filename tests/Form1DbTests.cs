@@ -463,9 +463,14 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void EditedSettingsAndPartitionsAreSaved()
+        public void EditedSettingsPartitionsAndKeyHolderAreSaved()
         {
             string dir = MakeDbFolder();
+            // объект 4660 (номер объекта в памяти прибора) предприятия 1: подразделения и их персонал
+            foreach (string sql in new[] { "insert into ПРЕДПРИЯТИЕ values (1, 0)", "insert into ОБЪЕКТ values (4660, 4660, 1, 0, 0)",
+                "insert into ПОДРАЗДЕЛЕНИЕ values (1, 'Склад', 0, 1), (2, 'Смена 1', 1, 1), (3, 'Офис', 0, 1)",
+                "insert into ПЕРСОНАЛ values (5, 'Иванов', 'Иван', 'Иванович', 2, 1), (6, 'Петров', 'Пётр', 'Петрович', 3, 1)" })
+                Query(dir, "Integrity", sql);
             Form1 f = Start();
             try
             {
@@ -492,7 +497,21 @@ namespace SettingPribors.Tests
                 Assert.Equal(1, p._arrLineIN[4]._partition);
                 Assert.Equal("Раздел №1", Cell(f, "DGVSHParamm", 4, 1));
 
+                // держатель ключа 1 - из дерева подразделений объекта
+                Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 2; // вкладка "Ключи"
+                Application.DoEvents();
+                CellClick(f, "DGVKey", 0, 4);
+                Assert.True(Field<VIBlend.WinForms.Controls.vControlBox>(f, "vCB").Visible);
+                TreeView tree = Field<TreeView>(f, "vTV");
+                Assert.Equal("Склад: Смена 1: Иванов Иван Иванович; Офис: Петров Пётр Петрович", string.Join("; ", tree.Nodes.Cast<TreeNode>().Select(Branch)));
+                typeof(Control).GetMethod("OnMouseDown", NP).Invoke(Field<Control>(f, "vCB"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                Application.DoEvents();
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                Assert.Equal(5, p._arrKey[0]._idPerson);
+                Assert.Equal("Иванов Иван Иванович", Cell(f, "DGVKey", 0, 4));
+
                 Click(f, "toolStripButton7", Name("Склад"));
+                Assert.Equal("5 2 1", string.Join(" ", Query(dir, "Integrity", "select КОД_ПЕРСОНАЛА, КОД_ПОДРАЗДЕЛЕНИЯ, КОД_ПРЕДПРИЯТИЯ from ИДЕНТИФИКАТОР")[0].Row.ItemArray));
                 Assert.Equal(mode, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_РЕЖИМА from ВЫХОД where НОМЕР_ВЫХОДА = 1 and КОД_ТИПА_ВЫХОДА = 1")));
                 Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select НОМЕР_РАЗДЕЛА from ЗОНА inner join РАЗДЕЛ on ЗОНА.КОД_РАЗДЕЛА = РАЗДЕЛ.КОД_РАЗДЕЛА where НОМЕР_ЗОНЫ = 5")));
             }
@@ -500,6 +519,12 @@ namespace SettingPribors.Tests
             {
                 Close(f);
             }
+        }
+
+        // узел дерева со всеми вложенными: "узел: вложенный: ..."
+        static string Branch(TreeNode n)
+        {
+            return n.Nodes.Count == 0 ? n.Text : n.Text + ": " + string.Join(", ", n.Nodes.Cast<TreeNode>().Select(Branch));
         }
 
         static void ListItemOf(VIBlend.WinForms.Controls.vComboBox cb, int index, out int value, out string text)

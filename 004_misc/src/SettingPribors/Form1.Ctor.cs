@@ -155,6 +155,7 @@ namespace SettingPribors
             vCB = new vControlBox();
             vCB.Visible = false;
             vCB.ContentControl = vTV;
+            vTV.AfterSelect += new TreeViewEventHandler(vTV_AfterSelect);
 
             queue = new Queue<ObjPockets>();
             cteatePribor();
