@@ -533,5 +533,52 @@ namespace SettingPribors.Tests
             value = Convert.ToInt32(item.Value);
             text = item.Text;
         }
+
+        static List<string> Items(FormArchiv a)
+        {
+            return Field<ListView>(a, "LBArchive").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+        }
+
+        [Fact]
+        public void ArchiveListIsFilteredAndADeviceDeleted()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            try
+            {
+                SelectDb(f, dir);
+                SaveFromPanel(f, PanelMemory(), "Склад");
+                byte[] office = PanelMemory();
+                Array.Copy(BitConverter.GetBytes(87654321), 0, office, 3340, 4);
+                SaveFromPanel(f, office, "Офис");
+                // проводной Гранит-8 из АРМ (не радио: в общем списке радиоприбора его нет)
+                Query(dir, "Integrity", "insert into ПРИБОР(КОД_ТП, ХАРАКТЕРИСТИКА, ЗАВОДСКОЙ_НОМЕР, РЕЖИМ) values (26, 'Гараж', '555', 2)");
+                Query(dir, "Integrity", "insert into ЗОНА(КОД_ПРИБОРА, НОМЕР_ЗОНЫ) select 3, НОМЕР_ЗОНЫ from ЗОНА where КОД_ПРИБОРА = 1");
+
+                List<List<string>> lists = new List<List<string>>();
+                Click(f, "toolStripButton2", Dialogs.Answer<FormArchiv>(a =>
+                {
+                    lists.Add(Items(a));
+                    Field<ToolStripItem>(a, "btFilterIdentif").PerformClick();     // этот прибор (заводской номер)
+                    lists.Add(Items(a));
+                    Field<ToolStripItem>(a, "btFilterCountZone").PerformClick();   // приборы с тем же числом зон
+                    lists.Add(Items(a));
+                    Field<ToolStripItem>(a, "btFilterAll").PerformClick();
+                    ListView lb = Field<ListView>(a, "LBArchive");
+                    lb.Items[1].Selected = false;
+                    lb.Items[0].Selected = true;
+                    Field<ToolStripItem>(a, "btDeleteKonf").PerformClick();
+                    lists.Add(Items(a));
+                    a.DialogResult = DialogResult.Cancel;
+                }));
+                Assert.Equal(new[] { "Склад (12345678), Офис (87654321)", "Офис (87654321)", "Склад (12345678), Офис (87654321), Гараж (555)", "Офис (87654321)" },
+                    lists.Select(l => string.Join(", ", l)));
+                Assert.Equal("Склад", Scalar(dir, "Integrity", "select ХАРАКТЕРИСТИКА from ПРИБОР where УДАЛЕН <> 0"));
+            }
+            finally
+            {
+                Close(f);
+            }
+        }
     }
 }

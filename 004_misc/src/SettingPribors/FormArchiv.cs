@@ -126,11 +126,11 @@ namespace SettingPribors
                     break;
 
                 case "Id":
-                    dv = Func.getSelectDb(connIntegr, "select Id, Definition, Data from Pribors where IsDelete = 0 and Identif = " + identif + " order by Id");
+                    dv = Func.getSelectDb(connIntegr, "select КОД_ПРИБОРА, ХАРАКТЕРИСТИКА, ЗАВОДСКОЙ_НОМЕР from ПРИБОР where ЗАВОДСКОЙ_НОМЕР = '" + identif + "' and УДАЛЕН = false");
                     break;
 
                 case "countZone":
-                    dv = Func.getSelectDb(connIntegr, "select Id, Definition, Data from Pribors where IsDelete = 0 and CountZone = " + countZone + " order by Id");
+                    dv = Func.getSelectDb(connIntegr, "select КОД_ПРИБОРА, ХАРАКТЕРИСТИКА, ЗАВОДСКОЙ_НОМЕР from ПРИБОР where КОД_ПРИБОРА in (select КОД_ПРИБОРА from ЗОНА group by КОД_ПРИБОРА having Count(*) = " + countZone + ") and УДАЛЕН = false");
                     break;
             }
 
@@ -157,6 +157,8 @@ namespace SettingPribors
 
         private void btDeleteKonf_Click(object sender, EventArgs e)
         {
+            deletePribor(idPriborDB);
+            LoadArchiv("All");
         }
 
         private void enabledControls()
@@ -205,7 +207,7 @@ namespace SettingPribors
                 btDeleteKonf.Enabled = isEnable;
             }
 
-            DataView tempDv = Func.getSelectDb(connIntegr, "select * from LineParamm where IdPribor = " + idPriborDB);
+            DataView tempDv = Func.getSelectDb(connIntegr, "select * from ЗОНА where КОД_ПРИБОРА = " + idPriborDB);
             if (tempDv != null)
             {
                 countZone = tempDv.Count;
@@ -217,7 +219,7 @@ namespace SettingPribors
             try
             {
                 if (idPr != idPriborDBPribor)
-                    Func.getUpdatеDb(connIntegr, "delete from Pribors where Id = " + idPr);
+                    Func.getUpdatеDb(connIntegr, "update ПРИБОР set УДАЛЕН = true where КОД_ПРИБОРА = " + idPr);
                 else MessageBox.Show("Эта конфигурация загружена в данный момент. Удалить её нельзя.");
             }
             catch { }
