@@ -135,7 +135,7 @@ namespace SettingPribors.Tests
         // Прибор на порту: поиск порта (поток findPort) приостановлен, и в Form1 положено то, что этот поток
         // оставляет после ответа прибора на страницу 0 (Гранит-8Р с радиорасширителем) и чтения конфигурации
         // ("Считать из прибора": toolStripButton1_Click создаёт радиоустройства, ChangeConfig заполняет гриды)
-        static void ReadFromPanel(Form1 f, byte[] memory)
+        static void ReadFromPanel(Form1 f, byte[] memory, string komm1 = "")
         {
             Thread tr = Field<Thread>(f, "tr");
             if ((tr.ThreadState & ThreadState.Suspended) == 0)
@@ -147,6 +147,8 @@ namespace SettingPribors.Tests
             foreach (string name in new[] { "isConnect", "typeRRPribor", "isRRKomm" })
                 typeof(Form1).GetField(name, NP).SetValue(f, true);
             Field<Granit>(f, "pribor")._typeRRPribor = true;
+            typeof(Form1).GetField("isGSMKomm1", NP).SetValue(f, komm1);   // основной коммуникатор (isKomm1E)
+            Field<Granit>(f, "pribor")._komm1 = komm1;
             typeof(Form1).GetField("dataSettings", NP).SetValue(f, (byte[])memory.Clone());
             Field<Granit>(f, "pribor").createArrRR(null);
             typeof(Form1).GetMethod("ChangeConfig", NP).Invoke(f, null);
@@ -578,6 +580,74 @@ namespace SettingPribors.Tests
             finally
             {
                 Close(f);
+            }
+        }
+
+        [Fact]
+        public void CommunicatorPhonesAndGprsAreEditedSavedAndLoadedBack()
+        {
+            string dir = MakeDbFolder();
+            Form1 f = Start();
+            try
+            {
+                SelectDb(f, dir);
+                byte[] memory = PanelMemory();
+                memory[278] = 1;   // GT-коммуникатор с одной SIM-картой
+                ReadFromPanel(f, memory, "GT");
+                Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 4; // "Коммуникаторы"
+                Application.DoEvents();
+                Assert.Equal(new[] { "FormPhone: Телефоны пульта" }, CellClickAnswered(f, "DGVKomm1", 5, 0, Dialogs.Answer<FormPhone>(p =>
+                {
+                    TextBox[] tb = Field<TextBox[]>(p, "tbNumm");
+                    tb[0].Text = "89161234567";
+                    tb[1].Text = "84951234567";
+                    p.DialogResult = DialogResult.OK;
+                })));
+                Assert.Equal("89161234567; 84951234567; ", Cell(f, "DGVKomm1", 5, 0));
+                // "Наличие GPRS": да - строки GPRS SIM становятся доступны
+                Assert.False(Field<vDataGridView>(f, "DGVKomm1").RowsHierarchy.Items[6].Enabled);
+                CellClick(f, "DGVKomm1", 3, 0);
+                VIBlend.WinForms.Controls.vComboBox cb = Field<VIBlend.WinForms.Controls.vComboBox>(f, "cb");
+                cb.SelectedIndex = Enumerable.Range(0, cb.Items.Count).First(i => Convert.ToInt32(((VIBlend.WinForms.Controls.ListItem)cb.Items[i]).Value) == 1);
+                Application.DoEvents();
+                Assert.True(Field<vDataGridView>(f, "DGVKomm1").RowsHierarchy.Items[6].Enabled);
+                Assert.Equal(new[] { "FormGPRS: Настройки GPRS" }, CellClickAnswered(f, "DGVKomm1", 6, 0, Dialogs.Answer<FormGPRS>(g =>
+                {
+                    g._accessPointName = "internet.mts.ru";
+                    g._userNameSIM = "mts";
+                    g._passwordSIM = "mts";
+                    g.DialogResult = DialogResult.OK;
+                })));
+                Click(f, "toolStripButton7", Name("Склад"));
+                Assert.Equal(4, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_ТИПА_МОДЕМА from МОДЕМ")));
+                Assert.Equal("internet.mts.ru mts mts", string.Join(" ", Query(dir, "Integrity", "select СОЕДИНЕНИЕ, ЛОГИН, ПАРОЛЬ from КАНАЛ where КОД_ТИПА_КАНАЛА = 2")[0].Row.ItemArray));
+            }
+            finally
+            {
+                Close(f);
+            }
+
+            Form1 g2 = Start();
+            try
+            {
+                ReadFromPanel(g2, PanelMemory(), "GT");
+                Click(g2, "toolStripButton2", Dialogs.Answer<FormArchiv>(a => a.DialogResult = DialogResult.OK));
+                ModemGSM gsm = (ModemGSM)Field<Granit>(g2, "pribor")._arrModem[0];
+                Assert.Equal("internet.mts.ru", gsm._accessPointName1);
+                Assert.Equal("mts", gsm._userNameSIM1);
+            }
+            finally
+            {
+                Close(g2);
+            }
+        }
+
+        static List<string> CellClickAnswered(Form1 f, string grid, int row, int column, params Func<Form, bool>[] answers)
+        {
+            using (Dialogs d = new Dialogs(answers))
+            {
+                CellClick(f, grid, row, column);
+                return d.Shown;
             }
         }
     }
