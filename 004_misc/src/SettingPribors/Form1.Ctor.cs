@@ -152,6 +152,7 @@ namespace SettingPribors
 
             //Дерево держателей ключей в выпадающем списке
             vTV = new vTreeView();
+            vTV.AfterSelect += new TreeViewEventHandler(vTV_AfterSelect);
             vCB = new vControlBox();
             vCB.Visible = false;
             vCB.ContentControl = vTV;
@@ -202,6 +203,18 @@ namespace SettingPribors
 
             isConnE(false);
             timer1.Start();
+        }
+
+        //Выбор держателя ключа в дереве подразделений и персонала
+        private void vTV_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            vTreeNode node = e.Node as vTreeNode;
+            if (node == null || Convert.ToString(node.Value) == "-1" || nameGrid != "DGVKey")
+                return;
+            int indexKey = Convert.ToInt32(DGVKey.RowsHierarchy.Items[rowGrid].Caption) - 1;
+            pribor._arrKey[indexKey]._idPerson = Convert.ToInt32(node.Value);
+            DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[columnGrid], node.Text);
+            vCB.Text = node.Text;
         }
     }
 }
