@@ -124,6 +124,11 @@ namespace VIBlend.WinForms.Controls
 
     public class vProgressBar : ProgressBar
     {
+        public vProgressBar()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
         public byte RoundedCornersMask { get; set; }
         public VIBLEND_THEME VIBlendTheme { get; set; }
     }
