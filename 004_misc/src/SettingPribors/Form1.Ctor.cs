@@ -133,6 +133,8 @@ namespace SettingPribors
             InitializeComponent();
             vLabelInfoKey.Text = "";
             labelInfo.Text = "";
+            //вкладки появляются с первой конфигурацией (fillGrids)
+            vTabControl2.Visible = false;
 
             //Редакторы ячеек гридов
             cb = new vComboBox();
