@@ -133,6 +133,8 @@ namespace SettingPribors
             InitializeComponent();
             vLabelInfoKey.Text = "";
             labelInfo.Text = "";
+            //вкладки появляются с первой конфигурацией (fillGrids)
+            vTabControl2.Visible = false;
 
             //Редакторы ячеек гридов
             cb = new vComboBox();
@@ -152,10 +154,10 @@ namespace SettingPribors
 
             //Дерево держателей ключей в выпадающем списке
             vTV = new vTreeView();
+            vTV.AfterSelect += new TreeViewEventHandler(vTV_AfterSelect);
             vCB = new vControlBox();
             vCB.Visible = false;
             vCB.ContentControl = vTV;
-            vTV.AfterSelect += new TreeViewEventHandler(vTV_AfterSelect);
 
             queue = new Queue<ObjPockets>();
             cteatePribor();
