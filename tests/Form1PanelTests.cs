@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using VIBlend.WinForms.DataGridView;
+using Xunit;
+using Func = Ixtario.SupportClass.Func;
+
+namespace SettingPribors.Tests
+{
+    // Заменитель прибора stubs/Panel (GranitPanel.exe рядом с тестами) на время теста: память - файл страниц
+    sealed class PanelStandIn : IDisposable
+    {
+        readonly Process proc;
+        public readonly string Memory, Port;
+
+        public PanelStandIn(string dir, string pages, string options = "")
+        {
+            Memory = Path.Combine(dir, "panel.txt");
+            File.WriteAllText(Memory, pages);
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GranitPanel.exe");
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + options + " \"" + Memory + "\"");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.EnvironmentVariables.Remove("LD_PRELOAD");
+            proc = Process.Start(psi);
+            Task<string> line = Task.Run(() => proc.StandardOutput.ReadLine());
+            Assert.True(line.Wait(30000), "заменитель прибора не запустился");
+            Assert.StartsWith("GranitPanel: ", line.Result);
+            Port = line.Result.Split(' ')[1];
+        }
+
+        // ключ, приложенный к прибору (null - убран)
+        public string Key
+        {
+            set
+            {
+                if (value == null)
+                    File.Delete(Memory + ".key");
+                else
+                    File.WriteAllText(Memory + ".key", value);
+            }
+        }
+
+        // страница памяти из файла (0 - ответ на страницу 0)
+        public byte[] Page(int page)
+        {
+            foreach (string line in File.ReadAllLines(Memory))
+            {
+                string[] parts = line.Split(':');
+                if (parts.Length == 2 && int.Parse(parts[0]) == page)
+                    return parts[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(s => Convert.ToByte(s, 16)).ToArray();
+            }
+            return new byte[16];
+        }
+
+        // страница, изменённая извне (прибор сам меняет состояния зон)
+        public void SetPage(int page, string bytes)
+        {
+            List<string> lines = File.ReadAllLines(Memory).Where(l => !l.StartsWith(page + ":")).ToList();
+            lines.Add(page + ": " + bytes);
+            Thread.Sleep(20);
+            File.WriteAllLines(Memory, lines);
+        }
+
+        public void Dispose()
+        {
+            if (!proc.HasExited)
+            {
+                Process.Start("kill", "-TERM " + proc.Id).WaitForExit(5000);
+                if (!proc.WaitForExit(10000))
+                    proc.Kill();
+            }
+            proc.Dispose();
+        }
+    }
+
+    // Form1, созданная как в Program.Main (Application.Run(new Form1(args))) на своём потоке;
+    // тест действует как пользователь и отвечает на модальные окна
+    sealed class PanelApp : IDisposable
+    {
+        public Form1 Form;
+        readonly Thread ui;
+        readonly List<Exception> errors = new List<Exception>();
+        const BindingFlags all = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        public PanelApp()
+        {
+            // базы АРМ «Лавина», выбранные ранее ("Файл → Выбрать базу" записывает их в conf.ini)
+            string ini = Application.StartupPath + "\\conf.ini";
+            Ini.WriteValue("connectionStrings", "connIntegr", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Integrity")), ini);
+            Ini.WriteValue("connectionStrings", "connGraph", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Graphical")), ini);
+            Ini.WriteValue("connectionStrings", "connArchiv", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Archive")), ini);
+
+            ManualResetEvent shown = new ManualResetEvent(false);
+            ui = new Thread(() =>
+            {
+                Application.ThreadException += (s, e) => { if (Thread.CurrentThread == ui) lock (errors) errors.Add(e.Exception); };
+                try
+                {
+                    Form = new Form1(new string[0]);
+                    Form.Shown += (s, e) => shown.Set();
+                    Application.Run(Form);
+                }
+                catch (Exception e)
+                {
+                    lock (errors)
+                        errors.Add(e);
+                    shown.Set();
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.IsBackground = true;
+            ui.Start();
+            Assert.True(shown.WaitOne(60000), "Form1 не показана");
+            lock (errors)
+                Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+
+        public T Get<T>(Func<T> f)
+        {
+            return (T)Form.Invoke(f);
+        }
+
+        // действие пользователя: может открыть модальное окно, поэтому не ждём его конца
+        public void Do(Action a)
+        {
+            Form.BeginInvoke(a);
+        }
+
+        public T Field<T>(string name)
+        {
+            FieldInfo fi = typeof(Form1).GetField(name, all);
+            return Get(() => (T)fi.GetValue(Form));
+        }
+
+        public void Wait(Func<bool> condition, string what, int ms = 60000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!Get(condition))
+            {
+                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what + " (" + Diag() + ")");
+                Thread.Sleep(100);
+            }
+        }
+
+        string Diag()
+        {
+            return Get(() => string.Join("; ", new[] { "infoCom", "actionRead", "actionRW", "action", "isReadConfig", "isNextCommand", "countError", "message", "isGSMKomm1", "waitNumberDevice", "countZone", "countZonePribor", "isRRKomm" }
+                .Select(n => n + "=" + Convert.ToString(n.StartsWith("info") ? Field<ToolStripStatusLabel>(n).Text : typeof(Form1).GetField(n, all).GetValue(Form)))
+                .Concat(new[] { "keys=" + BitConverter.ToString((byte[])typeof(Form1).GetField("dataSettings", all).GetValue(Form), 1024, 64), "queue=" + ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count,
+                    "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.Text + "|" + MessageText(f))) })));
+        }
+
+        public string Status(string label)
+        {
+            return Get(() => Field<ToolStripStatusLabel>(label).Text);
+        }
+
+        // прибор найден; конфигурация считана в гриды ("Считать из прибора")
+        public void Connect()
+        {
+            Wait(() => Field<bool>("isConnect") && Field<int>("countZonePribor") > 0, "прибор найден");
+            Assert.True(Field<bool>("isDBRaldador"), "база не выбрана");
+            Wait(() => Field<ToolStripItem>("toolStripButton1").Enabled, "кнопка чтения");
+        }
+
+        public void ReadConfig()
+        {
+            Connect();
+            Do(() => Field<ToolStripItem>("записатьВПриборToolStripMenuItem").PerformClick());
+            Wait(() => Field<bool>("isReadConfig") && Field<string>("actionRead") == "" && Field<Control>("vTabControl2").Visible, "конфигурация считана");
+        }
+
+        // открытое поверх Form1 окно, которое подходит
+        public Form Dialog(Func<Form, bool> match, string what, int ms = 30000)
+        {
+            Form found = null;
+            Wait(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Visible && match(f))) != null, what, ms);
+            return found;
+        }
+
+        public static string MessageText(Form f)
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", all);
+            return fi == null ? null : (string)fi.GetValue(f);
+        }
+
+        // окно сообщения с этим текстом закрывается ответом пользователя
+        public string Answer(string text, DialogResult result)
+        {
+            Form box = Dialog(f => (MessageText(f) ?? "").Contains(text), "сообщение «" + text + "»");
+            string all = MessageText(box);
+            Get(() => box.DialogResult = result);
+            return all;
+        }
+
+        public bool HasMessage(string text)
+        {
+            return Get(() => Application.OpenForms.Cast<Form>().Any(f => (MessageText(f) ?? "").Contains(text)));
+        }
+
+        // значение ячейки грида (столбец - по номеру среди верхних)
+        public string Cell(string grid, int row, int column)
+        {
+            return Get(() =>
+            {
+                vDataGridView g = Field<vDataGridView>(grid);
+                return Convert.ToString(g.CellsArea.GetCellValue(g.RowsHierarchy.Items[row], g.ColumnsHierarchy.Items[column]));
+            });
+        }
+
+        public int Rows(string grid)
+        {
+            return Get(() => Field<vDataGridView>(grid).RowsHierarchy.Items.Count);
+        }
+
+        // нажатие мыши на ячейке грида, как его передаёт окно
+        public void Click(string grid, int row, Func<vDataGridView, HierarchyItem> column)
+        {
+            Do(() =>
+            {
+                vDataGridView g = Field<vDataGridView>(grid);
+                DataGridView inner = (DataGridView)typeof(vDataGridView).GetProperty("Inner", all).GetValue(g);
+                HierarchyItem col = column(g);
+                int c = ((Dictionary<HierarchyItem, int>)typeof(vDataGridView).GetField("columnIndex", all).GetValue(g))[col];
+                System.Drawing.Rectangle r = inner.GetCellDisplayRectangle(c, row, false);
+                MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+                foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(Control).GetMethod(on, all).Invoke(inner, new object[] { e });
+            });
+        }
+
+        public void Dispose()
+        {
+            if (ui.IsAlive)
+            {
+                Do(() => Form.Close());
+                try
+                {
+                    Answer("Вы действительно хотите закрыть программу?", DialogResult.OK);
+                }
+                catch (Exception) { }
+                if (!ui.Join(20000))
+                {
+                    Thread tr = (Thread)typeof(Form1).GetField("tr", all).GetValue(Form);
+                    if (tr != null)
+                        tr.Abort();
+                }
+            }
+            lock (errors)
+                Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+    }
+
+    // Память прибора для тестов: Гранит-8Р (версии 12/34), GT-коммуникатор, радиорасширитель, 8 зон, 3 ключа
+    static class PanelMemory
+    {
+        public const string Pages =
+            "0: 00 38 52 32 31 34 33 7E 00 00 00 00 00 7A 00 00 00\n" +
+            // коммуникатор 1 (GSM): число SIM 1, свой номер SIM1 9161234567, точка доступа internet, тест 30 мин
+            "9: 09 01 06 01 02 03 04 05 06 07 00 00 00 00 00 00\n" +
+            "18: 00 00 00 00 00 00 01 00 69 6E 74 65 72 6E 65 74\n" +
+            "27: 00 00 00 00 1E 00 00 00 00 00 00 00 00 00 00 00\n" +
+            // радиорасширитель: контроль 30 мин, опрос 8 сек
+            "55: 00 00 E1 01 00 00 00 00 00 00 00 00 00 00 00 00\n" +
+            // ключи: номер (7 байт), тип, зоны раздела, ..., раздел
+            "65: 01 A1 B2 C3 D4 E5 F6 01 0F 00 00 00 00 00 00 01\n" +
+            "66: 01 11 22 33 44 55 66 01 70 00 00 00 00 00 00 02\n" +
+            "67: 01 77 88 99 AA BB CC 02 80 00 00 00 00 00 00 03\n" +
+            // зоны 1-4 охранные (раздел 1), 5-7 охранные (раздел 2), 8 пожарная (раздел 3)
+            "193: 25 00 00 01 25 00 00 01 25 00 00 01 25 00 00 01\n" +
+            "194: 25 00 00 02 25 00 00 02 25 00 00 02 01 00 00 03\n" +
+            "201: 0E 2D 01 00 14 01 00 00 00 00 3C 78 00 00 01 00\n" +
+            // состояние: питание, заводской номер 12345678; зоны в норме, 12 В
+            "209: 00 00 00 00 00 00 00 00 03 00 8C 00 78 56 34 12\n" +
+            "210: 01 78 01 78 01 78 01 78 01 78 01 78 01 78 09 78\n" +
+            // радиоустройства: ДИП-Р2 в зоне 2, Полюс-Р2 в зоне 8
+            "218: 04 02 03 00 00 01 08 03 00 00 00 00 00 00 00 00\n";
+    }
+
+    public class Form1PanelTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "SettingPribors.Panel." + Guid.NewGuid().ToString("N"));
+
+        public Form1PanelTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+
+        // findPort: прибор, ответ которого на приветствие не сходится по контрольной сумме, не принят;
+        // исправный найден на своём порту, строка состояния называет модель, версии, коммуникатор и расширитель
+        [Fact]
+        public void AutoDetectFindsThePanelAndNamesItInTheStatusBar()
+        {
+            using (PanelApp app = new PanelApp())
+            {
+                using (PanelStandIn bad = new PanelStandIn(dir, PanelMemory.Pages, "-badsum 0"))
+                {
+                    Thread.Sleep(4000);
+                    Assert.False(app.Field<bool>("isConnect"));
+                    Assert.Equal("Прибор отсутствует", app.Status("infoCom"));
+                }
+                using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+                {
+                    app.Connect();
+                    app.Wait(() => app.Status("infoIdentif") != "Заводской номер - ---" && app.Status("infoIdentif") != "Заводской номер - Нет", "заводской номер");
+                    Assert.Equal("Гранит-8РЛ обнаружен на " + panel.Port, app.Status("infoCom"));
+                    Assert.Equal("Версия прибора - 12", app.Status("infoHW"));
+                    Assert.Equal("Версия прошивки - 34", app.Status("infoFW"));
+                    Assert.Equal("Основной коммуникатор - GT", app.Status("infoKomm1"));
+                    Assert.Equal("Резервный коммуникатор - нет", app.Status("infoKomm2"));
+                    Assert.Equal("Радиорасширитель - есть", app.Status("infoRR"));
+                    Assert.Equal("Заводской номер - 12-34-56-78", app.Status("infoIdentif"));
+                }
+            }
+        }
+
+        // "Считать из прибора": зоны, ключи, коммуникатор и радиоустройства прибора в гридах
+        [Fact]
+        public void ReadConfigurationFillsTheGridsFromThePanel()
+        {
+            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelApp app = new PanelApp())
+            {
+                app.ReadConfig();
+
+                Assert.Equal(8, app.Rows("DGVSHParamm"));
+                Assert.Equal(3, app.Rows("DGVKey"));
+                Assert.Equal("F6E5D4C3B2A101", app.Cell("DGVKey", 0, 1));
+                Assert.Equal("665544332211" + "01", app.Cell("DGVKey", 1, 1));
+                Assert.Equal("CCBBAA99887701", app.Cell("DGVKey", 2, 1));
+                Assert.Equal("9161234567", app.Cell("DGVKomm1", 1, 0));
+                Assert.StartsWith("internet", app.Cell("DGVKomm1", 6, 0));
+                Assert.Equal(2, app.Rows("DGVDeviceZone"));
+            }
+        }
+    }
+}
