@@ -157,6 +157,22 @@ namespace SettingPribors.Tests
                     "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.Text + "|" + MessageText(f))) })));
         }
 
+        // условие вне окна (память прибора, файлы)
+        public static void WaitFile(Func<bool> condition, string what, int ms = 60000)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what);
+                Thread.Sleep(100);
+            }
+        }
+
+        public void Menu(string item)
+        {
+            Do(() => Field<ToolStripItem>(item).PerformClick());
+        }
+
         public string Status(string label)
         {
             return Get(() => Field<ToolStripStatusLabel>(label).Text);
@@ -343,6 +359,44 @@ namespace SettingPribors.Tests
                 Assert.Equal("9161234567", app.Cell("DGVKomm1", 1, 0));
                 Assert.StartsWith("internet", app.Cell("DGVKomm1", 6, 0));
                 Assert.Equal(2, app.Rows("DGVDeviceZone"));
+            }
+        }
+
+        // "Записать в прибор": ключ раздела без зон не даёт записать; после правки разделов прибор хранит
+        // новые зоны разделов и маски ключей, а программа - записанный образ arrProg.bin
+        [Fact]
+        public void WriteConfigurationStoresTheEditsInThePanel()
+        {
+            string arrProg = Application.StartupPath + "/arrProg.bin";
+            File.Delete(arrProg);
+            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelApp app = new PanelApp())
+            {
+                app.ReadConfig();
+                app.Menu("ключиToolStripMenuItem");
+                // зона 8 - в раздел 2: у ключа раздела 3 не остаётся зон
+                app.Click("DGVPartition", 1, g => g.ColumnsHierarchy.Items[7]);
+                app.Menu("записатьВПриборToolStripMenuItem1");
+                app.Answer("Не все ключи закреплены за разделами содержащими зоны!", DialogResult.OK);
+                Assert.False(File.Exists(arrProg));
+                Assert.Equal(3, panel.Page(194)[15]);
+
+                // зона 4 - в раздел 3
+                app.Menu("ключиToolStripMenuItem");
+                app.Click("DGVPartition", 2, g => g.ColumnsHierarchy.Items[3]);
+                app.Menu("записатьВПриборToolStripMenuItem1");
+                PanelApp.WaitFile(() => panel.Page(193)[15] == 3 && panel.Page(194)[15] == 2, "запись зон в прибор");
+                app.Wait(() => ((System.Collections.ICollection)typeof(Form1).GetField("queue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.Form)).Count == 0, "конец записи");
+
+                Assert.Equal(new byte[] { 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 3 }, panel.Page(193));
+                Assert.Equal(new byte[] { 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x01, 0, 0, 2 }, panel.Page(194));
+                Assert.Equal(0x07, panel.Page(65)[8]);   // ключ раздела 1: зоны 1-3
+                Assert.Equal(0xF0, panel.Page(66)[8]);   // раздела 2: зоны 5-8
+                Assert.Equal(0x08, panel.Page(67)[8]);   // раздела 3: зона 4
+                Assert.Equal(new byte[] { 9, 1, 6, 1, 2, 3, 4, 5, 6, 7 }, panel.Page(9).Take(10));
+                byte[] image = File.ReadAllBytes(arrProg);
+                Assert.Equal(3632, image.Length);
+                Assert.Equal(panel.Page(193), image.Skip(3072).Take(16));
             }
         }
     }
