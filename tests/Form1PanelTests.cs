@@ -362,6 +362,35 @@ namespace SettingPribors.Tests
             }
         }
 
+        // "Обновить" на вкладке состояний: новые состояния зон и связь радиоустройств, которые прибор сообщает
+        [Fact]
+        public void StateRefreshShowsTheZoneAndDeviceStatesThePanelReports()
+        {
+            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelApp app = new PanelApp())
+            {
+                app.ReadConfig();
+                Assert.Equal("Норма", app.Cell("DGVStateLine", 1, 1));
+                Assert.Equal("Пожарная", app.Cell("DGVStateLine", 7, 0));
+                Assert.Equal("Норма", app.Cell("DGVStateLine", 7, 1));
+                Assert.Equal("Есть", app.Cell("DGVStateDeviceRR", 0, 3));
+
+                // зона 2 - тревога при 10 В, зона 8 - пожар, ДИП-Р2 (адрес 0) без связи
+                panel.SetPage(210, "01 78 04 64 01 78 01 78 01 78 01 78 01 78 0D 78");
+                panel.SetPage(218, "04 02 80 00 00 01 08 03 00 00 00 00 00 00 00 00");
+                app.Menu("состоянияToolStripMenuItem");
+                app.Do(() => ((Button)app.Field<Control>("btUpdate")).PerformClick());
+                app.Wait(() => app.Field<string>("actionRead") == "" && app.Cell("DGVStateDeviceRR", 0, 3) == "Нет", "обновление состояний");
+
+                Assert.Equal("Охранная", app.Cell("DGVStateLine", 1, 0));
+                Assert.Equal("Тревога", app.Cell("DGVStateLine", 1, 1));
+                Assert.Equal("10 В.", app.Cell("DGVStateLine", 1, 2));
+                Assert.Equal("Норма", app.Cell("DGVStateLine", 2, 1));
+                Assert.Equal("Пожар", app.Cell("DGVStateLine", 7, 1));
+                Assert.Equal("Есть", app.Cell("DGVStateDeviceRR", 1, 3));
+            }
+        }
+
         // "Записать в прибор": ключ раздела без зон не даёт записать; после правки разделов прибор хранит
         // новые зоны разделов и маски ключей, а программа - записанный образ arrProg.bin
         [Fact]
