@@ -391,6 +391,59 @@ namespace SettingPribors.Tests
             }
         }
 
+        // Ключи: ключ ТМ, приложенный к прибору (страница 228), повторно - уже есть; брелок через радиорасширитель;
+        // поиск приложенного ключа; удаление отмеченного
+        [Fact]
+        public void KeysAreAddedFromThePanelFoundAndDeleted()
+        {
+            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelApp app = new PanelApp())
+            {
+                app.ReadConfig();
+                app.Menu("ключиToolStripMenuItem");
+                Func<string> info = () => app.Field<Control>("vLabelInfoKey").Text;
+
+                // ключ ТМ: окно ожидания закрывается, когда прибор прочитал ключ
+                app.Do(() => ((Button)app.Field<Control>("btAddKey")).PerformClick());
+                app.Dialog(f => f is AddKey, "окно ключа ТМ");
+                panel.Key = "01123456789ABC";
+                app.Wait(() => !Application.OpenForms.OfType<AddKey>().Any() && app.Rows("DGVKey") == 4, "ключ ТМ добавлен");
+                Assert.Equal("BC9A7856341201", app.Cell("DGVKey", 3, 1));
+                Assert.Equal("", info());
+
+                // тот же ключ ещё раз
+                app.Do(() => ((Button)app.Field<Control>("btAddKey")).PerformClick());
+                app.Wait(() => !Application.OpenForms.OfType<AddKey>().Any() && info() != "", "повторный ключ");
+                Assert.Equal("Ключ уже имеется в системе.", info());
+                Assert.Equal(4, app.Rows("DGVKey"));
+                panel.Key = null;
+
+                // брелок: нажатие всех кнопок - прибор сообщает его номер
+                app.Do(() => ((Button)app.Field<Control>("btAddKeyRR")).PerformClick());
+                app.Dialog(f => f is AddKey, "окно брелока");
+                panel.Key = "05AABBCCDDEEFF";
+                app.Wait(() => !Application.OpenForms.OfType<AddKey>().Any() && app.Rows("DGVKey") == 5, "брелок добавлен");
+                Assert.Equal("FFEEDDCCBBAA05", app.Cell("DGVKey", 4, 1));
+                Assert.Equal(5, app.Get(() => app.Field<Granit>("pribor")._arrKey[4]._tma));
+
+                // поиск ключа 1
+                panel.Key = "01A1B2C3D4E5F6";
+                app.Do(() => ((Button)app.Field<Control>("btFindKey")).PerformClick());
+                app.Wait(() => !Application.OpenForms.OfType<AddKey>().Any() && info() != "", "поиск ключа");
+                Assert.Equal("Ключ найден в системе.", info());
+                Assert.True(app.Get(() => app.Field<vDataGridView>("DGVKey").RowsHierarchy.Items[0].Selected));
+                panel.Key = null;
+
+                // удаление ключа 2
+                app.Click("DGVKey", 1, g => g.ColumnsHierarchy.Items[0]);
+                app.Do(() => ((Button)app.Field<Control>("btDelKey")).PerformClick());
+                Assert.Equal("Вы действительно хотите удалить ключ '66554433221101'?", app.Answer("Вы действительно хотите удалить ключ", DialogResult.Yes));
+                app.Wait(() => app.Rows("DGVKey") == 4, "ключ удалён");
+                Assert.Equal(new[] { "F6E5D4C3B2A101", "CCBBAA99887701", "BC9A7856341201", "FFEEDDCCBBAA05" }, Enumerable.Range(0, 4).Select(r => app.Cell("DGVKey", r, 1)));
+                Assert.Equal(-1, app.Get(() => app.Field<Granit>("pribor")._arrKey[1]._tma));
+            }
+        }
+
         // "Записать в прибор": ключ раздела без зон не даёт записать; после правки разделов прибор хранит
         // новые зоны разделов и маски ключей, а программа - записанный образ arrProg.bin
         [Fact]
