@@ -154,7 +154,7 @@ namespace SettingPribors.Tests
             return Get(() => string.Join("; ", new[] { "infoCom", "actionRead", "actionRW", "action", "isReadConfig", "isNextCommand", "countError", "message", "isGSMKomm1", "waitNumberDevice", "countZone", "countZonePribor", "isRRKomm" }
                 .Select(n => n + "=" + Convert.ToString(n.StartsWith("info") ? Field<ToolStripStatusLabel>(n).Text : typeof(Form1).GetField(n, all).GetValue(Form)))
                 .Concat(new[] { "keys=" + BitConverter.ToString((byte[])typeof(Form1).GetField("dataSettings", all).GetValue(Form), 1024, 64), "queue=" + ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count,
-                    "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.Text + "|" + MessageText(f))) })));
+                    "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.Text + "|" + MessageText(f))), "errors=" + string.Join(",", errors.Select(e => e.Message)) })));
         }
 
         // условие вне окна (память прибора, файлы)
@@ -256,18 +256,21 @@ namespace SettingPribors.Tests
         {
             if (ui.IsAlive)
             {
+                // поток findPort останавливается до закрытия: exitForm закрывает порт раньше, чем прерывает поток,
+                // и опрос закрытого порта в этот промежуток (исключение в потоке) завершил бы процесс тестов
+                Thread tr = Field<Thread>("tr");
+                if (tr != null)
+                {
+                    tr.Abort();
+                    tr.Join(10000);
+                }
                 Do(() => Form.Close());
                 try
                 {
                     Answer("Вы действительно хотите закрыть программу?", DialogResult.OK);
                 }
                 catch (Exception) { }
-                if (!ui.Join(20000))
-                {
-                    Thread tr = (Thread)typeof(Form1).GetField("tr", all).GetValue(Form);
-                    if (tr != null)
-                        tr.Abort();
-                }
+                ui.Join(20000);
             }
             lock (errors)
                 Assert.True(errors.Count == 0, string.Join("\n", errors));
@@ -441,6 +444,71 @@ namespace SettingPribors.Tests
                 app.Wait(() => app.Rows("DGVKey") == 4, "ключ удалён");
                 Assert.Equal(new[] { "F6E5D4C3B2A101", "CCBBAA99887701", "BC9A7856341201", "FFEEDDCCBBAA05" }, Enumerable.Range(0, 4).Select(r => app.Cell("DGVKey", r, 1)));
                 Assert.Equal(-1, app.Get(() => app.Field<Granit>("pribor")._arrKey[1]._tma));
+            }
+        }
+
+        // Радиоустройства: запись устройств через WriteDevice, пока у прибора есть свободные адреса 0-31,
+        // удаление отмеченных, запись периодов радиорасширителя
+        [Fact]
+        public void RadioDevicesAreAddedDeletedAndThePeriodsWritten()
+        {
+            // 30 Полюс-Р2 в зоне 8 по адресам 0-29
+            byte[] devices = new byte[160];
+            for (int a = 0; a < 30; a++)
+            {
+                devices[a * 5] = 1;
+                devices[a * 5 + 1] = 8;
+                devices[a * 5 + 2] = 3;
+            }
+            string pages = string.Join("\n", PanelMemory.Pages.Split('\n').Where(l => !l.StartsWith("218:")))
+                + string.Concat(Enumerable.Range(0, 10).Select(i => (218 + i) + ": " + BitConverter.ToString(devices, i * 16, 16).Replace("-", " ") + "\n"));
+            using (PanelStandIn panel = new PanelStandIn(dir, pages))
+            using (PanelApp app = new PanelApp())
+            {
+                app.ReadConfig();
+                Assert.Equal(30, app.Rows("DGVDeviceZone"));
+                app.Menu("радиоустройстваToolStripMenuItem");
+
+                // ИПР-Р2 и ДИП-Р2 в зону 3: прибор даёт им адреса 30 и 31, третьему адреса нет
+                app.Menu("toolStripButton9");
+                WriteDevice wd = (WriteDevice)app.Dialog(f => f is WriteDevice, "окно записи устройств");
+                Func<string, object> wdField = name => typeof(WriteDevice).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wd);
+                VIBlend.WinForms.Controls.vListBox zones = (VIBlend.WinForms.Controls.vListBox)wdField("LBSH"), types = (VIBlend.WinForms.Controls.vListBox)wdField("LBDevice");
+                VIBlend.WinForms.Controls.vRichTextBox log = (VIBlend.WinForms.Controls.vRichTextBox)wdField("vRTB");
+                app.Get(() => zones.SelectedIndex = 2);
+                foreach (int type in new[] { 36, 4, 36 })
+                {
+                    app.Get(() => types.SelectedIndex = -1);
+                    app.Get(() => types.SelectedIndex = Enumerable.Range(0, types.Items.Count).First(i => Convert.ToInt32(types.Items[i].Value) == type));
+                    app.Do(() => ((Button)wdField("vButton2")).PerformClick());
+                    if (app.Rows("DGVDeviceZone") < 32)
+                        app.Wait(() => log.TextBox.Text.Contains("успешно добавлено") && app.Rows("DGVDeviceZone") == (type == 36 ? 31 : 32), "устройство записано");
+                }
+                app.Wait(() => log.TextBox.Text.Contains("Адресное пространство прибора заполнено."), "прибор заполнен");
+                app.Do(() => ((Button)wdField("vButton1")).PerformClick());
+                app.Wait(() => !wd.Visible, "окно записи закрыто");
+                Assert.Equal(32, app.Rows("DGVDeviceZone"));
+                Assert.Equal(new byte[] { 36, 3, 3, 0, 0, 4, 3, 3, 0, 0 }, panel.Page(227).Skip(6).Take(10));
+                Assert.Equal(new[] { "ИПР-Р2", "3" }, new[] { app.Cell("DGVDeviceZone", 30, 1), app.Cell("DGVDeviceZone", 30, 2) });
+                Assert.Equal(new[] { "ДИП-Р2", "3" }, new[] { app.Cell("DGVDeviceZone", 31, 1), app.Cell("DGVDeviceZone", 31, 2) });
+
+                // удаление устройств с адресами 1, 31 и 32
+                foreach (int row in new[] { 0, 30, 31 })
+                    app.Click("DGVDeviceZone", row, g => g.ColumnsHierarchy.Items[0]);
+                app.Menu("toolStripButton8");
+                app.Answer("Вы действительно хотите удалить устройство?", DialogResult.Yes);
+                app.Answer("Устройство успешно удалено!!!", DialogResult.OK);
+                app.Wait(() => app.Rows("DGVDeviceZone") == 29, "устройства удалены");
+                Assert.Equal(new byte[5], panel.Page(218).Take(5));
+                Assert.Equal(new byte[10], panel.Page(227).Skip(6).Take(10));
+                Assert.Equal(new byte[] { 1, 8, 3, 0, 0 }, panel.Page(218).Skip(5).Take(5));
+
+                // периоды: опрос 24 сек, контроль 5 мин
+                app.Get(() => app.Field<VIBlend.WinForms.Controls.vComboBox>("cbP").SelectedIndex = 1);
+                app.Get(() => app.Field<VIBlend.WinForms.Controls.vComboBox>("cbZ").SelectedIndex = 1);
+                app.Do(() => ((Button)app.Field<Control>("vButton1")).PerformClick());
+                app.Answer("Настройки радиорасширителя успешно записаны!!!", DialogResult.OK);
+                Assert.Equal(new byte[] { 38, 3 }, panel.Page(55).Skip(2).Take(2));
             }
         }
 

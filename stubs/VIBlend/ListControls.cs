@@ -112,6 +112,13 @@ namespace VIBlend.WinForms.Controls
             set { base.SelectedItem = value; }
         }
 
+        /// <summary>An index below -1 selects nothing (WriteDevice sets zone -99 - 1 before it clears the selection).</summary>
+        public new int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { base.SelectedIndex = Math.Max(value, -1); }
+        }
+
         public ImageList ImageList { get; set; }
         public byte RoundedCornersMaskListItem { get; set; }
         public VIBLEND_THEME VIBlendTheme { get; set; }

@@ -113,7 +113,7 @@ namespace SettingPribors
         private bool isUpdateKomm2;
         private bool typeRRPribor;
 
-        private byte[] arrDelDevice = new byte[32];
+        private byte[] arrDelDevice = new byte[39]; // адреса удаляемых устройств: 3 пакета по 13 (DelDevice)
         private byte[] dataSettings = new byte[3632];
         private byte[] keyCrypt1;
         private byte[] pocketNull = new byte[17];
