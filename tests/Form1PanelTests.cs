@@ -87,6 +87,7 @@ namespace SettingPribors.Tests
         public Form1 Form;
         readonly Thread ui;
         readonly List<Exception> errors = new List<Exception>();
+        readonly ThreadExceptionEventHandler onError;
         const BindingFlags all = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
         public PanelApp()
@@ -97,10 +98,12 @@ namespace SettingPribors.Tests
             Ini.WriteValue("connectionStrings", "connGraph", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Graphical")), ini);
             Ini.WriteValue("connectionStrings", "connArchiv", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Archive")), ini);
 
+            // исключения в обработчиках окна (без отладчика Mono показал бы окно ошибки)
+            onError = (s, e) => { if (Thread.CurrentThread == ui) lock (errors) errors.Add(e.Exception); };
+            Application.ThreadException += onError;
             ManualResetEvent shown = new ManualResetEvent(false);
             ui = new Thread(() =>
             {
-                Application.ThreadException += (s, e) => { if (Thread.CurrentThread == ui) lock (errors) errors.Add(e.Exception); };
                 try
                 {
                     Form = new Form1(new string[0]);
@@ -153,23 +156,25 @@ namespace SettingPribors.Tests
         {
             return Get(() => string.Join("; ", new[] { "infoCom", "actionRead", "actionRW", "action", "isReadConfig", "isNextCommand", "countError", "message", "isGSMKomm1", "waitNumberDevice", "countZone", "countZonePribor", "isRRKomm" }
                 .Select(n => n + "=" + Convert.ToString(n.StartsWith("info") ? Field<ToolStripStatusLabel>(n).Text : typeof(Form1).GetField(n, all).GetValue(Form)))
-                .Concat(new[] { "keys=" + BitConverter.ToString((byte[])typeof(Form1).GetField("dataSettings", all).GetValue(Form), 1024, 64), "queue=" + ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count,
+                .Concat(new[] { "queue=" + ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count,
                     "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.Text + "|" + MessageText(f))), "errors=" + string.Join(",", errors.Select(e => e.Message)) })));
         }
 
         // условие вне окна (память прибора, файлы)
-        public static void WaitFile(Func<bool> condition, string what, int ms = 60000)
+        public void WaitFile(Func<bool> condition, string what, int ms = 60000)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what);
+                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what + " (" + Diag() + ")");
                 Thread.Sleep(100);
             }
         }
 
+        // пункт меню или кнопка панели, когда они доступны
         public void Menu(string item)
         {
+            Wait(() => Field<ToolStripItem>(item).Enabled, item);
             Do(() => Field<ToolStripItem>(item).PerformClick());
         }
 
@@ -189,7 +194,7 @@ namespace SettingPribors.Tests
         public void ReadConfig()
         {
             Connect();
-            Do(() => Field<ToolStripItem>("записатьВПриборToolStripMenuItem").PerformClick());
+            Menu("записатьВПриборToolStripMenuItem");
             Wait(() => Field<bool>("isReadConfig") && Field<string>("actionRead") == "" && Field<Control>("vTabControl2").Visible, "конфигурация считана");
         }
 
@@ -214,11 +219,6 @@ namespace SettingPribors.Tests
             string all = MessageText(box);
             Get(() => box.DialogResult = result);
             return all;
-        }
-
-        public bool HasMessage(string text)
-        {
-            return Get(() => Application.OpenForms.Cast<Form>().Any(f => (MessageText(f) ?? "").Contains(text)));
         }
 
         // значение ячейки грида (столбец - по номеру среди верхних)
@@ -272,6 +272,7 @@ namespace SettingPribors.Tests
                 catch (Exception) { }
                 ui.Join(20000);
             }
+            Application.ThreadException -= onError;
             lock (errors)
                 Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
@@ -535,7 +536,7 @@ namespace SettingPribors.Tests
                 app.Menu("ключиToolStripMenuItem");
                 app.Click("DGVPartition", 2, g => g.ColumnsHierarchy.Items[3]);
                 app.Menu("записатьВПриборToolStripMenuItem1");
-                PanelApp.WaitFile(() => panel.Page(193)[15] == 3 && panel.Page(194)[15] == 2, "запись зон в прибор");
+                app.WaitFile(() => panel.Page(193)[15] == 3 && panel.Page(194)[15] == 2, "запись зон в прибор");
                 app.Wait(() => ((System.Collections.ICollection)typeof(Form1).GetField("queue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.Form)).Count == 0, "конец записи");
 
                 Assert.Equal(new byte[] { 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 3 }, panel.Page(193));
