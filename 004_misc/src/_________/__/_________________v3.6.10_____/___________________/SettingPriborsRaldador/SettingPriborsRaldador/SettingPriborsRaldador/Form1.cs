@@ -541,7 +541,7 @@ namespace SettingPribors
         //Выбор состояния прибора
         private void состоянияToolStripMenuItem_Click(object sender, EventArgs e)
         {           
-            vTabControl2.SelectedIndex = 5;
+            vTabControl2.SelectedIndex = 6;
             btUpdate.Visible = true;
             btUpdate.Enabled = true;
             btUpdate.BringToFront();
