@@ -124,6 +124,7 @@ namespace VIBlend.WinForms.Controls
 
     public class vProgressBar : ProgressBar
     {
+        public vProgressBar() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
         public byte RoundedCornersMask { get; set; }
         public VIBLEND_THEME VIBlendTheme { get; set; }
     }
