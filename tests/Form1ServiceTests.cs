@@ -161,7 +161,9 @@ namespace SettingPribors.Tests
         [Fact]
         public void WriteSoftRunsFupdateOnThePanelPortAndFindsThePanelAgain()
         {
-            string fupdate = Path.Combine(Application.StartupPath, "fupdate.exe");
+            // программа проверяет файл Application.StartupPath + "\\fupdate.exe" (вне Windows без MONO_IOMAP - имя с "\\"),
+            // а Process.Start в Mono запускает его с "/" вместо "\\": стенд-ин кладётся по обоим путям
+            string[] fupdate = { Application.StartupPath + "\\fupdate.exe", Path.Combine(Application.StartupPath, "fupdate.exe") };
             bool placed = false;
             using (Session ses = new Session(null))
             {
@@ -171,13 +173,14 @@ namespace SettingPribors.Tests
                 {
                     // без fupdate.exe рядом с программой - сообщение
                     List<string> said = new List<string>();
-                    if (!File.Exists(fupdate))
+                    if (!File.Exists(fupdate[0]))
                     {
                         using (new Answers(d => { said.Add(Texts(d)); return Press(d, d.AcceptButton); }))
                             Menu(ses.f, "Сервис", "Перепрошить прибор").PerformClick();
                         Assert.Contains("Файл fupdate.exe не найден в папке", said[0]);
-                        File.Copy(Path.Combine(Here, "fupdate.exe"), fupdate);
                         placed = true;
+                        foreach (string path in fupdate.Distinct())
+                            File.Copy(Path.Combine(Here, "fupdate.exe"), path, true);
                     }
 
                     // WriteSoft: выбор файла, запуск fupdate.exe на порту прибора, закрытие
@@ -215,7 +218,8 @@ namespace SettingPribors.Tests
                 finally
                 {
                     if (placed)
-                        File.Delete(fupdate);
+                        foreach (string path in fupdate)
+                            File.Delete(path);
                 }
             }
         }
