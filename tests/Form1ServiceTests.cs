@@ -183,12 +183,16 @@ namespace SettingPribors.Tests
                             File.Copy(Path.Combine(Here, "fupdate.exe"), path, true);
                     }
 
-                    // WriteSoft: выбор файла, запуск fupdate.exe на порту прибора, закрытие
+                    // WriteSoft: поток обмена остановлен, выбор файла, запуск fupdate.exe на порту прибора, закрытие
+                    FieldInfo trField = typeof(Form1).GetField("tr", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Thread before = (Thread)trField.GetValue(ses.f);
+                    bool stopped = false;
                     string result = null;
                     using (new Answers(d =>
                     {
                         if (d is WriteSoft)
                         {
+                            stopped = !before.IsAlive;
                             string state = Texts(d);
                             if (state.Contains("Выберите файл прошивки."))
                                 return Press(d, Find(d, c => c.Text == "Выбрать файл и записать"));
@@ -211,8 +215,11 @@ namespace SettingPribors.Tests
                     Assert.NotNull(result);
                     Assert.Contains("Прибор на порту " + ses.port, result);
                     Assert.Contains("Прошивка записана.", result);
+                    Assert.True(stopped);
 
-                    // поток обмена снова находит прибор
+                    // новый поток обмена снова находит прибор
+                    Assert.NotSame(before, trField.GetValue(ses.f));
+                    Assert.True(((Thread)trField.GetValue(ses.f)).IsAlive);
                     Assert.True(Pump(() => Status(ses.f).Contains("обнаружен на " + ses.port), 20000), Status(ses.f));
                 }
                 finally

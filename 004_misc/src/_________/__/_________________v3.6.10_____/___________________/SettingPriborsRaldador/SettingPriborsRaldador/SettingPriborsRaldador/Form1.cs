@@ -397,6 +397,8 @@ namespace SettingPribors
                     timer1.Enabled = false;
                     portTemp = port;                    
                     isConnect = false;
+                    while (tr.IsAlive)
+                        tr.Abort();
                     if (sPort != null)
                     {
                         closePort();
