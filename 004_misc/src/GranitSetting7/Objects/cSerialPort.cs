@@ -34,15 +34,28 @@ namespace ServerPort
 			}
 		}
 
+		// ошибки порта (прибор отключён) не выбрасываются: их замечает следующий Read (isConnect = false)
 		public void ClearBuffer()
 		{
-			port.DiscardInBuffer();
-			port.DiscardOutBuffer();
+			try
+			{
+				port.DiscardInBuffer();
+				port.DiscardOutBuffer();
+			}
+			catch
+			{
+			}
 		}
 
 		public void Write(ref byte[] pocket)
 		{
-			port.Write(pocket, 0, pocket.Length);
+			try
+			{
+				port.Write(pocket, 0, pocket.Length);
+			}
+			catch
+			{
+			}
 		}
 
 		// читает пришедшие байты, buffer укорачивается до их числа;
