@@ -334,7 +334,7 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void PrintCardPreviewShowsItsPages()
+        public void PrintCardPreviewShowsItsPagesAndPrintsThem()
         {
             string dir = MakeDbFolder();
             Form1 f = Start();
@@ -343,7 +343,8 @@ namespace SettingPribors.Tests
                 SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 UpdateStateFromPanel(f, PanelMemory());
-                decimal pages = 0;
+                decimal pages = 0, printedPages = 0;
+                bool printed = false;
                 Func<Form, bool> preview = w =>
                 {
                     if (!(w is Ixtario.Controls.FrmPrint))
@@ -351,12 +352,22 @@ namespace SettingPribors.Tests
                     pages = Field<decimal>(w, "countPage");
                     if (Field<NumericUpDown>(w, "numericUpDown1").Maximum != pages || pages == 0)
                         return false; // страницы ещё строятся
+                    // "Печать": карточка печатается на принтер (очередь PDF) теми же страницами; если перебор страниц
+                    // в f1_PrintPage зациклился, сторож через 20 с даёт ему закончиться, и тест падает
+                    using (new System.Threading.Timer(_ => { printed = false; typeof(Form1).GetField("counterPrinting", NP).SetValue(f, 3); }, null, 20000, Timeout.Infinite))
+                    {
+                        printed = true;
+                        typeof(Ixtario.Controls.FrmPrint).GetMethod("PrintButton_Click", NP).Invoke(w, new object[] { null, EventArgs.Empty });
+                    }
+                    printedPages = Field<decimal>(w, "countPage");
                     w.Close();
                     return true;
                 };
                 Assert.Equal(new[] { "FrmPrint" }, Click(f, "toolStripButton6", preview).Select(t => t.Split(':')[0]));
                 // основные настройки и зоны, ключи, радиоустройства
                 Assert.Equal(3, pages);
+                Assert.True(printed, "печать не закончилась");
+                Assert.Equal(3, printedPages);
             }
             finally
             {

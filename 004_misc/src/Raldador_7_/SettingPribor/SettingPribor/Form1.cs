@@ -333,6 +333,7 @@ namespace SettingPribors
             f1._marginsTop = 20;
             f1._marginsRight = 20;
             tr.Suspend();
+            f1.BeginPrint += delegate(object o, ref System.Drawing.Printing.PrintEventArgs a) { counterPrinting = 0; };
             f1.PrintPage += new FrmPrint.DelegatOfPrintPage(f1_PrintPage);
             f1.ShowDialog();
         }
