@@ -396,7 +396,7 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void MapWithZonePartitionAndSensorIconsIsSavedLoadedAndDeleted()
+        public void MapsWithZonePartitionAndSensorIconsAreSavedLoadedAndDeleted()
         {
             string dir = MakeDbFolder();
             Form1 f = Start();
@@ -414,19 +414,30 @@ namespace SettingPribors.Tests
                 Assert.Equal(new[] { "FormSelect: Выбор раздела" }, PutIcon(f, "Раздел", 300, 80, Choose(1)));
                 Assert.Equal(new[] { "FormSelectZone: Радиоустройство на карте" }, PutIcon(f, "Полюс-Р2", 200, 200,
                     Dialogs.Answer<FormSelectZone>(z => z.DialogResult = DialogResult.OK)));
-                Assert.Equal(3, Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2").Schema.TableRelayElements.Rows.Count);
+                Ixtario.Controls.GraphEditor ge = Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2");
+                Assert.Equal(3, ge.Schema.TableRelayElements.Rows.Count);
+
+                // вторая карта со значком зоны 7; переход между картами возвращает каждой её значки
+                Field<Button>(f, "btCreateMap").PerformClick();
+                Assert.Equal(new[] { "Карта №1", "Карта №2" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
+                PutIcon(f, "Зона", 150, 150, Choose(6));
+                Assert.Equal(1, ge.Schema.TableRelayElements.Rows.Count);
+                maps.Items[1].Selected = false;
+                maps.Items[0].Selected = true;
+                Application.DoEvents();
+                Assert.Equal(3, ge.Schema.TableRelayElements.Rows.Count);
 
                 Click(f, "toolStripButton7", Name("Склад"));
-                Assert.Equal("Карта №1", Scalar(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ"));
+                Assert.Equal("Карта №1, Карта №2", string.Join(", ", Query(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ order by 1").Cast<DataRowView>().Select(r => r[0])));
                 Assert.True(((byte[])Scalar(dir, "Graphical", "select Pressed from Picture")).Length > 0);
                 // элементы карты ссылаются на зону 2, раздел 2 и датчик с адресом 1 этого прибора
-                Assert.Equal("29:2 33:2 1:1", string.Join(" ", Query(dir, "Integrity",
+                Assert.Equal("29:2 33:2 1:1 29:7", string.Join(" ", Query(dir, "Integrity",
                     "select ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА, coalesce(ЗОНА.НОМЕР_ЗОНЫ, РАЗДЕЛ.НОМЕР_РАЗДЕЛА, ДАТЧИК.НОМЕР_ДАТЧИКА) from ЭЛЕМЕНТЫ_КАРТЫ " +
                     "left join ЗОНА on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 29 and ЗОНА.КОД_ЗОНЫ = ССЫЛКА " +
                     "left join РАЗДЕЛ on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 33 and РАЗДЕЛ.КОД_РАЗДЕЛА = ССЫЛКА " +
-                    "left join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 1 and ДАТЧИК.КОД_ДАТЧИКА = ССЫЛКА order by НОМЕР").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
-                Assert.Equal(3, Query(dir, "Integrity", "select * from ТОЧКА").Count);
-                Assert.Equal(1, Query(dir, "Archive", "select * from Journal where G = 'Карта'").Count);
+                    "left join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 1 and ДАТЧИК.КОД_ДАТЧИКА = ССЫЛКА order by КОД_КАРТЫ, НОМЕР").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
+                Assert.Equal(4, Query(dir, "Integrity", "select * from ТОЧКА").Count);
+                Assert.Equal(2, Query(dir, "Archive", "select * from Journal where G = 'Карта'").Count);
             }
             finally
             {
@@ -439,16 +450,17 @@ namespace SettingPribors.Tests
                 ReadFromPanel(g, PanelMemory());
                 Click(g, "toolStripButton2", Dialogs.Answer<FormArchiv>(a => a.DialogResult = DialogResult.OK));
                 ListView maps = Field<ListView>(g, "LVListMaps");
-                Assert.Equal(new[] { "Карта №1" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "Карта №1", "Карта №2" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Assert.Equal(3, Field<Ixtario.Controls.GraphEditor>(g, "graphEditor2").Schema.TableRelayElements.Rows.Count);
 
+                // первая карта удалена
                 Field<VIBlend.WinForms.Controls.vTabControl>(g, "vTabControl2").SelectedIndex = 5;
                 using (new Dialogs(Dialogs.Message(DialogResult.Yes)))
                     Field<Button>(g, "btDeleteMap").PerformClick();
-                Assert.Empty(maps.Items);
+                Assert.Equal(new[] { "Карта №2" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Click(g, "toolStripButton7", Name("Склад"));
-                Assert.Equal(0, Query(dir, "Integrity", "select * from КАРТЫ_ОБЪЕКТОВ").Count);
-                Assert.Equal(0, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
+                Assert.Equal("Карта №2", Scalar(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ"));
+                Assert.Equal(1, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
             }
             finally
             {
