@@ -471,9 +471,14 @@ namespace SettingPribors.Tests
         // нажатие левой кнопки мыши на ячейке грида (строка row, верхний столбец column), как его передаёт окно
         static void CellClick(Form1 f, string grid, int row, int column)
         {
+            CellClick(f, grid, row, g => g.ColumnsHierarchy.Items[column]);
+        }
+
+        static void CellClick(Form1 f, string grid, int row, Func<vDataGridView, HierarchyItem> column)
+        {
             vDataGridView g = Field<vDataGridView>(f, grid);
             DataGridView inner = (DataGridView)typeof(vDataGridView).GetProperty("Inner", NP | BindingFlags.Public).GetValue(g);
-            int c = Field<Dictionary<HierarchyItem, int>>(g, "columnIndex")[g.ColumnsHierarchy.Items[column]];
+            int c = Field<Dictionary<HierarchyItem, int>>(g, "columnIndex")[column(g)];
             System.Drawing.Rectangle r = inner.GetCellDisplayRectangle(c, row, false);
             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
             foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
@@ -488,7 +493,7 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void EditedSettingsPartitionsAndKeyHolderAreSaved()
+        public void EditedSettingsZoneIconsPartitionsAndKeyHolderAreSaved()
         {
             string dir = MakeDbFolder();
             // объект 4660 (номер объекта в памяти прибора) предприятия 1: подразделения и их персонал
@@ -522,6 +527,15 @@ namespace SettingPribors.Tests
                 Assert.Equal(1, p._arrLineIN[4]._partition);
                 Assert.Equal("Раздел №1", Cell(f, "DGVSHParamm", 4, 1));
 
+                // значок "круглосуточная" зоны 1 (первый в группе "Параметры зоны"): щелчок включает, ещё щелчок выключает
+                Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 1; // вкладка "Зоны"
+                Application.DoEvents();
+                foreach (int expected in new[] { 1, 0, 1 })
+                {
+                    CellClick(f, "DGVSHParamm", 0, g => g.ColumnsHierarchy.Items[2].Items[0]);
+                    Assert.Equal(expected, p._arrLineIN[0]._notm);
+                }
+
                 // держатель ключа 1 - из дерева подразделений объекта
                 Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 2; // вкладка "Ключи"
                 Application.DoEvents();
@@ -537,6 +551,7 @@ namespace SettingPribors.Tests
 
                 Click(f, "toolStripButton7", Name("Склад"));
                 Assert.Equal("5 2 1", string.Join(" ", Query(dir, "Integrity", "select КОД_ПЕРСОНАЛА, КОД_ПОДРАЗДЕЛЕНИЯ, КОД_ПРЕДПРИЯТИЯ from ИДЕНТИФИКАТОР")[0].Row.ItemArray));
+                Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select КРУГЛОСУТОЧНАЯ from ЗОНА where НОМЕР_ЗОНЫ = 1")));
                 Assert.Equal(mode, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_РЕЖИМА from ВЫХОД where НОМЕР_ВЫХОДА = 1 and КОД_ТИПА_ВЫХОДА = 1")));
                 Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select НОМЕР_РАЗДЕЛА from ЗОНА inner join РАЗДЕЛ on ЗОНА.КОД_РАЗДЕЛА = РАЗДЕЛ.КОД_РАЗДЕЛА where НОМЕР_ЗОНЫ = 5")));
             }
