@@ -398,11 +398,14 @@ namespace SettingPribors.Tests
         [Fact]
         public void MapsWithZonePartitionAndSensorIconsAreSavedLoadedAndDeleted()
         {
+            // значки карт берутся из ТИП_ЭЛЕМЕНТА выбранной базы при запуске
             string dir = MakeDbFolder();
             Form1 f = Start();
+            SelectDb(f, dir);
+            Close(f);
+            f = Start();
             try
             {
-                SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 UpdateStateFromPanel(f, PanelMemory());
                 Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 5; // вкладка "Карты"
