@@ -441,6 +441,13 @@ namespace SettingPribors.Tests
                     "left join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 1 and ДАТЧИК.КОД_ДАТЧИКА = ССЫЛКА order by КОД_КАРТЫ, НОМЕР").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
                 Assert.Equal(4, Query(dir, "Integrity", "select * from ТОЧКА").Count);
                 Assert.Equal(2, Query(dir, "Archive", "select * from Journal where G = 'Карта'").Count);
+
+                // повторное сохранение обновляет те же карты
+                Click(f, "toolStripButton7", Name("Склад"));
+                Assert.Equal("1 2", string.Join(" ", Query(dir, "Integrity", "select КОД_КАРТЫ from КАРТЫ_ОБЪЕКТОВ order by 1").Cast<DataRowView>().Select(r => r[0])));
+                Assert.Equal(2, Query(dir, "Graphical", "select * from Picture").Count);
+                Assert.Equal(4, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
+                Assert.Equal(2, Query(dir, "Archive", "select * from Journal where G = 'Карта' and B = 3").Count);
             }
             finally
             {

@@ -330,6 +330,7 @@ namespace SettingPribors
 					int idMap = Func.getInsertDb(connIntegr, "insert into КАРТЫ_ОБЪЕКТОВ(НАИМЕНОВАНИЕ, ХАРАКТЕРИСТИКА, IdPicture, ВРЕМЯ_ИЗМЕНЕНИЯ) values ('" +
 						sqlText(gs._nameShema) + "', '" + sqlText(gs._nameShema) + "', " + dvPic[0][0].ToString() + ", Now)", "КАРТЫ_ОБЪЕКТОВ", "КОД_КАРТЫ");
 					Func.getInsertDb(connIntegr, "insert into [К-О](КОД_КАРТЫ, КОД_ОБЪЕКТА) values (" + idMap + ", " + nummObj + ")");
+					gs._idDbShema = idMap;
 
 					DataView dvRelay = new DataView(gs._shema.TableRelayElements);
 					int widthMap = BitConverter.ToInt16(gs._shema.ArrMap, 0);
