@@ -105,7 +105,25 @@ namespace SettingPribors.Tests
             Form1 f = new Form1(new string[0]);
             f.Show();
             Application.DoEvents();
+            Hold(f);
             return f;
+        }
+
+        // поиск прибора на портах (поток findPort) приостановлен: прибор в этих тестах - ReadFromPanel,
+        // а не то, что отзовётся на последовательных портах машины
+        static void Hold(Form1 f)
+        {
+            for (int i = 0; i < 500 && Field<Thread>(f, "tr") == null; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Thread tr = Field<Thread>(f, "tr");
+            if ((tr.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) == 0)
+                tr.Suspend();
+            for (int i = 0; i < 250 && (tr.ThreadState & ThreadState.Suspended) == 0; i++)
+                Thread.Sleep(20);
+            Application.DoEvents();
         }
 
         // Память Гранита-8 (dataSettings): общие настройки, зоны 1-4 в разделе 1 и 5-8 в разделе 2, один ключ
@@ -137,10 +155,7 @@ namespace SettingPribors.Tests
         // ("Считать из прибора": toolStripButton1_Click создаёт радиоустройства, ChangeConfig заполняет гриды)
         static void ReadFromPanel(Form1 f, byte[] memory, string komm1 = "")
         {
-            Thread tr = Field<Thread>(f, "tr");
-            if ((tr.ThreadState & ThreadState.Suspended) == 0)
-                tr.Suspend();
-            Application.DoEvents();
+            Hold(f);
             foreach (string name in new[] { "countZone", "countZonePribor" })
                 typeof(Form1).GetField(name, NP).SetValue(f, 8);
             typeof(Form1).GetField("identifPribor", NP).SetValue(f, BitConverter.ToInt32(memory, 3340));
