@@ -21,6 +21,7 @@ namespace SettingPribors.Tests
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         readonly DateTime deadline = DateTime.Now.AddSeconds(30);
         public readonly List<string> Shown = new List<string>();
+        bool busy;
 
         public Dialogs(params Func<Form, bool>[] answers)
         {
@@ -31,6 +32,21 @@ namespace SettingPribors.Tests
         }
 
         void Tick(object sender, EventArgs e)
+        {
+            if (busy)
+                return; // ответ на окно сам обрабатывает сообщения
+            busy = true;
+            try
+            {
+                Answer();
+            }
+            finally
+            {
+                busy = false;
+            }
+        }
+
+        void Answer()
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
             {
@@ -310,6 +326,10 @@ namespace SettingPribors.Tests
             office[3477] = 0;               // без датчика с адресом 2
             office[3201] = 0x2F;            // извещение об отсутствии 220В на ПЦН1
             SaveFromPanel(f, office, "Офис");
+            // ключ стёрт в приборе "Склад", конфигурация сохранена снова
+            byte[] store = PanelMemory();
+            Array.Clear(store, 1024, 16);
+            SaveFromPanel(f, store, "Склад");
             Close(f);
 
             // при следующем запуске: прибор Гранит-8Р без конфигурации, "Загрузить из архива", второй из списка
@@ -341,6 +361,11 @@ namespace SettingPribors.Tests
                 vDataGridView zones = Field<vDataGridView>(g, "DGVSHParamm");
                 Assert.Equal("Раздел №1", zones.CellsArea.GetCellValue(zones.RowsHierarchy.Items[4], zones.ColumnsHierarchy.Items[1]));
                 Assert.Equal(1, Field<vDataGridView>(g, "DGVDeviceZone").RowsHierarchy.Items.Count);
+
+                // "Склад" загружается без стёртого ключа
+                Click(g, "toolStripButton2", Dialogs.Answer<FormArchiv>(a => a.DialogResult = DialogResult.OK));
+                Assert.Equal(-1, p._arrKey[0]._tma);
+                Assert.Equal(0, Field<vDataGridView>(g, "DGVKey").RowsHierarchy.Items.Count);
             }
             finally
             {

@@ -146,7 +146,7 @@ namespace SettingPribors
             i = 1;
             foreach (Key key in arrKey)
             {
-                DataView dvKeys = Func.getSelectDb(connIntegr, "select КОД_КЛЮЧА, ИДЕНТИФИКАТОР, КОД_ТИПА_КЛЮЧА, НОМЕР_КЛЮЧА, КОД_ПЕРСОНАЛА, КОД_ТИПА_ИДЕНТИФИКАТОРА from КЛЮЧИ inner join ИДЕНТИФИКАТОР on КЛЮЧИ.КОД_ИДЕНТИФИКАТОРА = ИДЕНТИФИКАТОР.КОД_ИДЕНТИФИКАТОРА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_КЛЮЧА = " + i);
+                DataView dvKeys = Func.getSelectDb(connIntegr, "select КОД_КЛЮЧА, ИДЕНТИФИКАТОР, КОД_ТИПА_КЛЮЧА, НОМЕР_КЛЮЧА, КОД_ПЕРСОНАЛА, КОД_ТИПА_ИДЕНТИФИКАТОРА from КЛЮЧИ inner join ИДЕНТИФИКАТОР on КЛЮЧИ.КОД_ИДЕНТИФИКАТОРА = ИДЕНТИФИКАТОР.КОД_ИДЕНТИФИКАТОРА where КОД_ПРИБОРА = " + idPribor + " and НОМЕР_КЛЮЧА = " + i + " and КЛЮЧИ.УДАЛЕН = false");
                 #region
                 if ((dvKeys != null) && (dvKeys.Count != 0))
                 {
