@@ -571,6 +571,15 @@ namespace SettingPribors.Tests
                 Assert.Equal(text, Cell(f, "DGVGenParamm", 0, 0));
                 Assert.False(cb.Visible);
 
+                // "Идентификатор прибора (IDExternal)": поле ввода, остаются шестнадцатеричные цифры
+                Assert.Equal("Идентификатор прибора (IDExternal)", Field<vDataGridView>(f, "DGVGenParamm").RowsHierarchy.Items[14].Caption);
+                CellClick(f, "DGVGenParamm", 14, 0);
+                TextBox tb = Field<TextBox>(f, "tb");
+                Assert.True(tb.Visible);
+                tb.Text = "a-1f";
+                Assert.Equal("A1F", p._IDExternal);
+                Assert.Equal("A1F", Cell(f, "DGVGenParamm", 14, 0));
+
                 // таблица разделов: зона 5 переносится в раздел 1
                 Assert.Equal("Раздел №2", Cell(f, "DGVSHParamm", 4, 1));
                 CellClick(f, "DGVPartition", 0, 4);
@@ -602,6 +611,7 @@ namespace SettingPribors.Tests
                 Click(f, "toolStripButton7", Name("Склад"));
                 Assert.Equal("5 2 1", string.Join(" ", Query(dir, "Integrity", "select КОД_ПЕРСОНАЛА, КОД_ПОДРАЗДЕЛЕНИЯ, КОД_ПРЕДПРИЯТИЯ from ИДЕНТИФИКАТОР")[0].Row.ItemArray));
                 Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select КРУГЛОСУТОЧНАЯ from ЗОНА where НОМЕР_ЗОНЫ = 1")));
+                Assert.Equal("A1F", Scalar(dir, "Integrity", "select IDExternal from ПРИБОР"));
                 Assert.Equal(mode, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_РЕЖИМА from ВЫХОД where НОМЕР_ВЫХОДА = 1 and КОД_ТИПА_ВЫХОДА = 1")));
                 Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select НОМЕР_РАЗДЕЛА from ЗОНА inner join РАЗДЕЛ on ЗОНА.КОД_РАЗДЕЛА = РАЗДЕЛ.КОД_РАЗДЕЛА where НОМЕР_ЗОНЫ = 5")));
             }
