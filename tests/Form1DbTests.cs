@@ -12,82 +12,82 @@ using Xunit;
 
 namespace SettingPribors.Tests
 {
-    // Ответы на модальные окна, которые Form1 открывает (ShowDialog, MessageBox): таймер в очереди сообщений
-    // находит открытое модальное окно и отвечает на него очередным ответом; по истечении срока закрывает все.
-    sealed class Dialogs : IDisposable
-    {
-        readonly Queue<Func<Form, bool>> answers;
-        readonly HashSet<Form> seen = new HashSet<Form>();
-        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-        readonly DateTime deadline = DateTime.Now.AddSeconds(30);
-        public readonly List<string> Shown = new List<string>();
-        bool busy;
-
-        public Dialogs(params Func<Form, bool>[] answers)
-        {
-            this.answers = new Queue<Func<Form, bool>>(answers);
-            timer.Interval = 50;
-            timer.Tick += Tick;
-            timer.Start();
-        }
-
-        void Tick(object sender, EventArgs e)
-        {
-            if (busy)
-                return; // ответ на окно сам обрабатывает сообщения
-            busy = true;
-            try
-            {
-                Answer();
-            }
-            finally
-            {
-                busy = false;
-            }
-        }
-
-        void Answer()
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-            {
-                if (!f.Modal || !f.Visible)
-                    continue;
-                if (seen.Add(f))
-                    Shown.Add(f.GetType().Name + ": " + Text(f));
-                if (answers.Count != 0 && answers.Peek()(f))
-                    answers.Dequeue();
-                else if (DateTime.Now > deadline)
-                    f.DialogResult = DialogResult.Abort;
-            }
-        }
-
-        // текст окна сообщения (MessageBox) или заголовок формы
-        public static string Text(Form f)
-        {
-            FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return fi != null ? (string)fi.GetValue(f) : f.Text;
-        }
-
-        public static Func<Form, bool> Answer<T>(Action<T> fill) where T : Form
-        {
-            return f => { if (!(f is T)) return false; fill((T)f); return true; };
-        }
-
-        // окно сообщения: нажать кнопку с результатом r
-        public static Func<Form, bool> Message(DialogResult r)
-        {
-            return f => { if (f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) == null) return false; f.DialogResult = r; return true; };
-        }
-
-        public void Dispose()
-        {
-            timer.Stop();
-            timer.Dispose();
-        }
-    }
-
     public class Form1DbTests
     {
+        // Ответы на модальные окна, которые Form1 открывает (ShowDialog, MessageBox): таймер в очереди сообщений
+        // находит открытое модальное окно и отвечает на него очередным ответом; по истечении срока закрывает все.
+        sealed class Dialogs : IDisposable
+        {
+            readonly Queue<Func<Form, bool>> answers;
+            readonly HashSet<Form> seen = new HashSet<Form>();
+            readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            readonly DateTime deadline = DateTime.Now.AddSeconds(30);
+            public readonly List<string> Shown = new List<string>();
+            bool busy;
+
+            public Dialogs(params Func<Form, bool>[] answers)
+            {
+                this.answers = new Queue<Func<Form, bool>>(answers);
+                timer.Interval = 50;
+                timer.Tick += Tick;
+                timer.Start();
+            }
+
+            void Tick(object sender, EventArgs e)
+            {
+                if (busy)
+                    return; // ответ на окно сам обрабатывает сообщения
+                busy = true;
+                try
+                {
+                    Answer();
+                }
+                finally
+                {
+                    busy = false;
+                }
+            }
+
+            void Answer()
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Modal || !f.Visible)
+                        continue;
+                    if (seen.Add(f))
+                        Shown.Add(f.GetType().Name + ": " + Text(f));
+                    if (answers.Count != 0 && answers.Peek()(f))
+                        answers.Dequeue();
+                    else if (DateTime.Now > deadline)
+                        f.DialogResult = DialogResult.Abort;
+                }
+            }
+
+            // текст окна сообщения (MessageBox) или заголовок формы
+            public static string Text(Form f)
+            {
+                FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                return fi != null ? (string)fi.GetValue(f) : f.Text;
+            }
+
+            public static Func<Form, bool> Answer<T>(Action<T> fill) where T : Form
+            {
+                return f => { if (!(f is T)) return false; fill((T)f); return true; };
+            }
+
+            // окно сообщения: нажать кнопку с результатом r
+            public static Func<Form, bool> Message(DialogResult r)
+            {
+                return f => { if (f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) == null) return false; f.DialogResult = r; return true; };
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+        }
+
         const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
 
         static T Field<T>(object o, string name)
@@ -104,7 +104,7 @@ namespace SettingPribors.Tests
             return dir;
         }
 
-        // выборка из базы папки dir (Integrity, Graphical, Archive) через ту же OleDb, что у программы
+        // запрос к базе папки dir (Integrity, Graphical, Archive) через ту же OleDb, что у программы
         static DataView Query(string dir, string db, string sql)
         {
             Type type = typeof(Granit).GetMethod("fillFieldInDB").GetParameters()[0].ParameterType;
