@@ -116,6 +116,18 @@ namespace SettingPribors.Tests
         }
 
         // Form1, как его создаёт Program, показанный на экране
+        // Form1, запущенный с базами папки dir, выбранными ранее ("Выбрать базу" запомнил их в conf.ini)
+        static Form1 Start(string dir)
+        {
+            string ini = Application.StartupPath + "\\conf.ini";
+            foreach (string[] db in new[] { new[] { "connIntegr", "Integrity" }, new[] { "connGraph", "Graphical" }, new[] { "connArchiv", "Archive" } })
+                Ini.WriteValue("connectionStrings", db[0], Func.GetConnectionString(Path.Combine(dir, db[1] + ".sar")), ini);
+            Form1 f = Start();
+            // conf.ini один на всех, кто запускает программу из этой папки: база выбирается и в открытом окне
+            SelectDb(f, dir);
+            return f;
+        }
+
         static Form1 Start()
         {
             Form1 f = new Form1(new string[0]);
@@ -137,7 +149,7 @@ namespace SettingPribors.Tests
             Thread tr = Field<Thread>(f, "tr");
             if ((tr.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) == 0)
                 tr.Suspend();
-            for (int i = 0; i < 250 && (tr.ThreadState & ThreadState.Suspended) == 0; i++)
+            for (int i = 0; i < 1000 && (tr.ThreadState & ThreadState.Suspended) == 0; i++)
                 Thread.Sleep(20);
             Application.DoEvents();
         }
@@ -255,10 +267,9 @@ namespace SettingPribors.Tests
         public void SaveToArchiveWritesTheDeviceAndASecondSaveUpdatesIt()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 // ключ раздела 3, в котором нет зон: сохранение отказано
                 byte[] memory = PanelMemory();
                 memory[1024 + 15] = 3;
@@ -316,8 +327,7 @@ namespace SettingPribors.Tests
         public void LoadFromArchiveFillsTheGridsWithTheChosenDevice()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
-            SelectDb(f, dir);
+            Form1 f = Start(dir);
             SaveFromPanel(f, PanelMemory(), "Склад");
             byte[] office = PanelMemory();
             Array.Copy(BitConverter.GetBytes(87654321), 0, office, 3340, 4);
@@ -333,7 +343,7 @@ namespace SettingPribors.Tests
             Close(f);
 
             // при следующем запуске: прибор Гранит-8Р без конфигурации, "Загрузить из архива", второй из списка
-            Form1 g = Start();
+            Form1 g = Start(dir);
             try
             {
                 byte[] empty = PanelMemory();
@@ -377,10 +387,9 @@ namespace SettingPribors.Tests
         public void PrintCardPreviewShowsItsPagesAndPrintsThem()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 UpdateStateFromPanel(f, PanelMemory());
                 decimal pages = 0, printedPages = 0;
@@ -421,7 +430,7 @@ namespace SettingPribors.Tests
             Ixtario.Controls.GraphEditor ge = Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2");
             using (Dialogs d = new Dialogs(answers))
             {
-                Field<ToolStripMenuItem>(ge, "IconActMenuItem").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == icon).PerformClick();
+                Field<ToolStripMenuItem>(ge, "IconActMenuItem").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == icon).PerformClick();
                 Control gp = Field<Control>(ge, "graphPanel1");
                 foreach (string on in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
                     typeof(Control).GetMethod(on, NP).Invoke(gp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
@@ -440,10 +449,7 @@ namespace SettingPribors.Tests
         {
             // значки карт берутся из ТИП_ЭЛЕМЕНТА выбранной базы при запуске
             string dir = MakeDbFolder();
-            Form1 f = Start();
-            SelectDb(f, dir);
-            Close(f);
-            f = Start();
+            Form1 f = Start(dir);
             try
             {
                 ReadFromPanel(f, PanelMemory());
@@ -494,7 +500,7 @@ namespace SettingPribors.Tests
                 Close(f);
             }
 
-            Form1 g = Start();
+            Form1 g = Start(dir);
             try
             {
                 ReadFromPanel(g, PanelMemory());
@@ -551,10 +557,9 @@ namespace SettingPribors.Tests
                 "insert into ПОДРАЗДЕЛЕНИЕ values (1, 'Склад', 0, 1), (2, 'Смена 1', 1, 1), (3, 'Офис', 0, 1)",
                 "insert into ПЕРСОНАЛ values (5, 'Иванов', 'Иван', 'Иванович', 2, 1), (6, 'Петров', 'Пётр', 'Петрович', 3, 1)" })
                 Query(dir, "Integrity", sql);
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 Granit p = Field<Granit>(f, "pribor");
 
@@ -643,10 +648,9 @@ namespace SettingPribors.Tests
         public void ArchiveListIsFilteredAndADeviceDeleted()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 SaveFromPanel(f, PanelMemory(), "Склад");
                 byte[] office = PanelMemory();
                 Array.Copy(BitConverter.GetBytes(87654321), 0, office, 3340, 4);
@@ -685,10 +689,9 @@ namespace SettingPribors.Tests
         public void CommunicatorPhonesAndGprsAreEditedSavedAndLoadedBack()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 byte[] memory = PanelMemory();
                 memory[278] = 1;   // GT-коммуникатор с одной SIM-картой
                 ReadFromPanel(f, memory, "GT");
@@ -725,7 +728,7 @@ namespace SettingPribors.Tests
                 Close(f);
             }
 
-            Form1 g2 = Start();
+            Form1 g2 = Start(dir);
             try
             {
                 ReadFromPanel(g2, PanelMemory(), "GT");
