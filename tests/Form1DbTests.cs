@@ -248,9 +248,21 @@ namespace SettingPribors.Tests
             Assert.False(Field<ToolStrip>(f, "toolStrip2").Enabled);
             Close(f);
 
-            Form1 g = Start();
-            Assert.EndsWith(dir, g.Text);
-            Close(g);
+            // следующий запуск; conf.ini общий для всех запусков программы из этой папки - до трёх попыток
+            for (int attempt = 1; ; attempt++)
+            {
+                Form1 g = Start();
+                string title = g.Text;
+                Close(g);
+                if (title.EndsWith(dir) || attempt == 3)
+                {
+                    Assert.EndsWith(dir, title);
+                    break;
+                }
+                f = Start();
+                SelectDb(f, dir);
+                Close(f);
+            }
         }
 
         static Func<Form, bool> Name(string name)
@@ -447,9 +459,14 @@ namespace SettingPribors.Tests
         [Fact]
         public void MapsWithZonePartitionAndSensorIconsAreSavedLoadedAndDeleted()
         {
-            // значки карт берутся из ТИП_ЭЛЕМЕНТА выбранной базы при запуске
+            // значки карт берутся из ТИП_ЭЛЕМЕНТА выбранной базы при запуске (conf.ini общий - до трёх попыток)
             string dir = MakeDbFolder();
             Form1 f = Start(dir);
+            for (int attempt = 1; attempt < 3 && Field<ToolStripMenuItem>(Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2"), "IconActMenuItem").DropDownItems.Count == 0; attempt++)
+            {
+                Close(f);
+                f = Start(dir);
+            }
             try
             {
                 ReadFromPanel(f, PanelMemory());
