@@ -115,7 +115,6 @@ namespace SettingPribors.Tests
             }
         }
 
-        // Form1, как его создаёт Program, показанный на экране
         // Form1, запущенный с базами папки dir, выбранными ранее ("Выбрать базу" запомнил их в conf.ini)
         static Form1 Start(string dir)
         {
@@ -128,6 +127,7 @@ namespace SettingPribors.Tests
             return f;
         }
 
+        // Form1, как его создаёт Program, показанный на экране
         static Form1 Start()
         {
             Form1 f = new Form1(new string[0]);
