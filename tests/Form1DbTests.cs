@@ -706,6 +706,8 @@ namespace SettingPribors.Tests
         public void CommunicatorPhonesAndGprsAreEditedSavedAndLoadedBack()
         {
             string dir = MakeDbFolder();
+            // GSM-каналы приёма пульта, на которые коммуникатор передаёт
+            Query(dir, "Integrity", "insert into КАНАЛ(КОД_МОДЕМА, КОД_ТИПА_КАНАЛА, ТЕЛЕФОН) values (0, 2, '9161234567'), (0, 2, '4951234567')");
             Form1 f = Start(dir);
             try
             {
@@ -721,7 +723,7 @@ namespace SettingPribors.Tests
                     tb[1].Text = "84951234567";
                     p.DialogResult = DialogResult.OK;
                 })));
-                Assert.Equal("89161234567; 84951234567; ", Cell(f, "DGVKomm1", 5, 0));
+                Assert.Equal("9161234567; 4951234567; ", Cell(f, "DGVKomm1", 5, 0));
                 // "Наличие GPRS": да - строки GPRS SIM становятся доступны
                 Assert.False(Field<vDataGridView>(f, "DGVKomm1").RowsHierarchy.Items[6].Enabled);
                 CellClick(f, "DGVKomm1", 3, 0);
@@ -738,7 +740,8 @@ namespace SettingPribors.Tests
                 })));
                 Click(f, "toolStripButton7", Name("Склад"));
                 Assert.Equal(4, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_ТИПА_МОДЕМА from МОДЕМ")));
-                Assert.Equal("internet.mts.ru mts mts", string.Join(" ", Query(dir, "Integrity", "select СОЕДИНЕНИЕ, ЛОГИН, ПАРОЛЬ from КАНАЛ where КОД_ТИПА_КАНАЛА = 2")[0].Row.ItemArray));
+                Assert.Equal("internet.mts.ru mts mts", string.Join(" ", Query(dir, "Integrity", "select СОЕДИНЕНИЕ, ЛОГИН, ПАРОЛЬ from КАНАЛ where КОД_МОДЕМА <> 0")[0].Row.ItemArray));
+                Assert.Equal("1 2", string.Join(" ", Query(dir, "Integrity", "select КОД_КАНАЛА_ПОЛУЧАТЕЛЯ from КАНАЛЫ_МОДЕМА order by ПРИОРИТЕТ").Cast<DataRowView>().Select(r => r[0])));
             }
             finally
             {
@@ -753,6 +756,7 @@ namespace SettingPribors.Tests
                 ModemGSM gsm = (ModemGSM)Field<Granit>(g2, "pribor")._arrModem[0];
                 Assert.Equal("internet.mts.ru", gsm._accessPointName1);
                 Assert.Equal("mts", gsm._userNameSIM1);
+                Assert.Equal("9161234567; 4951234567", gsm._numm1._numm + "; " + gsm._numm2._numm);
             }
             finally
             {

@@ -567,7 +567,7 @@ namespace SettingPribors
         }
 
 
-        modemNumm convertArrToStructNumm(byte[] b, OleDbConnection connIntegr)
+        internal static modemNumm convertArrToStructNumm(byte[] b, OleDbConnection connIntegr)
         {
             string numm = "";
 

@@ -49,26 +49,32 @@ namespace SettingPribors
             tbNumm[i].Text = value._idCanal == -1 ? "" : value._numm;
         }
 
+        //новый или изменённый номер ищется среди каналов пульта (КАНАЛ), как номер, прочитанный из прибора
         private modemNumm getNumm(int i)
         {
             modemNumm m = numm[i];
-            m._numm = tbNumm[i].Text.Trim();
-            if (m._numm == "")
+            string text = tbNumm[i].Text.Trim();
+            if (text == "")
                 m._idCanal = -1;
-            else if (m._idCanal == -1 || m._idCanal == 255)
-                m._idCanal = _isGPRS != 0 ? 2 : 1;
+            else if (text != m._numm || m._idCanal == -1)
+            {
+                m = Granit.convertArrToStructNumm(getArrNumm(text, m._idCanal != -1 ? m._idCanal : _isGPRS != 0 ? 2 : 255), _connIntegr);
+                if (m._numm == null)
+                    m._numm = text;
+            }
             return m;
         }
 
-        //номер в 17 байт прибора, свободные байты 0xFF
-        private byte[] getArrNumm(string text)
+        //номер в 17 байт прибора, свободные байты 0xFF, в байте 15 тип канала (адрес GPRS - ASCII)
+        private byte[] getArrNumm(string text, int idCanal = 0xFF)
         {
             byte[] b = Func.fillArrayByte(new byte[17], 0xFF);
             if (text.Trim() != "")
             {
-                byte[] arr = Func.getArrByteFromString(text.Trim());
+                byte[] arr = idCanal == 2 ? Func.ToAsciiArray(text.Trim()) : Func.getArrByteFromString(text.Trim());
                 Array.Copy(arr, 0, b, 0, Math.Min(arr.Length, 15));
             }
+            b[15] = (byte)idCanal;
             return b;
         }
 
