@@ -1,6 +1,7 @@
 global using Func = Ixtario.SupportClass.Func;
 
 using System;
+using System.Linq;
 using System.Data;
 using System.Data.OleDb;
 using System.IO;
@@ -113,34 +114,12 @@ namespace Ixtario.SupportClass
 
 		public static bool comparArr(byte[] arr1, byte[] arr2)
 		{
-			if (arr1.Length != arr2.Length)
-			{
-				return false;
-			}
-			for (int i = 0; i < arr1.Length; i++)
-			{
-				if (arr1[i] != arr2[i])
-				{
-					return false;
-				}
-			}
-			return true;
+			return arr1.SequenceEqual(arr2);
 		}
 
 		public static bool comparArrInt(int[] arr1, int[] arr2)
 		{
-			if (arr1.Length != arr2.Length)
-			{
-				return false;
-			}
-			for (int i = 0; i < arr1.Length; i++)
-			{
-				if (arr1[i] != arr2[i])
-				{
-					return false;
-				}
-			}
-			return true;
+			return arr1.SequenceEqual(arr2);
 		}
 
 		#endregion
