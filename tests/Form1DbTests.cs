@@ -12,66 +12,82 @@ using Xunit;
 
 namespace SettingPribors.Tests
 {
-    // Ответы на модальные окна, которые Form1 открывает (ShowDialog, MessageBox): таймер в очереди сообщений
-    // находит открытое модальное окно и отвечает на него очередным ответом; по истечении срока закрывает все.
-    sealed class Dialogs : IDisposable
+    public class Form1DbTests
     {
-        readonly Queue<Func<Form, bool>> answers;
-        readonly HashSet<Form> seen = new HashSet<Form>();
-        readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-        readonly DateTime deadline = DateTime.Now.AddSeconds(30);
-        public readonly List<string> Shown = new List<string>();
-
-        public Dialogs(params Func<Form, bool>[] answers)
+        // Ответы на модальные окна, которые Form1 открывает (ShowDialog, MessageBox): таймер в очереди сообщений
+        // находит открытое модальное окно и отвечает на него очередным ответом; по истечении срока закрывает все.
+        sealed class Dialogs : IDisposable
         {
-            this.answers = new Queue<Func<Form, bool>>(answers);
-            timer.Interval = 50;
-            timer.Tick += Tick;
-            timer.Start();
-        }
+            readonly Queue<Func<Form, bool>> answers;
+            readonly HashSet<Form> seen = new HashSet<Form>();
+            readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            readonly DateTime deadline = DateTime.Now.AddSeconds(30);
+            public readonly List<string> Shown = new List<string>();
+            bool busy;
 
-        void Tick(object sender, EventArgs e)
-        {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            public Dialogs(params Func<Form, bool>[] answers)
             {
-                if (!f.Modal || !f.Visible)
-                    continue;
-                if (seen.Add(f))
-                    Shown.Add(f.GetType().Name + ": " + Text(f));
-                if (answers.Count != 0 && answers.Peek()(f))
-                    answers.Dequeue();
-                else if (DateTime.Now > deadline)
-                    f.DialogResult = DialogResult.Abort;
+                this.answers = new Queue<Func<Form, bool>>(answers);
+                timer.Interval = 50;
+                timer.Tick += Tick;
+                timer.Start();
+            }
+
+            void Tick(object sender, EventArgs e)
+            {
+                if (busy)
+                    return; // ответ на окно сам обрабатывает сообщения
+                busy = true;
+                try
+                {
+                    Answer();
+                }
+                finally
+                {
+                    busy = false;
+                }
+            }
+
+            void Answer()
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Modal || !f.Visible)
+                        continue;
+                    if (seen.Add(f))
+                        Shown.Add(f.GetType().Name + ": " + Text(f));
+                    if (answers.Count != 0 && answers.Peek()(f))
+                        answers.Dequeue();
+                    else if (DateTime.Now > deadline)
+                        f.DialogResult = DialogResult.Abort;
+                }
+            }
+
+            // текст окна сообщения (MessageBox) или заголовок формы
+            public static string Text(Form f)
+            {
+                FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                return fi != null ? (string)fi.GetValue(f) : f.Text;
+            }
+
+            public static Func<Form, bool> Answer<T>(Action<T> fill) where T : Form
+            {
+                return f => { if (!(f is T)) return false; fill((T)f); return true; };
+            }
+
+            // окно сообщения: нажать кнопку с результатом r
+            public static Func<Form, bool> Message(DialogResult r)
+            {
+                return f => { if (f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) == null) return false; f.DialogResult = r; return true; };
+            }
+
+            public void Dispose()
+            {
+                timer.Stop();
+                timer.Dispose();
             }
         }
 
-        // текст окна сообщения (MessageBox) или заголовок формы
-        public static string Text(Form f)
-        {
-            FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return fi != null ? (string)fi.GetValue(f) : f.Text;
-        }
-
-        public static Func<Form, bool> Answer<T>(Action<T> fill) where T : Form
-        {
-            return f => { if (!(f is T)) return false; fill((T)f); return true; };
-        }
-
-        // окно сообщения: нажать кнопку с результатом r
-        public static Func<Form, bool> Message(DialogResult r)
-        {
-            return f => { if (f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance) == null) return false; f.DialogResult = r; return true; };
-        }
-
-        public void Dispose()
-        {
-            timer.Stop();
-            timer.Dispose();
-        }
-    }
-
-    public class Form1DbTests
-    {
         const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
 
         static T Field<T>(object o, string name)
@@ -88,7 +104,7 @@ namespace SettingPribors.Tests
             return dir;
         }
 
-        // выборка из базы папки dir (Integrity, Graphical, Archive) через ту же OleDb, что у программы
+        // запрос к базе папки dir (Integrity, Graphical, Archive) через ту же OleDb, что у программы
         static DataView Query(string dir, string db, string sql)
         {
             Type type = typeof(Granit).GetMethod("fillFieldInDB").GetParameters()[0].ParameterType;
@@ -99,13 +115,43 @@ namespace SettingPribors.Tests
             }
         }
 
+        // Form1, запущенный с базами папки dir, выбранными ранее ("Выбрать базу" запомнил их в conf.ini)
+        static Form1 Start(string dir)
+        {
+            string ini = Application.StartupPath + "\\conf.ini";
+            foreach (string[] db in new[] { new[] { "connIntegr", "Integrity" }, new[] { "connGraph", "Graphical" }, new[] { "connArchiv", "Archive" } })
+                Ini.WriteValue("connectionStrings", db[0], Func.GetConnectionString(Path.Combine(dir, db[1] + ".sar")), ini);
+            Form1 f = Start();
+            // conf.ini один на всех, кто запускает программу из этой папки: база выбирается и в открытом окне
+            SelectDb(f, dir);
+            return f;
+        }
+
         // Form1, как его создаёт Program, показанный на экране
         static Form1 Start()
         {
             Form1 f = new Form1(new string[0]);
             f.Show();
             Application.DoEvents();
+            Hold(f);
             return f;
+        }
+
+        // поиск прибора на портах (поток findPort) приостановлен: прибор в этих тестах - ReadFromPanel,
+        // а не то, что отзовётся на последовательных портах машины
+        static void Hold(Form1 f)
+        {
+            for (int i = 0; i < 500 && Field<Thread>(f, "tr") == null; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Thread tr = Field<Thread>(f, "tr");
+            if ((tr.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) == 0)
+                tr.Suspend();
+            for (int i = 0; i < 1000 && (tr.ThreadState & ThreadState.Suspended) == 0; i++)
+                Thread.Sleep(20);
+            Application.DoEvents();
         }
 
         // Память Гранита-8 (dataSettings): общие настройки, зоны 1-4 в разделе 1 и 5-8 в разделе 2, один ключ
@@ -137,10 +183,7 @@ namespace SettingPribors.Tests
         // ("Считать из прибора": toolStripButton1_Click создаёт радиоустройства, ChangeConfig заполняет гриды)
         static void ReadFromPanel(Form1 f, byte[] memory, string komm1 = "")
         {
-            Thread tr = Field<Thread>(f, "tr");
-            if ((tr.ThreadState & ThreadState.Suspended) == 0)
-                tr.Suspend();
-            Application.DoEvents();
+            Hold(f);
             foreach (string name in new[] { "countZone", "countZonePribor" })
                 typeof(Form1).GetField(name, NP).SetValue(f, 8);
             typeof(Form1).GetField("identifPribor", NP).SetValue(f, BitConverter.ToInt32(memory, 3340));
@@ -205,9 +248,21 @@ namespace SettingPribors.Tests
             Assert.False(Field<ToolStrip>(f, "toolStrip2").Enabled);
             Close(f);
 
-            Form1 g = Start();
-            Assert.EndsWith(dir, g.Text);
-            Close(g);
+            // следующий запуск; conf.ini общий для всех запусков программы из этой папки - до трёх попыток
+            for (int attempt = 1; ; attempt++)
+            {
+                Form1 g = Start();
+                string title = g.Text;
+                Close(g);
+                if (title.EndsWith(dir) || attempt == 3)
+                {
+                    Assert.EndsWith(dir, title);
+                    break;
+                }
+                f = Start();
+                SelectDb(f, dir);
+                Close(f);
+            }
         }
 
         static Func<Form, bool> Name(string name)
@@ -224,10 +279,9 @@ namespace SettingPribors.Tests
         public void SaveToArchiveWritesTheDeviceAndASecondSaveUpdatesIt()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 // ключ раздела 3, в котором нет зон: сохранение отказано
                 byte[] memory = PanelMemory();
                 memory[1024 + 15] = 3;
@@ -285,8 +339,7 @@ namespace SettingPribors.Tests
         public void LoadFromArchiveFillsTheGridsWithTheChosenDevice()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
-            SelectDb(f, dir);
+            Form1 f = Start(dir);
             SaveFromPanel(f, PanelMemory(), "Склад");
             byte[] office = PanelMemory();
             Array.Copy(BitConverter.GetBytes(87654321), 0, office, 3340, 4);
@@ -295,10 +348,14 @@ namespace SettingPribors.Tests
             office[3477] = 0;               // без датчика с адресом 2
             office[3201] = 0x2F;            // извещение об отсутствии 220В на ПЦН1
             SaveFromPanel(f, office, "Офис");
+            // ключ стёрт в приборе "Склад", конфигурация сохранена снова
+            byte[] store = PanelMemory();
+            Array.Clear(store, 1024, 16);
+            SaveFromPanel(f, store, "Склад");
             Close(f);
 
             // при следующем запуске: прибор Гранит-8Р без конфигурации, "Загрузить из архива", второй из списка
-            Form1 g = Start();
+            Form1 g = Start(dir);
             try
             {
                 byte[] empty = PanelMemory();
@@ -326,6 +383,11 @@ namespace SettingPribors.Tests
                 vDataGridView zones = Field<vDataGridView>(g, "DGVSHParamm");
                 Assert.Equal("Раздел №1", zones.CellsArea.GetCellValue(zones.RowsHierarchy.Items[4], zones.ColumnsHierarchy.Items[1]));
                 Assert.Equal(1, Field<vDataGridView>(g, "DGVDeviceZone").RowsHierarchy.Items.Count);
+
+                // "Склад" загружается без стёртого ключа
+                Click(g, "toolStripButton2", Dialogs.Answer<FormArchiv>(a => a.DialogResult = DialogResult.OK));
+                Assert.Equal(-1, p._arrKey[0]._tma);
+                Assert.Equal(0, Field<vDataGridView>(g, "DGVKey").RowsHierarchy.Items.Count);
             }
             finally
             {
@@ -334,16 +396,16 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void PrintCardPreviewShowsItsPages()
+        public void PrintCardPreviewShowsItsPagesAndPrintsThem()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 UpdateStateFromPanel(f, PanelMemory());
-                decimal pages = 0;
+                decimal pages = 0, printedPages = 0;
+                bool printed = false;
                 Func<Form, bool> preview = w =>
                 {
                     if (!(w is Ixtario.Controls.FrmPrint))
@@ -351,12 +413,22 @@ namespace SettingPribors.Tests
                     pages = Field<decimal>(w, "countPage");
                     if (Field<NumericUpDown>(w, "numericUpDown1").Maximum != pages || pages == 0)
                         return false; // страницы ещё строятся
+                    // "Печать": карточка печатается на принтер (очередь PDF) теми же страницами; если перебор страниц
+                    // в f1_PrintPage зациклился, сторож через 20 с даёт ему закончиться, и тест падает
+                    using (new System.Threading.Timer(_ => { printed = false; typeof(Form1).GetField("counterPrinting", NP).SetValue(f, 3); }, null, 20000, Timeout.Infinite))
+                    {
+                        printed = true;
+                        typeof(Ixtario.Controls.FrmPrint).GetMethod("PrintButton_Click", NP).Invoke(w, new object[] { null, EventArgs.Empty });
+                    }
+                    printedPages = Field<decimal>(w, "countPage");
                     w.Close();
                     return true;
                 };
                 Assert.Equal(new[] { "FrmPrint" }, Click(f, "toolStripButton6", preview).Select(t => t.Split(':')[0]));
                 // основные настройки и зоны, ключи, радиоустройства
                 Assert.Equal(3, pages);
+                Assert.True(printed, "печать не закончилась");
+                Assert.Equal(3, printedPages);
             }
             finally
             {
@@ -370,7 +442,7 @@ namespace SettingPribors.Tests
             Ixtario.Controls.GraphEditor ge = Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2");
             using (Dialogs d = new Dialogs(answers))
             {
-                Field<ToolStripMenuItem>(ge, "IconActMenuItem").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == icon).PerformClick();
+                Field<ToolStripMenuItem>(ge, "IconActMenuItem").DropDownItems.Cast<ToolStripItem>().First(i => i.Text == icon).PerformClick();
                 Control gp = Field<Control>(ge, "graphPanel1");
                 foreach (string on in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
                     typeof(Control).GetMethod(on, NP).Invoke(gp, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
@@ -385,13 +457,18 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void MapWithZonePartitionAndSensorIconsIsSavedLoadedAndDeleted()
+        public void MapsWithZonePartitionAndSensorIconsAreSavedLoadedAndDeleted()
         {
+            // значки карт берутся из ТИП_ЭЛЕМЕНТА выбранной базы при запуске (conf.ini общий - до трёх попыток)
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
+            for (int attempt = 1; attempt < 3 && Field<ToolStripMenuItem>(Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2"), "IconActMenuItem").DropDownItems.Count == 0; attempt++)
+            {
+                Close(f);
+                f = Start(dir);
+            }
             try
             {
-                SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 UpdateStateFromPanel(f, PanelMemory());
                 Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 5; // вкладка "Карты"
@@ -403,41 +480,60 @@ namespace SettingPribors.Tests
                 Assert.Equal(new[] { "FormSelect: Выбор раздела" }, PutIcon(f, "Раздел", 300, 80, Choose(1)));
                 Assert.Equal(new[] { "FormSelectZone: Радиоустройство на карте" }, PutIcon(f, "Полюс-Р2", 200, 200,
                     Dialogs.Answer<FormSelectZone>(z => z.DialogResult = DialogResult.OK)));
-                Assert.Equal(3, Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2").Schema.TableRelayElements.Rows.Count);
+                Ixtario.Controls.GraphEditor ge = Field<Ixtario.Controls.GraphEditor>(f, "graphEditor2");
+                Assert.Equal(3, ge.Schema.TableRelayElements.Rows.Count);
+
+                // вторая карта со значком зоны 7; переход между картами возвращает каждой её значки
+                Field<Button>(f, "btCreateMap").PerformClick();
+                Assert.Equal(new[] { "Карта №1", "Карта №2" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
+                PutIcon(f, "Зона", 150, 150, Choose(6));
+                Assert.Equal(1, ge.Schema.TableRelayElements.Rows.Count);
+                maps.Items[1].Selected = false;
+                maps.Items[0].Selected = true;
+                Application.DoEvents();
+                Assert.Equal(3, ge.Schema.TableRelayElements.Rows.Count);
 
                 Click(f, "toolStripButton7", Name("Склад"));
-                Assert.Equal("Карта №1", Scalar(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ"));
+                Assert.Equal("Карта №1, Карта №2", string.Join(", ", Query(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ order by 1").Cast<DataRowView>().Select(r => r[0])));
                 Assert.True(((byte[])Scalar(dir, "Graphical", "select Pressed from Picture")).Length > 0);
                 // элементы карты ссылаются на зону 2, раздел 2 и датчик с адресом 1 этого прибора
-                Assert.Equal("29:2 33:2 1:1", string.Join(" ", Query(dir, "Integrity",
+                Assert.Equal("29:2 33:2 1:1 29:7", string.Join(" ", Query(dir, "Integrity",
                     "select ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА, coalesce(ЗОНА.НОМЕР_ЗОНЫ, РАЗДЕЛ.НОМЕР_РАЗДЕЛА, ДАТЧИК.НОМЕР_ДАТЧИКА) from ЭЛЕМЕНТЫ_КАРТЫ " +
                     "left join ЗОНА on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 29 and ЗОНА.КОД_ЗОНЫ = ССЫЛКА " +
                     "left join РАЗДЕЛ on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 33 and РАЗДЕЛ.КОД_РАЗДЕЛА = ССЫЛКА " +
-                    "left join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 1 and ДАТЧИК.КОД_ДАТЧИКА = ССЫЛКА order by НОМЕР").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
-                Assert.Equal(3, Query(dir, "Integrity", "select * from ТОЧКА").Count);
-                Assert.Equal(1, Query(dir, "Archive", "select * from Journal where G = 'Карта'").Count);
+                    "left join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.КОД_ТИПА_ЭЛЕМЕНТА = 1 and ДАТЧИК.КОД_ДАТЧИКА = ССЫЛКА order by КОД_КАРТЫ, НОМЕР").Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
+                Assert.Equal(4, Query(dir, "Integrity", "select * from ТОЧКА").Count);
+                Assert.Equal(2, Query(dir, "Archive", "select * from Journal where G = 'Карта'").Count);
+
+                // повторное сохранение обновляет те же карты
+                Click(f, "toolStripButton7", Name("Склад"));
+                Assert.Equal("1 2", string.Join(" ", Query(dir, "Integrity", "select КОД_КАРТЫ from КАРТЫ_ОБЪЕКТОВ order by 1").Cast<DataRowView>().Select(r => r[0])));
+                Assert.Equal(2, Query(dir, "Graphical", "select * from Picture").Count);
+                Assert.Equal(4, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
+                Assert.Equal(2, Query(dir, "Archive", "select * from Journal where G = 'Карта' and B = 3").Count);
             }
             finally
             {
                 Close(f);
             }
 
-            Form1 g = Start();
+            Form1 g = Start(dir);
             try
             {
                 ReadFromPanel(g, PanelMemory());
                 Click(g, "toolStripButton2", Dialogs.Answer<FormArchiv>(a => a.DialogResult = DialogResult.OK));
                 ListView maps = Field<ListView>(g, "LVListMaps");
-                Assert.Equal(new[] { "Карта №1" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "Карта №1", "Карта №2" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Assert.Equal(3, Field<Ixtario.Controls.GraphEditor>(g, "graphEditor2").Schema.TableRelayElements.Rows.Count);
 
+                // первая карта удалена
                 Field<VIBlend.WinForms.Controls.vTabControl>(g, "vTabControl2").SelectedIndex = 5;
                 using (new Dialogs(Dialogs.Message(DialogResult.Yes)))
                     Field<Button>(g, "btDeleteMap").PerformClick();
-                Assert.Empty(maps.Items);
+                Assert.Equal(new[] { "Карта №2" }, maps.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Click(g, "toolStripButton7", Name("Склад"));
-                Assert.Equal(0, Query(dir, "Integrity", "select * from КАРТЫ_ОБЪЕКТОВ").Count);
-                Assert.Equal(0, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
+                Assert.Equal("Карта №2", Scalar(dir, "Integrity", "select НАИМЕНОВАНИЕ from КАРТЫ_ОБЪЕКТОВ"));
+                Assert.Equal(1, Query(dir, "Integrity", "select * from ЭЛЕМЕНТЫ_КАРТЫ").Count);
             }
             finally
             {
@@ -448,9 +544,14 @@ namespace SettingPribors.Tests
         // нажатие левой кнопки мыши на ячейке грида (строка row, верхний столбец column), как его передаёт окно
         static void CellClick(Form1 f, string grid, int row, int column)
         {
+            CellClick(f, grid, row, g => g.ColumnsHierarchy.Items[column]);
+        }
+
+        static void CellClick(Form1 f, string grid, int row, Func<vDataGridView, HierarchyItem> column)
+        {
             vDataGridView g = Field<vDataGridView>(f, grid);
             DataGridView inner = (DataGridView)typeof(vDataGridView).GetProperty("Inner", NP | BindingFlags.Public).GetValue(g);
-            int c = Field<Dictionary<HierarchyItem, int>>(g, "columnIndex")[g.ColumnsHierarchy.Items[column]];
+            int c = Field<Dictionary<HierarchyItem, int>>(g, "columnIndex")[column(g)];
             System.Drawing.Rectangle r = inner.GetCellDisplayRectangle(c, row, false);
             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
             foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
@@ -465,7 +566,7 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
-        public void EditedSettingsPartitionsAndKeyHolderAreSaved()
+        public void EditedSettingsZoneIconsPartitionsAndKeyHolderAreSaved()
         {
             string dir = MakeDbFolder();
             // объект 4660 (номер объекта в памяти прибора) предприятия 1: подразделения и их персонал
@@ -473,10 +574,9 @@ namespace SettingPribors.Tests
                 "insert into ПОДРАЗДЕЛЕНИЕ values (1, 'Склад', 0, 1), (2, 'Смена 1', 1, 1), (3, 'Офис', 0, 1)",
                 "insert into ПЕРСОНАЛ values (5, 'Иванов', 'Иван', 'Иванович', 2, 1), (6, 'Петров', 'Пётр', 'Петрович', 3, 1)" })
                 Query(dir, "Integrity", sql);
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 ReadFromPanel(f, PanelMemory());
                 Granit p = Field<Granit>(f, "pribor");
 
@@ -493,11 +593,29 @@ namespace SettingPribors.Tests
                 Assert.Equal(text, Cell(f, "DGVGenParamm", 0, 0));
                 Assert.False(cb.Visible);
 
+                // "Идентификатор прибора (IDExternal)": поле ввода, остаются шестнадцатеричные цифры
+                Assert.Equal("Идентификатор прибора (IDExternal)", Field<vDataGridView>(f, "DGVGenParamm").RowsHierarchy.Items[14].Caption);
+                CellClick(f, "DGVGenParamm", 14, 0);
+                TextBox tb = Field<TextBox>(f, "tb");
+                Assert.True(tb.Visible);
+                tb.Text = "a-1f";
+                Assert.Equal("A1F", p._IDExternal);
+                Assert.Equal("A1F", Cell(f, "DGVGenParamm", 14, 0));
+
                 // таблица разделов: зона 5 переносится в раздел 1
                 Assert.Equal("Раздел №2", Cell(f, "DGVSHParamm", 4, 1));
                 CellClick(f, "DGVPartition", 0, 4);
                 Assert.Equal(1, p._arrLineIN[4]._partition);
                 Assert.Equal("Раздел №1", Cell(f, "DGVSHParamm", 4, 1));
+
+                // значок "круглосуточная" зоны 1 (первый в группе "Параметры зоны"): щелчок включает, ещё щелчок выключает
+                Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 1; // вкладка "Зоны"
+                Application.DoEvents();
+                foreach (int expected in new[] { 1, 0, 1 })
+                {
+                    CellClick(f, "DGVSHParamm", 0, g => g.ColumnsHierarchy.Items[2].Items[0]);
+                    Assert.Equal(expected, p._arrLineIN[0]._notm);
+                }
 
                 // держатель ключа 1 - из дерева подразделений объекта
                 Field<VIBlend.WinForms.Controls.vTabControl>(f, "vTabControl2").SelectedIndex = 2; // вкладка "Ключи"
@@ -514,6 +632,8 @@ namespace SettingPribors.Tests
 
                 Click(f, "toolStripButton7", Name("Склад"));
                 Assert.Equal("5 2 1", string.Join(" ", Query(dir, "Integrity", "select КОД_ПЕРСОНАЛА, КОД_ПОДРАЗДЕЛЕНИЯ, КОД_ПРЕДПРИЯТИЯ from ИДЕНТИФИКАТОР")[0].Row.ItemArray));
+                Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select КРУГЛОСУТОЧНАЯ from ЗОНА where НОМЕР_ЗОНЫ = 1")));
+                Assert.Equal("A1F", Scalar(dir, "Integrity", "select IDExternal from ПРИБОР"));
                 Assert.Equal(mode, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_РЕЖИМА from ВЫХОД where НОМЕР_ВЫХОДА = 1 and КОД_ТИПА_ВЫХОДА = 1")));
                 Assert.Equal(1, Convert.ToInt32(Scalar(dir, "Integrity", "select НОМЕР_РАЗДЕЛА from ЗОНА inner join РАЗДЕЛ on ЗОНА.КОД_РАЗДЕЛА = РАЗДЕЛ.КОД_РАЗДЕЛА where НОМЕР_ЗОНЫ = 5")));
             }
@@ -545,10 +665,9 @@ namespace SettingPribors.Tests
         public void ArchiveListIsFilteredAndADeviceDeleted()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 SaveFromPanel(f, PanelMemory(), "Склад");
                 byte[] office = PanelMemory();
                 Array.Copy(BitConverter.GetBytes(87654321), 0, office, 3340, 4);
@@ -587,10 +706,11 @@ namespace SettingPribors.Tests
         public void CommunicatorPhonesAndGprsAreEditedSavedAndLoadedBack()
         {
             string dir = MakeDbFolder();
-            Form1 f = Start();
+            // GSM-каналы приёма пульта, на которые коммуникатор передаёт
+            Query(dir, "Integrity", "insert into КАНАЛ(КОД_МОДЕМА, КОД_ТИПА_КАНАЛА, ТЕЛЕФОН) values (0, 2, '9161234567'), (0, 2, '4951234567')");
+            Form1 f = Start(dir);
             try
             {
-                SelectDb(f, dir);
                 byte[] memory = PanelMemory();
                 memory[278] = 1;   // GT-коммуникатор с одной SIM-картой
                 ReadFromPanel(f, memory, "GT");
@@ -603,7 +723,7 @@ namespace SettingPribors.Tests
                     tb[1].Text = "84951234567";
                     p.DialogResult = DialogResult.OK;
                 })));
-                Assert.Equal("89161234567; 84951234567; ", Cell(f, "DGVKomm1", 5, 0));
+                Assert.Equal("9161234567; 4951234567; ", Cell(f, "DGVKomm1", 5, 0));
                 // "Наличие GPRS": да - строки GPRS SIM становятся доступны
                 Assert.False(Field<vDataGridView>(f, "DGVKomm1").RowsHierarchy.Items[6].Enabled);
                 CellClick(f, "DGVKomm1", 3, 0);
@@ -620,14 +740,15 @@ namespace SettingPribors.Tests
                 })));
                 Click(f, "toolStripButton7", Name("Склад"));
                 Assert.Equal(4, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_ТИПА_МОДЕМА from МОДЕМ")));
-                Assert.Equal("internet.mts.ru mts mts", string.Join(" ", Query(dir, "Integrity", "select СОЕДИНЕНИЕ, ЛОГИН, ПАРОЛЬ from КАНАЛ where КОД_ТИПА_КАНАЛА = 2")[0].Row.ItemArray));
+                Assert.Equal("internet.mts.ru mts mts", string.Join(" ", Query(dir, "Integrity", "select СОЕДИНЕНИЕ, ЛОГИН, ПАРОЛЬ from КАНАЛ where КОД_МОДЕМА <> 0")[0].Row.ItemArray));
+                Assert.Equal("1 2", string.Join(" ", Query(dir, "Integrity", "select КОД_КАНАЛА_ПОЛУЧАТЕЛЯ from КАНАЛЫ_МОДЕМА order by ПРИОРИТЕТ").Cast<DataRowView>().Select(r => r[0])));
             }
             finally
             {
                 Close(f);
             }
 
-            Form1 g2 = Start();
+            Form1 g2 = Start(dir);
             try
             {
                 ReadFromPanel(g2, PanelMemory(), "GT");
@@ -635,6 +756,7 @@ namespace SettingPribors.Tests
                 ModemGSM gsm = (ModemGSM)Field<Granit>(g2, "pribor")._arrModem[0];
                 Assert.Equal("internet.mts.ru", gsm._accessPointName1);
                 Assert.Equal("mts", gsm._userNameSIM1);
+                Assert.Equal("9161234567; 4951234567", gsm._numm1._numm + "; " + gsm._numm2._numm);
             }
             finally
             {

@@ -397,6 +397,8 @@ namespace SettingPribors
                     timer1.Enabled = false;
                     portTemp = port;                    
                     isConnect = false;
+                    while (tr.IsAlive)
+                        tr.Abort();
                     if (sPort != null)
                     {
                         closePort();
@@ -541,7 +543,7 @@ namespace SettingPribors
         //Выбор состояния прибора
         private void состоянияToolStripMenuItem_Click(object sender, EventArgs e)
         {           
-            vTabControl2.SelectedIndex = 5;
+            vTabControl2.SelectedIndex = 6;
             btUpdate.Visible = true;
             btUpdate.Enabled = true;
             btUpdate.BringToFront();
