@@ -171,6 +171,12 @@ namespace SettingPribors.Tests
             }
         }
 
+        // обмен с прибором закончен (очередь пакетов пуста)
+        public void Idle()
+        {
+            Wait(() => ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count == 0, "конец обмена");
+        }
+
         // пункт меню или кнопка панели, когда они доступны
         public void Menu(string item)
         {
@@ -430,7 +436,8 @@ namespace SettingPribors.Tests
                 Assert.Equal("FFEEDDCCBBAA05", app.Cell("DGVKey", 4, 1));
                 Assert.Equal(5, app.Get(() => app.Field<Granit>("pribor")._arrKey[4]._tma));
 
-                // поиск ключа 1
+                // поиск ключа 1 (после выхода радиорасширителя из режима записи)
+                app.Idle();
                 panel.Key = "01A1B2C3D4E5F6";
                 app.Do(() => ((Button)app.Field<Control>("btFindKey")).PerformClick());
                 app.Wait(() => !Application.OpenForms.OfType<AddKey>().Any() && info() != "", "поиск ключа");
@@ -493,7 +500,8 @@ namespace SettingPribors.Tests
                 Assert.Equal(new[] { "ИПР-Р2", "3" }, new[] { app.Cell("DGVDeviceZone", 30, 1), app.Cell("DGVDeviceZone", 30, 2) });
                 Assert.Equal(new[] { "ДИП-Р2", "3" }, new[] { app.Cell("DGVDeviceZone", 31, 1), app.Cell("DGVDeviceZone", 31, 2) });
 
-                // удаление устройств с адресами 1, 31 и 32
+                // удаление устройств с адресами 1, 31 и 32 (после выхода радиорасширителя из режима записи)
+                app.Idle();
                 foreach (int row in new[] { 0, 30, 31 })
                     app.Click("DGVDeviceZone", row, g => g.ColumnsHierarchy.Items[0]);
                 app.Menu("toolStripButton8");
@@ -505,6 +513,7 @@ namespace SettingPribors.Tests
                 Assert.Equal(new byte[] { 1, 8, 3, 0, 0 }, panel.Page(218).Skip(5).Take(5));
 
                 // периоды: опрос 24 сек, контроль 5 мин
+                app.Idle();
                 app.Get(() => app.Field<VIBlend.WinForms.Controls.vComboBox>("cbP").SelectedIndex = 1);
                 app.Get(() => app.Field<VIBlend.WinForms.Controls.vComboBox>("cbZ").SelectedIndex = 1);
                 app.Do(() => ((Button)app.Field<Control>("vButton1")).PerformClick());
@@ -537,7 +546,7 @@ namespace SettingPribors.Tests
                 app.Click("DGVPartition", 2, g => g.ColumnsHierarchy.Items[3]);
                 app.Menu("записатьВПриборToolStripMenuItem1");
                 app.WaitFile(() => panel.Page(193)[15] == 3 && panel.Page(194)[15] == 2, "запись зон в прибор");
-                app.Wait(() => ((System.Collections.ICollection)typeof(Form1).GetField("queue", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.Form)).Count == 0, "конец записи");
+                app.Idle();
 
                 Assert.Equal(new byte[] { 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 3 }, panel.Page(193));
                 Assert.Equal(new byte[] { 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x01, 0, 0, 2 }, panel.Page(194));
