@@ -21,6 +21,7 @@ namespace SettingPribors.Tests
 
         public PanelStandIn(string dir, string pages, string options = "")
         {
+            Directory.CreateDirectory(dir);
             Memory = Path.Combine(dir, "panel.txt");
             File.WriteAllText(Memory, pages);
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GranitPanel.exe");
@@ -352,10 +353,18 @@ namespace SettingPribors.Tests
             }
         }
 
-        // "Считать из прибора": зоны, ключи, коммуникатор и радиоустройства прибора в гридах
+        // "Считать из прибора": прибор, отвечающий ошибкой на страницу основных параметров, прерывает чтение
+        // сообщением о сбое; у исправного зоны, ключи, коммуникатор и радиоустройства приходят в гриды
         [Fact]
         public void ReadConfigurationFillsTheGridsFromThePanel()
         {
+            using (PanelStandIn bad = new PanelStandIn(Path.Combine(dir, "bad"), PanelMemory.Pages, "-refuse 201"))
+            using (PanelApp app = new PanelApp())
+            {
+                app.Connect();
+                app.Menu("записатьВПриборToolStripMenuItem");
+                app.Answer("При обмене данными с прибором произошел сбой. Повторите процедуру.", DialogResult.OK);
+            }
             using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
             using (PanelApp app = new PanelApp())
             {
@@ -364,7 +373,7 @@ namespace SettingPribors.Tests
                 Assert.Equal(8, app.Rows("DGVSHParamm"));
                 Assert.Equal(3, app.Rows("DGVKey"));
                 Assert.Equal("F6E5D4C3B2A101", app.Cell("DGVKey", 0, 1));
-                Assert.Equal("665544332211" + "01", app.Cell("DGVKey", 1, 1));
+                Assert.Equal("66554433221101", app.Cell("DGVKey", 1, 1));
                 Assert.Equal("CCBBAA99887701", app.Cell("DGVKey", 2, 1));
                 Assert.Equal("9161234567", app.Cell("DGVKomm1", 1, 0));
                 Assert.StartsWith("internet", app.Cell("DGVKomm1", 6, 0));

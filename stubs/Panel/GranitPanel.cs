@@ -36,7 +36,7 @@ namespace GranitPanel
         int typeNewDevice, zoneNewDevice;          // устройство, ожидаемое при записи
         int selectDevice;                          // устройство для чтения страницы 55
 
-        public int _refusePage = -1;               // запись этой страницы отвергается (0x17)
+        public int _refusePage = -1;               // чтение и запись этой страницы отвергаются (0x17)
         public int _badSummPage = -1;              // ответ на чтение этой страницы с неверной контрольной суммой
         public string _fileKey;                    // ключ, приложенный к прибору (ТМ или радиобрелок)
 
@@ -214,6 +214,8 @@ namespace GranitPanel
 
         byte[] read(int page)
         {
+            if (page == _refusePage)
+                return error();
             if (page == 0)
                 return data(0, meta);
             if (page == pageRR)
