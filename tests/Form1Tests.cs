@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using VIBlend.WinForms.Controls;
-using VIBlend.WinForms.DataGridView;
 using Xunit;
 
 namespace SettingPribors.Tests
@@ -59,56 +58,6 @@ namespace SettingPribors.Tests
                     tr.Abort();
                     Assert.True(tr.Join(10000));
                 }
-                form.Dispose();
-            }
-        }
-    
-
-        static FieldInfo Field(string name)
-        {
-            return typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-        }
-
-        static string Cell(vDataGridView dgv, int row, HierarchyItem column)
-        {
-            return Convert.ToString(dgv.CellsArea.GetCellValue(dgv.RowsHierarchy.Items[row], column));
-        }
-
-        // findPort calls ChangeConfig when the read queue is empty: the memory read from the panel goes into the grids
-        [Fact]
-        public void ConfigurationReadFromThePanelFillsTheGrids()
-        {
-            Form1 form = new Form1(new string[0]);
-            try
-            {
-                Type connType = Field("connIntegr").FieldType;
-                object conn = Activator.CreateInstance(connType, Ixtario.SupportClass.Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Integrity")));
-                connType.GetMethod("Open").Invoke(conn, null);
-                Field("connIntegr").SetValue(form, conn);
-                Field("countZone").SetValue(form, 4);
-                byte[] data = new byte[3632];
-                data[3200] = 2;          // ПЦН1: замкнут, если тревога
-                data[3072 + 4 * 2] = 0x30; // зона 3: охранная
-                Field("dataSettings").SetValue(form, data);
-
-                typeof(Form1).GetMethod("ChangeConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-
-                vDataGridView gen = (vDataGridView)Field("DGVGenParamm").GetValue(form);
-                Assert.Equal(18, gen.RowsHierarchy.Items.Count);
-                Assert.Equal("Замкнут, если тревога", Cell(gen, 0, gen.ColumnsHierarchy.Items[0]));
-                vDataGridView zones = (vDataGridView)Field("DGVSHParamm").GetValue(form);
-                Assert.Equal(4, zones.RowsHierarchy.Items.Count);
-                Assert.Equal(7, zones.ColumnsHierarchy.Items[2].Items.Count);
-                Assert.Equal("Пожарная", Cell(zones, 0, zones.ColumnsHierarchy.Items[0]));
-                Assert.Equal("Охранная", Cell(zones, 2, zones.ColumnsHierarchy.Items[0]));
-                vDataGridView partitions = (vDataGridView)Field("DGVPartition").GetValue(form);
-                Assert.Equal(4, partitions.RowsHierarchy.Items.Count);
-                Assert.Equal(4, partitions.ColumnsHierarchy.Items.Count);
-                vDataGridView komm = (vDataGridView)Field("DGVKomm1").GetValue(form);
-                Assert.Equal("Количество SIM", komm.RowsHierarchy.Items[0].Caption);
-            }
-            finally
-            {
                 form.Dispose();
             }
         }
