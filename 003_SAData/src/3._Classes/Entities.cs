@@ -60,7 +60,7 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "Map";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + SqlText.Quote(Caption) + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Data = " + Data + ", @Name = " + SqlText.Quote(Name);
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Data = " + (Data == null ? "NULL" : "0x" + BitConverter.ToString(Data).Replace("-", "")) + ", @Name = " + SqlText.Quote(Name);
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
             else
@@ -190,8 +190,8 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "DescAdmin";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition
-                + ", @ConditionTime = " + ConditionTime + ", @DescName = " + SqlText.Quote(DescName);
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition
+                + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @DescName = " + SqlText.Quote(DescName);
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
             else
@@ -236,8 +236,8 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "DescOperator";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition
-                + ", @ConditionTime = " + ConditionTime + ", @DescName = " + SqlText.Quote(DescName);
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition
+                + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @DescName = " + SqlText.Quote(DescName);
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
             else
@@ -480,8 +480,8 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "ChannelEthernet";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition
-                + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address)
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition
+                + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address)
                 + ", @LAN = " + SqlText.Quote(LAN) + ", @Port = " + Port + ", @Gateway = " + SqlText.Quote(Gateway) + ", @Mask = " + SqlText.Quote(Mask);
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
@@ -546,8 +546,8 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "ChannelGSM";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition
-                + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address);
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition
+                + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address);
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
             else
@@ -639,8 +639,8 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "ChannelGSM_GPRS";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition
-                + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address)
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition
+                + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address)
                 + ", @Login = " + SqlText.Quote(Login) + ", @Password = " + SqlText.Quote(Password) + ", @Connection = " + SqlText.Quote(Connection) + ", @Port = " + Port;
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
@@ -705,8 +705,8 @@ namespace Ixtario.Classes
             int DB_Error = 0;
             string name_proc = "ChannelGTS";
             string param = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State
-                + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition
-                + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address);
+                + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition
+                + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @Address = " + SqlText.Quote(Address);
             if (ID == 0)
                 name_proc = "Insert" + name_proc;
             else

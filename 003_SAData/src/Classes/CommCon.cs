@@ -73,7 +73,7 @@ namespace Ixtario.Classes
         {
             int res = 0;
             string pname = "CommConGSM";
-            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", " + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator + ", " + "@TestInterval = " + TestInterval;
+            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", " + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator + ", " + "@TestInterval = " + TestInterval;
             if (ID == 0) {  pname = "Insert" + pname; } else { pname = "Update" + pname; }
             res = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].["+pname+"] " + param + "; Select @id");
             return res;
@@ -118,7 +118,7 @@ namespace Ixtario.Classes
         {
             int res = 0;
             string pname = "CommConGT1";
-            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", " + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator + ", " + "@TestInterval = " + TestInterval;
+            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", " + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator + ", " + "@TestInterval = " + TestInterval;
             if (ID == 0) {  pname = "Insert" + pname; } else { pname = "Update" + pname; }
             res = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].["+pname+"] " + param + "; Select @id");
             return res;
@@ -156,7 +156,7 @@ namespace Ixtario.Classes
         {
             int res = 0;
             string pname = "CommConGT2";
-            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", " + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator + ", " + "@TestInterval = " + TestInterval;
+            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", " + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator + ", " + "@TestInterval = " + TestInterval;
             if (ID == 0) {  pname = "Insert" + pname; } else { pname = "Update" + pname; }
             res = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].["+pname+"] " + param + "; Select @id");
             return res;
@@ -214,7 +214,7 @@ namespace Ixtario.Classes
         {
             int res = 0;
             string pname = "CommConIP";
-            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", " + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator;
+            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", " + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", " + "@Identificator = " + Identificator;
             if (ID == 0) {  pname = "Insert" + pname; } else { pname = "Update" + pname; }
             res = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].["+pname+"] " + param + "; Select @id");
             return res;
@@ -320,7 +320,7 @@ namespace Ixtario.Classes
         {
             int res = 0;
             string pname = "CommGSM";
-            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", " + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Identificator = " + Identificator + ", " + "@Priority = " + Priority;
+            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", " + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Identificator = " + Identificator + ", " + "@Priority = " + Priority;
             if (ID == 0) {  pname = "Insert" + pname; } else { pname = "Update" + pname; }
             res = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].["+pname+"] " + param + "; Select @id");
             return res;
@@ -428,7 +428,7 @@ namespace Ixtario.Classes
         {
             int res = 0;
             string pname = "CommIP";
-            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", " + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Identificator = " + Identificator + ", " + "@Priority = " + Priority + ", " + "@IDCryptokey = " + IDCryptokey + ", " + "@TestInterval = " + TestInterval + ", " + "@TestRepeat = " + TestRepeat + ", " + "@Sensitivity = " + Sensitivity;
+            string param = "@ID = " + ID + ", " + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", " + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", " + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", " + "@IDDevice = " + IDDevice + ", " + "@Identificator = " + Identificator + ", " + "@Priority = " + Priority + ", " + "@IDCryptokey = " + IDCryptokey + ", " + "@TestInterval = " + TestInterval + ", " + "@TestRepeat = " + TestRepeat + ", " + "@Sensitivity = " + Sensitivity;
             if (ID == 0) { pname = "Insert" + pname; } else { pname = "Update" + pname; }
             res = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + pname + "] " + param + "; Select @id");
             return res;

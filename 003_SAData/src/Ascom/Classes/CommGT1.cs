@@ -114,7 +114,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "CommGT1";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + ", @IDCryptokey = " + IDCryptokey + ", @DialingRegime = " + DialingRegime + ", @WaitTime = " + WaitTime + ", @SwitchTime = " + SwitchTime + ", @Prefix = " + SqlText.Quote(Prefix) + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + ", @IDCryptokey = " + IDCryptokey + ", @DialingRegime = " + DialingRegime + ", @WaitTime = " + WaitTime + ", @SwitchTime = " + SwitchTime + ", @Prefix = " + SqlText.Quote(Prefix) + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");
@@ -175,7 +175,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "CommGT2";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + ", @IDCryptokey = " + IDCryptokey + ", @DialingRegime = " + DialingRegime + ", @WaitTime = " + WaitTime + ", @SwitchTime = " + SwitchTime + ", @Prefix = " + SqlText.Quote(Prefix) + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + ", @IDCryptokey = " + IDCryptokey + ", @DialingRegime = " + DialingRegime + ", @WaitTime = " + WaitTime + ", @SwitchTime = " + SwitchTime + ", @Prefix = " + SqlText.Quote(Prefix) + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");
@@ -259,7 +259,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "CommGT3";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + ", @IDCryptokey = " + IDCryptokey + ", @DialingRegime = " + DialingRegime + ", @WaitTime = " + WaitTime + ", @SwitchTime = " + SwitchTime + ", @Prefix = " + SqlText.Quote(Prefix) + ", @TestGPRS = " + TestGPRS + ", @RepeatInterval = " + RepeatInterval + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + ", @IDCryptokey = " + IDCryptokey + ", @DialingRegime = " + DialingRegime + ", @WaitTime = " + WaitTime + ", @SwitchTime = " + SwitchTime + ", @Prefix = " + SqlText.Quote(Prefix) + ", @TestGPRS = " + TestGPRS + ", @RepeatInterval = " + RepeatInterval + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");
@@ -311,7 +311,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "CommMAD";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDDevice = " + IDDevice + ", @Identificator = " + Identificator + ", @Priority = " + Priority + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");

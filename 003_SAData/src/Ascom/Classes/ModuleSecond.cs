@@ -95,7 +95,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "ModuleBR4";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDDevice = " + IDDevice + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDDevice = " + IDDevice + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");
@@ -148,7 +148,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "ModuleBS4";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDDevice = " + IDDevice + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDDevice = " + IDDevice + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");

@@ -120,7 +120,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procedure = "Object";
-            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDLocation = " + IDLocation + ", @IDParent = " + IDParent + ", @Address = " + SqlText.Quote(Address) + ", @Acronym = " + SqlText.Quote(Acronym) + ", @ObjectName = " + SqlText.Quote(ObjectName) + ", @Place = " + SqlText.Quote(Place) + "";
+            string Parameters = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDLocation = " + IDLocation + ", @IDParent = " + IDParent + ", @Address = " + SqlText.Quote(Address) + ", @Acronym = " + SqlText.Quote(Acronym) + ", @ObjectName = " + SqlText.Quote(ObjectName) + ", @Place = " + SqlText.Quote(Place) + "";
 
             if (ID == 0) { procedure = "Insert" + procedure; } else { procedure = "Update" + procedure; }
             result = db.ExecuteProcedure("Declare @id int; Execute @id = [dbo].[" + procedure + "] " + Parameters + "; Select @id");

@@ -38,8 +38,8 @@ namespace Ixtario.Classes
             string variables = "@ID = " + ID +
                                 ", @IDClass = " + IDClass +
                                 ", @State = " + State +
-                                ", @ChangeDate = " + ChangeDate +
-                                ", @CreateDate = " + CreateDate +
+                                ", @ChangeDate = " + SqlDate(ChangeDate) +
+                                ", @CreateDate = " + SqlDate(CreateDate) +
                                 ", @Number = " + Number +
                                 ", @IDIdentificator = " + IDIdentificator +
                                 ", @IDDevice = " + IDDevice;

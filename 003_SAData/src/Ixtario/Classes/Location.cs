@@ -93,13 +93,13 @@ namespace Ixtario.Classes
             string variables = "@ID = " + ID +
                                 ", @IDClass = " + IDClass +
                                 ", @State = " + State +
-                                ", @ChangeDate = " + ChangeDate +
-                                ", @CreateDate = " + CreateDate +
+                                ", @ChangeDate = " + SqlDate(ChangeDate) +
+                                ", @CreateDate = " + SqlDate(CreateDate) +
                                 ", @IDCity = " + IDCity +
                                 ", @Street = " + (Street == null ? "NULL" : "N'" + Street.Replace("'", "''") + "'") +
                                 ", @House = " + (House == null ? "NULL" : "N'" + House.Replace("'", "''") + "'") +
-                                ", @Latitude = " + Latitude +
-                                ", @Longitude = " + Longitude;
+                                ", @Latitude = " + Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+                                ", @Longitude = " + Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
             if (ID == 0)
                 query = "Insert" + query;
             else

@@ -66,8 +66,8 @@ namespace Ixtario.Classes
             string variables = "@ID = " + ID +
                                 ", @IDClass = " + IDClass +
                                 ", @State = " + State +
-                                ", @ChangeDate = " + ChangeDate +
-                                ", @CreateDate = " + CreateDate +
+                                ", @ChangeDate = " + SqlDate(ChangeDate) +
+                                ", @CreateDate = " + SqlDate(CreateDate) +
                                 ", @IDDesc = " + IDDesc +
                                 ", @IDObject = " + IDObject;
             if (ID == 0)

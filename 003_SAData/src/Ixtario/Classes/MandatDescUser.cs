@@ -65,8 +65,8 @@ namespace Ixtario.Classes
             string variables = "@ID = " + ID +
                                 ", @IDClass = " + IDClass +
                                 ", @State = " + State +
-                                ", @ChangeDate = " + ChangeDate +
-                                ", @CreateDate = " + CreateDate +
+                                ", @ChangeDate = " + SqlDate(ChangeDate) +
+                                ", @CreateDate = " + SqlDate(CreateDate) +
                                 ", @IDDesc = " + IDDesc +
                                 ", @IDUser = " + IDUser;
             if (ID == 0)

@@ -40,8 +40,8 @@ namespace Ixtario.Classes
             string variables = "@ID = " + ID +
                                 ", @IDClass = " + IDClass +
                                 ", @State = " + State +
-                                ", @ChangeDate = " + ChangeDate +
-                                ", @CreateDate = " + CreateDate +
+                                ", @ChangeDate = " + SqlDate(ChangeDate) +
+                                ", @CreateDate = " + SqlDate(CreateDate) +
                                 ", @Descriptor = " + (Descriptor == null ? "NULL" : "N'" + Descriptor.Replace("'", "''") + "'") +
                                 ", @IDPersona = " + IDPersona +
                                 ", @IDPost = " + IDPost;

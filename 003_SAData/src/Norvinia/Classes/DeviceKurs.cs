@@ -84,13 +84,13 @@ namespace Ixtario.Classes
 
             string add_proc_name = "DeviceKurs0";
             string paramlist = "@ID = " + ID + ", "
-                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", "
-                    + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", "
-                    + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", "
+                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", "
+                    + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", "
+                    + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", "
                     + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", "
                     + "@DeviceNumber = " + DeviceNumber + ", " + "@CommCount = " + CommCount + ", "
                     + "@DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") + ", " + "@SerialNumber = " + SerialNumber + ", "
-                    + "@ProductionDate = " + ProductionDate + ", " + "@EventAuding = " + EventAuding;
+                    + "@ProductionDate = " + SqlDate(ProductionDate) + ", " + "@EventAuding = " + EventAuding;
 
             if (ID == 0)
                 add_proc_name = "Insert" + add_proc_name;
@@ -150,13 +150,13 @@ namespace Ixtario.Classes
 
             string add_proc_name = "DeviceKurs1";
             string paramlist = "@ID = " + ID + ", "
-                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", "
-                    + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", "
-                    + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", "
+                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", "
+                    + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", "
+                    + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", "
                     + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", "
                     + "@DeviceNumber = " + DeviceNumber + ", " + "@CommCount = " + CommCount + ", "
                     + "@DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") + ", " + "@SerialNumber = " + SerialNumber + ", "
-                    + "@ProductionDate = " + ProductionDate + ", " + "@EventAuding = " + EventAuding;
+                    + "@ProductionDate = " + SqlDate(ProductionDate) + ", " + "@EventAuding = " + EventAuding;
 
             if (ID == 0)
                 add_proc_name = "Insert" + add_proc_name;
@@ -216,13 +216,13 @@ namespace Ixtario.Classes
 
             string add_proc_name = "DeviceKurs2";
             string paramlist = "@ID = " + ID + ", "
-                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", "
-                    + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", "
-                    + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", "
+                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", "
+                    + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", "
+                    + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", "
                     + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", "
                     + "@DeviceNumber = " + DeviceNumber + ", " + "@CommCount = " + CommCount + ", "
                     + "@DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") + ", " + "@SerialNumber = " + SerialNumber + ", "
-                    + "@ProductionDate = " + ProductionDate + ", " + "@EventAuding = " + EventAuding;
+                    + "@ProductionDate = " + SqlDate(ProductionDate) + ", " + "@EventAuding = " + EventAuding;
 
             if (ID == 0)
                 add_proc_name = "Insert" + add_proc_name;
@@ -282,13 +282,13 @@ namespace Ixtario.Classes
 
             string add_proc_name = "DeviceKurs3";
             string paramlist = "@ID = " + ID + ", "
-                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", "
-                    + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", "
-                    + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", "
+                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", "
+                    + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", "
+                    + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", "
                     + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", "
                     + "@DeviceNumber = " + DeviceNumber + ", " + "@CommCount = " + CommCount + ", "
                     + "@DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") + ", " + "@SerialNumber = " + SerialNumber + ", "
-                    + "@ProductionDate = " + ProductionDate + ", " + "@EventAuding = " + EventAuding;
+                    + "@ProductionDate = " + SqlDate(ProductionDate) + ", " + "@EventAuding = " + EventAuding;
 
             if (ID == 0)
                 add_proc_name = "Insert" + add_proc_name;
@@ -348,13 +348,13 @@ namespace Ixtario.Classes
 
             string add_proc_name = "DeviceKurs4";
             string paramlist = "@ID = " + ID + ", "
-                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", "
-                    + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", "
-                    + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", "
+                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", "
+                    + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", "
+                    + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", "
                     + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", "
                     + "@DeviceNumber = " + DeviceNumber + ", " + "@CommCount = " + CommCount + ", "
                     + "@DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") + ", " + "@SerialNumber = " + SerialNumber + ", "
-                    + "@ProductionDate = " + ProductionDate + ", " + "@EventAuding = " + EventAuding;
+                    + "@ProductionDate = " + SqlDate(ProductionDate) + ", " + "@EventAuding = " + EventAuding;
 
             if (ID == 0)
                 add_proc_name = "Insert" + add_proc_name;
@@ -414,13 +414,13 @@ namespace Ixtario.Classes
 
             string add_proc_name = "DeviceKurs5";
             string paramlist = "@ID = " + ID + ", "
-                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + ChangeDate + ", "
-                    + "@CreateDate = " + CreateDate + ", " + "@Condition = " + Condition + ", "
-                    + "@ConditionTime = " + ConditionTime + ", " + "@Number = " + Number + ", "
+                    + "@IDClass = " + IDClass + ", " + "@State = " + State + ", " + "@ChangeDate = " + SqlDate(ChangeDate) + ", "
+                    + "@CreateDate = " + SqlDate(CreateDate) + ", " + "@Condition = " + Condition + ", "
+                    + "@ConditionTime = " + SqlDate(ConditionTime) + ", " + "@Number = " + Number + ", "
                     + "@IDDevice = " + IDDevice + ", " + "@Address = " + Address + ", "
                     + "@DeviceNumber = " + DeviceNumber + ", " + "@CommCount = " + CommCount + ", "
                     + "@DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") + ", " + "@SerialNumber = " + SerialNumber + ", "
-                    + "@ProductionDate = " + ProductionDate + ", " + "@EventAuding = " + EventAuding;
+                    + "@ProductionDate = " + SqlDate(ProductionDate) + ", " + "@EventAuding = " + EventAuding;
 
             if (ID == 0)
                 add_proc_name = "Insert" + add_proc_name;

@@ -47,8 +47,8 @@ namespace Ixtario.Classes
         {
             int intRes = 0;
             String strProcedure = "AccessPoint";
-            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate
-                        + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate)
+                        + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number
                         + ", @IDDevice = " + IDDevice
                             ;
             if (ID == 0)

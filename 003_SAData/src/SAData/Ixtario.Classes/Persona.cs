@@ -165,8 +165,8 @@ namespace Ixtario.Classes
         {
             int intRes = 0;
             String strProcedure = "Client";
-            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate
-                        + ", @CreateDate = " + CreateDate + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate)
+                        + ", @CreateDate = " + SqlDate(CreateDate) + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
                         + ", @Lastname = " + QuoteSql(Lastname) + ", @Name = " + QuoteSql(Name) + ", @Patronymic = " + QuoteSql(Patronymic) + ", @Password = " + QuoteSql(Password)
                             ;
             if (ID == 0)
@@ -243,8 +243,8 @@ namespace Ixtario.Classes
         {
             int intRes = 0;
             String strProcedure = "Administrator";
-            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate
-                        + ", @CreateDate = " + CreateDate + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate)
+                        + ", @CreateDate = " + SqlDate(CreateDate) + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
                         + ", @Lastname = " + QuoteSql(Lastname) + ", @Name = " + QuoteSql(Name) + ", @Patronymic = " + QuoteSql(Patronymic) + ", @Password = " + QuoteSql(Password)
                             ;
             if (ID == 0)
@@ -291,8 +291,8 @@ namespace Ixtario.Classes
         {
             int intRes = 0;
             String strProcedure = "Engineer";
-            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate
-                        + ", @CreateDate = " + CreateDate + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate)
+                        + ", @CreateDate = " + SqlDate(CreateDate) + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
                         + ", @Lastname = " + QuoteSql(Lastname) + ", @Name = " + QuoteSql(Name) + ", @Patronymic = " + QuoteSql(Patronymic) + ", @Password = " + QuoteSql(Password)
                             ;
             if (ID == 0)
@@ -339,8 +339,8 @@ namespace Ixtario.Classes
         {
             int intRes = 0;
             String strProcedure = "Operator";
-            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate
-                        + ", @CreateDate = " + CreateDate + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate)
+                        + ", @CreateDate = " + SqlDate(CreateDate) + ", @Login = " + QuoteSql(Login) + ", @IDDepartment = " + IDDepartment + ", @IDPost = " + IDPost
                         + ", @Lastname = " + QuoteSql(Lastname) + ", @Name = " + QuoteSql(Name) + ", @Patronymic = " + QuoteSql(Patronymic) + ", @Password = " + QuoteSql(Password)
                             ;
             if (ID == 0)

@@ -33,8 +33,8 @@ namespace Ixtario.Classes
         {
             int intRes = 0;
             String strProcedure = "Thermometer";
-            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = N'" + (Caption ?? "").Replace("'", "''") + "'" + ", @State = " + State + ", @ChangeDate = " + ChangeDate
-                        + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @IDLine = " + IDLine
+            String strParam = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = N'" + (Caption ?? "").Replace("'", "''") + "'" + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate)
+                        + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @IDLine = " + IDLine
                             ;
             if (ID == 0)
                 strProcedure = "Insert" + strProcedure;

@@ -230,10 +230,10 @@ namespace Ixtario.Classes
 				"@ID = " + ID + 
 				", @IDClass = " + IDClass + 
 				", @State = " + State + 
-				", @ChangeDate = " + ChangeDate +
-				", @CreateDate = " + CreateDate + 
+				", @ChangeDate = " + SqlDate(ChangeDate) +
+				", @CreateDate = " + SqlDate(CreateDate) + 
 				", @Condition = " + Condition +
-				", @ConditionTime = " + ConditionTime +
+				", @ConditionTime = " + SqlDate(ConditionTime) +
 				", @Number = " + Number +
 				", @IDDevice = " + IDDevice +
 				", @Address = " + Address +
@@ -241,7 +241,7 @@ namespace Ixtario.Classes
 				", @CommCount = " + CommCount +
 				", @DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") +
 				", @SerialNumber = " + SerialNumber +
-				", @ProductionDate = " + ProductionDate +
+				", @ProductionDate = " + SqlDate(ProductionDate) +
 				", @ComPort = " + ComPort;
 			if (ID == 0) 
 				 strProcName = "Insert" + strProcName;
@@ -347,10 +347,10 @@ namespace Ixtario.Classes
 				"@ID = " + ID + 
 				", @IDClass = " + IDClass + 
 				", @State = " + State + 
-				", @ChangeDate = " + ChangeDate +
-				", @CreateDate = " + CreateDate + 
+				", @ChangeDate = " + SqlDate(ChangeDate) +
+				", @CreateDate = " + SqlDate(CreateDate) + 
 				", @Condition = " + Condition +
-				", @ConditionTime = " + ConditionTime +
+				", @ConditionTime = " + SqlDate(ConditionTime) +
 				", @Number = " + Number +
 				", @IDDevice = " + IDDevice +
 				", @Address = " + Address +
@@ -358,7 +358,7 @@ namespace Ixtario.Classes
 				", @CommCount = " + CommCount +
 				", @DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") +
 				", @SerialNumber = " + SerialNumber +
-				", @ProductionDate = " + ProductionDate +
+				", @ProductionDate = " + SqlDate(ProductionDate) +
 				", @ComPort = " + ComPort;
 			if (ID == 0) 
 				 strProcName = "Insert" + strProcName;

@@ -258,10 +258,10 @@ namespace Ixtario.Classes
 				"@ID = " + ID + 
 				", @IDClass = " + IDClass + 
 				", @State = " + State + 
-				", @ChangeDate = " + ChangeDate +
-				", @CreateDate = " + CreateDate + 
+				", @ChangeDate = " + SqlDate(ChangeDate) +
+				", @CreateDate = " + SqlDate(CreateDate) + 
 				", @Condition = " + Condition +
-				", @ConditionTime = " + ConditionTime +
+				", @ConditionTime = " + SqlDate(ConditionTime) +
 				", @Number = " + Number +
 				", @IDDevice = " + IDDevice +
 				", @Address = " + Address +
@@ -269,7 +269,7 @@ namespace Ixtario.Classes
 				", @CommCount = " + CommCount +
 				", @DeviceDescription = " + (DeviceDescription == null ? "NULL" : "N'" + DeviceDescription.Replace("'", "''") + "'") +
 				", @SerialNumber = " + SerialNumber +
-				", @ProductionDate = " + ProductionDate;
+				", @ProductionDate = " + SqlDate(ProductionDate);
 			if (ID == 0) 
 				 strProcName = "Insert" + strProcName;
 			else strProcName = "Update" + strProcName;

@@ -130,14 +130,14 @@ namespace Ixtario.Classes
 				"@ID = " + ID + 
 				", @IDClass = " + IDClass + 
 				", @State = " + State + 
-				", @ChangeDate = " + ChangeDate +
-				", @CreateDate = " + CreateDate + 
+				", @ChangeDate = " + SqlDate(ChangeDate) +
+				", @CreateDate = " + SqlDate(CreateDate) + 
 				", @Condition = " + Condition +
-				", @ConditionTime = " + ConditionTime +
+				", @ConditionTime = " + SqlDate(ConditionTime) +
 				", @SenderType = " + SenderType +
 				", @IMEI = " + (IMEI == null ? "NULL" : "N'" + IMEI.Replace("'", "''") + "'") +
-				", @Longitude = " + Longitude +
-				", @Latitude = " + Latitude;
+				", @Longitude = " + Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+				", @Latitude = " + Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			if (ID == 0) 
 				 strProcName = "Insert" + strProcName;
 			else strProcName = "Update" + strProcName;

@@ -57,7 +57,7 @@ namespace Ixtario.Classes
         {
             int l_result = 0;
             string proc = "LineControl";
-            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+ChangeDate+", @CreateDate = "+CreateDate+", @Condition = "+Condition+", @ConditionTime = "+ConditionTime+", @Number = "+Number+", @IDModule = "+IDModule;
+            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+SqlDate(ChangeDate)+", @CreateDate = "+SqlDate(CreateDate)+", @Condition = "+Condition+", @ConditionTime = "+SqlDate(ConditionTime)+", @Number = "+Number+", @IDModule = "+IDModule;
             if(ID==0)
                 proc = "Insert"+proc;
             else
@@ -330,7 +330,7 @@ namespace Ixtario.Classes
         {
             int l_result = 0;
             string proc = "StubFire";
-            string paramater = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @IDPart = " + IDPart + ", @IDOutput = " + IDOutput + ", @Tactics = " + Tactics + ", @Regime = " + Regime + ", @Aria = " + Aria;
+            string paramater = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @IDPart = " + IDPart + ", @IDOutput = " + IDOutput + ", @Tactics = " + Tactics + ", @Regime = " + Regime + ", @Aria = " + Aria;
             if(ID==0)
                 proc = "Insert"+proc;
             else
@@ -534,7 +534,7 @@ namespace Ixtario.Classes
         {
             int l_result = 0;
             string proc = "StubSecurity";
-            string paramater = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + ChangeDate + ", @CreateDate = " + CreateDate + ", @Condition = " + Condition + ", @ConditionTime = " + ConditionTime + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @IDPart = " + IDPart + ", @IDOutput = " + IDOutput + ", @Tactics = " + Tactics + ", @Regime = " + Regime + ", @Aria = " + Aria + ", @SirenDelay = " + SirenDelay + ", @StillAlarm = " + StillAlarm + ", @Delay = " + Delay;
+            string paramater = "@ID = " + ID + ", @IDClass = " + IDClass + ", @State = " + State + ", @ChangeDate = " + SqlDate(ChangeDate) + ", @CreateDate = " + SqlDate(CreateDate) + ", @Condition = " + Condition + ", @ConditionTime = " + SqlDate(ConditionTime) + ", @Number = " + Number + ", @IDModule = " + IDModule + ", @IDPart = " + IDPart + ", @IDOutput = " + IDOutput + ", @Tactics = " + Tactics + ", @Regime = " + Regime + ", @Aria = " + Aria + ", @SirenDelay = " + SirenDelay + ", @StillAlarm = " + StillAlarm + ", @Delay = " + Delay;
             if(ID==0)
                 proc = "Insert"+proc;
             else
@@ -810,7 +810,7 @@ namespace Ixtario.Classes
         {
             int l_result = 0;
             string proc = "PCN";
-            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+ChangeDate+", @CreateDate = "+CreateDate+", @Condition = "+Condition+", @ConditionTime = "+ConditionTime+", @Number = "+Number+", @IDModule = "+IDModule+", @Regime = "+Regime;
+            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+SqlDate(ChangeDate)+", @CreateDate = "+SqlDate(CreateDate)+", @Condition = "+Condition+", @ConditionTime = "+SqlDate(ConditionTime)+", @Number = "+Number+", @IDModule = "+IDModule+", @Regime = "+Regime;
             if(ID==0)
                 proc = "Insert"+proc;
             else
@@ -1004,7 +1004,7 @@ namespace Ixtario.Classes
         {
             int l_result = 0;
             string proc = "Relay";
-            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+ChangeDate+", @CreateDate = "+CreateDate+", @Condition = "+Condition+", @ConditionTime = "+ConditionTime+", @Number = "+Number+", @IDModule = "+IDModule+", @IDPart = "+IDPart+", @Delay = "+Delay+", @Duration = "+Duration+", @Reaction = "+Reaction+", @Controllability = "+Controllability;
+            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+SqlDate(ChangeDate)+", @CreateDate = "+SqlDate(CreateDate)+", @Condition = "+Condition+", @ConditionTime = "+SqlDate(ConditionTime)+", @Number = "+Number+", @IDModule = "+IDModule+", @IDPart = "+IDPart+", @Delay = "+Delay+", @Duration = "+Duration+", @Reaction = "+Reaction+", @Controllability = "+Controllability;
             if(ID==0)
                 proc = "Insert"+proc;
             else

@@ -117,7 +117,7 @@ namespace Ixtario.Classes
         {
             int l_result = 0;
             string proc = "Link";
-            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+ChangeDate+", @CreateDate = "+CreateDate+", @Condition = "+Condition+", @ConditionTime = "+ConditionTime+", @Number = "+Number+", @IDCommunicator = "+IDCommunicator+", @IDReceiver = "+IDReceiver;
+            string paramater = "@ID = "+ID+", @IDClass = "+IDClass+", @State = "+State+", @ChangeDate = "+SqlDate(ChangeDate)+", @CreateDate = "+SqlDate(CreateDate)+", @Condition = "+Condition+", @ConditionTime = "+SqlDate(ConditionTime)+", @Number = "+Number+", @IDCommunicator = "+IDCommunicator+", @IDReceiver = "+IDReceiver;
             if(ID==0)
                 proc = "Insert"+proc;
             else

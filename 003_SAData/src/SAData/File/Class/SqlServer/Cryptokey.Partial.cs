@@ -81,7 +81,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             String StoreName = "Cryptokey";
-            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + this.ChangeDate + ", @CreateDate = " + this.CreateDate + ", @Number = " + this.Number + ", @Data = " + this.Data;
+            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + SqlDate(this.ChangeDate) + ", @CreateDate = " + SqlDate(this.CreateDate) + ", @Number = " + this.Number + ", @Data = " + (this.Data == null ? "NULL" : "0x" + BitConverter.ToString(this.Data).Replace("-", ""));
             if (this.ID == 0)
             {
                 StoreName = "Insert" + StoreName;

@@ -62,7 +62,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             String StoreName = "Department";
-            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + this.ChangeDate + ", @CreateDate = " + this.CreateDate + ", @Name = " + SqlString(this.Name);
+            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + SqlDate(this.ChangeDate) + ", @CreateDate = " + SqlDate(this.CreateDate) + ", @Name = " + SqlString(this.Name);
             if (this.ID == 0)
             {
                 StoreName = "Insert" + StoreName;

@@ -63,7 +63,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             String StoreName = "ProxomityCard";
-            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + this.ChangeDate + ", @CreateDate = " + this.CreateDate + ", @Descriptor = " + SqlString(this.Descriptor) + ", @IDPersona = " + this.IDPersona + ", @IDPost = " + this.IDPost;
+            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + SqlDate(this.ChangeDate) + ", @CreateDate = " + SqlDate(this.CreateDate) + ", @Descriptor = " + SqlString(this.Descriptor) + ", @IDPersona = " + this.IDPersona + ", @IDPost = " + this.IDPost;
             if (this.ID == 0)
             {
                 StoreName = "Insert" + StoreName;

@@ -73,7 +73,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             String StoreName = "City";
-            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + this.ChangeDate + ", @CreateDate = " + this.CreateDate + ", @Name = " + SqlString(this.Name) + ", @Code = " + SqlString(this.Code);
+            String Parameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @State = " + this.State + ", @ChangeDate = " + SqlDate(this.ChangeDate) + ", @CreateDate = " + SqlDate(this.CreateDate) + ", @Name = " + SqlString(this.Name) + ", @Code = " + SqlString(this.Code);
             if (this.ID == 0)
             {
                 StoreName = "Insert" + StoreName;

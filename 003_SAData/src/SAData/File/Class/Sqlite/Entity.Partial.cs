@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Data.SqlClient;
 using Ixtario.DataBase;
 
@@ -105,5 +106,10 @@ namespace Ixtario.Classes
         }
         
         public virtual int WriteToDatabase()            { return -1; }
+        
+        protected static string SqlDate(DateTime value)
+        {
+            return "'" + value.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "'";
+        }
     }
 }
