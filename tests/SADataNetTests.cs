@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using Ixtario.ANet;
@@ -19,6 +23,75 @@ namespace SettingPribors.Tests
             return port;
         }
 
+        // Слушающий сервер на 127.0.0.1:port; сервер подключения (хэш SHA-256) отдаётся made
+        static ATCPListenServer Listen(int port, bool crypto, Action<ATCPServer> made)
+        {
+            ATCPListenServer listen = new ATCPListenServer();
+            listen.AddListenHost("127.0.0.1", port);
+            listen.OnConnectionRequest += (s, e) =>
+                made(new ATCPServer(e.Socket, e.NStream, e.Suid, e.Cuid, false, crypto, AlgoritmHash.Asha256Managed, 1));
+            return listen;
+        }
+
+        static ATCPClient Client(int port, bool crypto, int suid, int cuid)
+        {
+            return new ATCPClient { RemoteHost = "127.0.0.1", RemotePort = port, SUID = suid, CUID = cuid, IsCrypto = crypto, Hash = AlgoritmHash.Asha256Managed };
+        }
+
+        // Ключ RSA в 1024 бита в контейнере, который открывает ExportRSAKey (тип + suid + " " + cuid): код загружает его
+        // и не делает свой в 16384 бита (под Mono минуты)
+        static void PutRsaKey(string container)
+        {
+            CspParameters cspp = new CspParameters { KeyContainerName = container, ProviderType = 1, KeyNumber = 1 };
+            try
+            {
+                cspp.Flags = CspProviderFlags.UseExistingKey;
+                new RSACryptoServiceProvider(cspp).Dispose();
+            }
+            catch (CryptographicException)
+            {
+                cspp.Flags = CspProviderFlags.NoFlags;
+                using (RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(1024, cspp))
+                    rsa.ExportParameters(false);
+            }
+        }
+
+        static bool ReadAll(Stream from, byte[] buf, int offset)
+        {
+            for (int n; offset < buf.Length; offset += n)
+                if ((n = from.Read(buf, offset, buf.Length - offset)) == 0)
+                    return false;
+            return true;
+        }
+
+        // Посредник на линии: пересылает посылки ATCP целиком (длина в первых 4 байтах), запоминая их, и портит тело
+        // первой посылки данных, если damage; keysDone — первое зашифрованное подтверждение (конец обмена ключами)
+        static void Pipe(Stream from, Stream to, List<byte[]> wire, bool damage, ManualResetEvent keysDone)
+        {
+            try
+            {
+                byte[] length = new byte[4];
+                while (ReadAll(from, length, 0))
+                {
+                    byte[] p = new byte[BitConverter.ToInt32(length, 0)];
+                    length.CopyTo(p, 0);
+                    if (!ReadAll(from, p, 4))
+                        return;
+                    lock (wire) wire.Add((byte[])p.Clone());
+                    if (damage && p[8] == (byte)TypeOfPocket.Applied)
+                    {
+                        p[30] ^= 0x5A;
+                        damage = false;
+                    }
+                    to.Write(p, 0, p.Length);
+                    if (p[8] == (byte)TypeOfPocket.Acknowledge && p[6] == 1)
+                        keysDone?.Set();
+                }
+            }
+            catch (IOException) { }
+            catch (ObjectDisposedException) { }
+        }
+
         [Fact]
         public void AtcpClientDeliversDataToTheServerWithAHashOn()
         {
@@ -28,24 +101,16 @@ namespace SettingPribors.Tests
             ManualResetEvent connected = new ManualResetEvent(false);
             ManualResetEvent arrived = new ManualResetEvent(false);
             ATCPServer server = null;
-            ATCPListenServer listen = new ATCPListenServer();
-            listen.AddListenHost("127.0.0.1", port);
-            listen.OnConnectionRequest += (s, e) =>
+            ATCPListenServer listen = Listen(port, false, made =>
             {
-                server = new ATCPServer(e.Socket, e.NStream, e.Suid, e.Cuid, false, false, AlgoritmHash.Asha256Managed, 1);
+                server = made;
                 server.OnDataReceived += (s2, d) => { received = d.Data; arrived.Set(); };
                 connected.Set();
-            };
-            ATCPClient client = new ATCPClient();
+            });
+            ATCPClient client = Client(port, false, 7, 11);
             try
             {
                 Assert.True(listen.Start());
-                client.RemoteHost = "127.0.0.1";
-                client.RemotePort = port;
-                client.SUID = 7;
-                client.CUID = 11;
-                client.IsCrypto = false;
-                client.Hash = AlgoritmHash.Asha256Managed;
                 Assert.True(client.Start());
                 // приветствие прошло проверку хэша, сервер создан и ответил GreetingYes
                 Assert.True(connected.WaitOne(20000), "сервер не принял приветствие");
@@ -62,6 +127,73 @@ namespace SettingPribors.Tests
                 // и Finish освободил бы этот ключ под ним (ObjectDisposedException в потоке завершает процесс)
                 if (server != null) server.Finish();
                 listen.Finish();
+            }
+        }
+
+        [Fact]
+        public void AtcpClientAndServerExchangeKeysThenSendEncryptedDataAndResendADamagedPacket()
+        {
+            PutRsaKey("ATCPClient8 12");
+            PutRsaKey("ATCPServer8 12");
+            int port = FreeTcpPort();
+            List<byte[]> toServer = new List<byte[]>(), toClient = new List<byte[]>();
+            List<string> atServer = new List<string>(), atClient = new List<string>();
+            ManualResetEvent keysDone = new ManualResetEvent(false);
+            AutoResetEvent arrived = new AutoResetEvent(false);
+            TcpListener line = new TcpListener(IPAddress.Loopback, 0);
+            line.Start();
+            new Thread(() =>
+            {
+                TcpClient c = line.AcceptTcpClient(), s = new TcpClient("127.0.0.1", port);
+                new Thread(() => Pipe(s.GetStream(), c.GetStream(), toClient, false, null)) { IsBackground = true }.Start();
+                Pipe(c.GetStream(), s.GetStream(), toServer, true, keysDone);
+            }) { IsBackground = true }.Start();
+            ATCPServer server = null;
+            ATCPListenServer listen = Listen(port, true, made =>
+            {
+                server = made;
+                server.OnDataReceived += (o, d) => { lock (atServer) atServer.Add(Encoding.UTF8.GetString(d.Data)); arrived.Set(); };
+            });
+            ATCPClient client = Client(((IPEndPoint)line.LocalEndpoint).Port, true, 8, 12);
+            client.OnDataReceived += (o, d) => { lock (atClient) atClient.Add(Encoding.UTF8.GetString(d.Data)); arrived.Set(); };
+            string[] up = { "Тревога шлейфа 3", "Взятие раздела 2", "Снятие раздела 2" };
+            string[] down = { "Квитировано 3", "Раздел 2 взят", "Раздел 2 снят" };
+            try
+            {
+                Assert.True(listen.Start());
+                Assert.True(client.Start());
+                Assert.True(keysDone.WaitOne(30000), "ключи не обменялись");
+                // клиент убирает своё подтверждение из очереди уже после записи в поток; посланное раньше ушло бы
+                // только с его тестовой посылкой (через 15 с)
+                Thread.Sleep(200);
+                for (int i = 0; i < up.Length; i++)
+                {
+                    client.TransferData(Encoding.UTF8.GetBytes(up[i]));
+                    Assert.True(arrived.WaitOne(20000), "не дошло до сервера: " + up[i]);
+                    server.TransferData(Encoding.UTF8.GetBytes(down[i]));
+                    Assert.True(arrived.WaitOne(20000), "не дошло до клиента: " + down[i]);
+                }
+                Assert.Equal(up, atServer);
+                Assert.Equal(down, atClient);
+                List<byte[]> applied;
+                lock (toServer) applied = toServer.FindAll(p => p[8] == (byte)TypeOfPocket.Applied);
+                // испорченная посылка отвергнута (до сервера дошли ровно три) и послана снова с тем же идентификатором
+                Assert.Equal(up.Length + 1, applied.Count);
+                Assert.Equal(applied[0].Skip(9).Take(16), applied[1].Skip(9).Take(16));
+                lock (toClient) applied.AddRange(toClient.FindAll(p => p[8] == (byte)TypeOfPocket.Applied));
+                foreach (byte[] p in applied)
+                {
+                    Assert.Equal(1, p[6]);
+                    foreach (string text in up.Concat(down))
+                        Assert.DoesNotContain(BitConverter.ToString(Encoding.UTF8.GetBytes(text)), BitConverter.ToString(p));
+                }
+            }
+            finally
+            {
+                client.Finish();
+                if (server != null) server.Finish();
+                listen.Finish();
+                line.Stop();
             }
         }
     }
