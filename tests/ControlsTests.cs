@@ -146,6 +146,19 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
+        public void RTFEditorAddsRtfTextOnANewLine()
+        {
+            RTFEditor r = new RTFEditor { EditMode = true };
+            using (Form f = Host(r, 300, 200))
+            {
+                r.Text = "Журнал";
+                r.AddTextRTF(@"{\rtf1 \b \u1058?\u1088?\u1077?\u1074?\u1086?\u1075?\u1072?\b0  3}");   // «Тревога 3» (Mono читает строку RTF как ASCII: буквы — \uN), первое слово жирное
+                Assert.Equal("Журнал\nТревога 3", r.Text.Replace("\r", ""));
+                Assert.Contains(@"\b ", r.Rtf);
+            }
+        }
+
+        [Fact]
         public void FrmFECutsTheFramedPartOfAPictureForFotoEditor()
         {
             Bitmap picture = new Bitmap(400, 400);

@@ -219,18 +219,9 @@ namespace Ixtario.Controls
 		//Добавления в RTB текста в RTF
 		public void AddTextRTF(string txtRTF)
 		{
-			RichTextBox RTB = new RichTextBox();
-
-			RTB.Rtf = txtRTF;
-
-			RTB.SelectAll();
-			RTB.Copy();
-
 			this.RTB.AppendText("\r\n");
-			this.RTB.Paste();
-
-			RTB.Dispose();
-			RTB = null;
+			this.RTB.Select(this.RTB.TextLength, 0);
+			this.RTB.SelectedRtf = txtRTF;
 		}
 
 		//Интервал изменения состояния текста
