@@ -424,11 +424,11 @@ insert into mClass values (802, '801'); insert into ClassChildren values (802, 8
             }
         }
 
-        [Fact]
-        public void DBEditorBuildsTheFieldsOfARecordFromTheMetadata()
+        // Метаданные класса «Охраняемый объект» (702; шлейф — целое от 1 до 16) и его запись 12 в представлении qObject
+        static SqlServerOverSqlite ObjectBases(out AccessDatabase ldb)
         {
             string file = OleDbDatabaseTests.MakeDatabase("Metadata");
-            AccessDatabase ldb = new AccessDatabase("Data Source=" + file);
+            ldb = new AccessDatabase("Data Source=" + file);
             Run(ldb, @"
 insert into mTable values (701, 'Object', 'Объекты');
 insert into mField values (711, 701, 0, 0, 0, 'ID', ''); insert into mField values (712, 701, 0, 0, 1, 'IDClass', '');
@@ -444,7 +444,12 @@ insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [D
 insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (722, 701, 0, 1, 0, '', '');
 insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (723, 701, 0, 2, 0, '', '');
 insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (724, 702, 0, 2, 0, '', '');
-insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (725, 702, 0, 2, 0, '', '')");
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (725, 702, 0, 2, 0, '', '');
+insert into mDomaintype values (1, 0, 1, 0); insert into mDatatype values (1, 1, 4, 'int', '', '', '');
+insert into mDomain values (1, 1, 1, 0, 0, 'Number', '', ''); insert into mField values (715, 701, 1, 0, 1, 'Zone', '');
+insert into mMember values (726, 702, 1, 715, 0, 'Zone', 'Шлейф', 'Номер шлейфа', 1, 0, 1, 5, 0, 0, 0, 0, '', '');
+insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [Default], Definition) values (726, 702, 0, 2, 0, '', '');
+insert into mBound (IDContent, Minimum, Maximum, Increment) select IDContent, 1, 16, 1 from mContent where IDMember = 726");
             Metadata.mdb = ldb;
 
             string server = Path.Combine(Path.GetDirectoryName(file), "Lavina.sar");
@@ -452,22 +457,47 @@ insert into mContent (IDMember, IDClass, Initialization, Interface, Notation, [D
             SqlServerOverSqlite sdb = new SqlServerOverSqlite(server);
             // представление q<Класс>: значения реквизитов, затем их текст
             Run(sdb.Db, @"
-create table qObject (ID integer, IDClass integer, Caption text, Address text, ID_ text, IDClass_ text, Caption_ text, Address_ text);
-insert into qObject values (12, 702, 'Склад №3', 'ул. Заводская, 5', '12', 'Охраняемый объект', 'Склад №3', 'ул. Заводская, 5')");
+create table qObject (ID integer, IDClass integer, Caption text, Address text, Zone integer, ID_ text, IDClass_ text, Caption_ text, Address_ text, Zone_ text);
+insert into qObject values (12, 702, 'Склад №3', 'ул. Заводская, 5', 3, '12', 'Охраняемый объект', 'Склад №3', 'ул. Заводская, 5', '3')");
+            return sdb;
+        }
 
+        [Fact]
+        public void DBEditorBuildsTheFieldsOfARecordFromTheMetadata()
+        {
+            SqlServerOverSqlite sdb = ObjectBases(out AccessDatabase ldb);
             DBEditor ed = new DBEditor();
             using (Form f = Host(ed, 500, 400))
             {
                 ed.SetControl(sdb, ldb, new Context { AbsClsID = 702, InsID = 12 });
 
                 ListView fields = Field<ListView>(ed, "LVP");
-                Assert.Equal(new[] { "ID", "IDClass", "Caption", "Address" }, fields.Items.Cast<ListViewItem>().Select(i => i.Name));
+                Assert.Equal(new[] { "ID", "IDClass", "Caption", "Address", "Zone" }, fields.Items.Cast<ListViewItem>().Select(i => i.Name));
                 Assert.Equal("Адрес объекта", fields.Items["Address"].Text);
                 Assert.Equal("ул. Заводская, 5", fields.Items["Address"].SubItems[1].Text);
                 Assert.Equal(Color.Gray, fields.Items["IDClass"].ForeColor);
                 Assert.Equal("Охраняемый объект:  Склад №3", Field<Label>(ed, "Caption").Text);
                 Assert.Equal(702, ed.InstanceContext[0].InsClsID);
                 Assert.Contains(Field<ToolStrip>(ed, "ts").Items.Cast<ToolStripItem>(), i => i.Text == "Взять под охрану");   // метод класса
+            }
+        }
+
+        [Fact]
+        public void DBEditorRefusesAValueOutsideTheBoundsOfAField()
+        {
+            SqlServerOverSqlite sdb = ObjectBases(out AccessDatabase ldb);
+            DBEditor ed = new DBEditor();
+            using (Form f = Host(ed, 500, 400))
+            {
+                ed.SetControl(sdb, ldb, new Context { AbsClsID = 702, InsID = 12 });
+                ListView fields = Field<ListView>(ed, "LVP");
+                TextBox tb = Field<TextBox>(ed, "tb");
+                fields.Items["Zone"].Selected = true;   // поле открывается для ввода
+                tb.Text = "403";
+                Assert.Equal(Color.Pink, tb.BackColor);
+                Assert.Equal("3", fields.Items["Zone"].SubItems[1].Text);
+                tb.Text = "12";
+                Assert.Equal("12", fields.Items["Zone"].SubItems[1].Text);
             }
         }
 

@@ -903,7 +903,7 @@ namespace Ixtario.Controls
                 if (max < min) max = int.MaxValue;
                 step = (int)lrow[2];
                 if (step == 0) step = 1;
-                if (intValue < min && intValue > max) continue; 
+                if (intValue < min || intValue > max) continue; 
                 if (step == 1) return true;
                 if ((intValue - min) % step == 0) return true;
             }
@@ -917,7 +917,7 @@ namespace Ixtario.Controls
                 min = Convert.ToSingle(lrow[0].ToString());
                 max = Convert.ToSingle(lrow[1].ToString());
                 if (max < min) max = float.MaxValue;
-                if (fltValue < min && fltValue > max) continue;
+                if (fltValue < min || fltValue > max) continue;
                 return true;
             }
             return false;
@@ -930,7 +930,7 @@ namespace Ixtario.Controls
                 min = (int)lrow[0];
                 max = (int)lrow[1];
                 if (max < min) max = 4000;
-                if (strValue.Length < min && strValue.Length > max) continue;
+                if (strValue.Length < min || strValue.Length > max) continue;
                 return true;
             }
             return false;
