@@ -34,6 +34,23 @@ namespace SettingPribors.Tests
             Assert.True(Metadata.IsChild(Metadata.mdb, idDevice, idGranit));
             Assert.False(Metadata.IsChild(Metadata.mdb, idGranit, idDevice));
         }
+
+        [Fact]
+        public void MetadataSavesAMemberAndReadsItBack()
+        {
+            Metadata.mdb = new AccessDatabase("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + OleDbDatabaseTests.MakeDatabase("Metadata"));
+            Metadata.mdb.ExecuteUpdateCommand("Insert into [mMember] (IDMember, IDClass, MemberName) values (720, 0, 'ID')");
+            Metadata.MemberData zone = new Metadata.MemberData(0) { MemberName = "Zone", MemberCaption = "Шлейф", MemberDescription = "Номер шлейфа", IsHidden = 1 };
+            int id = zone.SaveMember();
+
+            // уровень, порядок, ссылка и связь не пишутся: их значение по умолчанию в Access — 0
+            Metadata.MemberData read = new Metadata.MemberData(id);
+            Assert.Equal(721, id);
+            Assert.Equal("Шлейф", read.MemberCaption);
+            Assert.Equal(1, read.IsHidden);
+            Assert.Equal(0, read.MemberLevel);
+            Assert.Equal(0, read.Reference);
+        }
     
         [Fact]
         public void MonitoringLinksAChildObjectToItsParentByTheCategoryRelationAndWritesItsEvent()

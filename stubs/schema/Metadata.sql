@@ -1,30 +1,37 @@
 -- Stand-in for 003_SAData's metadata database (Access, AccessDatabase Metadata.mdb): the m* tables and
 -- columns that MetaData.cs, Hyerarchy*.cs and 002's DBEditor/DBExplorer read and write. Types as in
--- Integrity.sql: Long = INTEGER, Text/Memo = TEXT, autonumber = INTEGER PRIMARY KEY AUTOINCREMENT.
-CREATE TABLE mClass (IDClass INTEGER PRIMARY KEY, IDParent INTEGER, IDEntity INTEGER, IDTable INTEGER,
-  ClassType INTEGER, ClassName TEXT, ClassCaption TEXT, ClassDescription TEXT, ClassLevel INTEGER,
-  ChildrenList TEXT, ParentList TEXT, ClassPath TEXT, IsRoot INTEGER);
-CREATE TABLE mMember (IDMember INTEGER PRIMARY KEY, IDClass INTEGER, IDDomain INTEGER, IDField INTEGER,
-  IsVirtual INTEGER, MemberName TEXT, MemberCaption TEXT, MemberDescription TEXT, MemberType INTEGER,
-  MemberRole INTEGER, MemberLevel INTEGER, MemberIndex INTEGER, IsHidden INTEGER, UpdateTime INTEGER,
-  Reference INTEGER, Relation INTEGER, ServerFormat TEXT, AccessFormat TEXT);
-CREATE TABLE mContent (IDContent INTEGER PRIMARY KEY AUTOINCREMENT, IDMember INTEGER, IDClass INTEGER,
-  Initialization INTEGER, Interface INTEGER, Notation INTEGER, [Default] TEXT, Definition TEXT, ReferClass INTEGER);
-CREATE TABLE mExpression (ID INTEGER PRIMARY KEY AUTOINCREMENT, IDClass INTEGER, IDMember INTEGER,
-  ExpressionType INTEGER, ExpressionNumber INTEGER, Expression TEXT);
-CREATE TABLE mBound (IDBound INTEGER PRIMARY KEY AUTOINCREMENT, IDContent INTEGER, Minimum INTEGER, Maximum INTEGER,
-  Increment INTEGER, Restriction INTEGER, [Default] TEXT);
-CREATE TABLE mEnum (IDEnum INTEGER PRIMARY KEY AUTOINCREMENT, IDContent INTEGER, IDBound INTEGER, Status INTEGER,
-  EnumName TEXT, EnumCaption TEXT, EnumDescription TEXT);
-CREATE TABLE mDomain (IDDomain INTEGER PRIMARY KEY, IDDomainType INTEGER, IDDatatype INTEGER, Quantity INTEGER,
-  ValueSize INTEGER, DomainName TEXT, DomainDescription TEXT, Definition TEXT);
-CREATE TABLE mDomaintype (IDDomaintype INTEGER PRIMARY KEY, Function INTEGER, DataFormat INTEGER, Uniqueness INTEGER);
-CREATE TABLE mDatatype (IDDatatype INTEGER PRIMARY KEY, DataFormat INTEGER, DatatypeSize INTEGER, DatatypeName TEXT,
-  Description TEXT, Sinonym TEXT, SinonymAccess TEXT);
-CREATE TABLE mField (IDField INTEGER PRIMARY KEY, IDTable INTEGER, IDDomain INTEGER, IDParent INTEGER,
-  FieldType INTEGER, FieldName TEXT, FieldDescription TEXT);
+-- Integrity.sql: Long = INTEGER (DEFAULT 0, as Access gives a Number column), Text/Memo = TEXT, autonumber =
+-- INTEGER PRIMARY KEY AUTOINCREMENT.
+CREATE TABLE mClass (IDClass INTEGER PRIMARY KEY, IDParent INTEGER DEFAULT 0, IDEntity INTEGER DEFAULT 0,
+  IDTable INTEGER DEFAULT 0, ClassType INTEGER DEFAULT 0, ClassName TEXT, ClassCaption TEXT, ClassDescription TEXT,
+  ClassLevel INTEGER DEFAULT 0, ChildrenList TEXT, ParentList TEXT, ClassPath TEXT, IsRoot INTEGER DEFAULT 0);
+CREATE TABLE mMember (IDMember INTEGER PRIMARY KEY, IDClass INTEGER DEFAULT 0, IDDomain INTEGER DEFAULT 0,
+  IDField INTEGER DEFAULT 0, IsVirtual INTEGER DEFAULT 0, MemberName TEXT, MemberCaption TEXT, MemberDescription TEXT,
+  MemberType INTEGER DEFAULT 0, MemberRole INTEGER DEFAULT 0, MemberLevel INTEGER DEFAULT 0,
+  MemberIndex INTEGER DEFAULT 0, IsHidden INTEGER DEFAULT 0, UpdateTime INTEGER DEFAULT 0,
+  Reference INTEGER DEFAULT 0, Relation INTEGER DEFAULT 0, ServerFormat TEXT, AccessFormat TEXT);
+CREATE TABLE mContent (IDContent INTEGER PRIMARY KEY AUTOINCREMENT, IDMember INTEGER DEFAULT 0,
+  IDClass INTEGER DEFAULT 0, Initialization INTEGER DEFAULT 0, Interface INTEGER DEFAULT 0,
+  Notation INTEGER DEFAULT 0, [Default] TEXT, Definition TEXT, ReferClass INTEGER DEFAULT 0);
+CREATE TABLE mExpression (ID INTEGER PRIMARY KEY AUTOINCREMENT, IDClass INTEGER DEFAULT 0, IDMember INTEGER DEFAULT 0,
+  ExpressionType INTEGER DEFAULT 0, ExpressionNumber INTEGER DEFAULT 0, Expression TEXT);
+CREATE TABLE mBound (IDBound INTEGER PRIMARY KEY AUTOINCREMENT, IDContent INTEGER DEFAULT 0,
+  Minimum INTEGER DEFAULT 0, Maximum INTEGER DEFAULT 0, Increment INTEGER DEFAULT 0, Restriction INTEGER DEFAULT 0,
+  [Default] TEXT);
+CREATE TABLE mEnum (IDEnum INTEGER PRIMARY KEY AUTOINCREMENT, IDContent INTEGER DEFAULT 0, IDBound INTEGER DEFAULT 0,
+  Status INTEGER DEFAULT 0, EnumName TEXT, EnumCaption TEXT, EnumDescription TEXT);
+CREATE TABLE mDomain (IDDomain INTEGER PRIMARY KEY, IDDomainType INTEGER DEFAULT 0, IDDatatype INTEGER DEFAULT 0,
+  Quantity INTEGER DEFAULT 0, ValueSize INTEGER DEFAULT 0, DomainName TEXT, DomainDescription TEXT, Definition TEXT);
+CREATE TABLE mDomaintype (IDDomaintype INTEGER PRIMARY KEY, Function INTEGER DEFAULT 0, DataFormat INTEGER DEFAULT 0,
+  Uniqueness INTEGER DEFAULT 0);
+CREATE TABLE mDatatype (IDDatatype INTEGER PRIMARY KEY, DataFormat INTEGER DEFAULT 0, DatatypeSize INTEGER DEFAULT 0,
+  DatatypeName TEXT, Description TEXT, Sinonym TEXT, SinonymAccess TEXT);
+CREATE TABLE mField (IDField INTEGER PRIMARY KEY, IDTable INTEGER DEFAULT 0, IDDomain INTEGER DEFAULT 0,
+  IDParent INTEGER DEFAULT 0, FieldType INTEGER DEFAULT 0, FieldName TEXT, FieldDescription TEXT);
 CREATE TABLE mTable (IDTable INTEGER PRIMARY KEY, TableName TEXT, TableDescription TEXT);
-CREATE TABLE mIndex (IDIndex INTEGER PRIMARY KEY AUTOINCREMENT, IDClass INTEGER, IDMember INTEGER, [Unique] INTEGER,
-  IndexName TEXT);
-CREATE TABLE mIndexItem (IDIndex INTEGER, IDMember INTEGER, ItemNumber INTEGER, Sorting INTEGER);
-CREATE TABLE mDependence (IDMember INTEGER, IDKey INTEGER, IDClass INTEGER, [Index] INTEGER);
+CREATE TABLE mIndex (IDIndex INTEGER PRIMARY KEY AUTOINCREMENT, IDClass INTEGER DEFAULT 0, IDMember INTEGER DEFAULT 0,
+  [Unique] INTEGER DEFAULT 0, IndexName TEXT);
+CREATE TABLE mIndexItem (IDIndex INTEGER DEFAULT 0, IDMember INTEGER DEFAULT 0, ItemNumber INTEGER DEFAULT 0,
+  Sorting INTEGER DEFAULT 0);
+CREATE TABLE mDependence (IDMember INTEGER DEFAULT 0, IDKey INTEGER DEFAULT 0, IDClass INTEGER DEFAULT 0,
+  [Index] INTEGER DEFAULT 0);
