@@ -188,11 +188,12 @@ namespace SettingPribors.Tests
         }
 
         // карта в папке кэша под временной папкой; тайлы - от заглушки на 127.0.0.1, названной в http_proxy
-        static void WithTiles(Action<string> test)
+        static void WithTiles(Action<string> test, string addresses = "")
         {
             string root = Path.Combine(Path.GetTempPath(), "maps" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "map"));
-            using (Stubs.TileServer tiles = new Stubs.TileServer())
+            File.WriteAllText(Path.Combine(root, "adresa.txt"), addresses);       // адреса геокодера заглушки
+            using (Stubs.TileServer tiles = new Stubs.TileServer(0, Path.Combine(root, "adresa.txt")))
             {
                 Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
                 IWebProxy proxy = WebRequest.DefaultWebProxy;
@@ -322,6 +323,98 @@ namespace SettingPribors.Tests
                     Assert.InRange(centre.Latitude, 56.85, 56.87);
                 }
             });
+        }
+
+        // кнопка панели инструментов мышью, пункт меню - как выбран (Mono: ItemClicked панели приходит только от мыши)
+        static void Click(ToolStrip bar, string name)
+        {
+            ToolStripItem item = bar.Items[name] ?? ((ToolStripDropDownItem)bar.Items["Lists"]).DropDownItems[name];
+            if (item.IsOnDropDown)
+            {
+                item.PerformClick();
+                return;
+            }
+            Point c = Centre(item.Bounds);
+            Mouse(bar, "OnMouseMove", c.X, c.Y, 0, MouseButtons.None);
+            Mouse(bar, "OnMouseDown", c.X, c.Y);
+            Mouse(bar, "OnMouseUp", c.X, c.Y);
+        }
+
+        [Fact]
+        public void PanelMapToolbarButtonsChangeTheMap()
+        {
+            WithTiles(dir =>
+            {
+                PanelMap pm = new PanelMap();
+                using (Form f = Host(pm, 800, 450))
+                {
+                    pm.SetMapsUC(dir);
+                    GuardUnit calm = Unit(7, kremlin), alarm = Unit(8, new PointF(kremlin.X + 0.01f, kremlin.Y));
+                    pm.AddGU(calm);
+                    pm.AddGU(alarm);
+                    alarm.StExpression = enumStatusExpression.Alarm;
+                    MapsUC mu = (MapsUC)pm.Controls["mapsUC1"];
+                    Action<string> click = name => Click((ToolStrip)pm.Controls["toolStrip1"], name);
+                    mu.SetCentr(kremlin, 15);
+
+                    click("ZMinus");
+                    Assert.Equal(14, mu.Zoom);
+                    click("ZPlus");
+                    click("ZPlus");
+                    Assert.Equal(16, mu.Zoom);
+                    click("z10");
+                    Assert.Equal(10, mu.Zoom);
+                    Assert.Equal(kremlin.X, mu.GetGeographicCoordinats(new Point(mu.Width / 2, mu.Height / 2), 10).Pf.X, 1);
+                    foreach (string b in new[] { "Gibrid", "Traffic", "MeasureDistance", "AllLabel" })
+                        click(b);
+                    Assert.True(mu.Gibrid && mu.Traffic && mu.MeasureDistance && mu.AllLabel);
+
+                    ListView list = (ListView)pm.Controls["listView1"];
+                    click("ListAlarm");                                 // "Списки → Тревоги": в списке только объект в тревоге
+                    Assert.True(list.Visible);
+                    Assert.Equal(new object[] { alarm }, list.Items.Cast<ListViewItem>().Select(i => i.Tag));
+                    click("HideList");
+                    Assert.False(list.Visible);
+                }
+            });
+        }
+
+        [Fact]
+        public void PanelMapSearchMovesTheMapToAnAddressTheGeocoderFinds()
+        {
+            PointF tver = new PointF(35.9006f, 56.8587f);
+            WithTiles(dir =>
+            {
+                PanelMap pm = new PanelMap();
+                using (Form f = Host(pm, 800, 450))
+                {
+                    pm.SetMapsUC(dir);
+                    MapsUC mu = (MapsUC)pm.Controls["mapsUC1"];
+                    mu.SetCentr(kremlin, 12);
+                    Click((ToolStrip)pm.Controls["toolStrip1"], "searchButton");
+                    using (Form search = f.OwnedForms.OfType<WebRequestAdress>().Single())   // окно поиска, открытое кнопкой
+                    {
+                        ListBox places = search.Controls.OfType<ListBox>().Single();
+                        Action<string> find = adress =>
+                        {
+                            search.Controls.OfType<TextBox>().Single().Text = adress;
+                            search.Controls.OfType<Button>().Single(b => b.Text == "Найти").PerformClick();
+                            places.SelectedIndex = 0;
+                        };
+                        Func<PointF> centre = () => mu.GetGeographicCoordinats(new Point(mu.Width / 2, mu.Height / 2), mu.Zoom).Pf;
+
+                        find("Тверь, Советская");                          // нет в файле: карта на месте, окно говорит, что не найдено
+                        Assert.Equal("Адрес не найден", places.Items.Cast<object>().Single().ToString());
+                        Assert.Equal(kremlin.X, centre().X, 2);
+                        Assert.Equal(kremlin.Y, centre().Y, 2);
+
+                        find("тверь трёхсвятская");
+                        Assert.Equal("Тверь, улица Трёхсвятская, 1", places.Items.Cast<object>().Single().ToString());
+                        Assert.Equal(tver.X, centre().X, 3);
+                        Assert.Equal(tver.Y, centre().Y, 3);
+                    }
+                }
+            }, "55.7520 37.6173 Москва, Красная площадь\n56.8587 35.9006 Тверь, улица Трёхсвятская, 1\n");
         }
 
         static bool Tiled(Control map)

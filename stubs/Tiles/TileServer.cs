@@ -2,12 +2,17 @@
 // a small HTTP proxy on 127.0.0.1 that answers every GET with a 256x256 PNG tile drawn for the
 // requested URL (plain background and border; no text: libgdiplus' text drawing is not safe beside the UI thread's).
 // Point Mono at it with the http_proxy variable (http_proxy=http://127.0.0.1:<Port>).
+// It also stands in for the geocoder of the address search (WebRequestAdress: OpenStreetMap Nominatim, /search?format=xml&q=):
+// the places come from the text file of addresses it is given, lines "latitude longitude address" (UTF-8), whose
+// address holds every word of the query.
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security;
 using System.Text;
 using System.Threading;
 
@@ -20,11 +25,11 @@ namespace Stubs
 
         private TcpListener listener;
         private Thread thread;
+        private string addresses;
 
-        public TileServer() : this(0) { }
-
-        public TileServer(int port)
+        public TileServer(int port = 0, string addresses = null)
         {
+            this.addresses = addresses;
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true };
@@ -60,12 +65,30 @@ namespace Stubs
                 string line;
                 while (!string.IsNullOrEmpty(line = reader.ReadLine())) { }
                 string url = requestLine.Split(' ').Length > 1 ? requestLine.Split(' ')[1] : "";
-                byte[] png = Tile(url);
-                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: image/png\r\nContent-Length: " + png.Length + "\r\nConnection: close\r\n\r\n");
+                bool search = url.StartsWith("http") && new Uri(url).AbsolutePath == "/search";
+                byte[] body = search ? Encoding.UTF8.GetBytes(Places(url)) : Tile(url);
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: " + (search ? "text/xml; charset=utf-8" : "image/png") + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                 ns.Write(head, 0, head.Length);
-                ns.Write(png, 0, png.Length);
+                ns.Write(body, 0, body.Length);
                 Interlocked.Increment(ref Served);
             }
+        }
+
+        /// <summary> Ответ геокодера (format=xml): места из файла адресов, в адресе которых есть все слова запроса q </summary>
+        private string Places(string url)
+        {
+            string q = "";
+            foreach (string p in new Uri(url).Query.TrimStart('?').Split('&'))
+                if (p.StartsWith("q=")) q = Uri.UnescapeDataString(p.Substring(2).Replace('+', ' '));
+            string[] words = q.ToLower().Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
+            StringBuilder xml = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?><searchresults>");
+            foreach (string line in File.Exists(addresses) ? File.ReadAllLines(addresses) : new string[0])
+            {
+                string[] f = line.Trim().Split(new char[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                if (f.Length == 3 && words.Length > 0 && words.All(w => f[2].ToLower().Contains(w)))
+                    xml.Append("<place lat=\"" + f[0] + "\" lon=\"" + f[1] + "\" display_name=\"" + SecurityElement.Escape(f[2]) + "\"/>");
+            }
+            return xml.Append("</searchresults>").ToString();
         }
 
         /// <summary> Тайл для адреса </summary>

@@ -124,6 +124,7 @@ namespace Ixtario.Controls
             this.toolStrip1.Stretch = true;
             this.toolStrip1.TabIndex = 2;
             this.toolStrip1.Text = "toolStrip1";
+            this.toolStrip1.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.toolStrip1_ItemClicked);
             // 
             // searchButton
             // 
@@ -134,6 +135,7 @@ namespace Ixtario.Controls
             this.searchButton.Size = new System.Drawing.Size(24, 22);
             this.searchButton.Text = "toolStripButton9";
             this.searchButton.ToolTipText = "Поиск точки по адресу";
+            this.searchButton.Click += new System.EventHandler(this.searchButton_Click);
             // 
             // toolStripSeparator1
             // 
@@ -149,6 +151,7 @@ namespace Ixtario.Controls
             this.ZMinus.Size = new System.Drawing.Size(24, 22);
             this.ZMinus.Text = "toolStripButton1";
             this.ZMinus.ToolTipText = "Уменьшить масштаб";
+            this.ZMinus.Click += new System.EventHandler(this.ZMinus_Click);
             // 
             // z1
             // 
@@ -376,6 +379,7 @@ namespace Ixtario.Controls
             this.ZPlus.Size = new System.Drawing.Size(24, 22);
             this.ZPlus.Text = "&Сохранить";
             this.ZPlus.ToolTipText = "Увеличить масштаб";
+            this.ZPlus.Click += new System.EventHandler(this.ZPlus_Click);
             // 
             // toolStripSeparator2
             // 
@@ -393,6 +397,7 @@ namespace Ixtario.Controls
             this.Gibrid.Size = new System.Drawing.Size(64, 24);
             this.Gibrid.Text = "Гибрид";
             this.Gibrid.ToolTipText = "Номера домов и названия улиц";
+            this.Gibrid.CheckStateChanged += new System.EventHandler(this.toolStripButton_CheckStateChanged);
             // 
             // toolStripSeparator3
             // 
@@ -410,6 +415,7 @@ namespace Ixtario.Controls
             this.Traffic.Size = new System.Drawing.Size(64, 24);
             this.Traffic.Text = "\"Пробки\"";
             this.Traffic.ToolTipText = "Интенсивность движения транспорта";
+            this.Traffic.CheckStateChanged += new System.EventHandler(this.toolStripButton_CheckStateChanged);
             // 
             // refreshTraffic
             // 
@@ -434,6 +440,7 @@ namespace Ixtario.Controls
             this.MeasureDistance.Size = new System.Drawing.Size(78, 22);
             this.MeasureDistance.Text = "Линейка";
             this.MeasureDistance.ToolTipText = "Измерение растояния между двумя точками или серией точек (в метрах)";
+            this.MeasureDistance.CheckStateChanged += new System.EventHandler(this.toolStripButton_CheckStateChanged);
             // 
             // AllLabel
             // 
@@ -445,6 +452,7 @@ namespace Ixtario.Controls
             this.AllLabel.Size = new System.Drawing.Size(66, 22);
             this.AllLabel.Text = "Все метки";
             this.AllLabel.ToolTipText = "Показывать подписи для всех меток или только крайних";
+            this.AllLabel.CheckStateChanged += new System.EventHandler(this.toolStripButton_CheckStateChanged);
             // 
             // Lists
             // 
@@ -464,6 +472,7 @@ namespace Ixtario.Controls
             this.Lists.Size = new System.Drawing.Size(64, 22);
             this.Lists.Tag = "0";
             this.Lists.Text = "Списки";
+            this.Lists.DropDownItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.toolStrip1_ItemClicked);
             // 
             // ListAll
             // 
@@ -518,6 +527,7 @@ namespace Ixtario.Controls
             // 
             this.ListMobil.Name = "ListMobil";
             this.ListMobil.Size = new System.Drawing.Size(222, 22);
+            this.ListMobil.Tag = "7";
             this.ListMobil.Text = "Мобильные объекты";
             // 
             // ProgressBar

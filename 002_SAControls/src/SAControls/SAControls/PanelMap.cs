@@ -9,6 +9,7 @@ namespace Ixtario.Controls
         public PanelMap()
         {
             InitializeComponent();
+            mapsUC1.ListViewGU = listView1;
         }
 
         public void SetMapsUC(string path)
@@ -17,15 +18,36 @@ namespace Ixtario.Controls
         }
         private void toolStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-
+            ToolStripItem item = e.ClickedItem;
+            if (item.Name.StartsWith("z"))//масштаб z1 - z19
+                mapsUC1.Zoom = Math.Max(mapsUC1.MinZoom, Math.Min(mapsUC1.MaxZoom, Convert.ToInt32(item.ToolTipText)));
+            else if (item == refreshTraffic)
+                mapsUC1.RefreshTraffic();
+            else if (item.OwnerItem == Lists)//пункты "Списки": Tag 0 - убрать список, 2 - все объекты по номерам
+            {
+                int tag = Convert.ToInt32(item.Tag);
+                enumFiltrGU filtr = new enumFiltrGU[] { enumFiltrGU.All, enumFiltrGU.All, enumFiltrGU.All, enumFiltrGU.InAlarm, enumFiltrGU.InBadOrder,
+                    enumFiltrGU.WhenConnectionIsBroken, enumFiltrGU.InProcessing, enumFiltrGU.Moove }[tag];
+                listView1.Visible = tag != 0;
+                if (tag == 0) return;
+                listView1.ListViewItemSorter = new ListViewItemComparer(tag == 2 ? 2 : 1);
+                mapsUC1.ListGUToListView(filtr);
+                mapsUC1.ShowObjects(filtr);
+            }
         }
 
         private void toolStripButton_CheckStateChanged(object sender, EventArgs e)
         {
+            ToolStripButton b = (ToolStripButton)sender;
+            if (b == Gibrid) mapsUC1.Gibrid = b.Checked;
+            else if (b == Traffic) mapsUC1.Traffic = b.Checked;
+            else if (b == MeasureDistance) mapsUC1.MeasureDistance = b.Checked;
+            else if (b == AllLabel) mapsUC1.AllLabel = b.Checked;
         }
 
         private void searchButton_Click(object sender, EventArgs e)
         {
+            mapsUC1.ShowSearchDialog("");
         }
 
         private void ZMinus_Click(object sender, EventArgs e)
@@ -35,10 +57,12 @@ namespace Ixtario.Controls
 
         public void DecreaseZoom()
         {
+            mapsUC1.DecreaseZoom();
         }
 
         public void IncreaseZoom()
         {
+            mapsUC1.IncreaseZoom();
         }
 
         private void ZPlus_Click(object sender, EventArgs e)
@@ -52,7 +76,8 @@ namespace Ixtario.Controls
         }
 
         public void UpdatePict(GuardUnit gu)
-        {        
+        {
+            mapsUC1.ListGU.Add(gu);//уже известный карте объект MapsUC обновляет (UpdatePict)
         }
 
         public GuardUnit CurrentGU{
