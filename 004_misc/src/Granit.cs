@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using SettingPribors.Properties;
 using System.Data;
 using System.Data.OleDb;
 using System.Net.Sockets;
