@@ -1,7 +1,7 @@
 /* Stand-in for the two ini-file calls of Windows' kernel32.dll (GetPrivateProfileString,
-   WritePrivateProfileString) that Ini.cs imports; Mono maps Kernel32.dll to this library
+   WritePrivateProfileString) that Ini.cs and IniFile.cs import; Mono maps Kernel32.dll to this library
    (SettingPribors.config, dllmap) outside Windows. Sections and keys ignore case, "\" in a
-   path is a directory separator, as on Windows. */
+   path is a directory separator, as on Windows; without a file (Windows' win.ini) nothing is read or written. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -19,9 +19,13 @@ static char *path_of(const char *file)
 
 static char *read_all(const char *file)
 {
-	char *path = path_of(file), *text = NULL;
-	FILE *f = fopen(path, "rb");
+	char *path, *text = NULL;
+	FILE *f;
 	long n;
+	if (!file)
+		return strdup("");
+	path = path_of(file);
+	f = fopen(path, "rb");
 	free(path);
 	if (!f)
 		return strdup("");
@@ -111,6 +115,11 @@ int WritePrivateProfileString(const char *section, const char *key, const char *
 	char *text = read_all(file), *old, *path;
 	const char *end, *line = find_key(text, section, key, &old, &end);
 	FILE *f;
+	if (!file) {
+		free(old);
+		free(text);
+		return 0;
+	}
 	path = path_of(file);
 	f = fopen(path, "wb");
 	free(path);

@@ -170,7 +170,7 @@ namespace Ixtario.Controls
                 if (Directory.Exists(value))
                 {
                     pathCache = value.Substring(value.Length - 1, 1) == "\\" ? value + "Cache" : value + "\\Cache";
-                    fileINI = (value.Substring(value.Length - 1, 1) == "\\" ? value + "GlgMap.ini" : value + "\\GlgMap.ini");
+                    fileINI = Path.Combine(value, "GlgMap.ini");
 
                     if (File.Exists(fileINI))
                     {
