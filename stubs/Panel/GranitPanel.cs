@@ -26,7 +26,6 @@ namespace GranitPanel
         byte[] memory = new byte[countPage * pageSize];
         byte[] meta;                               // ответ на страницу 0 (pocketNull)
         string fileName;
-        bool isBinary;                             // образ dataSettings или файл страниц
         DateTime timeFile;                         // время файла при последнем чтении или записи
 
         bool isWrite;                              // запись конфигурации (страница 0: 0 - начало, 3 - конец)
@@ -69,17 +68,10 @@ namespace GranitPanel
             return b;
         }
 
-        // чтение памяти: образ dataSettings (3632 байта) или файл страниц "номер: байты"
+        // чтение памяти: файл страниц "номер: байты"
         void load()
         {
             timeFile = File.GetLastWriteTimeUtc(fileName);
-            byte[] b = File.ReadAllBytes(fileName);
-            if (b.Length == memory.Length)
-            {
-                isBinary = true;
-                memory = b;
-                return;
-            }
             memory = new byte[countPage * pageSize];
             foreach (string line in File.ReadAllLines(fileName))
             {
@@ -100,24 +92,19 @@ namespace GranitPanel
         public void save()
         {
             string tmp = fileName + ".tmp";
-            if (isBinary)
-                File.WriteAllBytes(tmp, memory);
-            else
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("0: " + BitConverter.ToString(meta).Replace("-", " "));
+            for (int page = 1; page <= countPage; page++)
             {
-                StringBuilder sb = new StringBuilder();
-                sb.AppendLine("0: " + BitConverter.ToString(meta).Replace("-", " "));
-                for (int page = 1; page <= countPage; page++)
-                {
-                    int start = (page - 1) * pageSize;
-                    bool isEmpty = true;
-                    for (int i = start; i < start + pageSize; i++)
-                        if (memory[i] != 0)
-                            isEmpty = false;
-                    if (!isEmpty)
-                        sb.AppendLine(page + ": " + BitConverter.ToString(memory, start, pageSize).Replace("-", " "));
-                }
-                File.WriteAllText(tmp, sb.ToString());
+                int start = (page - 1) * pageSize;
+                bool isEmpty = true;
+                for (int i = start; i < start + pageSize; i++)
+                    if (memory[i] != 0)
+                        isEmpty = false;
+                if (!isEmpty)
+                    sb.AppendLine(page + ": " + BitConverter.ToString(memory, start, pageSize).Replace("-", " "));
             }
+            File.WriteAllText(tmp, sb.ToString());
             Syscall.rename(tmp, fileName);
             timeFile = File.GetLastWriteTimeUtc(fileName);
         }
@@ -428,7 +415,6 @@ namespace GranitPanel
             string file = null;
             byte[] meta = null;
             int refuse = -1, badSumm = -1;
-            bool verbose = false;
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -437,13 +423,12 @@ namespace GranitPanel
                     case "-meta": meta = Panel.parseHex(args[++i]); break;
                     case "-refuse": refuse = int.Parse(args[++i]); break;
                     case "-badsum": badSumm = int.Parse(args[++i]); break;
-                    case "-v": verbose = true; break;
                     default: file = args[i]; break;
                 }
             }
             if (file == null)
             {
-                Console.Error.WriteLine("GranitPanel [-port /dev/ttyUSBn] [-meta HEX17] [-refuse PAGE] [-badsum PAGE] [-v] FILE");
+                Console.Error.WriteLine("GranitPanel [-port /dev/ttyUSBn] [-meta HEX17] [-refuse PAGE] [-badsum PAGE] FILE");
                 return 2;
             }
             Panel panel = new Panel(Path.GetFullPath(file), meta);
@@ -489,7 +474,7 @@ namespace GranitPanel
             Console.WriteLine("GranitPanel: " + link + " -> " + slave + ", память " + Path.GetFullPath(file));
             Console.Out.Flush();
 
-            Thread tr = new Thread(delegate () { exchange(master, panel, verbose); });
+            Thread tr = new Thread(delegate () { exchange(master, panel); });
             tr.IsBackground = true;
             tr.Start();
 
@@ -506,7 +491,7 @@ namespace GranitPanel
         }
 
         // приём пакетов (первый байт - длина) и ответы
-        static void exchange(int master, Panel panel, bool verbose)
+        static void exchange(int master, Panel panel)
         {
             List<byte> buff = new List<byte>();
             byte[] rd = new byte[256];
@@ -547,8 +532,6 @@ namespace GranitPanel
                         Console.Error.WriteLine("GranitPanel: " + ex.Message);
                         continue;
                     }
-                    if (verbose)
-                        Console.WriteLine("> " + BitConverter.ToString(bt) + "\n< " + BitConverter.ToString(reply));
                     write(master, reply, (IntPtr)reply.Length);
                 }
             }
