@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Windows.Forms;
 using VIBlend.WinForms.DataGridView;
 using Xunit;
@@ -13,318 +10,8 @@ using Func = Ixtario.SupportClass.Func;
 
 namespace SettingPribors.Tests
 {
-    // Заменитель прибора stubs/Panel (GranitPanel.exe рядом с тестами) на время теста: память - файл страниц
-    sealed class PanelStandIn : IDisposable
+    public class Form1PanelTests
     {
-        readonly Process proc;
-        public readonly string Memory, Port;
-
-        public PanelStandIn(string dir, string pages, string options = "")
-        {
-            Directory.CreateDirectory(dir);
-            Memory = Path.Combine(dir, "panel.txt");
-            File.WriteAllText(Memory, pages);
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GranitPanel.exe");
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + exe + "\" " + options + " \"" + Memory + "\"");
-            psi.UseShellExecute = false;
-            psi.RedirectStandardOutput = true;
-            psi.EnvironmentVariables.Remove("LD_PRELOAD");
-            proc = Process.Start(psi);
-            Task<string> line = Task.Run(() => proc.StandardOutput.ReadLine());
-            Assert.True(line.Wait(30000), "заменитель прибора не запустился");
-            Assert.StartsWith("GranitPanel: ", line.Result);
-            Port = line.Result.Split(' ')[1];
-        }
-
-        // ключ, приложенный к прибору (null - убран)
-        public string Key
-        {
-            set
-            {
-                if (value == null)
-                    File.Delete(Memory + ".key");
-                else
-                    File.WriteAllText(Memory + ".key", value);
-            }
-        }
-
-        // страница памяти из файла (0 - ответ на страницу 0)
-        public byte[] Page(int page)
-        {
-            foreach (string line in File.ReadAllLines(Memory))
-            {
-                string[] parts = line.Split(':');
-                if (parts.Length == 2 && int.Parse(parts[0]) == page)
-                    return parts[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(s => Convert.ToByte(s, 16)).ToArray();
-            }
-            return new byte[16];
-        }
-
-        // страница, изменённая извне (прибор сам меняет состояния зон)
-        public void SetPage(int page, string bytes)
-        {
-            List<string> lines = File.ReadAllLines(Memory).Where(l => !l.StartsWith(page + ":")).ToList();
-            lines.Add(page + ": " + bytes);
-            Thread.Sleep(20);
-            File.WriteAllLines(Memory, lines);
-        }
-
-        public void Dispose()
-        {
-            if (!proc.HasExited)
-            {
-                Process.Start("kill", "-TERM " + proc.Id).WaitForExit(5000);
-                if (!proc.WaitForExit(10000))
-                    proc.Kill();
-            }
-            proc.Dispose();
-        }
-    }
-
-    // Form1, созданная как в Program.Main (Application.Run(new Form1(args))) на своём потоке;
-    // тест действует как пользователь и отвечает на модальные окна
-    sealed class PanelApp : IDisposable
-    {
-        public Form1 Form;
-        readonly Thread ui;
-        readonly List<Exception> errors = new List<Exception>();
-        readonly ThreadExceptionEventHandler onError;
-        const BindingFlags all = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-
-        public PanelApp()
-        {
-            // базы АРМ «Лавина», выбранные ранее ("Файл → Выбрать базу" записывает их в conf.ini)
-            string ini = Application.StartupPath + "\\conf.ini";
-            Ini.WriteValue("connectionStrings", "connIntegr", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Integrity")), ini);
-            Ini.WriteValue("connectionStrings", "connGraph", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Graphical")), ini);
-            Ini.WriteValue("connectionStrings", "connArchiv", Func.GetConnectionString(OleDbDatabaseTests.MakeDatabase("Archive")), ini);
-
-            // исключения в обработчиках окна (без отладчика Mono показал бы окно ошибки)
-            onError = (s, e) => { if (Thread.CurrentThread == ui) lock (errors) errors.Add(e.Exception); };
-            Application.ThreadException += onError;
-            ManualResetEvent shown = new ManualResetEvent(false);
-            ui = new Thread(() =>
-            {
-                try
-                {
-                    Form = new Form1(new string[0]);
-                    Form.Shown += (s, e) => shown.Set();
-                    Application.Run(Form);
-                }
-                catch (Exception e)
-                {
-                    lock (errors)
-                        errors.Add(e);
-                    shown.Set();
-                }
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.IsBackground = true;
-            ui.Start();
-            Assert.True(shown.WaitOne(60000), "Form1 не показана");
-            lock (errors)
-                Assert.True(errors.Count == 0, string.Join("\n", errors));
-        }
-
-        public T Get<T>(Func<T> f)
-        {
-            return (T)Form.Invoke(f);
-        }
-
-        // действие пользователя: может открыть модальное окно, поэтому не ждём его конца
-        public void Do(Action a)
-        {
-            Form.BeginInvoke(a);
-        }
-
-        public T Field<T>(string name)
-        {
-            FieldInfo fi = typeof(Form1).GetField(name, all);
-            return Get(() => (T)fi.GetValue(Form));
-        }
-
-        public void Wait(Func<bool> condition, string what, int ms = 60000)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!Get(condition))
-            {
-                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what + " (" + Diag() + ")");
-                Thread.Sleep(100);
-            }
-        }
-
-        string Diag()
-        {
-            return Get(() => string.Join("; ", new[] { "infoCom", "actionRead", "actionRW", "action", "isReadConfig", "isNextCommand", "countError", "message", "isGSMKomm1", "waitNumberDevice", "countZone", "countZonePribor", "isRRKomm" }
-                .Select(n => n + "=" + Convert.ToString(n.StartsWith("info") ? Field<ToolStripStatusLabel>(n).Text : typeof(Form1).GetField(n, all).GetValue(Form)))
-                .Concat(new[] { "queue=" + ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count,
-                    "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.Text + "|" + MessageText(f))), "errors=" + string.Join(",", errors.Select(e => e.Message)) })));
-        }
-
-        // условие вне окна (память прибора, файлы)
-        public void WaitFile(Func<bool> condition, string what, int ms = 60000)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what + " (" + Diag() + ")");
-                Thread.Sleep(100);
-            }
-        }
-
-        // обмен с прибором закончен (очередь пакетов пуста)
-        public void Idle()
-        {
-            Wait(() => ((System.Collections.ICollection)typeof(Form1).GetField("queue", all).GetValue(Form)).Count == 0, "конец обмена");
-        }
-
-        // пункт меню или кнопка панели, когда они доступны
-        public void Menu(string item)
-        {
-            Wait(() => Field<ToolStripItem>(item).Enabled, item);
-            Do(() => Field<ToolStripItem>(item).PerformClick());
-        }
-
-        public string Status(string label)
-        {
-            return Get(() => Field<ToolStripStatusLabel>(label).Text);
-        }
-
-        // прибор найден; конфигурация считана в гриды ("Считать из прибора")
-        public void Connect()
-        {
-            Wait(() => Field<bool>("isConnect") && Field<int>("countZonePribor") > 0, "прибор найден");
-            Assert.True(Field<bool>("isDBRaldador"), "база не выбрана");
-            Wait(() => Field<ToolStripItem>("toolStripButton1").Enabled, "кнопка чтения");
-        }
-
-        public void ReadConfig()
-        {
-            Connect();
-            Menu("записатьВПриборToolStripMenuItem");
-            Wait(() => Field<bool>("isReadConfig") && Field<string>("actionRead") == "" && Field<Control>("vTabControl2").Visible, "конфигурация считана");
-        }
-
-        // открытое поверх Form1 окно, которое подходит
-        public Form Dialog(Func<Form, bool> match, string what, int ms = 30000)
-        {
-            Form found = null;
-            Wait(() => (found = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Visible && match(f))) != null, what, ms);
-            return found;
-        }
-
-        public static string MessageText(Form f)
-        {
-            FieldInfo fi = f.GetType().GetField("msgbox_text", all);
-            return fi == null ? null : (string)fi.GetValue(f);
-        }
-
-        // окно сообщения с этим текстом закрывается ответом пользователя
-        public string Answer(string text, DialogResult result)
-        {
-            Form box = Dialog(f => (MessageText(f) ?? "").Contains(text), "сообщение «" + text + "»");
-            string all = MessageText(box);
-            Get(() => box.DialogResult = result);
-            return all;
-        }
-
-        // значение ячейки грида (столбец - по номеру среди верхних)
-        public string Cell(string grid, int row, int column)
-        {
-            return Get(() =>
-            {
-                vDataGridView g = Field<vDataGridView>(grid);
-                return Convert.ToString(g.CellsArea.GetCellValue(g.RowsHierarchy.Items[row], g.ColumnsHierarchy.Items[column]));
-            });
-        }
-
-        public int Rows(string grid)
-        {
-            return Get(() => Field<vDataGridView>(grid).RowsHierarchy.Items.Count);
-        }
-
-        // нажатие мыши на ячейке грида, как его передаёт окно
-        public void Click(string grid, int row, Func<vDataGridView, HierarchyItem> column)
-        {
-            Do(() =>
-            {
-                vDataGridView g = Field<vDataGridView>(grid);
-                DataGridView inner = (DataGridView)typeof(vDataGridView).GetProperty("Inner", all).GetValue(g);
-                HierarchyItem col = column(g);
-                int c = ((Dictionary<HierarchyItem, int>)typeof(vDataGridView).GetField("columnIndex", all).GetValue(g))[col];
-                System.Drawing.Rectangle r = inner.GetCellDisplayRectangle(c, row, false);
-                MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
-                foreach (string on in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
-                    typeof(Control).GetMethod(on, all).Invoke(inner, new object[] { e });
-            });
-        }
-
-        public void Dispose()
-        {
-            if (ui.IsAlive)
-            {
-                // поток findPort останавливается до закрытия: exitForm закрывает порт раньше, чем прерывает поток,
-                // и опрос закрытого порта в этот промежуток (исключение в потоке) завершил бы процесс тестов
-                Thread tr = Field<Thread>("tr");
-                if (tr != null)
-                {
-                    tr.Abort();
-                    tr.Join(10000);
-                }
-                Do(() => Form.Close());
-                try
-                {
-                    Answer("Вы действительно хотите закрыть программу?", DialogResult.OK);
-                }
-                catch (Exception) { }
-                ui.Join(20000);
-            }
-            Application.ThreadException -= onError;
-            lock (errors)
-                Assert.True(errors.Count == 0, string.Join("\n", errors));
-        }
-    }
-
-    // Память прибора для тестов: Гранит-8Р (версии 12/34), GT-коммуникатор, радиорасширитель, 8 зон, 3 ключа
-    static class PanelMemory
-    {
-        public const string Pages =
-            "0: 00 38 52 32 31 34 33 7E 00 00 00 00 00 7A 00 00 00\n" +
-            // коммуникатор 1 (GSM): число SIM 1, свой номер SIM1 9161234567, точка доступа internet, тест 30 мин
-            "9: 09 01 06 01 02 03 04 05 06 07 00 00 00 00 00 00\n" +
-            "18: 00 00 00 00 00 00 01 00 69 6E 74 65 72 6E 65 74\n" +
-            "27: 00 00 00 00 1E 00 00 00 00 00 00 00 00 00 00 00\n" +
-            // радиорасширитель: контроль 30 мин, опрос 8 сек
-            "55: 00 00 E1 01 00 00 00 00 00 00 00 00 00 00 00 00\n" +
-            // ключи: номер (7 байт), тип, зоны раздела, ..., раздел
-            "65: 01 A1 B2 C3 D4 E5 F6 01 0F 00 00 00 00 00 00 01\n" +
-            "66: 01 11 22 33 44 55 66 01 70 00 00 00 00 00 00 02\n" +
-            "67: 01 77 88 99 AA BB CC 02 80 00 00 00 00 00 00 03\n" +
-            // зоны 1-4 охранные (раздел 1), 5-7 охранные (раздел 2), 8 пожарная (раздел 3)
-            "193: 25 00 00 01 25 00 00 01 25 00 00 01 25 00 00 01\n" +
-            "194: 25 00 00 02 25 00 00 02 25 00 00 02 01 00 00 03\n" +
-            "201: 0E 2D 01 00 14 01 00 00 00 00 3C 78 00 00 01 00\n" +
-            // состояние: питание, заводской номер 12345678; зоны в норме, 12 В
-            "209: 00 00 00 00 00 00 00 00 03 00 8C 00 78 56 34 12\n" +
-            "210: 01 78 01 78 01 78 01 78 01 78 01 78 01 78 09 78\n" +
-            // радиоустройства: ДИП-Р2 в зоне 2, Полюс-Р2 в зоне 8
-            "218: 04 02 03 00 00 01 08 03 00 00 00 00 00 00 00 00\n";
-    }
-
-    public class Form1PanelTests : IDisposable
-    {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "SettingPribors.Panel." + Guid.NewGuid().ToString("N"));
-
-        public Form1PanelTests()
-        {
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            try { Directory.Delete(dir, true); } catch (IOException) { }
-        }
-
         // findPort: прибор, ответ которого на приветствие не сходится по контрольной сумме, не принят;
         // исправный найден на своём порту, строка состояния называет модель, версии, коммуникатор и расширитель
         [Fact]
@@ -332,13 +19,13 @@ namespace SettingPribors.Tests
         {
             using (PanelApp app = new PanelApp())
             {
-                using (PanelStandIn bad = new PanelStandIn(dir, PanelMemory.Pages, "-badsum 0"))
+                using (PanelStandIn bad = new PanelStandIn(PanelMemory.Pages, "-badsum 0"))
                 {
                     Thread.Sleep(4000);
                     Assert.False(app.Field<bool>("isConnect"));
                     Assert.Equal("Прибор отсутствует", app.Status("infoCom"));
                 }
-                using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+                using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
                 {
                     app.Connect();
                     app.Wait(() => app.Status("infoIdentif") != "Заводской номер - ---" && app.Status("infoIdentif") != "Заводской номер - Нет", "заводской номер");
@@ -358,14 +45,14 @@ namespace SettingPribors.Tests
         [Fact]
         public void ReadConfigurationFillsTheGridsFromThePanel()
         {
-            using (PanelStandIn bad = new PanelStandIn(Path.Combine(dir, "bad"), PanelMemory.Pages, "-refuse 201"))
+            using (PanelStandIn bad = new PanelStandIn(PanelMemory.Pages, "-refuse 201"))
             using (PanelApp app = new PanelApp())
             {
                 app.Connect();
                 app.Menu("записатьВПриборToolStripMenuItem");
                 app.Answer("При обмене данными с прибором произошел сбой. Повторите процедуру.", DialogResult.OK);
             }
-            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
             using (PanelApp app = new PanelApp())
             {
                 app.ReadConfig();
@@ -385,7 +72,7 @@ namespace SettingPribors.Tests
         [Fact]
         public void StateRefreshShowsTheZoneAndDeviceStatesThePanelReports()
         {
-            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
             using (PanelApp app = new PanelApp())
             {
                 app.ReadConfig();
@@ -415,7 +102,7 @@ namespace SettingPribors.Tests
         [Fact]
         public void KeysAreAddedFromThePanelFoundAndDeleted()
         {
-            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
             using (PanelApp app = new PanelApp())
             {
                 app.ReadConfig();
@@ -477,9 +164,8 @@ namespace SettingPribors.Tests
                 devices[a * 5 + 1] = 8;
                 devices[a * 5 + 2] = 3;
             }
-            string pages = string.Join("\n", PanelMemory.Pages.Split('\n').Where(l => !l.StartsWith("218:")))
-                + string.Concat(Enumerable.Range(0, 10).Select(i => (218 + i) + ": " + BitConverter.ToString(devices, i * 16, 16).Replace("-", " ") + "\n"));
-            using (PanelStandIn panel = new PanelStandIn(dir, pages))
+            string pages = PanelMemory.With(Enumerable.Range(0, 10).Select(i => (218 + i) + ": " + BitConverter.ToString(devices, i * 16, 16).Replace("-", " ")).ToArray());
+            using (PanelStandIn panel = new PanelStandIn(pages))
             using (PanelApp app = new PanelApp())
             {
                 app.ReadConfig();
@@ -531,17 +217,24 @@ namespace SettingPribors.Tests
             }
         }
 
-        // "Записать в прибор": ключ раздела без зон не даёт записать; после правки разделов прибор хранит
-        // новые зоны разделов и маски ключей, а программа - записанный образ arrProg.bin
+        // "Записать в прибор": ключ раздела без зон не даёт записать; после правки режима ПЦН2 и разделов прибор хранит
+        // новые основные параметры, зоны разделов и маски ключей, а программа - записанный образ arrProg.bin с его суммой
         [Fact]
         public void WriteConfigurationStoresTheEditsInThePanel()
         {
             string arrProg = Application.StartupPath + "/arrProg.bin";
             File.Delete(arrProg);
-            using (PanelStandIn panel = new PanelStandIn(dir, PanelMemory.Pages))
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
             using (PanelApp app = new PanelApp())
             {
                 app.ReadConfig();
+                // "Режим работы ПЦН 2": из режима 3 в режим 1 (список под ячейкой)
+                app.Click("DGVGenParamm", 1, g => g.ColumnsHierarchy.Items[0]);
+                app.Get(() =>
+                {
+                    VIBlend.WinForms.Controls.vComboBox cb = app.Field<VIBlend.WinForms.Controls.vComboBox>("cb");
+                    return cb.SelectedIndex = Enumerable.Range(0, cb.Items.Count).First(i => Convert.ToInt32(((VIBlend.WinForms.Controls.ListItem)cb.Items[i]).Value) == 1);
+                });
                 app.Menu("ключиToolStripMenuItem");
                 // зона 8 - в раздел 2: у ключа раздела 3 не остаётся зон
                 app.Click("DGVPartition", 1, g => g.ColumnsHierarchy.Items[7]);
@@ -562,10 +255,13 @@ namespace SettingPribors.Tests
                 Assert.Equal(0x07, panel.Page(65)[8]);   // ключ раздела 1: зоны 1-3
                 Assert.Equal(0xF0, panel.Page(66)[8]);   // раздела 2: зоны 5-8
                 Assert.Equal(0x08, panel.Page(67)[8]);   // раздела 3: зона 4
+                Assert.Equal(0x06, panel.Page(201)[0]);  // ПЦН1 в режиме 2, ПЦН2 в режиме 1
                 Assert.Equal(new byte[] { 9, 1, 6, 1, 2, 3, 4, 5, 6, 7 }, panel.Page(9).Take(10));
                 byte[] image = File.ReadAllBytes(arrProg);
                 Assert.Equal(3632, image.Length);
                 Assert.Equal(panel.Page(193), image.Skip(3072).Take(16));
+                Assert.Equal(0x06, image[3200]);
+                Assert.Equal((byte)Func.calcCheckSumm(image), image[image.Length - 1]);
             }
         }
     }

@@ -1,9 +1,6 @@
 using System;
-using System.Data;
 using System.Diagnostics;
 using System.IO;
-using Ixtario.DataBase;
-using Ixtario.Monitoring;
 using Xunit;
 
 namespace SettingPribors.Tests
@@ -28,40 +25,6 @@ namespace SettingPribors.Tests
                 Assert.Equal(0, p.ExitCode);
             }
             return file;
-        }
-
-        [Fact]
-        public void MonitoringObjectIsInsertedThenUpdatedInItsCategory()
-        {
-            AccessDatabase ldb = new AccessDatabase("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + MakeDatabase("Monitoring"));
-            Category cat = new Category(1, "Приборы", 1);
-            cat.Classes.Add(new Category.ServerClass(2401, "Гранит"));
-            cat.WriteCategory(ldb, 3);
-
-            DateTime t = new DateTime(2026, 12, 10, 18, 30, 5);
-            Ixtario.Monitoring.Object obj = new Ixtario.Monitoring.Object(17, 2401, "Гранит-8 'склад'", t, 1, "<b>Норма</b>", new byte[] { 1, 2, 3 });
-            obj.WriteObject(ldb, 3);
-            int id = obj.IDObject;
-
-            obj.Caption = "Гранит-8 офис";
-            obj.Status = 2;
-            obj.StatusTime = t.AddHours(1);
-            obj.Data = new byte[] { 9, 8 };
-            obj.WriteObject(ldb, 3);
-
-            DataTable rows = ldb.SelectTableQuery("Select * from [Object]");
-            Assert.Single(rows.Rows);
-            DataRow r = rows.Rows[0];
-            Assert.Equal(id, obj.IDObject);
-            Assert.Equal(id, (int)r["IDObject"]);
-            Assert.Equal(cat.IDCategory, (int)r["IDCategory"]);
-            Assert.True(cat.IDCategory > 0);
-            Assert.Equal("Гранит-8 офис", r["Caption"]);
-            Assert.Equal(2, (int)r["Status"]);
-            Assert.Equal(t.AddHours(1), (DateTime)r["StatusTime"]);
-            Assert.Equal(new byte[] { 9, 8 }, (byte[])r["Data"]);
-            Assert.Equal("<b>Норма</b>", r["Html"]);
-            Assert.Equal("Приборы", obj.GetCategoryName(ldb, 3));
         }
     }
 }

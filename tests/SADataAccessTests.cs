@@ -53,6 +53,7 @@ namespace SettingPribors.Tests
             shop.WriteObject(ldb, 3);
             Ixtario.Monitoring.Object granit = new Ixtario.Monitoring.Object(17, 2401, "Гранит-8", t, 1, "<b>Тревога</b>", new byte[] { 4 });
             granit.WriteObject(ldb, 3);
+            int id = granit.IDObject;
             Assert.True(granit.WriteLink(ldb, shop));
 
             DataRow link = ldb.SelectTableQuery("Select * from [Link]").Rows[0];
@@ -66,6 +67,23 @@ namespace SettingPribors.Tests
             Assert.Equal("Гранит-8", ev["Caption"]);
             Assert.Equal("<b>Тревога</b>", ev["Html"]);
             Assert.Equal(new byte[] { 4 }, (byte[])ev["Data"]);
+
+            // повторная запись объекта обновляет его строку в категории
+            granit.Caption = "Гранит-8 'склад'";
+            granit.Status = 2;
+            granit.StatusTime = t.AddHours(1);
+            granit.Data = new byte[] { 9, 8 };
+            granit.WriteObject(ldb, 3);
+            Assert.Equal(id, granit.IDObject);
+            DataRow r = ldb.SelectTableQuery("Select * from [Object] where IDObject=" + id).Rows[0];
+            Assert.Equal(2, ldb.SelectTableQuery("Select * from [Object]").Rows.Count);
+            Assert.Equal(devices.IDCategory, (int)r["IDCategory"]);
+            Assert.Equal("Гранит-8 'склад'", r["Caption"]);
+            Assert.Equal(2, (int)r["Status"]);
+            Assert.Equal(t.AddHours(1), (DateTime)r["StatusTime"]);
+            Assert.Equal(new byte[] { 9, 8 }, (byte[])r["Data"]);
+            Assert.Equal("<b>Тревога</b>", r["Html"]);
+            Assert.Equal("Приборы", granit.GetCategoryName(ldb, 3));
         }
     }
 }
