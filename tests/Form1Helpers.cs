@@ -209,18 +209,14 @@ namespace SettingPribors.Tests
 
         public void Wait(Func<bool> condition, string what, int ms = 60000)
         {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!Get(condition))
-            {
-                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what + " (" + Diag() + ")");
-                Thread.Sleep(100);
-            }
+            WaitFile(() => Get(condition), what, ms);
         }
 
         // действие закончилось (с ответами на окна, которые оно открыло)
         public void Wait(Task action, string what)
         {
-            Assert.True(action.Wait(60000), "не дождались: " + what + " (" + Diag() + ")");
+            if (!action.Wait(60000))
+                Assert.Fail("не дождались: " + what + " (" + Diag() + ")");
         }
 
         string Diag()
@@ -237,7 +233,8 @@ namespace SettingPribors.Tests
             Stopwatch sw = Stopwatch.StartNew();
             while (!condition())
             {
-                Assert.True(sw.ElapsedMilliseconds < ms, "не дождались: " + what + " (" + Diag() + ")");
+                if (sw.ElapsedMilliseconds > ms)
+                    Assert.Fail("не дождались: " + what + " (" + Diag() + ")");
                 Thread.Sleep(100);
             }
         }
