@@ -145,6 +145,10 @@ namespace SettingPribors.Tests
         // db - базы, выбранные ранее ("Файл → Выбрать базу" записывает их в conf.ini); null - те, что в conf.ini
         public PanelApp(string db)
         {
+            // WindowsFormsSynchronizationContext в Mono передаёт вызовы через один статический контрол, созданный в потоке,
+            // первым обратившемся к классу: он создаётся здесь, в потоке теста, а не в потоке окна, который кончается с тестом
+            // (переданное следующими тестами, например завершения загрузки тайлов WebClient в ControlsTests, не выполнилось бы)
+            new WindowsFormsSynchronizationContext().Dispose();
             Db = db;
             string ini = Application.StartupPath + "\\conf.ini";
             if (db != null)
