@@ -190,16 +190,6 @@ namespace SettingPribors.Tests
             }
         }
 
-        // Mono's WindowsFormsSynchronizationContext posts to one control, made on the thread of the process's first control;
-        // after a test class that made its first window on a thread of its own (Form1PanelTests), the tiles' WebClient
-        // completions went to that ended thread and never came. As .NET does, they are posted to the test's own thread.
-        class PostToThisThread : SynchronizationContext
-        {
-            readonly Control c = new Control();
-            public PostToThisThread() { c.CreateControl(); }
-            public override void Post(SendOrPostCallback d, object state) { c.BeginInvoke(d, new object[] { state }); }
-        }
-
         // карта в папке кэша под временной папкой; тайлы - от заглушки на 127.0.0.1, названной в http_proxy
         static void WithTiles(Action<string> test, string addresses = "")
         {
@@ -211,17 +201,12 @@ namespace SettingPribors.Tests
                 Environment.SetEnvironmentVariable("http_proxy", tiles.Url);
                 IWebProxy proxy = WebRequest.DefaultWebProxy;
                 WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();   // http_proxy read anew, if a test has already used the web
-                SynchronizationContext context = SynchronizationContext.Current;
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                SynchronizationContext.SetSynchronizationContext(new PostToThisThread());
                 try
                 {
                     test(Path.Combine(root, "map"));
                 }
                 finally
                 {
-                    SynchronizationContext.SetSynchronizationContext(context);
-                    WindowsFormsSynchronizationContext.AutoInstall = true;
                     Environment.SetEnvironmentVariable("http_proxy", null);
                     WebRequest.DefaultWebProxy = proxy;
                     Directory.Delete(root, true);
