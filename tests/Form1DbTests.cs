@@ -62,6 +62,9 @@ namespace SettingPribors.Tests
                 // база АРМ старее 6.3.0 (хотя бы одна из трёх) не принимается и не запоминается
                 SelectDb(app, old, "Необходимо подключиться к базе АРМ Инженера не ниже версии 6.3.0");
                 Assert.False(app.Field<ToolStrip>("toolStrip2").Enabled);
+                // снова верная база: архив доступен сразу, без прибора
+                SelectDb(app, dir);
+                Assert.True(app.Field<ToolStrip>("toolStrip2").Enabled && app.Field<ToolStripItem>("загрузитьИзАрхиваToolStripMenuItem").Enabled);
             }
             // следующий запуск - с базой из conf.ini
             using (PanelApp next = new PanelApp(null))
@@ -159,7 +162,7 @@ namespace SettingPribors.Tests
             "209: 00 00 00 00 00 00 00 00 03 00 8C 00 B1 7F 39 05",
             "194: 2D 00 00 01 25 00 00 02 25 00 00 02 01 00 00 03",
             "65: 01 A1 B2 C3 D4 E5 F6 02 0F 00 00 00 00 00 00 01",
-            "218: 04 02 03 00 00",
+            "218: 04 08 03 00 00",
             "201: 0E 2F 01 00 14 01 00 00 00 00 3C 78 34 12 01 00");
 
         [Fact]
@@ -227,13 +230,17 @@ namespace SettingPribors.Tests
                 app.Wait(() => (pages = Field<decimal>(w, "countPage")) != 0 && Field<NumericUpDown>(w, "numericUpDown1").Maximum == pages, "страницы карточки");
                 // основные настройки и зоны, коммуникатор, ключи, радиоустройства
                 Assert.Equal(4, pages);
-                // "Печать": карточка печатается на принтер (очередь PDF) теми же страницами; если перебор страниц
-                // в f1_PrintPage зациклился, сторож через 20 с даёт ему закончиться, и тест падает
+                // "Печать": карточка печатается на принтер (очередь PDF, файлы в ~/PDF) теми же страницами; если перебор
+                // страниц в f1_PrintPage зациклился, сторож через 20 с даёт ему закончиться, и тест падает
+                string pdf = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF"), file = null;
+                DateTime start = DateTime.Now.AddSeconds(-1);
                 bool printed = true;
                 using (new System.Threading.Timer(_ => { printed = false; typeof(Form1).GetField("counterPrinting", NP).SetValue(app.Form, 3); }, null, 20000, Timeout.Infinite))
                     app.Get(() => typeof(Ixtario.Controls.FrmPrint).GetMethod("PrintButton_Click", NP).Invoke(w, new object[] { null, EventArgs.Empty }));
                 Assert.True(printed, "печать не закончилась");
                 Assert.Equal(4, app.Get(() => Field<decimal>(w, "countPage")));
+                app.WaitFile(() => (file = Directory.Exists(pdf) ? Directory.GetFiles(pdf).FirstOrDefault(f => File.GetLastWriteTime(f) > start && File.ReadAllText(f).Contains("%%EOF")) : null) != null, "PDF карточки");
+                Assert.Contains("/Count 4", File.ReadAllText(file));
                 app.Do(() => w.Close());
                 app.Wait(print, "закрытие предпросмотра");
             }

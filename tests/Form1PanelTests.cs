@@ -41,7 +41,8 @@ namespace SettingPribors.Tests
         }
 
         // "Считать из прибора": прибор, отвечающий ошибкой на страницу основных параметров, прерывает чтение
-        // сообщением о сбое; у исправного зоны, ключи, коммуникатор и радиоустройства приходят в гриды
+        // сообщением о сбое, и недочитанная конфигурация не применяется; у исправного зоны, ключи, коммуникатор
+        // и радиоустройства приходят в гриды
         [Fact]
         public void ReadConfigurationFillsTheGridsFromThePanel()
         {
@@ -51,6 +52,8 @@ namespace SettingPribors.Tests
                 app.Connect();
                 app.Menu("записатьВПриборToolStripMenuItem");
                 app.Answer("При обмене данными с прибором произошел сбой. Повторите процедуру.", DialogResult.OK);
+                app.Wait(() => app.Field<string>("actionRead") == "", "конец чтения");
+                Assert.False(app.Get(() => app.Field<Control>("vTabControl2").Visible));
             }
             using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
             using (PanelApp app = new PanelApp())
@@ -83,7 +86,7 @@ namespace SettingPribors.Tests
 
                 // зона 2 - тревога при 10 В, зона 8 - пожар, ДИП-Р2 (адрес 0) без связи
                 panel.SetPage(210, "01 78 04 64 01 78 01 78 01 78 01 78 01 78 0D 78");
-                panel.SetPage(218, "04 02 80 00 00 01 08 03 00 00 00 00 00 00 00 00");
+                panel.SetPage(218, "04 08 80 00 00 01 02 03 00 00 00 00 00 00 00 00");
                 app.Menu("состоянияToolStripMenuItem");
                 app.Do(() => ((Button)app.Field<Control>("btUpdate")).PerformClick());
                 app.Wait(() => app.Field<string>("actionRead") == "" && app.Cell("DGVStateDeviceRR", 0, 3) == "Нет", "обновление состояний");
@@ -156,12 +159,12 @@ namespace SettingPribors.Tests
         [Fact]
         public void RadioDevicesAreAddedDeletedAndThePeriodsWritten()
         {
-            // 30 Полюс-Р2 в зоне 8 по адресам 0-29
+            // 30 Полюс-Р2 в зоне 2 по адресам 0-29
             byte[] devices = new byte[160];
             for (int a = 0; a < 30; a++)
             {
                 devices[a * 5] = 1;
-                devices[a * 5 + 1] = 8;
+                devices[a * 5 + 1] = 2;
                 devices[a * 5 + 2] = 3;
             }
             string pages = PanelMemory.With(Enumerable.Range(0, 10).Select(i => (218 + i) + ": " + BitConverter.ToString(devices, i * 16, 16).Replace("-", " ")).ToArray());
@@ -172,13 +175,13 @@ namespace SettingPribors.Tests
                 Assert.Equal(30, app.Rows("DGVDeviceZone"));
                 app.Menu("радиоустройстваToolStripMenuItem");
 
-                // ИПР-Р2 и ДИП-Р2 в зону 3: прибор даёт им адреса 30 и 31, третьему адреса нет
+                // ИПР-Р2 и ДИП-Р2 (пожарные) в пожарную зону 8: прибор даёт им адреса 30 и 31, третьему адреса нет
                 app.Menu("toolStripButton9");
                 WriteDevice wd = (WriteDevice)app.Dialog(f => f is WriteDevice, "окно записи устройств");
                 Func<string, object> wdField = name => typeof(WriteDevice).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wd);
                 VIBlend.WinForms.Controls.vListBox zones = (VIBlend.WinForms.Controls.vListBox)wdField("LBSH"), types = (VIBlend.WinForms.Controls.vListBox)wdField("LBDevice");
                 VIBlend.WinForms.Controls.vRichTextBox log = (VIBlend.WinForms.Controls.vRichTextBox)wdField("vRTB");
-                app.Get(() => zones.SelectedIndex = 2);
+                app.Get(() => zones.SelectedIndex = 7);
                 foreach (int type in new[] { 36, 4, 36 })
                 {
                     app.Get(() => types.SelectedIndex = -1);
@@ -191,9 +194,9 @@ namespace SettingPribors.Tests
                 app.Do(() => ((Button)wdField("vButton1")).PerformClick());
                 app.Wait(() => !wd.Visible, "окно записи закрыто");
                 Assert.Equal(32, app.Rows("DGVDeviceZone"));
-                Assert.Equal(new byte[] { 36, 3, 3, 0, 0, 4, 3, 3, 0, 0 }, panel.Page(227).Skip(6).Take(10));
-                Assert.Equal(new[] { "ИПР-Р2", "3" }, new[] { app.Cell("DGVDeviceZone", 30, 1), app.Cell("DGVDeviceZone", 30, 2) });
-                Assert.Equal(new[] { "ДИП-Р2", "3" }, new[] { app.Cell("DGVDeviceZone", 31, 1), app.Cell("DGVDeviceZone", 31, 2) });
+                Assert.Equal(new byte[] { 36, 8, 3, 0, 0, 4, 8, 3, 0, 0 }, panel.Page(227).Skip(6).Take(10));
+                Assert.Equal(new[] { "ИПР-Р2", "8" }, new[] { app.Cell("DGVDeviceZone", 30, 1), app.Cell("DGVDeviceZone", 30, 2) });
+                Assert.Equal(new[] { "ДИП-Р2", "8" }, new[] { app.Cell("DGVDeviceZone", 31, 1), app.Cell("DGVDeviceZone", 31, 2) });
 
                 // удаление устройств с адресами 1, 31 и 32 (после выхода радиорасширителя из режима записи)
                 app.Idle();
@@ -205,7 +208,7 @@ namespace SettingPribors.Tests
                 app.Wait(() => app.Rows("DGVDeviceZone") == 29, "устройства удалены");
                 Assert.Equal(new byte[5], panel.Page(218).Take(5));
                 Assert.Equal(new byte[10], panel.Page(227).Skip(6).Take(10));
-                Assert.Equal(new byte[] { 1, 8, 3, 0, 0 }, panel.Page(218).Skip(5).Take(5));
+                Assert.Equal(new byte[] { 1, 2, 3, 0, 0 }, panel.Page(218).Skip(5).Take(5));
 
                 // периоды: опрос 24 сек, контроль 5 мин
                 app.Idle();
@@ -217,8 +220,8 @@ namespace SettingPribors.Tests
             }
         }
 
-        // "Записать в прибор": ключ раздела без зон не даёт записать; после правки режима ПЦН2 и разделов прибор хранит
-        // новые основные параметры, зоны разделов и маски ключей, а программа - записанный образ arrProg.bin с его суммой
+        // "Записать в прибор": ключ раздела без зон не даёт записать; после правки режима ПЦН2, типа зоны 7 и разделов
+        // прибор хранит новые основные параметры, зоны и маски ключей, а программа - записанный образ arrProg.bin с его суммой
         [Fact]
         public void WriteConfigurationStoresTheEditsInThePanel()
         {
@@ -228,13 +231,20 @@ namespace SettingPribors.Tests
             using (PanelApp app = new PanelApp())
             {
                 app.ReadConfig();
-                // "Режим работы ПЦН 2": из режима 3 в режим 1 (список под ячейкой)
-                app.Click("DGVGenParamm", 1, g => g.ColumnsHierarchy.Items[0]);
-                app.Get(() =>
+                // значение value из списка под ячейкой
+                Action<string, int, int> choose = (grid, row, value) =>
                 {
-                    VIBlend.WinForms.Controls.vComboBox cb = app.Field<VIBlend.WinForms.Controls.vComboBox>("cb");
-                    return cb.SelectedIndex = Enumerable.Range(0, cb.Items.Count).First(i => Convert.ToInt32(((VIBlend.WinForms.Controls.ListItem)cb.Items[i]).Value) == 1);
-                });
+                    app.Click(grid, row, g => g.ColumnsHierarchy.Items[0]);
+                    app.Get(() =>
+                    {
+                        VIBlend.WinForms.Controls.vComboBox cb = app.Field<VIBlend.WinForms.Controls.vComboBox>("cb");
+                        return cb.SelectedIndex = Enumerable.Range(0, cb.Items.Count).First(i => Convert.ToInt32(((VIBlend.WinForms.Controls.ListItem)cb.Items[i]).Value) == value);
+                    });
+                };
+                // "Режим работы ПЦН 2": из режима 3 в режим 1; зона 7 - "Пожарная"
+                choose("DGVGenParamm", 1, 1);
+                app.Menu("шлейфыToolStripMenuItem");
+                choose("DGVSHParamm", 6, 0);
                 app.Menu("ключиToolStripMenuItem");
                 // зона 8 - в раздел 2: у ключа раздела 3 не остаётся зон
                 app.Click("DGVPartition", 1, g => g.ColumnsHierarchy.Items[7]);
@@ -251,7 +261,8 @@ namespace SettingPribors.Tests
                 app.Idle();
 
                 Assert.Equal(new byte[] { 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 1, 0x25, 0, 0, 3 }, panel.Page(193));
-                Assert.Equal(new byte[] { 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x01, 0, 0, 2 }, panel.Page(194));
+                // зона 7 - режим 0 (пожарная) без задержек
+                Assert.Equal(new byte[] { 0x25, 0, 0, 2, 0x25, 0, 0, 2, 0x00, 0, 0, 2, 0x01, 0, 0, 2 }, panel.Page(194));
                 Assert.Equal(0x07, panel.Page(65)[8]);   // ключ раздела 1: зоны 1-3
                 Assert.Equal(0xF0, panel.Page(66)[8]);   // раздела 2: зоны 5-8
                 Assert.Equal(0x08, panel.Page(67)[8]);   // раздела 3: зона 4

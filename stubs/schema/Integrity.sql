@@ -45,10 +45,10 @@ CREATE TABLE КАНАЛ (КОД_КАНАЛА INTEGER PRIMARY KEY AUTOINCREMENT, 
 CREATE TABLE КАНАЛЫ_МОДЕМА (КОД_КАНАЛА_ИСТОЧНИКА INTEGER, КОД_КАНАЛА_ПОЛУЧАТЕЛЯ INTEGER, ПРИОРИТЕТ INTEGER,
   ПОРТ INTEGER);
 
--- radio sensor types (the names and codes that Form1.AddTemplateIcon gives them; ПОДТИП_ДАТЧИКА 2 security, 1 fire)
+-- radio sensor types (the names and codes that Form1.AddTemplateIcon gives them; ПОДТИП_ДАТЧИКА 1 security, 2 fire)
 CREATE TABLE ТИП_ДАТЧИКА (КОД_ТИПА_ДАТЧИКА INTEGER PRIMARY KEY, НАИМЕНОВАНИЕ TEXT, ПОДТИП_ДАТЧИКА INTEGER);
-INSERT INTO ТИП_ДАТЧИКА VALUES (1, 'Полюс-Р2', 2), (2, 'Призма -Р2', 2), (3, 'Рапид-Р2', 2), (4, 'ДИП-Р2', 1),
-  (36, 'ИПР-Р2', 1);
+INSERT INTO ТИП_ДАТЧИКА VALUES (1, 'Полюс-Р2', 1), (2, 'Призма -Р2', 1), (3, 'Рапид-Р2', 1), (4, 'ДИП-Р2', 2),
+  (36, 'ИПР-Р2', 2);
 CREATE TABLE ТИП_ЭЛЕМЕНТА (КОД_ТИПА_ЭЛЕМЕНТА INTEGER PRIMARY KEY, КАРТИНКА LONGBINARY, IDClass INTEGER);
 -- map element types whose icons Form1.AddTemplateIcon offers (IDClass 2 device, 3 partition, 4 zone, 28 sensor);
 -- a blank 16x16 picture stands for each icon

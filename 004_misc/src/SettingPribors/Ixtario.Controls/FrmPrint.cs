@@ -424,6 +424,7 @@ namespace Ixtario.Controls
 				countPage = 0;
 				printDocument1.PrinterSettings = printDialog1.PrinterSettings;
 				printDocument1.DefaultPageSettings = pageSetupDialog1.PageSettings;
+				printDocument1.PrintController = new StandardPrintController();
 				printDocument1.Print();
 			}
 			catch

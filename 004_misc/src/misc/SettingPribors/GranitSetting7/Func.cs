@@ -97,10 +97,10 @@ namespace Ixtario.SupportClass
 			return (value >> position) & mask;
 		}
 
-		// устанавливает в байте b значение value начиная с бита position
+		// устанавливает в байте b значение value начиная с бита position (отрицательное - не используется, битов не ставит)
 		public static byte getByteFromInt(byte b, int value, int position)
 		{
-			return (byte)(b | (value << position));
+			return value < 0 ? b : (byte)(b | (value << position));
 		}
 
 		public static byte[] fillArrayByte(byte[] arr, byte value)

@@ -528,6 +528,7 @@ namespace SettingPribors
       this.countError = 0;
       this.isConnect = false;
       this.counterIsConnect = 0;
+      this.actionRead = "";
       this.queue.Clear();
       this.message = "fack";
     }

@@ -343,6 +343,7 @@ namespace SettingPribors
                         Ini.WriteValue("connectionStrings", "connArchiv", connArchiv.ConnectionString, Application.StartupPath + "\\conf.ini");
                         isDBRaldador = true;
                         pribor._isDBRaldador = isDBRaldador;
+                        toolStrip2.Enabled = true;
 
                         isConnE(isConnect);
                         this.Text = nameProgramms + "    " + Func.getDirDB(connIntegr.DataSource);
