@@ -499,9 +499,9 @@ namespace SettingPribors.Tests
                     app.Answer<FormPhone>(f =>
                     {
                         TextBox[] tb = Field<TextBox[]>(f, "tbNumm");
-                        tb[0].Text = "89161234567";
-                        tb[1].Text = "84951234567";
-                        f.DialogResult = DialogResult.OK;
+                        tb[0].Text = "9161234567";
+                        tb[1].Text = "4951234567";
+                        f.AcceptButton.PerformClick();
                     });
                     app.Wait(phones, "телефоны пульта");
                     Assert.Equal("9161234567; 4951234567; ", app.Cell("DGVKomm1", 5, 0));
@@ -535,6 +535,48 @@ namespace SettingPribors.Tests
                     Assert.Equal("mts", gsm._userNameSIM1);
                     Assert.Equal("9161234567; 4951234567", gsm._numm1._numm + "; " + gsm._numm2._numm);
                     Assert.Equal("9161234567", gsm._nummOwnSim1);
+                }
+            }
+        }
+
+        // Телефоны пульта - каналы станции мониторинга (КАНАЛ): номер, который не канал, не принимается; каналы GSM
+        // (в номер, считанный как тип 1, и в пустой) и IP пишутся в прибор каждый в свой номер и считываются обратно
+        [Fact]
+        public void ConsolePhonesAreStationChannelsWrittenToThePanelAndReadBack()
+        {
+            string dir = PanelApp.MakeDbFolder();
+            Query(dir, "Integrity", "insert into КАНАЛ(КОД_МОДЕМА, КОД_ТИПА_КАНАЛА, ТЕЛЕФОН) values (0, 2, '9267654321'), (0, 2, '9167654321'), (0, 3, '10.20.30.40')");
+            // коммуникатор с GPRS, телефон пульта 1: цифры 123 с типом 1
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.With("1: 00 00 00 00 00 00 00 00 00 00 00 00 00 01 02 03", "2: FF 00 00 00 00 00 00 00 00 00 00 00 01 01 00 00")))
+            {
+                using (PanelApp app = new PanelApp(dir))
+                {
+                    app.ReadConfig();
+                    app.Get(() => app.Field<VIBlend.WinForms.Controls.vTabControl>("vTabControl2").SelectedIndex = 4); // "Коммуникаторы"
+                    Task phones = app.Click("DGVKomm1", 5, g => g.ColumnsHierarchy.Items[0]);
+                    app.Answer<FormPhone>(f =>
+                    {
+                        Field<TextBox[]>(f, "tbNumm")[0].Text = "89267654321";
+                        f.AcceptButton.PerformClick();
+                    });
+                    app.Answer("Номер 89267654321 не является каналом станции мониторинга.", DialogResult.OK);
+                    app.Answer<FormPhone>(f =>
+                    {
+                        TextBox[] tb = Field<TextBox[]>(f, "tbNumm");
+                        tb[0].Text = "9267654321";
+                        tb[1].Text = "9167654321";
+                        tb[2].Text = "10.20.30.40";
+                        f.AcceptButton.PerformClick();
+                    });
+                    app.Wait(phones, "телефоны пульта");
+                    app.Menu("записатьВПриборToolStripMenuItem1");
+                    app.WaitFile(() => panel.Page(4)[14] == 2, "запись в прибор");
+                    app.Idle();
+                }
+                using (PanelApp app = new PanelApp(dir))
+                {
+                    app.ReadConfig();
+                    Assert.Equal("9267654321; 9167654321; 10.20.30.40; ", app.Cell("DGVKomm1", 5, 0));
                 }
             }
         }

@@ -57,6 +57,9 @@ INSERT INTO ТИП_ЭЛЕМЕНТА VALUES (1, X'89504E470D0A1A0A0000000D4948445
 
 CREATE TABLE ГОРОД (КОД_ГОРОДА INTEGER PRIMARY KEY AUTOINCREMENT, НАИМЕНОВАНИЕ TEXT, КОД TEXT, ДЛИНА_ГТС INTEGER,
   ДЛИНА_GSM INTEGER, ПРЕФИКС_МЕЖГОРОДА TEXT, ПРЕФИКС_СТРАНЫ TEXT, ПАУЗА INTEGER, [Default] BIT NOT NULL DEFAULT 0);
+-- city 1, whose prefixes Granit.convertStructToArrNumm writes before a console number (_idKodState 1)
+INSERT INTO ГОРОД (КОД_ГОРОДА, НАИМЕНОВАНИЕ, КОД, ДЛИНА_ГТС, ДЛИНА_GSM, ПРЕФИКС_МЕЖГОРОДА, ПРЕФИКС_СТРАНЫ, ПАУЗА)
+  VALUES (1, 'Москва', '495', 7, 10, '8', '7', 1);
 CREATE TABLE ОБЪЕКТ (КОД_ОБЪЕКТА INTEGER PRIMARY KEY AUTOINCREMENT, НОМЕР_ОБЪЕКТА INTEGER, КОД_ПРЕДПРИЯТИЯ INTEGER,
   КОД_РМ INTEGER, УДАЛЕН BIT NOT NULL DEFAULT 0);
 CREATE TABLE ПРЕДПРИЯТИЕ (КОД_ПРЕДПРИЯТИЯ INTEGER PRIMARY KEY AUTOINCREMENT, ОХРАННОЕ BIT NOT NULL DEFAULT 0);

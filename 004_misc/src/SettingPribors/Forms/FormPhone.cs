@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Data.OleDb;
 using System.Drawing;
 using System.Windows.Forms;
@@ -49,7 +50,7 @@ namespace SettingPribors
             tbNumm[i].Text = value._idCanal == -1 ? "" : value._numm;
         }
 
-        //новый или изменённый номер ищется среди каналов пульта (КАНАЛ), как номер, прочитанный из прибора
+        //номер пульта - канал станции мониторинга (КАНАЛ) с этим телефоном, как при загрузке из базы
         private modemNumm getNumm(int i)
         {
             modemNumm m = numm[i];
@@ -58,24 +59,46 @@ namespace SettingPribors
                 m._idCanal = -1;
             else if (text != m._numm || m._idCanal == -1)
             {
-                m = Granit.convertArrToStructNumm(getArrNumm(text, m._idCanal != -1 ? m._idCanal : _isGPRS != 0 ? 2 : 255), _connIntegr);
-                if (m._numm == null)
-                    m._numm = text;
+                DataView dv = getCanal(text);
+                m._idKodCanal = Convert.ToInt32(dv[0]["КОД_КАНАЛА"]);
+                m._idCanal = Func.convertIdCanalRaldadorToConf(Convert.ToInt32(dv[0]["КОД_ТИПА_КАНАЛА"]));
+                m._idKodState = 1;
+                m._numm = text;
             }
             return m;
         }
 
-        //номер в 17 байт прибора, свободные байты 0xFF, в байте 15 тип канала (адрес GPRS - ASCII)
-        private byte[] getArrNumm(string text, int idCanal = 0xFF)
+        private DataView getCanal(string text)
+        {
+            return Func.getSelectDb(_connIntegr, "select КОД_КАНАЛА, КОД_ТИПА_КАНАЛА from КАНАЛ where ТЕЛЕФОН = '" + text.Replace("'", "''") + "'");
+        }
+
+        //номер в 17 байт прибора, свободные байты 0xFF
+        private byte[] getArrNumm(string text)
         {
             byte[] b = Func.fillArrayByte(new byte[17], 0xFF);
             if (text.Trim() != "")
             {
-                byte[] arr = idCanal == 2 ? Func.ToAsciiArray(text.Trim()) : Func.getArrByteFromString(text.Trim());
+                byte[] arr = Func.getArrByteFromString(text.Trim());
                 Array.Copy(arr, 0, b, 0, Math.Min(arr.Length, 15));
             }
-            b[15] = (byte)idCanal;
             return b;
+        }
+
+        //номер, который не канал станции, в прибор не записать
+        private void btOk_Click(object sender, EventArgs e)
+        {
+            for (int i = 0; i < 6; i++)
+            {
+                string text = tbNumm[i].Text.Trim();
+                DataView dv = getCanal(text);
+                if (text != "" && (dv == null || dv.Count == 0))
+                {
+                    MessageBox.Show("Номер " + text + " не является каналом станции мониторинга.", this.Text);
+                    return;
+                }
+            }
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -98,7 +121,7 @@ namespace SettingPribors
             btOk.Location = new Point(192, 242);
             btOk.Size = new Size(75, 25);
             btOk.Text = "OK";
-            btOk.DialogResult = DialogResult.OK;
+            btOk.Click += new EventHandler(btOk_Click);
 
             Button btCancel = new Button();
             btCancel.Location = new Point(273, 242);
