@@ -483,6 +483,61 @@ namespace SettingPribors.Tests
             }
         }
 
+        // значения гридов конфигурации (верхние столбцы)
+        static string Grids(PanelApp app)
+        {
+            return app.Get(() => string.Join("|", new[] { "DGVGenParamm", "DGVSHParamm", "DGVKey", "DGVPartition", "DGVDeviceZone", "DGVKomm1" }.Select(n =>
+            {
+                vDataGridView g = app.Field<vDataGridView>(n);
+                return string.Join(";", g.RowsHierarchy.Items.SelectMany(r => g.ColumnsHierarchy.Items.Select(c => Convert.ToString(g.CellsArea.GetCellValue(r, c)))));
+            })));
+        }
+
+        [Fact]
+        public void ArchiveCopyIsListedLoadsTheSameConfigurationAndIsDeletedAlone()
+        {
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
+            using (PanelApp app = new PanelApp())
+            {
+                app.ReadConfig();
+                Save(app, "Склад");
+                // номер пульта у коммуникатора 1: канал приёма пульта, связанный с каналом его SIM-карты
+                Query(app.Db, "Integrity", "insert into КАНАЛ(КОД_МОДЕМА, КОД_ТИПА_КАНАЛА, ТЕЛЕФОН) values (0, 2, '4951234567')");
+                Query(app.Db, "Integrity", "insert into КАНАЛЫ_МОДЕМА values (1, 2, 1, 0)");
+                Load(app, 0);
+                string original = Grids(app);
+
+                // "Копировать" с новым именем: копия - в списке, загружается та же конфигурация
+                Task archive = app.Menu("toolStripButton2");
+                FormArchiv a = (FormArchiv)app.Dialog(f => f is FormArchiv && f.Modal, "архив");
+                Task copy = app.Do(() => Field<ToolStripItem>(a, "btCopyConfig").PerformClick());
+                app.Answer<InputText>(t => { t._text = "Склад, копия"; t.DialogResult = DialogResult.Yes; });
+                app.Wait(copy, "копирование");
+                Assert.Equal(new[] { "Склад (305419896)", "Склад, копия (305419896)" }, app.Get(() => Items(a)));
+                app.Do(() => { Field<ListView>(a, "LBArchive").Items[0].Selected = false; a.DialogResult = DialogResult.OK; });
+                app.Wait(archive, "загрузка копии");
+                Assert.Equal(2, app.Get(() => app.Field<Granit>("pribor")._idPribor));
+                Assert.Equal(original, Grids(app));
+
+                // "Удалить" копию: оригинал остаётся в списке и загружается тем же
+                archive = app.Menu("toolStripButton2");
+                List<string> items = null;
+                app.Answer<FormArchiv>(f =>
+                {
+                    ListView lb = Field<ListView>(f, "LBArchive");
+                    lb.Items[0].Selected = false;
+                    lb.Items[1].Selected = true;
+                    Field<ToolStripItem>(f, "btDeleteKonf").PerformClick();
+                    items = Items(f);
+                    f.DialogResult = DialogResult.Cancel;
+                });
+                app.Wait(archive, "удаление копии");
+                Assert.Equal(new[] { "Склад (305419896)" }, items);
+                Load(app, 0);
+                Assert.Equal(original, Grids(app));
+            }
+        }
+
         [Fact]
         public void CommunicatorPhonesAndGprsAreEditedSavedAndLoadedBack()
         {
