@@ -55,7 +55,8 @@ namespace SettingPribors.Tests
             string dir = PanelApp.MakeDbFolder();
             string old = PanelApp.MakeDbFolder();
             Query(old, "Archive", "update PCNdb set dbVer = 620");
-            using (PanelApp app = new PanelApp())
+            // запуск без базы (в conf.ini - папка без баз)
+            using (PanelApp app = new PanelApp(Path.Combine(dir, "нет")))
             {
                 SelectDb(app, dir);
                 Assert.EndsWith(dir, app.Get(() => app.Form.Text));
@@ -65,6 +66,12 @@ namespace SettingPribors.Tests
                 // снова верная база: архив доступен сразу, без прибора
                 SelectDb(app, dir);
                 Assert.True(app.Field<ToolStrip>("toolStrip2").Enabled && app.Field<ToolStripItem>("загрузитьИзАрхиваToolStripMenuItem").Enabled);
+                // типы радиоустройств - из выбранной базы
+                using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
+                {
+                    app.ReadConfig();
+                    Assert.Equal("ДИП-Р2", app.Cell("DGVDeviceZone", 0, 1));
+                }
             }
             // следующий запуск - с базой из conf.ini
             using (PanelApp next = new PanelApp(null))

@@ -344,6 +344,7 @@ namespace SettingPribors
                         isDBRaldador = true;
                         pribor._isDBRaldador = isDBRaldador;
                         toolStrip2.Enabled = true;
+                        pribor.createArrTypeDevice(connIntegr);
 
                         isConnE(isConnect);
                         this.Text = nameProgramms + "    " + Func.getDirDB(connIntegr.DataSource);
