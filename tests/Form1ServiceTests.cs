@@ -195,13 +195,16 @@ namespace SettingPribors.Tests
                     Assert.Contains("Выберите файл прошивки.", app.Get(() => Texts(ws)));
                     app.Do(() => ((Button)ws.Controls.Cast<Control>().First(c => c.Text == "Выбрать файл и записать")).PerformClick());
                     Form file = app.Dialog(d => d.GetType().Name == "DialogForm", "выбор файла прошивки");
-                    app.Do(() =>
-                    {
-                        Func<Control, IEnumerable<Control>> all = null;
-                        all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(all));
-                        all(file).First(c => c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = soft;
-                        ((Button)file.AcceptButton).PerformClick();
-                    });
+                    // сначала папка файла, затем файл: окно Mono открывается в последней папке (~/.mono/mwf_config)
+                    // и не принимает файл, пока та папка не существует
+                    foreach (string typed in new[] { app.Db, soft })
+                        app.Do(() =>
+                        {
+                            Func<Control, IEnumerable<Control>> all = null;
+                            all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(all));
+                            all(file).First(c => c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = typed;
+                            ((Button)file.AcceptButton).PerformClick();
+                        });
                     app.Wait(() => !Texts(ws).Contains("Выберите файл прошивки.") && !Texts(ws).Contains("Идет запись прошивки"), "запись прошивки");
                     string result = app.Get(() => Texts(ws));
                     Assert.Contains("Прибор на порту " + panel.Port, result);
