@@ -369,6 +369,10 @@ namespace SettingPribors.Tests
                 catch (Exception) { }
                 ui.Join(20000);
             }
+            // шрифты закрытой программы освобождает поток финализатора: здесь, пока никакое окно не рисует (libgdiplus
+            // однажды упал с double free в GdipDeleteFont, освобождая шрифт одновременно с работой окон следующего теста)
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Application.ThreadException -= onError;
             lock (errors)
                 Assert.True(errors.Count == 0, string.Join("\n", errors));
