@@ -91,8 +91,10 @@ namespace SettingPribors
             for (int i = 0; i < 6; i++)
             {
                 string text = tbNumm[i].Text.Trim();
+                if (text == "")
+                    continue;
                 DataView dv = getCanal(text);
-                if (text != "" && (dv == null || dv.Count == 0))
+                if (dv == null || dv.Count == 0)
                 {
                     MessageBox.Show("Номер " + text + " не является каналом станции мониторинга.", this.Text);
                     return;
