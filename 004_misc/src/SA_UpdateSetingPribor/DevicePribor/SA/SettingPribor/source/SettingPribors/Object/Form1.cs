@@ -284,12 +284,17 @@ namespace SettingPribors
 
     private void AnalizPocket(byte[] bt)
     {
-      if ((int) bt[0] == 22 && (int) bt[2] == 189 && (int) (byte) Func.calcCheckSumm(bt) == (int) bt[bt.Length - 1] && (int) bt[3] == 0)
+      // ответ на страницу 0 - на её запрос из очереди или на проверку связи CheckConnectPribor, которой в очереди нет;
+      // ответ на проверку, пришедший, когда действие пользователя уже поставило свои пакеты (чтение обнулило
+      // dataSettings), не применяется и ничего не снимает с очереди
+      bool isQueryNull = this.queue.Count != 0 && this.queue.Peek() is sendQueryPocket && (int) this.queue.Peek().b[5] == 0;
+      if ((int) bt[0] == 22 && (int) bt[2] == 189 && (int) (byte) Func.calcCheckSumm(bt) == (int) bt[bt.Length - 1] && (int) bt[3] == 0 && (isQueryNull || this.queue.Count == 0))
       {
         this.pocketNull = new byte[17];
         Array.Copy((Array) bt, 4, (Array) this.pocketNull, 0, this.pocketNull.Length);
         this.DrawMetaData();
-        this.queue.Dequeue();
+        if (isQueryNull)
+          this.queue.Dequeue();
         this.isConnect = true;
       }
       if ((int) bt[2] == 189 && (int) (byte) Func.calcCheckSumm(bt) == (int) bt[bt.Length - 1] && ((int) bt[3] >= 209 && (int) bt[3] <= 227))
