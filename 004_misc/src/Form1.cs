@@ -14,6 +14,7 @@ namespace SettingPribors
         /// </summary>
         private void fillGridHSIcons()
         {
+            int ind = 0;    // свой счётчик: поле ind - позиция в принимаемом от прибора пакете (BildPocket)
             for (int i = 0; i < countZone; i++)
             {
                 if (pribor._arrLineIN[i]._typeLine != 4)
