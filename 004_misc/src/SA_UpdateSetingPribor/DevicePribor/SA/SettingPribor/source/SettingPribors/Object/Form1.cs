@@ -103,8 +103,25 @@ namespace SettingPribors
 
     private void findPort()
     {
+      // Abort (выход, перепрошивка) кончает поток в этом обработчике: прерывание, необработанное в коде потока,
+      // Mono 6.8 на arm64 завершает падением процесса (SIGSEGV при выходе из потока)
+      try
+      {
+        this.findPortLoop();
+      }
+      catch (ThreadAbortException)
+      {
+      }
+    }
+
+    private void findPortLoop()
+    {
       while (true)
       {
+        // прерывание, которое Mono 6.8 не поднял снова после catch (так бывает после пойманного перед ним исключения,
+        // например "Queue empty"), тоже кончает поток: иначе цикл Abort в выходе и перепрошивке ждал бы его без конца
+        if ((Thread.CurrentThread.ThreadState & ThreadState.AbortRequested) != 0)
+          return;
         if (!this.isConnect)
         {
           foreach (string portName in SerialPort.GetPortNames())
