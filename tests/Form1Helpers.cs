@@ -166,6 +166,9 @@ namespace SettingPribors.Tests
                     Form = new Form1(new string[0]);
                     Form.Shown += (s, e) => shown.Set();
                     Application.Run(Form);
+                    // окна, оставшиеся в потоке (скрытое "Printing" предпросмотра печати Mono), освобождаются, как в .NET
+                    // в конце Application.Run: в Mono это делает ExitThread
+                    Application.ExitThread();
                 }
                 catch (Exception e)
                 {
@@ -361,6 +364,9 @@ namespace SettingPribors.Tests
                     tr.Abort();
                     tr.Join(10000);
                 }
+                // модальные окна, оставленные упавшим тестом, закрываются: иначе программа не закончится, и её окна
+                // останутся рядом с окнами следующих тестов
+                Do(() => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Modal).ToArray()) f.DialogResult = DialogResult.Cancel; }).Wait(10000);
                 Do(() => Form.Close());
                 try
                 {
