@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
@@ -7,6 +8,16 @@ namespace SettingPribors.Tests
 {
     public class OleDbDatabaseTests
     {
+        // The folders of the databases made by the tests: removed when the run ends
+        static readonly List<string> made = new List<string>();
+
+        static OleDbDatabaseTests()
+        {
+            EventHandler remove = (s, e) => { lock (made) foreach (string dir in made) try { Directory.Delete(dir, true); } catch (IOException) { } };
+            AppDomain.CurrentDomain.DomainUnload += remove;
+            AppDomain.CurrentDomain.ProcessExit += remove;
+        }
+
         // A fresh <name>.sar made the README's way: sqlite3 <file> ".read <name>.sql" in stubs/schema
         internal static string MakeDatabase(string name)
         {
@@ -15,6 +26,8 @@ namespace SettingPribors.Tests
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             string dir = Path.Combine(Path.GetTempPath(), "SettingPribors.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            lock (made)
+                made.Add(dir);
             string file = Path.Combine(dir, name + ".sar");
             ProcessStartInfo psi = new ProcessStartInfo("sqlite3", "\"" + file + "\" \".read " + name + ".sql\"");
             psi.WorkingDirectory = Path.Combine(root, "stubs", "schema");
