@@ -8,14 +8,12 @@ namespace SettingPribors.Tests
 {
     public class OleDbDatabaseTests
     {
-        // The folders of the databases made by the tests: removed when the run ends
+        // The folders of the databases made by the tests: removed when the run ends (xunit.console unloads the tests' domain)
         static readonly List<string> made = new List<string>();
 
         static OleDbDatabaseTests()
         {
-            EventHandler remove = (s, e) => { lock (made) foreach (string dir in made) try { Directory.Delete(dir, true); } catch (IOException) { } };
-            AppDomain.CurrentDomain.DomainUnload += remove;
-            AppDomain.CurrentDomain.ProcessExit += remove;
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => { lock (made) foreach (string dir in made) try { Directory.Delete(dir, true); } catch (IOException) { } };
         }
 
         // A fresh <name>.sar made the README's way: sqlite3 <file> ".read <name>.sql" in stubs/schema
