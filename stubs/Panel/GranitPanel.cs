@@ -450,6 +450,11 @@ namespace GranitPanel
             cfmakeraw(termios);
             tcsetattr(fdSlave, 0, termios);
 
+            // ссылка прежнего запуска на псевдотерминал, который теперь у этого прибора, дала бы ему второе имя
+            foreach (string s in Directory.GetFiles("/dev", "ttyUSB*"))
+                if (UnixPath.TryReadLink(s) == slave)
+                    Syscall.unlink(s);
+
             // имя порта, которое перечисляет SerialPort.GetPortNames
             if (link == null)
             {
