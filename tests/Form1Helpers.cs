@@ -190,12 +190,16 @@ namespace SettingPribors.Tests
             return (T)Form.Invoke(f);
         }
 
-        // действие пользователя: может открыть модальное окно, поэтому не ждём его конца (задача - конец действия)
+        // действие пользователя: может открыть модальное окно, поэтому не ждём его конца (задача - конец действия);
+        // ждём его начала: Invoke следующего Get в Mono бывает выполнен раньше этого BeginInvoke (так Get видел
+        // ячейку до щелчка по ней)
         public Task Do(Action a)
         {
             TaskCompletionSource<bool> done = new TaskCompletionSource<bool>();
+            ManualResetEventSlim started = new ManualResetEventSlim(false);
             Form.BeginInvoke(new MethodInvoker(() =>
             {
+                started.Set();
                 try
                 {
                     a();
@@ -205,6 +209,8 @@ namespace SettingPribors.Tests
                     done.SetResult(true);
                 }
             }));
+            if (Form.InvokeRequired)
+                Assert.True(started.Wait(60000), "действие не началось");
             return done.Task;
         }
 
@@ -288,7 +294,9 @@ namespace SettingPribors.Tests
         {
             Connect();
             Wait(Menu("записатьВПриборToolStripMenuItem"), "начало чтения");
-            Wait(() => Field<bool>("isReadConfig") && Field<string>("actionRead") == "" && Field<Control>("vTabControl2").Visible, "конфигурация считана");
+            // вкладки показаны (ChangeConfig) и снова доступны, как их видит пользователь в конце индикатора чтения
+            // (percentE с пустой очередью): щелчок по недоступной вкладке пропал бы
+            Wait(() => Field<bool>("isReadConfig") && Field<string>("actionRead") == "" && Field<Control>("vTabControl2").Visible && Field<Control>("vTabControl2").Enabled, "конфигурация считана");
         }
 
         // открытое поверх Form1 окно, которое подходит
