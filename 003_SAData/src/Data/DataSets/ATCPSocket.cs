@@ -1758,8 +1758,16 @@ namespace Ixtario.ANet
         protected virtual void DeInitAll()
         {
             repeatTotal = 0;
-            listOfTransData.Clear();
-            listOfTransData.TrimExcess();
+            Monitor.Enter(this.listOfTransData);
+            try
+            {
+                listOfTransData.Clear();
+                listOfTransData.TrimExcess();
+            }
+            finally
+            {
+                Monitor.Exit(this.listOfTransData);
+            }
             timeOutTimer.Enabled = false;
             if (WorkingStream != null)
             {
