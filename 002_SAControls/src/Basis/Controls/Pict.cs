@@ -174,6 +174,7 @@ namespace Ixtario.Controls
                             if (statusProcessing == enumStatusProcessing.Processing)
                         {
                             timer1.Interval = 1500;
+                            timer1.Start();
                         }
                     }
                     else
