@@ -142,6 +142,8 @@ namespace Ixtario.Controls
             {
             Array.Resize(ref lMessage, lMessage.Length - 1);
             lBound.RemoveAt(lBound.Count - 1);
+            if (indLBound >= lBound.Count)
+                indLBound = -1;
             if (lBound.Count == 0) 
                 Array.Resize(ref lMessage, lMessage.Length - 1);
             Invalidate();
@@ -730,7 +732,8 @@ namespace Ixtario.Controls
                     {
                     decimal vb = lBound[indLBound].Value + increment;
                     SetIncr();
-                    lBound[indLBound].Value = Math.Round(vb, incr);
+                    if (TestVal(vb))
+                        lBound[indLBound].Value = Math.Round(vb, incr);
                     Invalidate();
                     return;
                     }
@@ -740,7 +743,8 @@ namespace Ixtario.Controls
                     {
                     decimal vb = lBound[indLBound].Value - increment;
                     SetIncr();
-                    lBound[indLBound].Value = Math.Round(vb, incr);
+                    if (TestVal(vb))
+                        lBound[indLBound].Value = Math.Round(vb, incr);
                     Invalidate();
                     return;
                     }
