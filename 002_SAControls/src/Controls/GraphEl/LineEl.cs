@@ -139,7 +139,7 @@ namespace Ixtario.Controls
             distX = koordEl[1].X - koordEl[0].X;
             distY = koordEl[1].Y - koordEl[0].Y;
             if (Math.Sqrt(distX * distX + distY * distY) < 14)
-                changeKoord(koordEl[0].X + distX, koordEl[1].Y + distY, 1);
+                changeKoord(koordEl[0].X + distX, koordEl[0].Y + distY, 1);
             Matrix matrix = new Matrix();
             matrix.RotateAt(AngleRotate, new Point(koordEl[0].X+distX/2, koordEl[0].Y+distY/2), MatrixOrder.Append);
             if (Parent != null)
