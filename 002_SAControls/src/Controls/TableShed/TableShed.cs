@@ -201,6 +201,7 @@ namespace Ixtario.Controls
             BlocIntervals blocInt = new BlocIntervals(TypeDayByText(cmbTypeDay.SelectedItem.ToString()), cmbDay.SelectedIndex,
                                               cmbMonth.SelectedIndex, cmbYear.SelectedIndex);
             blocInt.EditMode = false;
+            blocInt.LogicSheduler = logicSheduler;
             blocInt.Enter += new EventHandler(blocIntervals_Enter);
 
             for (int i = 0; i < listShablon.Count; i++)
