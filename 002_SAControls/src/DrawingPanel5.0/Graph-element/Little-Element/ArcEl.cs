@@ -136,7 +136,7 @@ namespace Ixtario.Controls {
                 if (newsweepAngle > 0 && sweepAngle <= 0) {
                     sweepAngle = newsweepAngle - 360;
                 } else if (newsweepAngle < 0 && sweepAngle >= 0) {
-                    sweepAngle = newsweepAngle - 360;
+                    sweepAngle = newsweepAngle + 360;
                 } else {
                     sweepAngle = newsweepAngle;
                 }
