@@ -169,7 +169,7 @@ namespace Ixtario.Controls
                 }
                 else if (angle < 0 && sweepAngle >= 0)
                 {
-                    sweepAngle = angle - 360;
+                    sweepAngle = angle + 360;
                 }
                 else
                 {
