@@ -328,10 +328,12 @@ namespace Ixtario.Controls
                     CopyRect.Height = (int)Math.Round((double)(CopyRect.Width * kHWfe),0,MidpointRounding.ToEven);
                     if (CopyRect.Y + CopyRect.Height > bmp.Height) CopyRect.Height = bmp.Height - CopyRect.Y;
                     
+                    if (pb.Image != null) pb.Image.Dispose();
                     pb.Image = bmp.Clone(CopyRect, PixelFormat.Format24bppRgb);
 
-                    FE.Foto = new Bitmap
-                        (pb.Width, pb.Height, pb.CreateGraphics());
+                    using (Graphics pbG = pb.CreateGraphics())
+                        FE.Foto = new Bitmap
+                            (pb.Width, pb.Height, pbG);
                     pb.DrawToBitmap((Bitmap)FE.Foto, new Rectangle
                         (0, 0, FE.Width, FE.Height));
 
@@ -393,6 +395,12 @@ namespace Ixtario.Controls
         #endregion
         #region Мышь
 
+        private void PaintToForm()
+        {
+            using (Graphics g = this.CreateGraphics())
+                PaintToPictureBox(g);
+        }
+
         private void FrmFE_MouseMove(object sender, MouseEventArgs e)
 		{
 			if (e.Button == MouseButtons.Left)
@@ -401,7 +409,7 @@ namespace Ixtario.Controls
 				{
 					dx = e.X - bx;
 					dy = e.Y - by;
-					PaintToPictureBox(this.CreateGraphics());
+					PaintToForm();
 					bx = e.X;
 					by = e.Y;
 
@@ -504,8 +512,11 @@ namespace Ixtario.Controls
                 ResizeMode = false;
 
 
-                this.CreateGraphics().Clear(SystemColors.Control);
-                PaintToPictureBox(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics())
+                {
+                    g.Clear(SystemColors.Control);
+                    PaintToPictureBox(g);
+                }
             }
            
         }
@@ -613,13 +624,13 @@ namespace Ixtario.Controls
             dy = -1 * toolStripProgressBar1.Value;
             FlRectMove = true;
             FlRectResizeRB = false;
-			PaintToPictureBox(this.CreateGraphics());
+			PaintToForm();
 
             dx = 2 * toolStripProgressBar1.Value;
             dy = 2 * toolStripProgressBar1.Value;
 			FlRectMove = false;
             FlRectResizeRB = true;
-			PaintToPictureBox(this.CreateGraphics());
+			PaintToForm();
         }
 
         private void ZoomMinusToolStripButton_Click(object sender, EventArgs e)
@@ -629,13 +640,13 @@ namespace Ixtario.Controls
             dy = toolStripProgressBar1.Value;
             FlRectMove = true;
             FlRectResizeRB = false;
-			PaintToPictureBox(this.CreateGraphics());
+			PaintToForm();
 
             dx = -2 * toolStripProgressBar1.Value;
             dy = -2 * toolStripProgressBar1.Value;
 			FlRectMove = false;
             FlRectResizeRB = true;
-			PaintToPictureBox(this.CreateGraphics());
+			PaintToForm();
         }
 		#endregion
 		#region Настройка величины шага
@@ -713,13 +724,13 @@ namespace Ixtario.Controls
                     dy = toolStripProgressBar1.Value;
                     FlRectMove = true;
                     FlRectResizeRB = false;
-                    this.PaintToPictureBox(this.CreateGraphics());
+                    this.PaintToForm();
 
                     dx = -2 * toolStripProgressBar1.Value;
                     dy = -2 * toolStripProgressBar1.Value;
                     FlRectMove = false;
                     FlRectResizeRB = true;
-                    this.PaintToPictureBox(this.CreateGraphics());
+                    this.PaintToForm();
 
                 }
                 return;
@@ -737,13 +748,13 @@ namespace Ixtario.Controls
                     dy = -1 * toolStripProgressBar1.Value;
                     FlRectMove = true;
                     FlRectResizeRB = false;
-                    this.PaintToPictureBox(this.CreateGraphics());
+                    this.PaintToForm();
 
                     dx = 2 * toolStripProgressBar1.Value;
                     dy = 2 * toolStripProgressBar1.Value;
                     FlRectMove = false;
                     FlRectResizeRB = true;
-                    this.PaintToPictureBox(this.CreateGraphics());
+                    this.PaintToForm();
 
                 }
                 return;
@@ -824,14 +835,21 @@ namespace Ixtario.Controls
                      pixptr = GetPixelInfo(bmpptr);
 
                      if (bmi.biBitCount == 24) 
-                         bmp = new Bitmap(bmi.biWidth, bmi.biHeight, bmi.biSizeImage / bmi.biHeight, PixelFormat.Format24bppRgb, pixptr);
+                         bmp = new Bitmap(bmi.biWidth, bmi.biHeight, -(bmi.biSizeImage / bmi.biHeight), PixelFormat.Format24bppRgb, BottomUpScan0(bmi.biSizeImage / bmi.biHeight));
                      else if (bmi.biBitCount == 8)
                      {
                          if (bmi.biClrUsed != 256)
-                             bmp = new Bitmap(bmi.biWidth, bmi.biHeight, bmi.biSizeImage / bmi.biHeight, PixelFormat.Format8bppIndexed, pixptr);
+                             bmp = new Bitmap(bmi.biWidth, bmi.biHeight, -(bmi.biSizeImage / bmi.biHeight), PixelFormat.Format8bppIndexed, BottomUpScan0(bmi.biSizeImage / bmi.biHeight));
                          else
                          {
-                             Bitmap bmttemp = new Bitmap(bmi.biWidth / 3, bmi.biHeight, bmi.biSizeImage / bmi.biHeight, PixelFormat.Format24bppRgb, pixptr);
+                             Bitmap bmttemp = new Bitmap(bmi.biWidth, bmi.biHeight, -(bmi.biSizeImage / bmi.biHeight), PixelFormat.Format8bppIndexed, BottomUpScan0(bmi.biSizeImage / bmi.biHeight));
+                             ColorPalette pal = bmttemp.Palette;
+                             for (int i = 0; i < 256; i++)
+                             {
+                                 int c = Marshal.ReadInt32(bmpptr, bmi.biSize + i * 4);
+                                 pal.Entries[i] = Color.FromArgb((c >> 16) & 0xFF, (c >> 8) & 0xFF, c & 0xFF);
+                             }
+                             bmttemp.Palette = pal;
                              bmp = new Bitmap(bmi.biWidth, bmi.biHeight, PixelFormat.Format24bppRgb);
 
                              Graphics g1 = System.Drawing.Graphics.FromImage(bmp);
@@ -839,7 +857,7 @@ namespace Ixtario.Controls
                          }
 
                      }
-                     else if (bmi.biBitCount == 1) bmp = new Bitmap(bmi.biWidth, bmi.biHeight, bmi.biSizeImage / bmi.biHeight, PixelFormat.Format1bppIndexed, pixptr);	
+                     else if (bmi.biBitCount == 1) bmp = new Bitmap(bmi.biWidth, bmi.biHeight, -(bmi.biSizeImage / bmi.biHeight), PixelFormat.Format1bppIndexed, BottomUpScan0(bmi.biSizeImage / bmi.biHeight));	
                      pictureBox1.Image = bmp;
 
 
@@ -865,6 +883,11 @@ namespace Ixtario.Controls
             if (p == 0 && bmi.biBitCount <= 8)  p = 1 << bmi.biBitCount;
             p = (p * 4) + bmi.biSize + (int)(IntPtr)bmpptr;
             return (IntPtr)p;
+        }
+
+        private IntPtr BottomUpScan0(int stride)
+        {
+            return (IntPtr)((long)pixptr + (long)stride * (bmi.biHeight - 1));
         }
         #endregion
         #region Для работы WEB-камеры        
