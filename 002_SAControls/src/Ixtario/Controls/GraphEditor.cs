@@ -605,12 +605,12 @@ namespace Ixtario.Controls
                 idEl = 0;
                 int idVdev = 0;
                 int idExmpl = 0;
-                string tempName = ti.Name;
-                string num = "";
+                string tempName = name;
+                string num = toolTipe;
                 enumStatusOfElement status = enumStatusOfElement.None;
                 bool flInteract = false;
                 if (AddingActIcon != null)
-                    AddingActIcon(this, idAddIcon, ref idEl, ref idVdev, ref idExmpl, ref toolTipe, ref num, ref status, ref flInteract);
+                    AddingActIcon(this, idAddIcon, ref idEl, ref idVdev, ref idExmpl, ref tempName, ref num, ref status, ref flInteract);
                 if (!flInteract)
                 {
                     Point[] pt = new Point[2];
@@ -618,7 +618,7 @@ namespace Ixtario.Controls
                     pt[0] = new Point(0, graphPanel1.CountGraphObjects * 20);
                     pt[1] = new Point(20, graphPanel1.CountGraphObjects * 20 + 20);
 
-                    IconEl icon = new IconEl(idEl, pt, ti.Bmp, ti.IdClass, idVdev, toolTipe, num);
+                    IconEl icon = new IconEl(idEl, pt, ti.Bmp, ti.IdClass, idVdev, tempName, num);
                     icon.Status = status;
                     icon.IdClassExmpl = idExmpl;
                     graphPanel1.AddGraphElement(icon);
