@@ -75,6 +75,8 @@ namespace Ixtario.Controls
 
         private void lg_RemoveUnit(GuardUnit gu)
         {
+            gu.TextChange -= GU_TextChange;
+            gu.StatusChange -= GU_StatusChange;
             blinkGU.Remove(gu);
             lGU.Remove(gu);
 
@@ -597,6 +599,8 @@ namespace Ixtario.Controls
 
         private void map_RemoveUnit(GuardUnit gu)
         {
+            gu.TextChange -= GU_TextChange;
+            gu.StatusChange -= GU_StatusChange;
             blinkGU.Remove(gu);
             lGU.Remove(gu);
 
@@ -675,7 +679,8 @@ namespace Ixtario.Controls
                         }
 
                         Pen p = new Pen(gu.CurrentBorderColor, borderWidthGU);
-                        this.CreateGraphics().DrawRectangle(p, x, y, W, H);
+                        using (Graphics g = this.CreateGraphics())
+                            g.DrawRectangle(p, x, y, W, H);
                         p.Dispose();
                         p = null;
                     }
