@@ -242,7 +242,8 @@ namespace Ixtario.Controls
 
                 lock (mapLayers)
                 {
-                    mapLayers.Clear();
+                    if (mapType != TypeMap.MailMap && mapType != TypeMap.MailSat)
+                        mapLayers.Clear();
                     switch (mapType)
                     {
                         case TypeMap.MailMap:
@@ -867,7 +868,7 @@ namespace Ixtario.Controls
                 mp.X = Convert.ToDouble(str2[0]);
                 mp.Y = Convert.ToDouble(str2[1]);
                 mp.Zoom = Convert.ToInt32(str2[2]);
-                mp.Y = Convert.ToInt32(Math.Pow(2, zoom) - mp.Y) - 1;
+                mp.Y = Convert.ToInt32(Math.Pow(2, mp.Zoom) - mp.Y) - 1;
             }
             else if (u.Contains("google.com"))
             {
@@ -1161,6 +1162,8 @@ namespace Ixtario.Controls
                     while (rectFrame.Width * Math.Pow(2, koeff) < this.ClientRectangle.Width && rectFrame.Height * Math.Pow(2, koeff) < this.ClientRectangle.Height)
                         koeff++;
                     koeff--;
+                    if (koeff < 0)
+                        koeff = 0;
                     if (zoom + koeff > maxzoom)
                         koeff = maxzoom - zoom;
 
