@@ -147,7 +147,7 @@ namespace Ixtario.Controls
             // 
             // dp
             // 
-            this.dp.CustomFormat = "dd.MM.yyyy hh:mm";
+            this.dp.CustomFormat = "dd.MM.yyyy HH:mm";
             this.dp.Font = new System.Drawing.Font("Times New Roman", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
             this.dp.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
             this.dp.Location = new System.Drawing.Point(814, 478);
