@@ -126,6 +126,7 @@ namespace Ixtario.Controls
             ClearControl();
             Mode = CallMode.Create;
             CurrentClass = ClassBranch.FindClass(e.InsClsID);
+            RootContext = new Context(e, e.Mode);
             Caption.Text = RootClass.ClassCaption;
             Regime = ShowRegime.Single;
             LoadInstanceTable();
@@ -370,6 +371,9 @@ namespace Ixtario.Controls
             IgnoreEvent = true;
             HideEditingControls();
             InstanceContext[RIndex] = null;
+            InstanceContext = InstanceContext.Where((c, i) => i != RIndex).ToArray();
+            CurrentRow = CurrentRow.Where((r, i) => i != RIndex).ToArray();
+            CTable.Rows.RemoveAt(RIndex);
             dgv.RowsHierarchy.Items.RemoveAt(RIndex);
             dgv.Refresh();
             LVP.Items.Clear();
@@ -655,7 +659,7 @@ namespace Ixtario.Controls
                     ud.Minimum = (int)CContent._Bounds.Rows[0][0];
                     ud.Maximum = (int)CContent._Bounds.Rows[0][1];
                     ud.Increment = (int)CContent._Bounds.Rows[0][2];
-                    if (intValue < ud.Minimum || ud.Minimum > ud.Maximum) intValue = (int)ud.Minimum;
+                    if (intValue < ud.Minimum || intValue > ud.Maximum || ud.Minimum > ud.Maximum) intValue = (int)ud.Minimum;
                     ud.Value = intValue;
                     ShowEditControl(ud, cellbounds);
                     break;
@@ -886,7 +890,7 @@ namespace Ixtario.Controls
                     if (!PutValue(strValue, strValue)) return false;
                     break;
                 case (byte)DataFormatType.DateTime:
-                    if (!DateTime.TryParse(tb.Text.Trim(), out dateValue)) return false;
+                    if (!DateTime.TryParse(strValue, out dateValue)) return false;
                     if (!PutValue(dateValue, dateValue.ToString())) return false;
                     break;
             }
@@ -1301,7 +1305,8 @@ namespace Ixtario.Controls
                     }
                 }
                 newcontext = new Context(CContent.MyMember.Reference, "", "", CContent.MyMember.Reference, "", 0, "");
-                UpdateInstanceContext(newcontext, Convert.ToInt32(CurrentRow[RIndex][CContent.MyMember.MemberName]));
+                if (CurrentRow[RIndex][CContent.MyMember.MemberName] != DBNull.Value)
+                    UpdateInstanceContext(newcontext, Convert.ToInt32(CurrentRow[RIndex][CContent.MyMember.MemberName]));
                 if (ReferenceEditEvent != null)
                 {
                     newcontext = ReferenceEditEvent(newcontext, CallMode.EditReference);
@@ -1395,7 +1400,9 @@ namespace Ixtario.Controls
             } else if (!ConvertStringValue(tb.Text.Trim())) 
             {
                 tb.BackColor = Color.Pink;
-                tb.Text = CurrentRow[RIndex][PIndex].ToString();
+                int hexValue;
+                tb.Text = CContent.Notation == 2 && int.TryParse(CurrentRow[RIndex][PIndex].ToString(), out hexValue)
+                    ? hexValue.ToString("X") : CurrentRow[RIndex][PIndex].ToString();
             }
         }
 
@@ -1407,12 +1414,12 @@ namespace Ixtario.Controls
                 dp.Visible = false;
             } else
             { 
-            PutValue(dp.Value, dp.Value.ToLongDateString());
             if (!ConvertStringValue(dp.Value.ToLongDateString())) 
                 {
                     dp.BackColor = Color.Pink;
                     dp.Value = (DateTime)CurrentRow[RIndex][PIndex];
                 }
+            else PutValue(dp.Value, dp.Value.ToLongDateString());
             }
         }
 
@@ -1427,7 +1434,8 @@ namespace Ixtario.Controls
             if (!CheckIntValue((int)ud.Value))
             {
                 ud.BackColor = Color.Pink;
-                ud.Value = (int)CurrentRow[RIndex][PIndex];
+                int oldValue = (int)CurrentRow[RIndex][PIndex];
+                ud.Value = oldValue < ud.Minimum || oldValue > ud.Maximum ? ud.Minimum : oldValue;
             } else PutValue(ud.Value, ud.Value.ToString());
             
         }
