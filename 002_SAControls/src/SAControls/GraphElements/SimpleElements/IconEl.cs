@@ -319,7 +319,7 @@ namespace Ixtario.Controls
             m.TransformPoints(pts);
 
             // Рисование картинки
-            g.DrawImage(bmp, new Rectangle(pts[0].X + 1, pts[0].Y + 1, W - 2, H - 2), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel);
+            if (bmp != null) g.DrawImage(bmp, new Rectangle(pts[0].X + 1, pts[0].Y + 1, W - 2, H - 2), 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel);
             // Рисуем границы
             colorBorder = C[(int)status];
             g.DrawRectangle(new Pen(colorBorder, sizePen), new Rectangle(pts[0].X, pts[0].Y, W, H));
