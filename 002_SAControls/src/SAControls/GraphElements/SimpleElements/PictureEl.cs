@@ -41,6 +41,7 @@ namespace Ixtario.Controls
             arr.CopyTo(arrPict, 0);
             MemoryStream stBMP = new MemoryStream();
             stBMP.Write(arrPict, 0, arrPict.Length);
+            stBMP.Position = 0;
             bmp = new Bitmap(stBMP);
         }
 
@@ -108,7 +109,7 @@ namespace Ixtario.Controls
             PictureEl pCopy = null;
             if (typeEl == enumTypeGrahpElement.PictureHand)
             {
-                Bitmap bmpCopy = new Bitmap(bmp);
+                Bitmap bmpCopy = bmp != null ? new Bitmap(bmp) : null;
                 pCopy = new PictureEl(idEl, koordEl.ToArray(), (int)sizePen, colorBorder, bmpCopy);
             }
             else if (typeEl == enumTypeGrahpElement.PictureBD)
@@ -210,6 +211,7 @@ namespace Ixtario.Controls
                 {
                     Bitmap b = TextureText(" Введите изображение ", H, W);
                     g.DrawImage(b, new Rectangle(X, Y, W, H), 0, 0, b.Width, b.Height, GraphicsUnit.Pixel);
+                    b.Dispose();
                 }
             }
             else if (typeEl == enumTypeGrahpElement.PictureBD)
@@ -236,7 +238,7 @@ namespace Ixtario.Controls
                             {
                                 byte[] arr = CurrentGraphPanel.TableRelayFields.Rows[CurrentGraphPanel.CurrentRowInTableRelayFields][indexField] as byte[];
                                 MemoryStream msArr = new MemoryStream(arr);
-                                b = new Bitmap(msArr);
+                                using (Bitmap src = new Bitmap(msArr)) b = new Bitmap(src);
                                 msArr.Dispose();
                             }
                             catch
@@ -255,6 +257,7 @@ namespace Ixtario.Controls
                     }
                 }
                 g.DrawImage(b, new Rectangle(X, Y, W, H), 0, 0, b.Width, b.Height, GraphicsUnit.Pixel);
+                b.Dispose();
             }
             if (sizePen > 0) g.DrawRectangle(pn, new Rectangle(X, Y, W, H));
             GraphicsPath gp = new GraphicsPath();
