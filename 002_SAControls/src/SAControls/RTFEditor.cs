@@ -29,9 +29,9 @@ namespace Ixtario.Controls
 				FontStyle fs;
 
 				if (RTB.SelectionFont.Bold)
-					fs = FontStyle.Regular;
+					fs = RTB.SelectionFont.Style & ~FontStyle.Bold;
 				else
-					fs = FontStyle.Bold;
+					fs = RTB.SelectionFont.Style | FontStyle.Bold;
 
 				//Устанавливаем новый шрифт
 				RTB.SelectionFont = new Font(RTB.SelectionFont, fs);
@@ -45,9 +45,9 @@ namespace Ixtario.Controls
 				FontStyle fs;
 
 				if (RTB.SelectionFont.Italic)
-					fs = FontStyle.Regular;
+					fs = RTB.SelectionFont.Style & ~FontStyle.Italic;
 				else
-					fs = FontStyle.Italic;
+					fs = RTB.SelectionFont.Style | FontStyle.Italic;
 				
 				//Устанавливаем новый шрифт
 				RTB.SelectionFont = new Font(RTB.SelectionFont, fs);
@@ -61,9 +61,9 @@ namespace Ixtario.Controls
 				FontStyle fs;
 
 				if (RTB.SelectionFont.Underline)
-					fs = FontStyle.Regular;
+					fs = RTB.SelectionFont.Style & ~FontStyle.Underline;
 				else
-					fs = FontStyle.Underline;
+					fs = RTB.SelectionFont.Style | FontStyle.Underline;
 
 				//Устанавливаем новый шрифт
 				RTB.SelectionFont = new Font(RTB.SelectionFont, fs);
@@ -112,7 +112,7 @@ namespace Ixtario.Controls
 			if (autochange)
 				autochange = false;
 			else if (RTB.SelectionFont != null)
-				RTB.SelectionFont = new Font(RTB.SelectionFont.FontFamily, (float)SizeNUD.Value);
+				RTB.SelectionFont = new Font(RTB.SelectionFont.FontFamily, (float)SizeNUD.Value, RTB.SelectionFont.Style);
 		}
 		//Изменение выделения текста=>анализ шрифта, изменение SizeNUD
 		private void RTB_SelectionChanged(object sender, EventArgs e)
@@ -122,6 +122,7 @@ namespace Ixtario.Controls
 				//Устанавливаем значения в SizeNUD
 				autochange = true;
 				SizeNUD.Value = (decimal)RTB.SelectionFont.Size;
+				autochange = false;
 			}
 		}
 		//Кнопка: Устанавливает все прописные буквы для выделенной области
