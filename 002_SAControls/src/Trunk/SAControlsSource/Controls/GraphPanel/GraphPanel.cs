@@ -413,7 +413,8 @@ namespace Ixtario.Controls
         /// <param name="e">переменная хранит информацию о событии</param>
         void tableRelayElements_RowDeleted(object sender, DataRowChangeEventArgs e)
         {
-            int index = GraphObjects.FindIndex(delegate(GraphEllement el) { return el.IdEl == (int)e.Row[0]; });
+            int idDeleted = (int)e.Row[0, DataRowVersion.Original];
+            int index = GraphObjects.FindIndex(delegate(GraphEllement el) { return el.IdEl == idDeleted; });
             if (index == -1) return;
             if (index == indexSelectEl)
                 indexSelectEl = -1;
