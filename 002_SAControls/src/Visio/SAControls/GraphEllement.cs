@@ -846,6 +846,10 @@ namespace Ixtario.Controls
                                     case enumTypeGrahpElement.Pie:
                                         size = 24;
                                         break;
+                                    case enumTypeGrahpElement.MultyLine:
+                                        int countPointMLG = BitConverter.ToInt16(arr, i + 1);
+                                        size = 11 + countPointMLG * 4;
+                                        break;
                                     case enumTypeGrahpElement.Region:
                                         int countPointWG = BitConverter.ToInt16(arr, i + 1);                                        
                                         size = 14 + countPointWG * 4;
