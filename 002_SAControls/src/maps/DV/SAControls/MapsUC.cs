@@ -74,6 +74,9 @@ namespace Ixtario.Controls
                             Graphics g = Graphics.FromImage(bm);                           
                             gu.PaintCirc(g, true, true, 0, 0, 24, 24);
                             imageList1.Images.Add(StAction.ToString() + stExpression.ToString() + stDevice.ToString() + stConnect.ToString() + true.ToString() + gu.Mooved.ToString(), bm);
+                            g.Dispose();
+                            bm = new Bitmap(24, 24, this.CreateGraphics());
+                            g = Graphics.FromImage(bm);
                             gu.PaintCirc(g, false, true, 0, 0, 24, 24);
                             imageList1.Images.Add(StAction.ToString() + stExpression.ToString() + stDevice.ToString() + stConnect.ToString() + false.ToString() + gu.Mooved.ToString(), bm);
                             gu = new GuardUnit(0, 0, "");
@@ -1330,7 +1333,7 @@ namespace Ixtario.Controls
                     editModeGU = enumEditModeGU.BeginDrag;
                     ListViewItem aListViewItem = e.Item as ListViewItem;
                     //если объект не имеет координат то можно его перетягивать
-                    if (aListViewItem.ForeColor != SystemColors.ControlText)
+                    if (aListViewItem.ForeColor == SystemColors.GrayText)
                     {
                         selectedGU = aListViewItem.Tag as GuardUnit;
                         Cursor = Cursors.Hand;
