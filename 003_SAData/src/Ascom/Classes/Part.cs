@@ -44,12 +44,12 @@ namespace Ixtario.Classes
         }
         public virtual short _Number 
 	    {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckPartNumber](" + checkparams + ")"); if (result > 0) { Number = value; } } 
         }
             public virtual int _IDDevice 
 	    {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckPartIDDevice](" + checkparams + ")"); if (result > 0) { IDDevice = value; } } 
         }
             public DeviceObject _Parent_DeviceObject 
