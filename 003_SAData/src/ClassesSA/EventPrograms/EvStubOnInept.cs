@@ -45,7 +45,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procName = "EvStubOnInept";
-            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = " + this.EventTime + ", @IDConcentrator = " + this.IDConcentrator + ", @IDConCom = " + this.IDConCom + ", @IDConChannel = " + this.IDConChannel + ", @IDDevice = " + this.IDDevice + ", @IDCommunicator = " + this.IDCommunicator + ", @IDChannel = " + this.IDChannel + ", @IDObject = " + this.IDObject + ", @IDPart = " + this.IDPart + ", @IDLine = " + this.IDLine + "";
+            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = '" + string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-ddTHH:mm:ss.fff}", this.EventTime) + "', @IDConcentrator = " + this.IDConcentrator + ", @IDConCom = " + this.IDConCom + ", @IDConChannel = " + this.IDConChannel + ", @IDDevice = " + this.IDDevice + ", @IDCommunicator = " + this.IDCommunicator + ", @IDChannel = " + this.IDChannel + ", @IDObject = " + this.IDObject + ", @IDPart = " + this.IDPart + ", @IDLine = " + this.IDLine + "";
             if (this.ID == 0)
             {
                 procName = "Insert" + procName;
