@@ -751,21 +751,22 @@ namespace Ixtario.ANet
                     }
                     //~страховка
 
-                    if (pocketLength < pockets[0].Length)
+                    int rest = pocketLength - pocketSeek;//остаток посылки
+                    if (rest < pockets[0].Length)
                     {//если длина массива больше длины данных в принятой посылки,
                         //то взять из базы только ту часть данных, которая нужна
-                        System.Array.Copy(pockets[0], 0, pocket, pocketSeek, pocketLength);//копируем часть послыки в очередь передачи
-                        pocketSeek = pocketSeek + pocketLength;//сдвигаем указатель
+                        System.Array.Copy(pockets[0], 0, pocket, pocketSeek, rest);//копируем часть послыки в очередь передачи
+                        pocketSeek = pocketSeek + rest;//сдвигаем указатель
 
                         #region изменение посылки в очереди
                         //далее подрезаем очередь на взятое
-                        byte[] temp = new byte[pockets[0].Length - pocketLength];//массив для сохранения остатка в очереди
-                        System.Array.Copy(pockets[0], pocketLength, temp, 0, temp.Length);//копируем часть очереди не вошедшую в посылку в отдельный массив temp
+                        byte[] temp = new byte[pockets[0].Length - rest];//массив для сохранения остатка в очереди
+                        System.Array.Copy(pockets[0], rest, temp, 0, temp.Length);//копируем часть очереди не вошедшую в посылку в отдельный массив temp
                         pockets.RemoveAt(0);//удаляем этот кусок посылки из списка
                         pockets.Insert(0, temp);//Добавляем в начало списка заполненный только что кусок
                         #endregion
                     }
-                    else if (pocketLength >= pockets[0].Length)
+                    else if (rest >= pockets[0].Length)
                     {//если длина массива меньше или равна длине данных в посылке, 
                         //то беру все данные из очереди
                         System.Array.Copy(pockets[0], 0, pocket, pocketSeek, pockets[0].Length);//копируем пришедшую в пакет
