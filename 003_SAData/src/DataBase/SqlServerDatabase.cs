@@ -98,12 +98,15 @@ namespace Ixtario.DataBase
         }
 
         /// <summary>
-        /// Выполняет вставку и возвращает ключ новой записи (наибольшее значение ключевого поля таблицы)
+        /// Выполняет вставку и возвращает ключ новой записи (значение identity, созданное этой вставкой; если его нет — наибольшее значение ключевого поля таблицы)
         /// </summary>
         public virtual int ExecuteInsertCommand(string sql, string table, string idField)
         {
-            ExecuteUpdateCommand(sql);
-            return SelectScalarValue("Select Max(" + idField + ") from " + table);
+            using (SqlCommand cmd = GetCommand(sql + "\nSelect IsNull(Scope_Identity(), (Select Max(" + idField + ") from " + table + "))"))
+            {
+                object value = cmd.ExecuteScalar();
+                return value == null || value == DBNull.Value ? -1 : Convert.ToInt32(value);
+            }
         }
 
         /// <summary>
