@@ -64,7 +64,7 @@ namespace Ixtario.Classes
         /// </summary>
         public byte _Number
         {
-            get{return (byte)row["Number"];}
+            get{return Number;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckLinkNumber]("+param+")");
@@ -76,7 +76,7 @@ namespace Ixtario.Classes
         /// </summary>
         public virtual int _IDCommunicator
         {
-            get{return (int)row["IDCommunicator"];}
+            get{return IDCommunicator;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckLinkIDCommunicator]("+param+")");
@@ -97,7 +97,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _IDReceiver
         {
-            get{return (int)row["IDReceiver"];}
+            get{return IDReceiver;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckLinkIDReceiver]("+param+")");
