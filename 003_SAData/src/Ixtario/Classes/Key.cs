@@ -40,7 +40,7 @@ namespace Ixtario.Classes
 
         public int _Number
         {
-            get { return (int)row["Number"]; }
+            get { return Number; }
             set
             {
                 string Variables = ID + ", " + value;
