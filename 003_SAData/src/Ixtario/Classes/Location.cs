@@ -67,22 +67,22 @@ namespace Ixtario.Classes
         }
         public string _Street
         {
-            get { return (string)row["Street"]; }
+            get { return row["Street"] as string; }
             set { Street = value; }
         }
         public string _House
         {
-            get { return (string)row["House"]; }
+            get { return row["House"] as string; }
             set { House = value; }
         }
         public float _Latitude
         {
-            get { return (float)row["Latitude"]; }
+            get { return (row["Latitude"] as float?) ?? Latitude; }
             set { Latitude = (float)value; }
         }
         public float _Longitude
         {
-            get { return (float)row["Longitude"]; }
+            get { return (row["Longitude"] as float?) ?? Longitude; }
             set { Longitude = (float)value; }
         }
         public override int WriteToDatabase()
