@@ -36,7 +36,7 @@ namespace Ixtario.Classes
 
         public int _IDUser
         {
-            get { return (int)row["IDUser"]; }
+            get { return IDUser; }
             set
             {
                 string Variables = ID + ", " + value;
