@@ -18,6 +18,7 @@ namespace Ixtario.Tasks
         Collection<UdpClient> socket = new Collection<UdpClient>();
         Modem[] modems = new Modem[0];
         byte[] MyCRC = new byte[256];
+        private readonly object pocketLock = new object();
 
 
 
@@ -189,11 +190,15 @@ namespace Ixtario.Tasks
                 int socketIndex = socket.IndexOf(u);
                 if (socketIndex != -1)
                 {
-                    PocketProcessing(rbuf, rbuf.Length, socketIndex, point);
+                    lock (pocketLock)
+                        PocketProcessing(rbuf, rbuf.Length, socketIndex, point);
                     socket[socketIndex].BeginReceive(new AsyncCallback(ReceiveCallback), socket[socketIndex]);
 
                     TicksTime = TicksTime - DateTime.Now.Ticks;
                 }
+            }
+            catch (ObjectDisposedException)
+            {
             }
             catch
             {
@@ -508,7 +513,7 @@ namespace Ixtario.Tasks
 
             // Длина посылки
             byte[] SendRecData = new byte[24 + commandBuffer[0].Data.Length];
-            BitConverter.GetBytes(commandBuffer[0].Data.Length).CopyTo(SendRecData, 1);
+            BitConverter.GetBytes(SendRecData.Length).CopyTo(SendRecData, 1);
 
             // Тип команды
             SendRecData[3] = (byte)((commandBuffer[0].IDCommand == 1000) ? 8 : 2);
@@ -647,7 +652,7 @@ namespace Ixtario.Tasks
                     else
                     {
                         Connection.ExecuteUpdateCommand("UPDATE Entity "
-                            + "SET State=" + (int)Event + ", StateTime=Now "
+                            + "SET State=" + (int)Event + ", StateTime=GETDATE() "
                             + "WHERE IDE=" + SelectResult.Rows[0]["IDLine"] + ";");
 
                     }
