@@ -88,11 +88,12 @@ namespace Ixtario.MetaData
             public void CreateMemContentsList()
             {
                 MemContents = new List<ContentData>();
+                string parents = (ParentList.Length > 0) ? ParentList : "0";
                 DataTable dt = mdb.SelectTableQuery(
                             " Select [mMember].* from [mMember] left join [mClass] as PrClass " +
                                     " on [mMember].IDClass=PrClass.IDClass " +
                                     " where [mMember].MemberType<>5 and [mMember].IDClass in(" +IDClass+
-                                    "," + ParentList+ ") order by PrClass.ClassLevel, [mMember].MemberRole, [mMember].MemberType, [mMember].MemberIndex, [mMember].IDMember, " +
+                                    "," + parents+ ") order by PrClass.ClassLevel, [mMember].MemberRole, [mMember].MemberType, [mMember].MemberIndex, [mMember].IDMember, " +
                                     " [mMember].Reference asc");
                 
                 int tc;
@@ -102,7 +103,7 @@ namespace Ixtario.MetaData
                        " Select Top 1 [mContent].IDContent  from [mContent] left join [mClass] as OvClass " +
                        " on [mContent].IDClass=OvClass.IDClass " +
                        " where [mContent].IDClass in(" + IDClass+ 
-                               "," + ParentList+ ") and [mContent].IDMember = " +(int)dr["IDMember"] +
+                               "," + parents+ ") and [mContent].IDMember = " +(int)dr["IDMember"] +
                                " order by OvClass.ClassLevel desc");
                     MemContents.Add(ContentData.FindInstance(tc));
                     if (tc == -1) MemContents[MemContents.Count - 1].MyMember = MemberData.FindInstance((int)dr["IDMember"]);
@@ -311,10 +312,10 @@ namespace Ixtario.MetaData
                     IDMember = mdb.SelectScalarValue("Select Max(IDMember)+1 from [mMember]");
                     SqlStr = "Insert into [mMember] (IDMember, IDClass, IDDomain, IDField, "
                     + " IsVirtual, MemberName, MemberCaption, MemberDescription, MemberType, "
-                    + " MemberRole,  IsHidden, UpdateTime,ServerFormat, AccessFormat) "
+                    + " MemberRole,  IsHidden, UpdateTime, Reference, Relation,ServerFormat, AccessFormat) "
                     + "  values (" + IDMember + "," + IDClass + "," + IDDomain + "," + IDField + ", " + IsVirtual
                     + ",'" + EscapeSql(MemberName) + "','" + EscapeSql(MemberCaption) + "','" + EscapeSql(MemberDescription) + "'," + MemberType
-                    + "," + MemberRole + "," + IsHidden + "," + UpdateTime + ",'" + ServerFormat.Replace("'", "''") + "','" + AccessFormat.Replace("'", "''") + "')";
+                    + "," + MemberRole + "," + IsHidden + "," + UpdateTime + "," + Reference + "," + Relation + ",'" + ServerFormat.Replace("'", "''") + "','" + AccessFormat.Replace("'", "''") + "')";
                     IDMember = mdb.ExecuteInsertCommand(SqlStr, "[mMember]", "IDMember");
                     return IDMember;
                 }
@@ -322,7 +323,7 @@ namespace Ixtario.MetaData
                 + "IDDomain=" + IDDomain + ", IDField=" + IDField + ", IsVirtual=" + IsVirtual + ", "
                 + "MemberName='" + EscapeSql(MemberName) + "', MemberCaption='" + EscapeSql(MemberCaption) + "', MemberDescription='"
                 + EscapeSql(MemberDescription) + "', MemberType=" + MemberType + ", MemberRole=" + MemberRole
-                + ", IsHidden=" + IsHidden + ", UpdateTime=" + UpdateTime + ", ServerFormat='" + ServerFormat.Replace("'", "''") + "', AccessFormat='" + AccessFormat.Replace("'", "''") + "'";
+                + ", IsHidden=" + IsHidden + ", UpdateTime=" + UpdateTime + ", Reference=" + Reference + ", Relation=" + Relation + ", ServerFormat='" + ServerFormat.Replace("'", "''") + "', AccessFormat='" + AccessFormat.Replace("'", "''") + "'";
                 SqlStr += " where IDMember=" + IDMember;
 
                 if (mdb.ExecuteUpdateCommand(SqlStr) > 0)
@@ -344,10 +345,10 @@ namespace Ixtario.MetaData
                 String SqlStr;
                 SqlStr = "Insert into [mMember] (IDMember, IDClass, IDDomain, IDField, "
                 + " IsVirtual, MemberName, MemberCaption, MemberDescription, MemberType, "
-                + " MemberRole, MemberLevel, MemberIndex, IsHidden, UpdateTime,ServerFormat, AccessFormat) "
+                + " MemberRole, MemberLevel, MemberIndex, IsHidden, UpdateTime, Reference, Relation,ServerFormat, AccessFormat) "
                 + "  values (" + IDMember + "," + IDClass + "," + IDDomain + "," + IDField + ", " + IsVirtual
                 + ",'" + EscapeSql(MemberName) + "','" + EscapeSql(MemberCaption) + "','" + EscapeSql(MemberDescription) + "'," + MemberType
-                + "," + MemberRole + "," + MemberLevel + "," + MemberIndex + "," + IsHidden + "," + UpdateTime + ",'" + ServerFormat.Replace("'", "''") + "','" + AccessFormat.Replace("'", "''") + "')";
+                + "," + MemberRole + "," + MemberLevel + "," + MemberIndex + "," + IsHidden + "," + UpdateTime + "," + Reference + "," + Relation + ",'" + ServerFormat.Replace("'", "''") + "','" + AccessFormat.Replace("'", "''") + "')";
                 IDMember = db.ExecuteInsertCommand(SqlStr, "[mMember]", "IDMember");
                 return IDMember;
            }
@@ -682,7 +683,7 @@ namespace Ixtario.MetaData
             public bool IsUniqueIndex()
             {
                 if (mdb.SelectScalarValue(" Select Count(*) from [mIndex] where [mIndex].Unique>0 and [mIndex].IDClass in (" + IDClass.ToString() + ", " +
-                      MyClass.ParentList + ") and [mIndex].IDMember=" + IDMember) > 0
+                      (MyClass.ParentList.Length > 0 ? MyClass.ParentList : "0") + ") and [mIndex].IDMember=" + IDMember) > 0
                 )
                     return true;
                 else
@@ -719,7 +720,7 @@ namespace Ixtario.MetaData
                         " from ([mContent] left join [mMember] on [mMember].IDMember=[mContent].IDMember) " +
                         " left join [mClass] on [mMember].Reference=[mClass].IDClass " +
                         " where [mContent].IDMember=" + Content.IDMember + " and [mContent].IDClass in(" +
-                        Content.MyClass.IDClass + ", " + Content.MyClass.ParentList +") " +
+                        Content.MyClass.IDClass + ", " + (Content.MyClass.ParentList.Length > 0 ? Content.MyClass.ParentList : "0") +") " +
                         " order by mClass.ClassLevel ");
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -949,6 +950,7 @@ namespace Ixtario.MetaData
                     IDEnum = (int)dr["IDEnum"];
                     IDContent = (int)dr["IDContent"];
                     IDBound = (int)dr["IDBound"];
+                    Status = (int)dr["Status"];
                     EnumName = (string)dr["EnumName"];
                     EnumCaption = (string)dr["EnumCaption"];
                     EnumDescription = (string)dr["EnumDescription"];
@@ -1550,6 +1552,9 @@ namespace Ixtario.MetaData
         public static void WriteSqlString(int idc, int idm, int qt, int ql, String sql)
         {
             // Запишем выражение в базу
+            if (mdb.ExecuteUpdateCommand("Update [mExpression] set Expression='" + sql.Replace("'", "''") + "' where IDClass=" + idc +
+                                        " and IDMember=" + idm + " and ExpressionType=" + qt + " and ExpressionNumber=" + ql) > 0)
+                return;
             mdb.ExecuteInsertCommand("Insert into [mExpression] (IDClass, IDMember, ExpressionType, ExpressionNumber, Expression) values (" +
                                         idc + ", " +
                                         idm + ", " +
@@ -1632,7 +1637,7 @@ namespace Ixtario.MetaData
                     }
                     else
                     {
-                        value = "'" + value + "'";
+                        value = "'" + EscapeSql(value) + "'";
                     }
                     break;
                 }
@@ -1642,12 +1647,12 @@ namespace Ixtario.MetaData
                     {
                         if (DefaultValue.Length > 0)
                         {
-                            value = "'"+DefaultValue + "'";
+                            value = "'" + EscapeSql(DefaultValue) + "'";
                         }
                     }
                     else
                     {
-                        value = "'" + value + "'";
+                        value = "'" + EscapeSql(value) + "'";
                     }
                     break;
                 }
