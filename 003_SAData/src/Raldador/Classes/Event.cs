@@ -471,7 +471,7 @@ namespace Ixtario.Classes
         {
             get
             {
-                return (int)(row["IDPart"]);
+                return IDPart;
             }
             set
             {
@@ -500,7 +500,7 @@ namespace Ixtario.Classes
         {
             get
             {
-                return (int)(row["IDLine"]);
+                return IDLine;
             }
             set
             {
