@@ -103,28 +103,28 @@ namespace Ixtario.Tasks
             switch (status)
             {
                 case 0: // Обрыв АЛС. Неисправность Объекта
-                    strClasses = "," + (int)EntityEnum.ChannelALS + "," + (int)EntityEnum.ChannelDPLS;
+                    strClasses = (int)EntityEnum.ChannelALS + "," + (int)EntityEnum.ChannelDPLS;
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.Break + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime +
                                                     "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
                     break;
                 case 1: // Объект: DPLS  Пульт: ALS
                     if (rec.UDevice.UModule.IDClass == EntityEnum.CommGT1 || rec.UDevice.UModule.IDClass == EntityEnum.CommGT2)
                     {
-                        strClasses = ",1350";
+                        strClasses = "1350";
                     }
                     
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.Break + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
-                    strClasses = ",1360";
+                    strClasses = "1360";
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.BreakDPLS + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
                     break;
                 case 2: // Объект: ALS  Пульт: DPLS 
-                    strClasses = ",1360";
+                    strClasses = "1360";
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.Break + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
-                    strClasses = ",1350";
+                    strClasses = "1350";
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.BreakDPLS + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
                     break;
                 case 3: // КЗ. Неисправность Пульта 
-                    strClasses = "," + (int)EntityEnum.ChannelALS + "," + (int)EntityEnum.ChannelDPLS;
+                    strClasses = (int)EntityEnum.ChannelALS + "," + (int)EntityEnum.ChannelDPLS;
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.BreakDPLS+", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime +
                                                     "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
                     break;
@@ -346,7 +346,6 @@ namespace Ixtario.Tasks
                     {
                         dataBytes = new byte[pocket.Length - 25];
                         Array.Copy(pocket, 8, dataBytes, 0, dataBytes.Length);
-                        EventProcessing(ref rec, dataBytes);
                     }
                     else
                     {
@@ -356,7 +355,10 @@ namespace Ixtario.Tasks
             }
             if (typeReceipt != TypeOfReceipt.None)
             {
-                typeReceipt = EventProcessing(ref rec, dataBytes);
+                if (typeReceipt != TypeOfReceipt.Negative)
+                {
+                    typeReceipt = EventProcessing(ref rec, dataBytes);
+                }
                 if (typeReceipt != TypeOfReceipt.None)
                 {
                     SendReceipt(ref rec, typeReceipt, -1, null);
@@ -510,14 +512,14 @@ namespace Ixtario.Tasks
                 {
                     if (lstBuf.Count > 1)
                     {
-                        //Proceed till total buffer length < 4 bytes
+                        //Proceed till total buffer length < 2 bytes
                         int total = 0;
                         for (int i = 0; i < lstBuf.Count; i++)
                         {
                             total += lstBuf[i].Length;
-                            if (total > 3)
+                            if (total > 1)
                             {
-                                byte[] data_size = new byte[4];
+                                byte[] data_size = new byte[2];
                                 int k = 0;
                                 for (int ii = 0; ii <= i; ii++)
                                 {
@@ -527,11 +529,13 @@ namespace Ixtario.Tasks
                                     }
                                     else
                                     {
-                                        Array.Copy(lstBuf[ii], 0, data_size, k, 4 - k);
+                                        Array.Copy(lstBuf[ii], 0, data_size, k, 2 - k);
                                     }
                                     k += lstBuf[ii].Length;
                                 }
-                                length = BitConverter.ToInt32(data_size, 0);
+                                data_size[0] &= 0x7F;
+                                Array.Reverse(data_size);
+                                length = BitConverter.ToInt16(data_size, 0);
                                 break;
                             }
                         }
