@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using Ixtario.DataBase;
 
 namespace Ixtario.Classes
@@ -88,7 +89,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procName = "EvLocation";
-            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = " + this.EventTime + ", @IDMobile = " + this.IDMobile + ", @Longitude = " + this.Longitude + ", @Latitude = " + this.Latitude + "";
+            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = '" + this.EventTime.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "', @IDMobile = " + this.IDMobile + ", @Longitude = " + this.Longitude.ToString("R", CultureInfo.InvariantCulture) + ", @Latitude = " + this.Latitude.ToString("R", CultureInfo.InvariantCulture) + "";
             if (this.ID == 0)
             {
                 procName = "Insert" + procName;
