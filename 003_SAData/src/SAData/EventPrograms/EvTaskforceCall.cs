@@ -43,7 +43,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procName = "EvTaskforceCall";
-            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = " + this.EventTime + ", @IDConcentrator = " + this.IDConcentrator + ", @IDConCom = " + this.IDConCom + ", @IDConChannel = " + this.IDConChannel + ", @IDDevice = " + this.IDDevice + ", @IDCommunicator = " + this.IDCommunicator + ", @IDChannel = " + this.IDChannel + ", @IDObject = " + this.IDObject + "";
+            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = " + string.Format(System.Globalization.CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", this.EventTime) + ", @IDConcentrator = " + this.IDConcentrator + ", @IDConCom = " + this.IDConCom + ", @IDConChannel = " + this.IDConChannel + ", @IDDevice = " + this.IDDevice + ", @IDCommunicator = " + this.IDCommunicator + ", @IDChannel = " + this.IDChannel + ", @IDObject = " + this.IDObject + "";
             if (this.ID == 0)
             {
                 procName = "Insert" + procName;
