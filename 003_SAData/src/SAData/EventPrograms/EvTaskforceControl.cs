@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using Ixtario.DataBase;
 
 namespace Ixtario.Classes
@@ -43,7 +44,7 @@ namespace Ixtario.Classes
         {
             int result = 0;
             string procName = "EvTaskforceControl";
-            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = " + this.EventTime + ", @IDConcentrator = " + this.IDConcentrator + ", @IDConCom = " + this.IDConCom + ", @IDConChannel = " + this.IDConChannel + ", @IDDevice = " + this.IDDevice + ", @IDCommunicator = " + this.IDCommunicator + ", @IDChannel = " + this.IDChannel + ", @IDObject = " + this.IDObject + "";
+            string usedParameters = "@ID = " + this.ID + ", @IDClass = " + this.IDClass + ", @Caption = N'" + (this.Caption ?? "").Replace("'", "''") + "', @State = " + this.State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", this.EventTime) + ", @IDConcentrator = " + this.IDConcentrator + ", @IDConCom = " + this.IDConCom + ", @IDConChannel = " + this.IDConChannel + ", @IDDevice = " + this.IDDevice + ", @IDCommunicator = " + this.IDCommunicator + ", @IDChannel = " + this.IDChannel + ", @IDObject = " + this.IDObject + "";
             if (this.ID == 0)
             {
                 procName = "Insert" + procName;
