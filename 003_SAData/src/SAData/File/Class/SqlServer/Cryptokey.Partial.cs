@@ -73,7 +73,7 @@ namespace Ixtario.Classes
         
         public Byte[] _Data
         {
-            get { return (Byte[])this.row["Data"]; }
+            get { return this.Data; }
             set { this.Data = value; }
         }
         
