@@ -54,7 +54,7 @@ namespace Ixtario.Classes
         
         public String _Name
         {
-            get { return (String)this.row["Name"]; }
+            get { return this.Name; }
             set { this.Name = value; }
         }
         
