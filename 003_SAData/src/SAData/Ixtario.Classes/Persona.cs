@@ -121,7 +121,7 @@ namespace Ixtario.Classes
 
         public String _Patronymic
         {
-            get { return (String)row["Patronymic"]; }
+            get { return row["Patronymic"] == DBNull.Value ? null : (String)row["Patronymic"]; }
             set { Patronymic = value; }
         }
 
