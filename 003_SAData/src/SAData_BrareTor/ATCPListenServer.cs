@@ -170,7 +170,7 @@ namespace Ixtario.ANet
 		#region private void AcceptTcpClientCallback(IAsyncResult ar)
 		private void AcceptTcpClientCallback(IAsyncResult ar)
 		{
-			int i; //зарезервированная переменная для вычисления адреса локального сокетаю
+			int i = -1; //зарезервированная переменная для вычисления адреса локального сокетаю
 
 			try
 			{
@@ -180,11 +180,6 @@ namespace Ixtario.ANet
 				i = ListenSock.FindIndex(bk => ((IPEndPoint)bk.LocalEndpoint).Address.ToString() == ((IPEndPoint)lisensock.LocalEndpoint).Address.ToString()
 											   && ((IPEndPoint)bk.LocalEndpoint).Port == ((IPEndPoint)lisensock.LocalEndpoint).Port);
 				var acceptedSock = lisensock.EndAcceptTcpClient(ar);
-				if (i >= 0)
-				{
-					lisensock.Stop();	  //закрываем прослушивание так сказать
-					ListenSock[i].Stop(); //закрываем прослушивание так сказать
-				}
 
 				//Пытаемся определить с какого удаленного хоста коммуницируем
 				var tempIP = (IPEndPoint)acceptedSock.Client.RemoteEndPoint;
@@ -219,7 +214,11 @@ namespace Ixtario.ANet
 					}
 					else
 					{
-                        SendData(ATCPSocket.CreatePocket(TypeOfPocket.Acknowledge, TypeOfAcknowledge.NotValidIP));
+						var refuser = new ATCPListenServer(); //отказ - именно этому подключению, не через общие поля
+						refuser.remoteSock = acceptedSock;
+						refuser.WorkingStream = tempws;
+						refuser.SendData(ATCPSocket.CreatePocket(TypeOfPocket.Acknowledge, TypeOfAcknowledge.NotValidIP));
+						refuser.Dispose();
 						acceptedSock.Close();
 						acceptedSock = null;
 					} 
@@ -230,17 +229,26 @@ namespace Ixtario.ANet
 						Console.WriteLine("Ошибка в AcceptTcpClientCallback:" + exp.Message);			
 				}
 
-				//Перезапускаем асинхронный поток работы с удаленным хостом
-				if (i >= 0)
-				{
-					ListenSock[i].Start();
-					ListenSock[i].BeginAcceptTcpClient(AcceptTcpClientCallback, ListenSock[i]);
-				}
 			}
 
 			catch (Exception exp)
 			{
 				Console.WriteLine("Ошибка в AcceptTcpClientCallback:" + exp.Message);
+			}
+			finally
+			{
+				//Перезапускаем асинхронный поток работы с удаленным хостом
+				if (i >= 0 && !isNeedStop)
+				{
+					try
+					{
+						ListenSock[i].BeginAcceptTcpClient(AcceptTcpClientCallback, ListenSock[i]);
+					}
+					catch (Exception exp)
+					{
+						Console.WriteLine("Ошибка в AcceptTcpClientCallback:" + exp.Message);
+					}
+				}
 			}
 
 		}
