@@ -63,7 +63,7 @@ namespace Ixtario.Classes
 		
 		public int _IDConcentrator
 		{
-			get { return (int)row["IDConcentrator"]; }
+			get { return IDConcentrator; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -91,7 +91,7 @@ namespace Ixtario.Classes
 		
 		public int _IDConCom
 		{
-			get { return (int)row["IDConComm"]; }
+			get { return IDConCom; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -119,7 +119,7 @@ namespace Ixtario.Classes
 		
 		public int _IDConChannel
 		{
-			get { return (int)row["IDConChannel"]; }
+			get { return IDConChannel; }
 			set
 			{
 				string param = ID + ", " + value;
