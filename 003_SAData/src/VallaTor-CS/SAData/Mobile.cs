@@ -93,28 +93,28 @@ namespace Ixtario.Classes
 		/// Тип оборудования
 		/// </summary>
 		public   int _SenderType {
-			get { return (int)row["SenderType"];}
+			get { return SenderType;}
 			set { SenderType = value; }
 		}
 		/// <summary>
 		/// ID устройства в Глобал-Сат
 		/// </summary>
 		public   string _IMEI {
-			get { return (string)row["IMEI"];}
+			get { return IMEI;}
 			set { IMEI = value; }
 		}
 		/// <summary>
 		/// Координаты объекта
 		/// </summary>
 		public   float _Longitude {
-			get { return (float)row["Longitude"];}
+			get { return Longitude;}
 			set { Longitude = (float)value; }
 		}
 		/// <summary>
 		/// Координаты объекта
 		/// </summary>
 		public   float _Latitude {
-			get { return (float)row["Latitude"];}
+			get { return Latitude;}
 			set { Latitude = (float)value; }
 		}
 
