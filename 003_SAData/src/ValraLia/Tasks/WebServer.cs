@@ -33,6 +33,7 @@ namespace Ixtario.Tasks
                 {
                     listener.Stop();
                     listener.Close();
+                    listener = new HttpListener();
                 }
 
                 listener.Start();
@@ -55,6 +56,7 @@ namespace Ixtario.Tasks
             {
                 listener.Stop();
                 listener.Close();
+                listener = new HttpListener();
             }
             catch (Exception e)
             {
