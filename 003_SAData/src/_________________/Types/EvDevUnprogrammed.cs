@@ -1,6 +1,7 @@
 using Ixtario.DataBase;
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace Ixtario.Classes
@@ -41,7 +42,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvDevUnprogrammed";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = '" + string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd'T'HH:mm:ss.fff}", EventTime) + "'" +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
