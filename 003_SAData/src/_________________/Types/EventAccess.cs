@@ -1,6 +1,7 @@
 using Ixtario.DataBase;
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace Ixtario.Classes
@@ -41,7 +42,7 @@ namespace Ixtario.Classes
 
         public int _IDPart
         {
-            get { return (int)row["IDPart"]; }
+            get { return IDPart; }
             set
             {
                 string param = ID + ", " + value;
@@ -100,7 +101,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvPass";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
@@ -153,7 +154,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvAccessControl";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
@@ -206,7 +207,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvAccessAlarm";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
@@ -259,7 +260,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvAccessFault";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
@@ -312,7 +313,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvAccessBlock";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
@@ -365,7 +366,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvAccessNorm";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
@@ -418,7 +419,7 @@ namespace Ixtario.Classes
             int res = 0;
 
             string callproc = "EvAccessFree";
-            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + EventTime +
+            string prm = "@ID = " + ID + ", @IDClass = " + IDClass + ", @Caption = " + (Caption == null ? "NULL" : "N'" + Caption.Replace("'", "''") + "'") + ", @State = " + State + ", @EventTime = " + string.Format(CultureInfo.InvariantCulture, "'{0:yyyy-MM-ddTHH:mm:ss.fff}'", EventTime) +
                 ", @IDConcentrator = " + IDConcentrator + ", @IDConCom = " + IDConCom +
                 ", @IDConChannel = " + IDConChannel + ", @IDDevice = " + IDDevice +
                 ", @IDCommunicator = " + IDCommunicator + ", @IDChannel = " + IDChannel +
