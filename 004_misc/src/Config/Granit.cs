@@ -773,7 +773,7 @@ namespace SettingPribors
                                     nv.Add(new NV("2часа", 120, TimeToMain));
                                     nv.Add(new NV("2часа 30 минут", 150, TimeToMain));
                                     nv.Add(new NV("3часа", 180, TimeToMain));
-                                    nv.Add(new NV("3часа 30 минут", 220, TimeToMain));
+                                    nv.Add(new NV("3часа 30 минут", 210, TimeToMain));
                                     nv.Add(new NV("4часа", 240, TimeToMain));
                                     typeControl = "ComboBox";
                                     break;
