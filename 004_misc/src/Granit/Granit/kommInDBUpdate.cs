@@ -55,6 +55,8 @@ namespace SettingPribors
 
 						System.Array.Copy(arr, 0, dataModem, 99, arr.Length);
 
+						arr = new byte[15];
+
 						if(((ModemGSM)arrModem[nummKomm])._numm8.Length != 0 && ((ModemGSM)arrModem[nummKomm])._numm8[0] != 0 && ((ModemGSM)arrModem[nummKomm])._numm8[0] != 0xFF )
 						{
 							arr = ascii.GetBytes(Func.getStringFromArrBytesPhone(((ModemGSM)arrModem[nummKomm])._numm8));
