@@ -579,8 +579,11 @@ namespace SettingPribors
       }
       if (this.identifPribor != BitConverter.ToInt32(destinationArray, 0) && this.vTabControl2.Visible)
       {
-        MessageBox.Show("Загруженная конфигурация принадлежит другому прибору. Настройка коммуникаторов и радиоустройств будет сброшена.", this.nameProgramms, MessageBoxButtons.OK);
-        this.UpdateGridKommAndDeviceChangePribor();
+        this.statusStrip1.BeginInvoke((MethodInvoker) delegate
+        {
+          MessageBox.Show("Загруженная конфигурация принадлежит другому прибору. Настройка коммуникаторов и радиоустройств будет сброшена.", this.nameProgramms, MessageBoxButtons.OK);
+          this.UpdateGridKommAndDeviceChangePribor();
+        });
       }
       this.identifPribor = BitConverter.ToInt32(destinationArray, 0);
       if (this.identifPriborOldDMD != this.identifPribor)
