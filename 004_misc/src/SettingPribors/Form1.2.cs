@@ -215,7 +215,7 @@ namespace SettingPribors
                     {
                         if (isGSMKomm2 == "IP") // если IP
                         {
-                            for (int i = 28; i <= 41; i++)
+                            for (int i = 28; i <= 40; i++)
                             {
                                 buff = createArrByteForPocketsWrite();
                                 buff[5] = (byte)i;
