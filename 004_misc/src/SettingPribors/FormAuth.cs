@@ -19,6 +19,13 @@ namespace SettingPribors
 
         private void btOk_Click(object sender, EventArgs e)
         {
+            int okCode;
+            if (this.tbPermitCode.Enabled && (!int.TryParse(this.tbPermitCode.Text, out okCode) || okCode < 0 || okCode > 32767))
+            {
+                MessageBox.Show("Код аутентификации это числовое значение из диапазона от 0 до 32767.", nameProgramms, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.DialogResult = DialogResult.None;
+                return;
+            }
             this.Close();
         }
 
