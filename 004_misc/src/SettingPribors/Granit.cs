@@ -292,7 +292,8 @@ namespace SettingPribors
                     if (dv != null && dv.Count != 0)
                     {
                         b[i] = (byte)Convert.ToInt32(dv[0]["ПРЕФИКС_МЕЖГОРОДА"]);
-                        for (; i < Convert.ToInt32(dv[0]["ПАУЗА"]); i++)
+                        i++;
+                        for (int p = 0; p < Convert.ToInt32(dv[0]["ПАУЗА"]); p++, i++)
                             b[i] = 0xEE;
                         if (dv1 != null && dv1.Count != 0)
                         {
