@@ -186,8 +186,10 @@ namespace SettingPribors
                     break;
 
                 case "ControlBox":
-                    int tma = pribor._arrKey[Convert.ToInt32(this.DGVKey.RowsHierarchy.Items[rowGrid].Caption) - 1]._tma;
+                    int keyIndex = Convert.ToInt32(this.DGVKey.RowsHierarchy.Items[rowGrid].Caption) - 1;
+                    int tma = pribor._arrKey[keyIndex]._tma;
                     this.vTV.Nodes.Clear();
+                    this.indexNodePerson = "";
                     DataView view = new DataView();
                     switch (tma)
                     {
@@ -209,8 +211,8 @@ namespace SettingPribors
                         tn1.BackgroundBorder = Color.Aquamarine;
                         tn1.ForeColor = Color.DimGray;
                         vTV.Nodes.Add(tn1);
-                        recursPordazd(tn1, Convert.ToInt32(dr["idPodrazd"]), pribor._arrKey[rowGrid]._idPerson);
-                        personPordazd(tn1, Convert.ToInt32(dr["idPodrazd"]), pribor._arrKey[rowGrid]._idPerson);
+                        recursPordazd(tn1, Convert.ToInt32(dr["idPodrazd"]), pribor._arrKey[keyIndex]._idPerson);
+                        personPordazd(tn1, Convert.ToInt32(dr["idPodrazd"]), pribor._arrKey[keyIndex]._idPerson);
                     }
                     value = this.indexNodePerson;
                     this.ShowEditControl(vCB, cellbounds);
@@ -322,15 +324,15 @@ namespace SettingPribors
                     }
                     if (this.rowGrid == 14)
                     {
-                        Regex reg = new Regex(@"{a-fA-F0-9}*");
+                        Regex reg = new Regex(@"^[a-fA-F0-9]*$");
                         Match m = reg.Match(tb.Text);
+                        pribor._IDExternal = Regex.Replace(tb.Text, @"[^a-fA-F0-9]*", "").ToUpper();
                         if (!m.Success)
                         {
-                            pribor._IDExternal = Regex.Replace(tb.Text, @"[^a-fA-F0-9]*", "").ToUpper();
                             tb.Text = pribor._IDExternal;
                             tb.SelectionStart = pribor._IDExternal.Length;
-                            DGVGenParamm.CellsArea.SetCellValue(DGVGenParamm.RowsHierarchy.Items[rowGrid], DGVGenParamm.ColumnsHierarchy.Items[columnGrid], pribor._IDExternal);
                         }
+                        DGVGenParamm.CellsArea.SetCellValue(DGVGenParamm.RowsHierarchy.Items[rowGrid], DGVGenParamm.ColumnsHierarchy.Items[columnGrid], pribor._IDExternal);
                     }
                     break;
                 case "DGVSHParamm":
