@@ -159,13 +159,13 @@ namespace SettingPribors
         
         private void vButton1_Click(object sender, EventArgs e)
         {
-            frm.fillQueueWriteEntityDeviceFinish();
             Close();
         }
 
         public void CloseForm()
         {
             frm.fillQueueWriteEntityDeviceFinish();
+            vButton1.Enabled = false;
             Close();
         }
         private void vButton2_Click(object sender, EventArgs e)
