@@ -374,7 +374,7 @@ namespace SettingPribors
 								if (dvNum != null && dvNum.Count != 0)
 								{
 									sql = "insert into ЭЛЕМЕНТЫ_КАРТЫ(КОД_КАРТЫ, КОД_ТИПА_ЭЛЕМЕНТА, ССЫЛКА, НОМЕР) values (" +
-									idMap + ", " + Func.convertTypeDeviceConfOfRaldador(Convert.ToInt32(drvEl["IdClassOfElement"])) + ", " + dvRef[0]["НОМЕР_ПРИБОРА"].ToString() +
+									idMap + ", " + Func.convertTypeDeviceConfOfRaldador(Convert.ToInt32(drvEl["IdClassOfElement"])) + ", " + idPribor +
 									", " + (Convert.ToInt32(dvNum[0][0]) + 1) + ")";
 									idElement = Func.getInsertDb(connIntegr, sql, "ЭЛЕМЕНТЫ_КАРТЫ", "КОД_ЭЛЕМЕНТА");
 									if (gs._shema._listEll != null)
@@ -779,7 +779,7 @@ namespace SettingPribors
 									if (dvNum != null && dvNum.Count != 0)
 									{
 										sql = "insert into ЭЛЕМЕНТЫ_КАРТЫ(КОД_КАРТЫ, КОД_ТИПА_ЭЛЕМЕНТА, ССЫЛКА, НОМЕР) values (" +
-										idMap + ", " + Func.convertTypeDeviceConfOfRaldador(Convert.ToInt32(drvEl["IdClassOfElement"])) + ", " + dvRef[0]["НОМЕР_ПРИБОРА"].ToString() +
+										idMap + ", " + Func.convertTypeDeviceConfOfRaldador(Convert.ToInt32(drvEl["IdClassOfElement"])) + ", " + idPribor +
 										", " + (Convert.ToInt32(dvNum[0][0]) + 1) + ")";
 										idElement = Func.getInsertDb(connIntegr, sql, "ЭЛЕМЕНТЫ_КАРТЫ", "КОД_ЭЛЕМЕНТА");
 										if (gs._shema._listEll != null)
@@ -911,7 +911,7 @@ namespace SettingPribors
 									if (dvNum != null && dvNum.Count != 0)
 									{
 										sql = "insert into ЭЛЕМЕНТЫ_КАРТЫ(КОД_КАРТЫ, КОД_ТИПА_ЭЛЕМЕНТА, ССЫЛКА, НОМЕР) values (" +
-										gs._idDbShema + ", " + Func.convertTypeDeviceConfOfRaldador(Convert.ToInt32(drvEl["IdClassOfElement"])) + ", " + dvRef[0]["НОМЕР_ПРИБОРА"].ToString() +
+										gs._idDbShema + ", " + Func.convertTypeDeviceConfOfRaldador(Convert.ToInt32(drvEl["IdClassOfElement"])) + ", " + idPribor +
 										", " + (Convert.ToInt32(dvNum[0][0]) + 1) + ")";
 										idElement = Func.getInsertDb(connIntegr, sql, "ЭЛЕМЕНТЫ_КАРТЫ", "КОД_ЭЛЕМЕНТА");
 										if (gs._shema._listEll != null)
