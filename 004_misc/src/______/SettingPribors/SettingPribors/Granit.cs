@@ -87,7 +87,7 @@ namespace SettingPribors
 
             int i = 0;
 
-            DataView dvZone = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ, КОД_ПРИБОРА, КОД_БЛОКА, КОД_РАЗДЕЛА, КОД_ТЗ, НОМЕР_ЗОНЫ, ХАРАКТЕРИСТИКА, ДАННЫЕ from ЗОНА where КОД_ПРИБОРА = " + idPribor);
+            DataView dvZone = Func.getSelectDb(connIntegr, "select КОД_ЗОНЫ, КОД_ПРИБОРА, КОД_БЛОКА, КОД_РАЗДЕЛА, КОД_ТЗ, НОМЕР_ЗОНЫ, ХАРАКТЕРИСТИКА, ДАННЫЕ from ЗОНА where КОД_ПРИБОРА = " + idPribor + " order by НОМЕР_ЗОНЫ");
             #region
             foreach (DataRowView drv in dvZone)
             {
