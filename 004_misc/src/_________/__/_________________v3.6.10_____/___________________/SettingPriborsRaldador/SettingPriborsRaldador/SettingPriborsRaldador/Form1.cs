@@ -43,6 +43,10 @@ namespace SettingPribors
                             status = Ixtario.enumStatusOfElement.statusNewElement;
                             Cansel = false;
                         }
+                        else
+                        {
+                            Cansel = true;
+                        }
                         break;
                         
                         //Раздел
@@ -59,6 +63,10 @@ namespace SettingPribors
                             descrtextRTF = "Раздел " + (form._res + 1);
                             status = Ixtario.enumStatusOfElement.statusNewElement;
                             Cansel = false;
+                        }
+                        else
+                        {
+                            Cansel = true;
                         }
                         break;
                         
@@ -133,7 +141,7 @@ namespace SettingPribors
                         }
                         else
                         {
-                            Cansel = false;
+                            Cansel = true;
                         }
                         break;
                 }
