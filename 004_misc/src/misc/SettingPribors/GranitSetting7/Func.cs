@@ -54,6 +54,7 @@ namespace Ixtario.SupportClass
 			}
 			catch
 			{
+				throw;
 			}
 		}
 
@@ -200,7 +201,7 @@ namespace Ixtario.SupportClass
 				{
 					arr[i] = 238;
 				}
-				else
+				else if (str[i] != '\0')
 				{
 					arr[i] = (byte)(str[i] - '0');
 				}
