@@ -505,7 +505,7 @@ namespace SettingPribors
 
         private void btDeleteMap_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show("Вы действительно хотите удалить карту?", nameProgramms, MessageBoxButtons.YesNo) == DialogResult.Yes)
+            if (LVListMaps.SelectedItems.Count != 0 && MessageBox.Show("Вы действительно хотите удалить карту?", nameProgramms, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 pribor._arrGraphShema.RemoveAt(LVListMaps.SelectedItems[0].Index);
                 graphEditor2.ClearMap();
