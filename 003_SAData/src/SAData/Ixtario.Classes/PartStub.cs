@@ -38,7 +38,7 @@ namespace Ixtario.Classes
 
         public override Int16 _Number
         {
-            get { return (Int16)row["Number"]; }
+            get { return Number; }
             set
             {
                 string strName = ID + ", " + value;
@@ -49,7 +49,7 @@ namespace Ixtario.Classes
 
         public override int _IDDevice
         {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set
             {
                 string strName = ID + ", " + value;

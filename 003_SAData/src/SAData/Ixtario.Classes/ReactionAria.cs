@@ -32,7 +32,7 @@ namespace Ixtario.Classes
 
         public override Int16 _Number
         {
-            get { return (Int16)row["Number"]; }
+            get { return Number; }
             set
             {
                 string strName = ID + ", " + value;
