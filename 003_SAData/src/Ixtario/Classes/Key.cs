@@ -74,7 +74,7 @@ namespace Ixtario.Classes
         }
         public virtual int _IDDevice
         {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set
             {
                 string Variables = ID + ", " + value;

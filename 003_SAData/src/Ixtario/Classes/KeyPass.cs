@@ -34,7 +34,7 @@ namespace Ixtario.Classes
 
         public override int _IDDevice
         {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set
             {
                 string Variables = ID + ", " + value;
