@@ -436,7 +436,8 @@ namespace Ixtario.Tasks
                 case TypeOfReceipt.ChangeIDK:
                     break;
                 default:
-                    veryfyCode = EventProcessing(ref rec, receiveRecData);
+                    if (veryfyCode != TypeOfReceipt.Negative)
+                        veryfyCode = EventProcessing(ref rec, receiveRecData);
                     break;
             }
 
