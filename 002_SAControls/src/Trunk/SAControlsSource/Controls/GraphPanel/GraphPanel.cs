@@ -2349,6 +2349,7 @@ namespace Ixtario.Controls
                     Array.Copy(bm, 12, b_pic, 0, lenPicture);
                     MemoryStream mstream = new MemoryStream();
                     mstream.Write(b_pic, 0, b_pic.Length);
+                    mstream.Position = 0;
                     holstPicture = new Bitmap(mstream);
                 }
             }
