@@ -92,7 +92,7 @@ namespace SettingPribors
                     this.pribor.controlField(columnGrid, rowGrid, this.nameGrid, connIntegr);
                     break;
                 case "DGVKey":
-                    this.pribor.controlField(columnGrid, rowGrid, this.nameGrid, connIntegr);
+                    this.pribor.controlField(columnGrid, Convert.ToInt32(this.DGVKey.RowsHierarchy.Items[rowGrid].Caption) - 1, this.nameGrid, connIntegr);
                     break;
                 case "DGVKomm1":
                     this.pribor.controlField(rowGrid, 0, this.nameGrid, connIntegr);

@@ -131,32 +131,33 @@ namespace SettingPribors
                 case "DGVKey":
                     cbValue = Convert.ToInt32(((ListItem)(cb.SelectedItem)).Value);
                     text = ((ListItem)(cb.SelectedItem)).Text;
+                    int keyIndex = Convert.ToInt32(DGVKey.RowsHierarchy.Items[rowGrid].Caption) - 1;
 
                     switch (columnGrid)
                     {
                         case 2:
-                            pribor._arrKey[rowGrid]._tma = cbValue;
+                            pribor._arrKey[keyIndex]._tma = cbValue;
                             DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[columnGrid], text);
-                            if ((pribor._arrKey[rowGrid]._tma != 1) && (pribor._arrKey[rowGrid]._tma != 5))
+                            if ((pribor._arrKey[keyIndex]._tma != 1) && (pribor._arrKey[keyIndex]._tma != 5))
                             {
                                 DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[3], "");
                             }
                             else
                             {
-                                if (pribor._arrKey[rowGrid]._partition != 0)
+                                if (pribor._arrKey[keyIndex]._partition != 0)
                                 {
-                                    DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[3], "Раздел " + pribor._arrKey[rowGrid]._partition);
+                                    DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[3], "Раздел " + pribor._arrKey[keyIndex]._partition);
                                 }
                                 else
                                 {
-                                    pribor._arrKey[rowGrid]._partition = 1;
-                                    DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[3], "Раздел " + pribor._arrKey[rowGrid]._partition);
+                                    pribor._arrKey[keyIndex]._partition = 1;
+                                    DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[3], "Раздел " + pribor._arrKey[keyIndex]._partition);
                                 }
                             }
                             DGVKey.Refresh();
                             break;
                         case 3:
-                            pribor._arrKey[rowGrid]._partition = cbValue;
+                            pribor._arrKey[keyIndex]._partition = cbValue;
                             DGVKey.CellsArea.SetCellValue(DGVKey.RowsHierarchy.Items[rowGrid], DGVKey.ColumnsHierarchy.Items[columnGrid], text);
                             break;
                     }
