@@ -22,6 +22,8 @@ namespace Ixtario.MetaData
         {
             if (parents.Length == 0)
                 parents = LDB.SelectStringValue("Select ParentList from [mClass] where IDClass=" + idclass.ToString());
+            if (string.IsNullOrEmpty(parents))
+                parents = "0";
             DataTable tbl = LDB.SelectTableQuery(
 @" Select [mTable].TableName, [mField].FieldName, [mClass].ClassType, [mClass].ClassName, [mClass].ClassCaption, [mMember].MemberType, [mMember].MemberRole, [mMember].IDMember  from (([mMember]  left join [mClass] on [mMember].IDClass=[mClass].IDClass)  left join [mField] on [mField].IDField=[mMember].IDField)  left join [mTable] on [mTable].IDTable=[mField].IDTable  where [mMember].MemberRole in(1,2,3,4) and [mMember].IDClass in(" + idclass + ", " + parents + ")"
                 );
