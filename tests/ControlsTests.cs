@@ -114,6 +114,32 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
+        public void BoundEditorArrowKeepsTheThresholdOnTheScale()
+        {
+            BoundEditor be = new BoundEditor();
+            using (Form f = Host(be, 600, 200))
+            {
+                be.Minimum = 0;
+                be.Maximum = 100;
+                be.AddBound(new Bound { Value = 100 });
+                be.EditMode = true;
+                int h = be.Controls["SendUp"].Height;
+                Mouse(be, "OnMouseClick", 5, h + 75 + h / 2);      // строка порога под шкалой - выбрать его
+                be.Refresh();
+
+                // стрелка «вверх» не поднимает порог выше Maximum
+                Point[] up = Field<Point[]>(be, "ppu");
+                Mouse(be, "OnMouseClick", up[0].X + 3, up[2].Y);
+                Assert.Equal(100m, be.ListBounds[0].Value);
+
+                // выбранный порог удалён: щелчок по месту стрелки ничего не трогает
+                be.DelBound();
+                Mouse(be, "OnMouseClick", up[0].X + 3, up[2].Y);
+                Assert.Empty(be.ListBounds);
+            }
+        }
+
+        [Fact]
         public void PanelPictShowsTheStatusOfAGuardUnit()
         {
             PanelPict pp = new PanelPict();
@@ -591,6 +617,27 @@ insert into qObject values (12, 702, 'Склад №3', 'ул. Заводска�
                 Assert.Equal("3", fields.Items["Zone"].SubItems[1].Text);
                 tb.Text = "12";
                 Assert.Equal("12", fields.Items["Zone"].SubItems[1].Text);
+            }
+        }
+
+        [Fact]
+        public void DBEditorOpensACounterWhoseStoredValueIsAboveItsMaximum()
+        {
+            SqlServerOverSqlite sdb = ObjectBases(out AccessDatabase ldb);
+            Run(sdb.Db, "update qObject set Zone = 20");            // шлейф от 1 до 16, в базе 20
+            DBEditor ed = new DBEditor();
+            using (Form f = Host(ed, 500, 400))
+            {
+                ed.SetControl(sdb, ldb, new Context { AbsClsID = 702, InsID = 12 });
+                // метаданные общие для тестов: шлейф - двойной счётчик только здесь
+                Metadata.ContentData zone = Field<Metadata.ClassData>(ed, "CurrentClass").MemContents.Single(c => c.MyMember.MemberName == "Zone");
+                zone.Interface = 4;
+                try
+                {
+                    Field<ListView>(ed, "LVP").Items["Zone"].Selected = true;   // поле открывается в счётчике
+                    Assert.Equal(1m, Field<NumericUpDown>(ed, "ud").Value);
+                }
+                finally { zone.Interface = 2; }
             }
         }
 

@@ -360,6 +360,32 @@ namespace SettingPribors.Tests
             }
         }
 
+        // значок прибора ссылается на код прибора (КОД_ПРИБОРА), по которому карты прибора ищутся и удаляются, а не на его номер:
+        // в новой карте нового и сохранённого прибора и в прежней карте
+        [Fact]
+        public void MapDeviceIconsReferToTheDeviceKey()
+        {
+            string dir = PanelApp.MakeDbFolder();
+            // прибор из АРМ с номером 7: сохраняемый получит код 2 и номер 8
+            Query(dir, "Integrity", "insert into ПРИБОР(КОД_ТП, ХАРАКТЕРИСТИКА, ЗАВОДСКОЙ_НОМЕР, РЕЖИМ, НОМЕР_ПРИБОРА) values (26, 'Гараж', '555', 2, 7)");
+            using (PanelStandIn panel = new PanelStandIn(PanelMemory.Pages))
+            using (PanelApp app = new PanelApp(dir))
+            {
+                app.ReadConfig();
+                app.Get(() => app.Field<VIBlend.WinForms.Controls.vTabControl>("vTabControl2").SelectedIndex = 5); // вкладка "Карты"
+                app.Wait(app.Do(() => app.Field<Button>("btCreateMap").PerformClick()), "новая карта");
+                PutIcon(app, "Прибор", 100, 80, () => { });
+                Save(app, "Склад");
+                // вторая карта со значком прибора; повторное сохранение
+                app.Wait(app.Do(() => app.Field<Button>("btCreateMap").PerformClick()), "вторая карта");
+                PutIcon(app, "Прибор", 150, 150, () => { });
+                Save(app, "Склад");
+                Assert.Equal(2, Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_ПРИБОРА from ПРИБОР where ХАРАКТЕРИСТИКА = 'Склад'")));
+                Assert.Equal("1:2 2:2", string.Join(" ", Query(dir, "Integrity", "select КОД_КАРТЫ, ССЫЛКА from ЭЛЕМЕНТЫ_КАРТЫ where КОД_ТИПА_ЭЛЕМЕНТА = 34 order by КОД_КАРТЫ, КОД_ЭЛЕМЕНТА")
+                    .Cast<DataRowView>().Select(r => r[0] + ":" + r[1])));
+            }
+        }
+
         // значение из списка под ячейкой (vComboBox cb программы)
         static void ChooseValue(PanelApp app, Func<int, bool> value, out int chosen, out string text)
         {

@@ -175,5 +175,22 @@ namespace SettingPribors.Tests
                 Assert.Equal(3, ge.Schema.TableRelayElements.Rows[0]["Edit"]);
             }
         }
+
+        // группа с ломаной внутри читается из байтов целиком: размер ломаной считается по числу её точек
+        [Fact]
+        public void GroupWithAPolylineIsReadBackWhole()
+        {
+            UnionEl group = new UnionEl(0);
+            group.AddGraphElement(new RectangleEl(0, new[] { new Point(10, 10), new Point(60, 40) }, 1, Color.Black, Color.White));
+            MultyLineEl polyline = new MultyLineEl(0, 1, Color.Black);
+            polyline.AddPoint(new Point(10, 80)); polyline.AddPoint(new Point(50, 120)); polyline.AddPoint(new Point(90, 80));
+            group.AddGraphElement(polyline);
+            group.AddGraphElement(new RectangleEl(0, new[] { new Point(100, 10), new Point(150, 40) }, 1, Color.Black, Color.White));
+
+            UnionEl back = Assert.IsType<UnionEl>(GraphEllement.GEFromArray(group.GEToArray(), null));
+            Assert.Equal(new[] { enumTypeGrahpElement.Rectangle, enumTypeGrahpElement.MultyLine, enumTypeGrahpElement.Rectangle },
+                back.GraphObjects.Select(el => el.TypeEl).ToArray());
+            Assert.Equal(3, back.GraphObjects[1].koordEl.Count);
+        }
     }
 }

@@ -43,13 +43,37 @@ namespace SettingPribors.Tests
             Metadata.MemberData zone = new Metadata.MemberData(0) { MemberName = "Zone", MemberCaption = "Шлейф", MemberDescription = "Номер шлейфа", IsHidden = 1 };
             int id = zone.SaveMember();
 
-            // уровень, порядок, ссылка и связь не пишутся: их значение по умолчанию в Access — 0
+            // уровень и порядок не пишутся: их значение по умолчанию в Access — 0; ссылка не задана — 0
             Metadata.MemberData read = new Metadata.MemberData(id);
             Assert.Equal(721, id);
             Assert.Equal("Шлейф", read.MemberCaption);
             Assert.Equal(1, read.IsHidden);
             Assert.Equal(0, read.MemberLevel);
             Assert.Equal(0, read.Reference);
+        }
+
+        [Fact]
+        public void MetadataKeepsTheReferenceOfAMemberAndReplacesTheExpressionOfAClass()
+        {
+            Metadata.mdb = new AccessDatabase("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + OleDbDatabaseTests.MakeDatabase("Metadata"));
+            Metadata.mdb.ExecuteUpdateCommand("Insert into [mClass] (IDClass, IDParent, IDEntity, IDTable, ClassType, ClassName, ClassCaption, ClassDescription, ClassLevel) " +
+                                              "values (7000, 0, 7000, 0, 0, 'Entity', 'Сущность', '', 0)");
+            Metadata.mdb.ExecuteUpdateCommand("Insert into [mMember] (IDMember, IDClass, MemberName) values (720, 0, 'ID')");
+            Metadata.MemberData obj = new Metadata.MemberData(0) { MemberName = "IDObject", MemberCaption = "Объект", MemberDescription = "", Reference = 7000, Relation = 1 };
+            int id = obj.SaveMember();
+            Metadata.MemberData read = new Metadata.MemberData(id);
+            Assert.Equal(7000, read.Reference);
+            Assert.Equal(1, read.Relation);
+            read.Relation = 2;
+            read.SaveMember();
+            Assert.Equal(2, new Metadata.MemberData(id).Relation);
+
+            // новое выражение того же типа заменяет прежнее
+            Metadata.ClassData entity = new Metadata.ClassData(7000);
+            entity._SqlNew = "Insert into Entity (ID) values (1)";
+            entity._SqlNew = "Insert into Entity (ID, Caption) values (1, 'Гранит')";
+            Assert.Equal("Insert into Entity (ID, Caption) values (1, 'Гранит')", entity._SqlNew);
+            Assert.Equal(1, Metadata.mdb.SelectScalarValue("Select Count(*) from [mExpression] where IDClass=7000 and ExpressionType=4"));
         }
     
         [Fact]

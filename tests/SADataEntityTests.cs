@@ -62,5 +62,41 @@ namespace SettingPribors.Tests
             }
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
+
+        [Fact]
+        public void EventClassesWriteBatchesThatSqlServerParsesUnderRussianCulture()
+        {
+            Type[] types = typeof(Event).Assembly.GetTypes().Where(t => typeof(Event).IsAssignableFrom(t) && t != typeof(Event)
+                && t.GetMethod("WriteToDatabase").DeclaringType == t && t.GetConstructor(new[] { typeof(int), typeof(SqlServerDatabase) }) != null).ToArray();
+            Assert.Contains(typeof(EvLocation), types);
+            Assert.Contains(typeof(EvAccessFree), types);
+            List<string> errors = new List<string>();
+            CultureInfo was = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("ru-RU");
+                foreach (Type t in types)
+                {
+                    RecordingDatabase db = new RecordingDatabase();
+                    Event e = (Event)Activator.CreateInstance(t, 0, db);
+                    e.Caption = "Д'Артаньян";
+                    e.EventTime = new DateTime(2024, 3, 25, 14, 7, 9);
+                    foreach (FieldInfo f in t.GetFields())
+                        if (f.FieldType == typeof(float)) f.SetValue(e, 37.6173f);
+                    e.WriteToDatabase();
+                    string sql = Assert.Single(db.Procedures);
+                    IList<ParseError> parseErrors;
+                    new TSql100Parser(true).Parse(new StringReader(sql), out parseErrors);
+                    // долгота и широта с запятой разбираются как лишние позиционные параметры
+                    if (parseErrors.Count > 0 || sql.Contains("37,6"))
+                        errors.Add(t.Name + ": " + (parseErrors.Count > 0 ? parseErrors[0].Message : "comma decimal") + "\n" + sql);
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = was;
+            }
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
     }
 }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Ixtario.Classes;
 using Ixtario.DataBase;
 using Ixtario.Tasks;
 using Xunit;
@@ -122,6 +123,49 @@ insert into Entity values (41, 180, null);";
                     db.Db.DBConnection.Close();
                     File.Delete(file);
                 }
+            }
+        }
+
+        class TelLinkProbe : TelLinkModule
+        {
+            public TelLinkProbe(SqlServerDatabase db) : base(db, 10) { }
+            public void Status(SenderRecepient rec, byte status) { UpdateModuleStatus(rec, status); }
+        }
+
+        [Fact]
+        public void TelLinkModuleMarksTheChannelsOfAModuleByTheStatusOfItsReceipt()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "SADataLink." + Guid.NewGuid().ToString("N") + ".sar");
+            File.WriteAllBytes(file, new byte[0]);
+            SqlServerOverSqlite db = new SqlServerOverSqlite(file);
+            foreach (string sql in (string.Format(Schema, 0) + @"
+create table qConGranitL1 (IDDevice integer, ComPort integer);
+insert into qChannel values (51, 1350, 50, '', 1);
+insert into qChannel values (52, 1360, 50, '', 2);
+insert into qChannel values (62, 1360, 60, '', 1);
+insert into Entity values (51, 180, null);
+insert into Entity values (52, 180, null);
+insert into Entity values (62, 180, null);").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                if (sql.Trim().Length > 0)
+                    db.Db.ExecuteUpdateCommand(sql);
+
+            TelLinkProbe tel = new TelLinkProbe(db);
+            SenderRecepient rec = new SenderRecepient();
+            rec.UDevice.UModule.IDModule = 50;
+            rec.UDevice.UModule.IDClass = EntityEnum.CommTel;
+            rec.UDevice.UModule.UChannel.StateTime = new DateTime(2024, 3, 25, 14, 7, 9);
+            try
+            {
+                tel.Status(rec, 2); // объект на АЛС, пульт на ДПЛС
+                Assert.Equal((int)Channel.Condition_Enum.Break, db.Db.SelectScalarValue("select Condition from Entity where ID=52"));
+                Assert.Equal((int)Channel.Condition_Enum.BreakDPLS, db.Db.SelectScalarValue("select Condition from Entity where ID=51"));
+                Assert.Equal((int)Channel.Condition_Enum.NoData, db.Db.SelectScalarValue("select Condition from Entity where ID=62"));
+            }
+            finally
+            {
+                tel.Dispose();
+                db.Db.DBConnection.Close();
+                File.Delete(file);
             }
         }
     }

@@ -64,6 +64,20 @@ namespace SettingPribors.Tests
             return true;
         }
 
+        // Посылка данных ATCP без хэша, шифра и сжатия: длина, версия 7, тип, идентификатор, suid, cuid, текст
+        static byte[] Applied(int suid, int cuid, string text)
+        {
+            byte[] data = Encoding.UTF8.GetBytes(text), p = new byte[25 + 8 + data.Length];
+            BitConverter.GetBytes(p.Length).CopyTo(p, 0);
+            p[4] = 7;
+            p[8] = (byte)TypeOfPocket.Applied;
+            Guid.NewGuid().ToByteArray().CopyTo(p, 9);
+            BitConverter.GetBytes(suid).CopyTo(p, 25);
+            BitConverter.GetBytes(cuid).CopyTo(p, 29);
+            data.CopyTo(p, 33);
+            return p;
+        }
+
         // Посредник на линии: пересылает посылки ATCP целиком (длина в первых 4 байтах), запоминая их, и портит тело
         // первой посылки данных, если damage; keysDone — первое зашифрованное подтверждение (конец обмена ключами)
         static void Pipe(Stream from, Stream to, List<byte[]> wire, bool damage, ManualResetEvent keysDone)
@@ -194,6 +208,71 @@ namespace SettingPribors.Tests
                 if (server != null) server.Finish();
                 listen.Finish();
                 line.Stop();
+            }
+        }
+
+        [Fact]
+        public void AtcpServerTakesAPacketWhoseTailArrivesInOneReadWithTheNextPacket()
+        {
+            TcpListener line = new TcpListener(IPAddress.Loopback, 0);
+            line.Start();
+            List<string> atServer = new List<string>();
+            CountdownEvent arrived = new CountdownEvent(2);
+            using (TcpClient c = new TcpClient("127.0.0.1", ((IPEndPoint)line.LocalEndpoint).Port))
+            using (TcpClient s = line.AcceptTcpClient())
+            {
+                line.Stop();
+                ATCPServer server = new ATCPServer(s, s.GetStream(), 7, 11, false, false, AlgoritmHash.Asha256Managed, 1);
+                server.OnDataReceived += (o, d) => { lock (atServer) atServer.Add(Encoding.UTF8.GetString(d.Data)); arrived.Signal(); };
+                try
+                {
+                    byte[] first = Applied(7, 11, "Тревога шлейфа 3"), second = Applied(7, 11, "Взятие раздела 2");
+                    // начало первой посылки сервер читает отдельно (его сокет пуст)...
+                    c.GetStream().Write(first, 0, 30);
+                    for (int i = 0; i < 2000 && s.Available > 0; i++)
+                        Thread.Sleep(10);
+                    Assert.Equal(0, s.Available);
+                    // ...а её хвост — одним чтением со второй: буфер чтения под остаток, и Linux отдаёт вдвое больший
+                    byte[] rest = first.Skip(30).Concat(second).ToArray();
+                    c.GetStream().Write(rest, 0, rest.Length);
+                    Assert.True(arrived.Wait(20000), "посылки не дошли до сервера");
+                    Assert.Equal(new[] { "Тревога шлейфа 3", "Взятие раздела 2" }, atServer);
+                }
+                finally
+                {
+                    server.Finish();
+                }
+            }
+        }
+
+        [Fact]
+        public void AtcpListenServerRefusesAHostNotAllowedAndKeepsListening()
+        {
+            int port = FreeTcpPort();
+            ATCPListenServer listen = Listen(port, false, made => { });
+            listen.AddAllowRemoteHost("10.11.12.13");
+            try
+            {
+                Assert.True(listen.Start());
+                // отказ приходит именно отказанному подключению, и слушатель принимает следующее
+                for (int n = 0; n < 2; n++)
+                    using (TcpClient c = new TcpClient("127.0.0.1", port))
+                    {
+                        c.ReceiveTimeout = 20000;
+                        byte[] length = new byte[4];
+                        Assert.True(ReadAll(c.GetStream(), length, 0), "отказ не пришёл");
+                        byte[] p = new byte[BitConverter.ToInt32(length, 0)];
+                        length.CopyTo(p, 0);
+                        Assert.True(ReadAll(c.GetStream(), p, 4), "отказ не пришёл целиком");
+                        Assert.Equal((byte)TypeOfPocket.Acknowledge, p[8]);
+                        // тело без сжатия и шифра: suid, cuid, код подтверждения
+                        Assert.Equal((byte)TypeOfAcknowledge.NotValidIP, p[25 + 8]);
+                    }
+                Assert.True(listen.IsListen);
+            }
+            finally
+            {
+                listen.Finish();
             }
         }
     }
