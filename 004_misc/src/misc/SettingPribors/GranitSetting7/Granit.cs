@@ -1,6 +1,0 @@
-namespace SettingPribors
-{
-	public partial class Granit : Pribor
-	{
-	}
-}
