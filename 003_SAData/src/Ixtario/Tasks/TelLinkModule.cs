@@ -110,17 +110,17 @@ namespace Ixtario.Tasks
                 case 1: // Объект: DPLS  Пульт: ALS
                     if (rec.UDevice.UModule.IDClass == EntityEnum.CommGT1 || rec.UDevice.UModule.IDClass == EntityEnum.CommGT2)
                     {
-                        strClasses = "1350";
+                        strClasses = ((int)EntityEnum.ChannelALS).ToString();
                     }
                     
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.Break + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
-                    strClasses = "1360";
+                    strClasses = ((int)EntityEnum.ChannelDPLS).ToString();
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.BreakDPLS + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
                     break;
                 case 2: // Объект: ALS  Пульт: DPLS 
-                    strClasses = "1360";
+                    strClasses = ((int)EntityEnum.ChannelDPLS).ToString();
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.Break + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
-                    strClasses = "1350";
+                    strClasses = ((int)EntityEnum.ChannelALS).ToString();
                     Connection.ExecuteUpdateCommand("UPDATE Entity SET Condition=" + (int)Channel.Condition_Enum.BreakDPLS + ", ConditionTime='" + rec.UDevice.UModule.UChannel.StateTime + "' WHERE ID IN (SELECT ID FROM qChannel WHERE IDModule=" + rec.UDevice.UModule.IDModule + " AND IDClass IN (" + strClasses + "));");
                     break;
                 case 3: // КЗ. Неисправность Пульта 
