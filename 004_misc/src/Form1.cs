@@ -215,7 +215,7 @@ namespace SettingPribors
             for (int i = 0; i < countZone; i++)
             {
                 string text = "";
-                List<RR> rr = pribor._arrRR.FindAll(x => x._type == 23 && x._nummLine.ToString() == (i + 1).ToString());
+                List<RR> rr = pribor._arrRR.FindAll(x => x._type == 23 && x._nummLine == i + 1);
                 foreach (TypeDevice td in pribor._arrTypeDevice)
                 {
                     List<RR> rrtd = rr.FindAll(x => x._typeDevice == td._typeDevice);
