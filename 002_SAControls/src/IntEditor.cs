@@ -373,9 +373,9 @@ namespace Ixtario.Controls
 
                 if (e.Button == MouseButtons.Left && indLInt >= 0)
                 {
-                    if (WhatMove != whatMove.Right && e.X < startX) LInt[indLInt].BeginTime = bt + (int)(e.X - startX) * 5 / 2;
+                    if (WhatMove != whatMove.Right && e.X < startX) LInt[indLInt].BeginTime = bt + (e.X - startX) * 5 / 2;
                     if (WhatMove != whatMove.Left)  LInt[indLInt].EndTime = et + (int)(e.X - startX) * 5 / 2;
-                    if (WhatMove != whatMove.Right && e.X >= startX) LInt[indLInt].BeginTime = bt + (int)(e.X - startX) * 5 / 2;
+                    if (WhatMove != whatMove.Right && e.X >= startX) LInt[indLInt].BeginTime = bt + (e.X - startX) * 5 / 2;
 
 
                     if (LInt[indLInt].EditMode != enumEdit.New) LInt[indLInt].EditMode = enumEdit.Modify;
