@@ -257,9 +257,9 @@ namespace SettingPribors
                                             {
                                                 if (indKomm == 0)
                                                 {
-                                                    strValue = (fgh(((ModemGSM)this.pribor._arrModem[0])._accessPointName1) ? ((ModemGSM)this.pribor._arrModem[0])._accessPointName1 : "") + "; " + 
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[0])._userNameSIM1) ? ((ModemGSM)this.pribor._arrModem[0])._userNameSIM1 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[0])._passwordSIM1) ? ((ModemGSM)this.pribor._arrModem[0])._passwordSIM1 : "");
+                                                    strValue = (isStringSet(((ModemGSM)this.pribor._arrModem[0])._accessPointName1) ? ((ModemGSM)this.pribor._arrModem[0])._accessPointName1 : "") + "; " + 
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[0])._userNameSIM1) ? ((ModemGSM)this.pribor._arrModem[0])._userNameSIM1 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[0])._passwordSIM1) ? ((ModemGSM)this.pribor._arrModem[0])._passwordSIM1 : "");
                                                     if (((ModemGSM)this.pribor._arrModem[0])._accessPointName1 != "")
                                                     {
                                                         this.DGVKomm1.CellsArea.SetCellValue(this.DGVKomm1.RowsHierarchy.Items[r], this.DGVKomm1.ColumnsHierarchy.Items[c], strValue);
@@ -272,9 +272,9 @@ namespace SettingPribors
                                                 }
                                                 else if (indKomm == 1)
                                                 {
-                                                    strValue = (fgh(((ModemGSM)this.pribor._arrModem[1])._accessPointName1) ? ((ModemGSM)this.pribor._arrModem[1])._accessPointName1 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[1])._userNameSIM1) ? ((ModemGSM)this.pribor._arrModem[1])._userNameSIM1 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[1])._passwordSIM1) ? ((ModemGSM)this.pribor._arrModem[1])._passwordSIM1 : "");
+                                                    strValue = (isStringSet(((ModemGSM)this.pribor._arrModem[1])._accessPointName1) ? ((ModemGSM)this.pribor._arrModem[1])._accessPointName1 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[1])._userNameSIM1) ? ((ModemGSM)this.pribor._arrModem[1])._userNameSIM1 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[1])._passwordSIM1) ? ((ModemGSM)this.pribor._arrModem[1])._passwordSIM1 : "");
                                                     if (((ModemGSM)this.pribor._arrModem[1])._accessPointName1 != "")
                                                     {
                                                         this.DGVKomm2.CellsArea.SetCellValue(this.DGVKomm2.RowsHierarchy.Items[r], this.DGVKomm2.ColumnsHierarchy.Items[c], strValue);
@@ -310,9 +310,9 @@ namespace SettingPribors
                                             {
                                                 if (indKomm == 0)
                                                 {
-                                                    strValue = (fgh(((ModemGSM)this.pribor._arrModem[0])._accessPointName2) ? ((ModemGSM)this.pribor._arrModem[0])._accessPointName2 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[0])._userNameSIM2) ? ((ModemGSM)this.pribor._arrModem[0])._userNameSIM2 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[0])._passwordSIM2) ? ((ModemGSM)this.pribor._arrModem[0])._passwordSIM2 : "");
+                                                    strValue = (isStringSet(((ModemGSM)this.pribor._arrModem[0])._accessPointName2) ? ((ModemGSM)this.pribor._arrModem[0])._accessPointName2 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[0])._userNameSIM2) ? ((ModemGSM)this.pribor._arrModem[0])._userNameSIM2 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[0])._passwordSIM2) ? ((ModemGSM)this.pribor._arrModem[0])._passwordSIM2 : "");
                                                     if (((ModemGSM)this.pribor._arrModem[0])._accessPointName2 != "")
                                                     {
                                                         this.DGVKomm1.CellsArea.SetCellValue(this.DGVKomm1.RowsHierarchy.Items[r], this.DGVKomm1.ColumnsHierarchy.Items[c], strValue);
@@ -325,9 +325,9 @@ namespace SettingPribors
                                                 }
                                                 else if (indKomm == 1)
                                                 {
-                                                    strValue = (fgh(((ModemGSM)this.pribor._arrModem[1])._accessPointName2) ? ((ModemGSM)this.pribor._arrModem[1])._accessPointName2 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[1])._userNameSIM2) ? ((ModemGSM)this.pribor._arrModem[1])._userNameSIM2 : "") + "; " +
-                                                        (fgh(((ModemGSM)this.pribor._arrModem[1])._passwordSIM2) ? ((ModemGSM)this.pribor._arrModem[1])._passwordSIM2 : "");
+                                                    strValue = (isStringSet(((ModemGSM)this.pribor._arrModem[1])._accessPointName2) ? ((ModemGSM)this.pribor._arrModem[1])._accessPointName2 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[1])._userNameSIM2) ? ((ModemGSM)this.pribor._arrModem[1])._userNameSIM2 : "") + "; " +
+                                                        (isStringSet(((ModemGSM)this.pribor._arrModem[1])._passwordSIM2) ? ((ModemGSM)this.pribor._arrModem[1])._passwordSIM2 : "");
                                                     if (((ModemGSM)this.pribor._arrModem[1])._accessPointName2 != "")
                                                     {
                                                         this.DGVKomm2.CellsArea.SetCellValue(this.DGVKomm2.RowsHierarchy.Items[r], this.DGVKomm2.ColumnsHierarchy.Items[c], strValue);
