@@ -735,6 +735,8 @@ namespace Ixtario.Controls
                                 sql = sql.Replace("@" + CContent.MyMember._OwnerName, intval.ToString());
                                 intval = SDB.SelectScalarValue(sql);
                                 list = LDB.SelectStringValue("Select ParentList from mClass where IDClass = " + intval);
+                                if (string.IsNullOrEmpty(list))
+                                    list = "0";
                                 sql = GetExpression(CContent.IDClass, CContent.IDMember, ExpressionType.Query);
                                 sql = sql.Replace("@RestrictionList", intval + ", " + list);
                                 break;
@@ -1088,7 +1090,7 @@ namespace Ixtario.Controls
             if (CurrentClass == null) return;
             if (InstanceContext[RIndex] == null) return;
             DataTable methods = LDB.SelectTableQuery("Select [mMember].* from [mMember] left join [mContent] on [mMember].IDMember=[mContent].IDMember where [mMember].MemberType="
-                                     + (int)MemberDataType.Action + " and [mContent].IDClass in(" + CurrentClass.IDClass + ", " + CurrentClass.ParentList + ")");
+                                     + (int)MemberDataType.Action + " and [mContent].IDClass in(" + CurrentClass.IDClass + ", " + (CurrentClass.ParentList.Length > 0 ? CurrentClass.ParentList : "0") + ")");
             foreach (DataRow r in methods.Rows)
             {
                 ts.Items.Add(r["MemberCaption"].ToString().Trim(), ButtonPrint.Image, MenuItem_Click);
