@@ -369,7 +369,6 @@ namespace SettingPribors
 								}
 								break;
 							case 2:
-								dvRef = Func.getSelectDb(connIntegr, "select НОМЕР_ПРИБОРА from ПРИБОР where КОД_ПРИБОРА = " + idPribor);
 								dvNum = Func.getSelectDb(connIntegr, "select IIf(Max(НОМЕР)>0,Max(НОМЕР),0) from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + idMap);
 								if (dvNum != null && dvNum.Count != 0)
 								{
@@ -774,7 +773,6 @@ namespace SettingPribors
 									}
 									break;
 								case 2:
-									dvRef = Func.getSelectDb(connIntegr, "select НОМЕР_ПРИБОРА from ПРИБОР where КОД_ПРИБОРА = " + idPribor);
 									dvNum = Func.getSelectDb(connIntegr, "select IIf(Max(НОМЕР)>0,Max(НОМЕР),0) from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + idMap);
 									if (dvNum != null && dvNum.Count != 0)
 									{
@@ -906,7 +904,6 @@ namespace SettingPribors
 									}
 									break;
 								case 2:
-									dvRef = Func.getSelectDb(connIntegr, "select НОМЕР_ПРИБОРА from ПРИБОР where КОД_ПРИБОРА = " + idPribor);
 									dvNum = Func.getSelectDb(connIntegr, "select IIf(Max(НОМЕР)>0,Max(НОМЕР),0) from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + gs._idDbShema);
 									if (dvNum != null && dvNum.Count != 0)
 									{
