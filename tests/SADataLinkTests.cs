@@ -56,6 +56,18 @@ insert into qLink values (40, 21);
 insert into Entity values (21, 180, null);
 insert into Entity values (41, 180, null);";
 
+        // база монитора над SQLite во временном файле: схема и данные теста
+        static SqlServerOverSqlite Database(string sql, out string file)
+        {
+            file = Path.Combine(Path.GetTempPath(), "SADataLink." + Guid.NewGuid().ToString("N") + ".sar");
+            File.WriteAllBytes(file, new byte[0]);
+            SqlServerOverSqlite db = new SqlServerOverSqlite(file);
+            foreach (string statement in sql.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                if (statement.Trim().Length > 0)
+                    db.Db.ExecuteUpdateCommand(statement);
+            return db;
+        }
+
         static byte Crc(byte[] p, int len)
         {
             byte crc = 0;
@@ -74,12 +86,8 @@ insert into Entity values (41, 180, null);";
             int port;
             using (UdpClient probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
                 port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-            string file = Path.Combine(Path.GetTempPath(), "SADataLink." + Guid.NewGuid().ToString("N") + ".sar");
-            File.WriteAllBytes(file, new byte[0]);
-            SqlServerOverSqlite db = new SqlServerOverSqlite(file);
-            foreach (string sql in string.Format(Schema, port).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-                if (sql.Trim().Length > 0)
-                    db.Db.ExecuteUpdateCommand(sql);
+            string file;
+            SqlServerOverSqlite db = Database(string.Format(Schema, port), out file);
 
             // пакет модема 123456: без шифрования, тип 0 (данные), IDK 0, данные события, CRC
             byte[] data = { 0x21, 0x03, 0x01 };
@@ -135,19 +143,15 @@ insert into Entity values (41, 180, null);";
         [Fact]
         public void TelLinkModuleMarksTheChannelsOfAModuleByTheStatusOfItsReceipt()
         {
-            string file = Path.Combine(Path.GetTempPath(), "SADataLink." + Guid.NewGuid().ToString("N") + ".sar");
-            File.WriteAllBytes(file, new byte[0]);
-            SqlServerOverSqlite db = new SqlServerOverSqlite(file);
-            foreach (string sql in (string.Format(Schema, 0) + @"
+            string file;
+            SqlServerOverSqlite db = Database(string.Format(Schema, 0) + @"
 create table qConGranitL1 (IDDevice integer, ComPort integer);
 insert into qChannel values (51, 1350, 50, '', 1);
 insert into qChannel values (52, 1360, 50, '', 2);
 insert into qChannel values (62, 1360, 60, '', 1);
 insert into Entity values (51, 180, null);
 insert into Entity values (52, 180, null);
-insert into Entity values (62, 180, null);").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-                if (sql.Trim().Length > 0)
-                    db.Db.ExecuteUpdateCommand(sql);
+insert into Entity values (62, 180, null);", out file);
 
             TelLinkProbe tel = new TelLinkProbe(db);
             SenderRecepient rec = new SenderRecepient();
