@@ -109,6 +109,10 @@ namespace SettingPribors.Tests
         [Fact]
         public void AtcpClientDeliversDataToTheServerWithAHashOn()
         {
+            // после GreetingYes клиент и сервер обмениваются ключами RSA: готовые ключи, чтобы Finish не освободил
+            // ключ в 16384 бита под потоком, который его делает (ObjectDisposedException в потоке завершает процесс)
+            PutRsaKey("ATCPClient7 11");
+            PutRsaKey("ATCPServer7 11");
             int port = FreeTcpPort();
             byte[] data = Encoding.UTF8.GetBytes("Гранит-8Л: тревога шлейфа 3");
             byte[] received = null;
@@ -137,8 +141,7 @@ namespace SettingPribors.Tests
             }
             finally
             {
-                // клиент не завершается: после GreetingYes его поток делает RSA-ключ в 16384 бита (под Mono минуты),
-                // и Finish освободил бы этот ключ под ним (ObjectDisposedException в потоке завершает процесс)
+                client.Finish();
                 if (server != null) server.Finish();
                 listen.Finish();
             }
