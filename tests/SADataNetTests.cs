@@ -278,5 +278,45 @@ namespace SettingPribors.Tests
                 listen.Finish();
             }
         }
+
+        [Fact]
+        public void AtcpListenServerHandsEachOfManyGreetingsSentAtOnceOnWithItsOwnConnection()
+        {
+            int port = FreeTcpPort();
+            ATCPListenServer listen = new ATCPListenServer();
+            listen.AddListenHost("127.0.0.1", port);
+            List<string> wrong = new List<string>();
+            CountdownEvent greeted = new CountdownEvent(40);
+            // cuid приветствия - порт клиента: запрос подключения должен нести сокет того же клиента
+            listen.OnConnectionRequest += (s, e) =>
+            {
+                int from = ((IPEndPoint)e.Socket.Client.RemoteEndPoint).Port;
+                if (e.Cuid != from) lock (wrong) wrong.Add(e.Cuid + " <- " + from);
+                greeted.Signal();
+            };
+            List<TcpClient> clients = new List<TcpClient>();
+            try
+            {
+                Assert.True(listen.Start());
+                for (int i = 0; i < greeted.InitialCount; i++)
+                    clients.Add(new TcpClient("127.0.0.1", port));
+                Thread.Sleep(500);
+                List<byte[]> greetings = clients.ConvertAll(c =>
+                {
+                    byte[] g = Applied(1, ((IPEndPoint)c.Client.LocalEndPoint).Port, "");
+                    g[8] = (byte)TypeOfPocket.Greeting;
+                    return g;
+                });
+                for (int i = 0; i < clients.Count; i++)
+                    clients[i].GetStream().Write(greetings[i], 0, greetings[i].Length);
+                Assert.True(greeted.Wait(20000), "приветствий дошло " + (greeted.InitialCount - greeted.CurrentCount));
+                Assert.True(wrong.Count == 0, string.Join(", ", wrong));
+            }
+            finally
+            {
+                listen.Finish();
+                clients.ForEach(c => c.Close());
+            }
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 
 namespace Ixtario.ANet
 {
@@ -260,6 +261,7 @@ namespace Ixtario.ANet
 		/// </summary>
 		/// <param name="ar"></param>
 		#region protected override void ReadCallBack(IAsyncResult ar)
+		[MethodImpl(MethodImplOptions.Synchronized)] //приветствия подключений разбираются по одному: состояние разбора (tempState, pockets, pocket) общее
 		protected override void ReadCallBack(IAsyncResult ar)
 		{
 			tempState = (ReadWriteState)ar.AsyncState;
