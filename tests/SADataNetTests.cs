@@ -249,6 +249,38 @@ namespace SettingPribors.Tests
         }
 
         [Fact]
+        public void AtcpServerDropsALengthThatNoPacketHasAndTakesTheNextPacket()
+        {
+            TcpListener line = new TcpListener(IPAddress.Loopback, 0);
+            line.Start();
+            ManualResetEvent arrived = new ManualResetEvent(false);
+            string text = null;
+            using (TcpClient c = new TcpClient("127.0.0.1", ((IPEndPoint)line.LocalEndpoint).Port))
+            using (TcpClient s = line.AcceptTcpClient())
+            {
+                line.Stop();
+                ATCPServer server = new ATCPServer(s, s.GetStream(), 7, 11, false, false, AlgoritmHash.Asha256Managed, 1);
+                server.OnDataReceived += (o, d) => { text = Encoding.UTF8.GetString(d.Data); arrived.Set(); };
+                try
+                {
+                    // отрицательная длина читается отдельно, посылка после неё - следующим чтением
+                    c.GetStream().Write(BitConverter.GetBytes(-1), 0, 4);
+                    for (int i = 0; i < 2000 && s.Available > 0; i++)
+                        Thread.Sleep(10);
+                    Assert.Equal(0, s.Available);
+                    byte[] next = Applied(7, 11, "Тревога шлейфа 3");
+                    c.GetStream().Write(next, 0, next.Length);
+                    Assert.True(arrived.WaitOne(10000), "посылка после неверной длины не дошла");
+                    Assert.Equal("Тревога шлейфа 3", text);
+                }
+                finally
+                {
+                    server.Finish();
+                }
+            }
+        }
+
+        [Fact]
         public void AtcpListenServerRefusesAHostNotAllowedAndKeepsListening()
         {
             int port = FreeTcpPort();

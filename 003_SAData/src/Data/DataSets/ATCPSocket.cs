@@ -831,8 +831,20 @@ namespace Ixtario.ANet
                 //выделяем память под посылку
                 if (pocketLength > 0)
                 {
-                    pocket = new byte[pocketLength];
+                    try
+                    {
+                        pocket = new byte[pocketLength];
+                    }
+                    catch (OutOfMemoryException)
+                    {//длина больше, чем может быть у посылки
+                        pocketLength = -1;
+                    }
                     pocketSeek = 0;
+                }
+                if (pocketLength < 0)
+                {//не длина посылки - принятое сбрасывается, как в страховке
+                    pocketLength = 0;
+                    pockets.Clear();
                 }
             }
             return pocket;
