@@ -33,6 +33,13 @@ namespace SettingPribors.Tests
             Assert.Equal("7002", h.FindClass(idDevice).ChildrenList);
             Assert.True(Metadata.IsChild(Metadata.mdb, idDevice, idGranit));
             Assert.False(Metadata.IsChild(Metadata.mdb, idGranit, idDevice));
+
+            // потомки прибора идут не подряд: класс между ними (шлейф) в их выборку не входит
+            int idZone = new Metadata.ClassData(0) { IDParent = 7000, ClassType = 1, ClassName = "Zone", ClassCaption = "Шлейф", ClassDescription = "" }.SaveClass();
+            int idKurs = new Metadata.ClassData(0) { IDParent = idDevice, ClassType = 1, ClassName = "Kurs", ClassCaption = "Курс", ClassDescription = "" }.SaveClass();
+            Metadata.SetClassAttributes();
+            Assert.Equal(" in (" + idDevice + "," + idGranit + "," + idKurs + ")", Metadata.GetChildrenDiapason(idDevice));
+            Assert.Equal(" = " + idZone, Metadata.GetChildrenDiapason(idZone));
         }
 
         [Fact]

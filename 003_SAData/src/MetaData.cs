@@ -1736,7 +1736,7 @@ namespace Ixtario.MetaData
             if (firstid == lastid)
                 return " = " + firstid.ToString();
             else
-                return " between "+firstid+ " and "+lastid;
+                return " in (" + NormalizeClassIdString(diapason, withoutabstract) + ")";//идентификаторы потомков идут не подряд
         }
         /// <summary>
         /// Метод рекурсивного определения уровня классов, начиная с идентификатора класса = idclass и последующими
