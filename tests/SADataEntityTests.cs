@@ -63,6 +63,36 @@ namespace SettingPribors.Tests
             Assert.True(errors.Count == 0, string.Join("\n", errors));
         }
 
+        // загрузка находит одну строку: заданные столбцы, прочие пусты (NULL)
+        class OneRowDatabase : RecordingDatabase
+        {
+            readonly DataTable table = new DataTable();
+
+            public OneRowDatabase(string columns, params object[] values)
+            {
+                foreach (string c in columns.Split(','))
+                    table.Columns.Add(c);
+                DataRow row = table.Rows.Add();
+                for (int i = 0; i < values.Length; i++)
+                    row[i] = values[i];
+            }
+            public override DataTable SelectTableQuery(string sql) { return table; }
+        }
+
+        [Fact]
+        public void EntityPropertiesGiveBackWhatWasAssignedNotTheLoadedRow()
+        {
+            Location location = new Location(5, new OneRowDatabase("Street,ID,IDClass,Caption,State,ChangeDate,CreateDate,IDCity,House,Latitude,Longitude", "Ленина"));
+            Assert.Equal("Ленина", location._Street);
+            location._Street = "Мира";
+            Assert.Equal("Мира", location._Street);
+
+            Persona persona = new Persona(9, new OneRowDatabase("Lastname,ID,IDClass,Caption,State,ChangeDate,CreateDate,Login,IDDepartment,IDPost,Name,Patronymic,Password", "Иванов"));
+            Assert.Equal("Иванов", persona._Lastname);
+            persona._Lastname = "Петров";
+            Assert.Equal("Петров", persona._Lastname);
+        }
+
         [Fact]
         public void EventClassesWriteBatchesThatSqlServerParsesUnderRussianCulture()
         {

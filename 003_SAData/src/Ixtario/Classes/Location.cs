@@ -44,7 +44,7 @@ namespace Ixtario.Classes
 
         public int _IDCity
         {
-            get { return (int)row["IDCity"]; }
+            get { return IDCity; }
             set
             {
                 string Variables = ID + ", " + value;
@@ -67,22 +67,22 @@ namespace Ixtario.Classes
         }
         public string _Street
         {
-            get { return row["Street"] as string; }
+            get { return Street; }
             set { Street = value; }
         }
         public string _House
         {
-            get { return row["House"] as string; }
+            get { return House; }
             set { House = value; }
         }
         public float _Latitude
         {
-            get { return (row["Latitude"] as float?) ?? Latitude; }
+            get { return Latitude; }
             set { Latitude = (float)value; }
         }
         public float _Longitude
         {
-            get { return (row["Longitude"] as float?) ?? Longitude; }
+            get { return Longitude; }
             set { Longitude = (float)value; }
         }
         public override int WriteToDatabase()

@@ -52,7 +52,7 @@ namespace Ixtario.Classes
 
         public String _Login
         {
-            get { return (String)row["Login"]; }
+            get { return Login; }
             set
             {
                 string strName = ID + ", " + QuoteSql(value);
@@ -63,7 +63,7 @@ namespace Ixtario.Classes
 
         public int _IDDepartment
         {
-            get { return (int)row["IDDepartment"]; }
+            get { return IDDepartment; }
             set
             {
                 string strName = ID + ", " + value;
@@ -86,7 +86,7 @@ namespace Ixtario.Classes
 
         public int _IDPost
         {
-            get { return (int)row["IDPost"]; }
+            get { return IDPost; }
             set
             {
                 string strName = ID + ", " + value;
@@ -109,25 +109,25 @@ namespace Ixtario.Classes
 
         public String _Lastname
         {
-            get { return (String)row["Lastname"]; }
+            get { return Lastname; }
             set { Lastname = value; }
         }
 
         public String _Name
         {
-            get { return (String)row["Name"]; }
+            get { return Name; }
             set { Name = value; }
         }
 
         public String _Patronymic
         {
-            get { return row["Patronymic"] == DBNull.Value ? null : (String)row["Patronymic"]; }
+            get { return Patronymic; }
             set { Patronymic = value; }
         }
 
         public String _Password
         {
-            get { return (String)row["Password"]; }
+            get { return Password; }
             set { Password = value; }
         }
     }
