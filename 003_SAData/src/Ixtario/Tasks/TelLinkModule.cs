@@ -423,7 +423,7 @@ namespace Ixtario.Tasks
             {
                 if (bits[i])
                 {
-                    bytes[byteIndex] |= (byte)(0x80 >> bitIndex);
+                    bytes[byteIndex] |= (byte)(1 << bitIndex);//BitArray хранит младший бит первым
                 }
                 bitIndex++;
                 if (bitIndex == 8)
