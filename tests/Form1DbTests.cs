@@ -347,6 +347,10 @@ namespace SettingPribors.Tests
                     Load(app, 0);
                     Assert.Equal(new[] { "Карта №1", "Карта №2" }, Maps(app));
                     Assert.Equal(3, Icons(app));
+                    // датчик с адресом 2 знает свою зону и номер своего значка на карте (третий)
+                    SettingPribors.RR sensor = app.Get(() => app.Field<Granit>("pribor")._arrRR[1]);
+                    Assert.Equal(Convert.ToInt32(Scalar(dir, "Integrity", "select КОД_ЗОНЫ from ДАТЧИК where НОМЕР_ДАТЧИКА = 2")), sensor._idZone);
+                    Assert.Equal(3, sensor._indexGraph);
 
                     app.Get(() => app.Field<VIBlend.WinForms.Controls.vTabControl>("vTabControl2").SelectedIndex = 5);
                     Task delete = app.Do(() => app.Field<Button>("btDeleteMap").PerformClick());

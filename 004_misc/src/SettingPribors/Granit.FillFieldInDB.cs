@@ -229,11 +229,13 @@ namespace SettingPribors
                 }
                 catch { }
 
-                DataView dvShem = Func.getSelectDb(connIntegr, "select КОД_ТИПА_ЭЛЕМЕНТА, ССЫЛКА, НОМЕР from ЭЛЕМЕНТЫ_КАРТЫ where КОД_КАРТЫ = " + drv["КОД_КАРТЫ"]);
+                //датчики прибора на карте: ССЫЛКА - код датчика, НОМЕР - номер элемента карты
+                DataView dvShem = Func.getSelectDb(connIntegr, "select ДАТЧИК.КОД_ЗОНЫ, ДАТЧИК.НОМЕР_ДАТЧИКА, ЭЛЕМЕНТЫ_КАРТЫ.НОМЕР from ЭЛЕМЕНТЫ_КАРТЫ inner join ДАТЧИК on ЭЛЕМЕНТЫ_КАРТЫ.ССЫЛКА = ДАТЧИК.КОД_ДАТЧИКА " +
+                    "where КОД_КАРТЫ = " + drv["КОД_КАРТЫ"] + " and КОД_ТИПА_ЭЛЕМЕНТА in (1,2,3,4,5,36) and ДАТЧИК.КОД_ПРИБОРА = " + idPribor);
                 foreach (DataRowView drvShem in dvShem)
                 {
-                    arrRR[Convert.ToInt32(drvShem["НОМЕР"]) - 1]._idZone = Convert.ToInt32(drvShem["ССЫЛКА"]);
-                    arrRR[Convert.ToInt32(drvShem["НОМЕР"]) - 1]._indexGraph = Convert.ToInt32(drvShem["НОМЕР"]);
+                    arrRR[Convert.ToInt32(drvShem["НОМЕР_ДАТЧИКА"]) - 1]._idZone = Convert.ToInt32(drvShem["КОД_ЗОНЫ"]);
+                    arrRR[Convert.ToInt32(drvShem["НОМЕР_ДАТЧИКА"]) - 1]._indexGraph = Convert.ToInt32(drvShem["НОМЕР"]);
                 }
 
                 i++;
