@@ -39,7 +39,7 @@ namespace Ixtario.Classes
         //_TestInterval - Таймаут после которого срабатывает событие "Проверка" (круглые сутки), сек.
         [DisplayName("Таймаут после которого срабатывает событие "+"\""+"Проверка"+"\""+" (круглые сутки), сек."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public Byte _TestInterval { get { return (Byte)row["TestInterval"]; } set { TestInterval = value; } }
+        public Byte _TestInterval { get { return TestInterval; } set { TestInterval = value; } }
     }
     public sealed class CommConGSM : CommConGranit
     {
@@ -108,7 +108,7 @@ namespace Ixtario.Classes
             }
         }
         //_IDClass - ID класса устройства.
-        public override Int32 _IDClass { get { return (Int32)row["IDClass"]; } set { 
+        public override Int32 _IDClass { get { return IDClass; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommConGT1IDClass](" + pparam + ")");
                 if (res > 0) { IDClass = value; }
@@ -194,7 +194,7 @@ namespace Ixtario.Classes
         [DisplayName("ID устройства"), Description("ID устройства."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint),
         TypeConverter(typeof(ObjectConverter))]
-        public override Int32 _IDDevice { get { return (Int32)row["IDDevice"]; } set { 
+        public override Int32 _IDDevice { get { return IDDevice; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommConIPIDDevice](" + pparam + ")");
                 if (res > 0) { IDDevice = value; }
@@ -204,7 +204,7 @@ namespace Ixtario.Classes
         [DisplayName("ID для подключения устройства к ЛАВИНА-КАСКОМ по IP каналу"),
         Description("ID для подключения устройства к ЛАВИНА-КАСКОМ по IP каналу."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public override Int32 _Identificator { get { return (Int32)row["Identificator"]; } set { 
+        public override Int32 _Identificator { get { return Identificator; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommConIPIdentificator](" + pparam + ")");
                 if (res > 0) { Identificator = value; }
@@ -264,7 +264,7 @@ namespace Ixtario.Classes
         [DisplayName("ID устройства"), Description("ID устройства."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint),
         TypeConverter(typeof(ObjectConverter))]
-        public override Int32 _IDDevice { get { return (Int32)row["IDDevice"]; } set { 
+        public override Int32 _IDDevice { get { return IDDevice; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommObjIDDevice](" + pparam + ")");
                 if (res > 0) { IDDevice = value; }
@@ -275,7 +275,7 @@ namespace Ixtario.Classes
         Description("Порядок вызова (для циклических коммуникаций)."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint),
         TypeConverter(typeof(ObjectConverter))]
-        public Byte _Priority { get { return (Byte)row["Priority"]; } set { Priority = value; } }
+        public Byte _Priority { get { return Priority; } set { Priority = value; } }
     }
     public sealed class CommGSM : CommTel
     {
@@ -310,7 +310,7 @@ namespace Ixtario.Classes
         [DisplayName("ID для подключения устройства к ЛАВИНА-КАСКОМ по GSM каналу"),
         Description("ID для подключения устройства к ЛАВИНА-КАСКОМ по GSM каналу."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public override Int32 _Identificator { get { return (Int32)row["Identificator"]; } set { 
+        public override Int32 _Identificator { get { return Identificator; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommGSMIdentificator](" + pparam + ")");
                 if (res > 0) { Identificator = value; }
@@ -373,7 +373,7 @@ namespace Ixtario.Classes
         [DisplayName("ID устройства"), Description("ID устройства."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint),
         TypeConverter(typeof(ObjectConverter))]
-        public override Int32 _IDDevice { get { return (Int32)row["IDDevice"]; } set { 
+        public override Int32 _IDDevice { get { return IDDevice; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommIPIDDevice](" + pparam + ")");
                 if (res > 0) { IDDevice = value; }
@@ -383,7 +383,7 @@ namespace Ixtario.Classes
         [DisplayName("ID для подключения устройства к ЛАВИНА-КАСКОМ по IP каналу"),
         Description("ID для подключения устройства к ЛАВИНА-КАСКОМ по IP каналу."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public override Int32 _Identificator { get { return (Int32)row["Identificator"]; } set { 
+        public override Int32 _Identificator { get { return Identificator; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommIPIdentificator](" + pparam + ")");
                 if (res > 0) { Identificator = value; }
@@ -394,7 +394,7 @@ namespace Ixtario.Classes
         Description("ID ключа для шифровании данных в канале IP."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint),
         TypeConverter(typeof(ObjectConverter))]
-        public Int32 _IDCryptokey { get { return (Int32)row["IDCryptokey"]; } set { 
+        public Int32 _IDCryptokey { get { return IDCryptokey; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommIPIDCryptokey](" + pparam + ")");
                 if (res > 0) { IDCryptokey = value; }
@@ -415,15 +415,15 @@ namespace Ixtario.Classes
         //_TestInterval - Таймаут после которого срабатывает событие "Проверка" (круглые сутки), сек.
         [DisplayName("Таймаут после которого срабатывает событие "+"\""+"Проверка"+"\""+" (круглые сутки), сек."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public Byte _TestInterval { get { return (Byte)row["TestInterval"]; } set { TestInterval = value; } }
+        public Byte _TestInterval { get { return TestInterval; } set { TestInterval = value; } }
         //_TestRepeat - Колчество попыток обращения к устройству.
         [DisplayName("Колчество попыток обращения к устройству"),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public Byte _TestRepeat { get { return (Byte)row["TestRepeat"]; } set { TestRepeat = value; } }
+        public Byte _TestRepeat { get { return TestRepeat; } set { TestRepeat = value; } }
         //_Sensitivity - Светочувствительность устройства.
         [DisplayName("Светочувствительность устройства"), Description("Светочувствительность устройства."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public Byte _Sensitivity { get { return (Byte)row["Sensitivity"]; } set { Sensitivity = value; } }
+        public Byte _Sensitivity { get { return Sensitivity; } set { Sensitivity = value; } }
         public override Int32 WriteToDatabase()
         {
             int res = 0;
@@ -467,7 +467,7 @@ namespace Ixtario.Classes
         [DisplayName("ID для подключения устройства к ЛАВИНА-КАСКОМ по телефонному каналу"),
         Description("ID для подключения устройства к ЛАВИНА-КАСКОМ по телефонному каналу."),
         ReadOnly(false), RefreshProperties(RefreshProperties.Repaint)]
-        public override Int32 _Identificator { get { return (Int32)row["Identificator"]; } set { 
+        public override Int32 _Identificator { get { return Identificator; } set { 
                 string pparam = (string)(ID.ToString() + ", " + value.ToString());
                 int res = db.ExecuteProcedure("Select [dbo].[CheckCommTelIdentificator](" + pparam + ")");
                 if (res > 0) { Identificator = value; }

@@ -67,17 +67,17 @@ namespace Ixtario.Classes
         }
         public override int _IDClass 
 	    {
-            get { return (int)row["IDClass"]; }
+            get { return IDClass; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckCommGT1IDClass](" + checkparams + ")"); if (result > 0) { IDClass = value; } } 
         }
         public override int _IDDevice 
 	    {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckCommGT1IDDevice](" + checkparams + ")"); if (result > 0) { IDDevice = value; } } 
         }
         public int _IDCryptokey 
 	    {
-            get { return (int)row["IDCryptokey"]; }
+            get { return IDCryptokey; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckCommGT1IDCryptokey](" + checkparams + ")"); if (result > 0) { IDCryptokey = value; } } 
         }
             public Cryptokey _Parent_Cryptokey
@@ -91,22 +91,22 @@ namespace Ixtario.Classes
             }
             public byte _DialingRegime 
 	    {
-            get { return (byte)row["DialingRegime"]; }
+            get { return DialingRegime; }
             set { DialingRegime = value; } 
         }
             public byte _WaitTime 
 	    {
-            get { return (byte)row["WaitTime"]; }
+            get { return WaitTime; }
             set { WaitTime = value; } 
         }
             public byte _SwitchTime 
 	    {
-            get { return (byte)row["SwitchTime"]; }
+            get { return SwitchTime; }
             set { SwitchTime = value; } 
         }
             public string _Prefix 
 	    {
-            get { return (string)row["Prefix"]; }
+            get { return Prefix; }
             set { Prefix = value; } 
         }
 
@@ -241,17 +241,17 @@ namespace Ixtario.Classes
 
         public override int _IDDevice 
 	    {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckCommGT3IDDevice](" + checkparams + ")"); if (result > 0) { IDDevice = value; } } 
         }
             public byte _TestGPRS 
 	    {
-            get { return (byte)row["TestInterval"]; }
+            get { return TestGPRS; }
             set { TestGPRS = value; } 
         }
             public byte _RepeatInterval 
 	    {
-            get { return (byte)row["RepeatInterval"]; }
+            get { return RepeatInterval; }
             set { RepeatInterval = value; } 
         }
 

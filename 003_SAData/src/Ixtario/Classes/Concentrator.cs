@@ -88,7 +88,7 @@ namespace Ixtario.Classes
 		// ОБРАБОТЧИКИ СВОЙСТВ
 		//
 		public override   int _IDClass {
-			get { return (int)row["IDClass"];}
+			get { return IDClass;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckConcentratorIDClass](" + strCheck + ")");
@@ -96,7 +96,7 @@ namespace Ixtario.Classes
 			}
 		}
 		public override   short _DeviceNumber {
-			get { return (short)row["DeviceNumber"];}
+			get { return DeviceNumber;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckConcentratorDeviceNumber](" + strCheck + ")");
@@ -204,7 +204,7 @@ namespace Ixtario.Classes
 		/// Тип оборудования
 		/// </summary>
 		public override   int _IDClass {
-			get { return (int)row["IDClass"];}
+			get { return IDClass;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckConGranitL1IDClass](" + strCheck + ")");
@@ -215,7 +215,7 @@ namespace Ixtario.Classes
 		/// ID порта
 		/// </summary>
 		public   byte _ComPort {
-			get { return (byte)row["ComPort"];}
+			get { return ComPort;}
 			set { ComPort = (byte)value; }
 		}
 

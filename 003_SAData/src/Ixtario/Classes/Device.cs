@@ -112,14 +112,14 @@ namespace Ixtario.Classes
 		/// Состояние устройства
 		/// </summary>
 		public override int _Condition {
-			get { return (int)row["Condition"];}
+			get { return Condition;}
 			set { Condition = value; }
 		}
 		/// <summary>
 		/// Системный номер устройства
 		/// </summary>
 		public override   short _Number {
-			get { return (short)row["Number"];}
+			get { return Number;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckDeviceNumber](" + strCheck + ")");
@@ -130,7 +130,7 @@ namespace Ixtario.Classes
 		/// Системный адрес устройства
 		/// </summary>
 		public virtual   short _DeviceNumber {
-			get { return (short)row["DeviceNumber"];}
+			get { return DeviceNumber;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckDeviceDeviceNumber](" + strCheck + ")");
@@ -147,21 +147,21 @@ namespace Ixtario.Classes
 		/// Описание оборудования
 		/// </summary>
 		public   string _DeviceDescription {
-			get { return (string)row["DeviceDescription"];}
+			get { return DeviceDescription;}
 			set { DeviceDescription = value; }
 		}
 		/// <summary>
 		/// Серийный номер
 		/// </summary>
 		public   int _SerialNumber {
-			get { return (int)row["SerialNumber"];}
+			get { return SerialNumber;}
 			set { SerialNumber = value; }
 		}
 		/// <summary>
 		/// Дата изготовления
 		/// </summary>
 		public   DateTime _ProductionDate {
-			get { return (DateTime)row["ProductionDate"];}
+			get { return ProductionDate;}
 			set { ProductionDate = value; }
 		}
 	} // Device

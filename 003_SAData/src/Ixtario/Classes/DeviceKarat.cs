@@ -142,7 +142,7 @@ namespace Ixtario.Classes {
         
         public byte _FireSirenStopping {
             get {
-                return ((byte)(row["FireSirenStopping"]));
+                return FireSirenStopping;
             }
             set {
                 FireSirenStopping = value;
@@ -151,7 +151,7 @@ namespace Ixtario.Classes {
         
         public byte _FailOutput {
             get {
-                return ((byte)(row["FailOutput"]));
+                return FailOutput;
             }
             set {
                 FailOutput = value;
@@ -160,7 +160,7 @@ namespace Ixtario.Classes {
         
         public byte _FailAuding {
             get {
-                return ((byte)(row["FailAuding"]));
+                return FailAuding;
             }
             set {
                 FailAuding = value;
@@ -169,7 +169,7 @@ namespace Ixtario.Classes {
         
         public int _AutoReonset {
             get {
-                return ((int)(row["AutoReonset"]));
+                return AutoReonset;
             }
             set {
                 AutoReonset = value;
@@ -178,7 +178,7 @@ namespace Ixtario.Classes {
         
         public int _AttentionOutput {
             get {
-                return ((int)(row["AttentionOutput"]));
+                return AttentionOutput;
             }
             set {
                 AttentionOutput = value;
@@ -187,7 +187,7 @@ namespace Ixtario.Classes {
         
         public int _SecuritySession {
             get {
-                return ((int)(row["SecuritySession"]));
+                return SecuritySession;
             }
             set {
                 SecuritySession = value;
@@ -402,7 +402,7 @@ namespace Ixtario.Classes {
         
         public override int _IDClass {
             get {
-                return ((int)(row["IDClass"]));
+                return IDClass;
             }
             set {
                 string args = (ID+(", "+value));
@@ -736,7 +736,7 @@ namespace Ixtario.Classes {
         
         public override int _IDClass {
             get {
-                return ((int)(row["IDClass"]));
+                return IDClass;
             }
             set {
                 string args = (ID+(", "+value));

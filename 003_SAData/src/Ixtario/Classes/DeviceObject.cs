@@ -111,7 +111,7 @@ namespace Ixtario.Classes
 		/// Тип оборудования
 		/// </summary>
 		public override   int _IDClass {
-			get { return (int)row["IDClass"];}
+			get { return IDClass;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckDeviceObjectIDClass](" + strCheck + ")");
@@ -122,7 +122,7 @@ namespace Ixtario.Classes
 		/// Системный адрес устройства
 		/// </summary>
 		public override   short _DeviceNumber {
-			get { return (short)row["DeviceNumber"];}
+			get { return DeviceNumber;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckDeviceObjectDeviceNumber](" + strCheck + ")");
@@ -133,7 +133,7 @@ namespace Ixtario.Classes
 		/// Оповещать о событиях
 		/// </summary>
 		public   byte _EventAuding {
-			get { return (byte)row["EventAuding"];}
+			get { return EventAuding;}
 			set { EventAuding = (byte)value; }
 		}
 	} // DeviceObject
@@ -243,14 +243,14 @@ namespace Ixtario.Classes
 		//
 
 		public   short _TestInterval {
-			get { return (short)row["TestInterval"];}
+			get { return TestInterval;}
 			set { TestInterval = value; }
 		}
 		/// <summary>
 		/// SessionCurrent
 		/// </summary>
 		public   int _ProgramSession {
-			get { return (int)row["ProgramSession"];}
+			get { return ProgramSession;}
 			set { ProgramSession = value; }
 		}
 	} // DeviceFire

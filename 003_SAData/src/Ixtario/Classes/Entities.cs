@@ -52,7 +52,7 @@ namespace Ixtario.Classes
         }
         public string _Name
         {
-            get { return (string)row["Name"]; }
+            get { return Name; }
             set { Name = value; }
         }
         public override int WriteToDatabase()
@@ -102,12 +102,12 @@ namespace Ixtario.Classes
         }
         public virtual int _Condition
         {
-            get { return (int)row["Condition"]; }
+            get { return Condition; }
             set { Condition = value; }
         }
         public DateTime _ConditionTime
         {
-            get { return (DateTime)row["ConditionTime"]; }
+            get { return ConditionTime; }
             set { ConditionTime = value; }
         }
         public enum Condition_Enum
@@ -150,7 +150,7 @@ namespace Ixtario.Classes
         }
         public string _DescName
         {
-            get { return (string)row["DescName"]; }
+            get { return DescName; }
             set { DescName = value; }
         }
     }
@@ -284,7 +284,7 @@ namespace Ixtario.Classes
         }
         public virtual short _Number
         {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set
             {
                 string param = ID + ", " + value;
@@ -295,7 +295,7 @@ namespace Ixtario.Classes
         }
         public virtual int _IDModule
         {
-            get { return (int)row["IDModule"]; }
+            get { return IDModule; }
             set
             {
                 string param = ID + ", " + value;
@@ -352,7 +352,7 @@ namespace Ixtario.Classes
         }
         public override int _IDClass
         {
-            get { return (int)row["IDClass"]; }
+            get { return IDClass; }
             set
             {
                 string param = ID + ", " + value;
@@ -363,12 +363,12 @@ namespace Ixtario.Classes
         }
         public override int _Condition
         {
-            get { return (int)row["Condition"]; }
+            get { return Condition; }
             set { Condition = value; }
         }
         public override short _Number
         {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set
             {
                 string param = ID + ", " + value;
@@ -379,7 +379,7 @@ namespace Ixtario.Classes
         }
         public virtual string _Address
         {
-            get { return (string)row["Address"]; }
+            get { return Address; }
             set { Address = value; }
         }
 
@@ -441,7 +441,7 @@ namespace Ixtario.Classes
         }
         public override int _IDModule
         {
-            get { return (int)row["IDModule"]; }
+            get { return IDModule; }
             set
             {
                 string param = ID + ", " + value;
@@ -452,27 +452,27 @@ namespace Ixtario.Classes
         }
         public override string _Address
         {
-            get { return (string)row["Address"]; }
+            get { return Address; }
             set { Address = value; }
         }
         public string _LAN
         {
-            get { return (string)row["LAN"]; }
+            get { return LAN; }
             set { LAN = value; }
         }
         public int _Port
         {
-            get { return (int)row["Port"]; }
+            get { return Port; }
             set { Port = value; }
         }
         public string _Gateway
         {
-            get { return (string)row["Gateway"]; }
+            get { return Gateway; }
             set { Gateway = value; }
         }
         public string _Mask
         {
-            get { return (string)row["Mask"]; }
+            get { return Mask; }
             set { Mask = value; }
         }
         public override int WriteToDatabase()
@@ -527,7 +527,7 @@ namespace Ixtario.Classes
         }
         public override int _IDModule
         {
-            get { return (int)row["IDModule"]; }
+            get { return IDModule; }
             set
             {
                 string param = ID + ", " + value;
@@ -538,7 +538,7 @@ namespace Ixtario.Classes
         }
         public override string _Address
         {
-            get { return (string)row["Address"]; }
+            get { return Address; }
             set { Address = value; }
         }
         public override int WriteToDatabase()
@@ -605,7 +605,7 @@ namespace Ixtario.Classes
         }
         public override int _IDModule
         {
-            get { return (int)row["IDModule"]; }
+            get { return IDModule; }
             set
             {
                 string param = ID + ", " + value;
@@ -616,22 +616,22 @@ namespace Ixtario.Classes
         }
         public string _Login
         {
-            get { return (string)row["Login"]; }
+            get { return Login; }
             set { Login = value; }
         }
         public string _Password
         {
-            get { return (string)row["Password"]; }
+            get { return Password; }
             set { Password = value; }
         }
         public string _Connection
         {
-            get { return (string)row["Connection"]; }
+            get { return Connection; }
             set { Connection = value; }
         }
         public int _Port
         {
-            get { return (int)row["Port"]; }
+            get { return Port; }
             set { Port = value; }
         }
         public override int WriteToDatabase()
@@ -686,7 +686,7 @@ namespace Ixtario.Classes
         }
         public override int _IDModule
         {
-            get { return (int)row["IDModule"]; }
+            get { return IDModule; }
             set
             {
                 string param = ID + ", " + value;
@@ -697,7 +697,7 @@ namespace Ixtario.Classes
         }
         public override string _Address
         {
-            get { return (string)row["Address"]; }
+            get { return Address; }
             set { Address = value; }
         }
         public override int WriteToDatabase()
@@ -749,7 +749,7 @@ namespace Ixtario.Classes
         }
         public override int _IDClass
         {
-            get { return (int)row["IDClass"]; }
+            get { return IDClass; }
             set
             {
                 string param = ID + ", " + value;
@@ -760,7 +760,7 @@ namespace Ixtario.Classes
         }
         public override short _Number
         {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set
             {
                 string param = ID + ", " + value;

@@ -51,7 +51,7 @@ namespace Ixtario.Classes
         }
         public int _IDIdentificator
         {
-            get { return (int)row["IDIdentificator"]; }
+            get { return IDIdentificator; }
             set
             {
                 string Variables = ID + ", " + value;

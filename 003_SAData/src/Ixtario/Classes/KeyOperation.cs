@@ -38,7 +38,7 @@ namespace Ixtario.Classes
 
         public virtual int _IDPart
         {
-            get { return (int)row["IDPart"]; }
+            get { return IDPart; }
             set
             {
                 string Variables = ID + ", " + value + ", " + IDDevice;

@@ -45,7 +45,7 @@ namespace Ixtario.Classes
         }
         public override int _IDPart
         {
-            get { return (int)row["IDPart"]; }
+            get { return IDPart; }
             set
             {
                 string Variables = ID + ", " + value + ", " + IDDevice;

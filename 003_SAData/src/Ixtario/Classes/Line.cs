@@ -45,7 +45,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDModule
         {
-            get{return (int)row["IDModule"];}
+            get{return IDModule;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckLineControlIDModule]("+param+")");
@@ -144,7 +144,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDClass
         {
-            get{return (int)row["IDClass"];}
+            get{return IDClass;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckStubIDClass]("+param+")");
@@ -158,7 +158,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _Condition
         {
-            get{return (int)row["Condition"];}
+            get{return Condition;}
             set{Condition = value;}
         }//Получает или задает состояние линии.
         /// <summary>Получает или задает идентификатор устройства-владельца.
@@ -166,7 +166,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDModule
         {
-            get{return (int)row["IDModule"];}
+            get{return IDModule;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckStubIDModule]("+param+")");
@@ -178,7 +178,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _IDPart
         {
-            get{return (int)row["IDPart"];}
+            get{return IDPart;}
             set{
                 string param = ID+", "+value+", "+IDModule;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckStubIDPart]("+param+")");
@@ -199,7 +199,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _IDOutput
         {
-            get{return (int)row["IDOutput"];}
+            get{return IDOutput;}
             set{
                 string param = ID+", "+value+", "+IDModule;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckStubIDOutput]("+param+")");
@@ -228,7 +228,7 @@ namespace Ixtario.Classes
         /// </summary>
         public virtual int _Tactics
         {
-            get{return (int)row["Tactics"];}
+            get{return Tactics;}
             set{Tactics = value;}
         }//Получает или задает реакцию шлейфа
         /// <summary>Получает или задает тип устройства.
@@ -237,7 +237,7 @@ namespace Ixtario.Classes
         /// </summary>
         public byte _Regime
         {
-            get{return (byte)row["Regime"];}
+            get{return Regime;}
             set{Regime = value;}
         }//Получает или задает тип устройства
         /// <summary>_Aria.
@@ -246,7 +246,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _Aria
         {
-            get{return (int)row["Aria"];}
+            get{return Aria;}
             set{Aria = value;}
         }//_Aria.
         /// <summary>хранит реакцию Шлейф – Пожарный датчик.</summary>
@@ -323,7 +323,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _Tactics
         {
-            get{return (int)row["Tactics"];}
+            get{return Tactics;}
             set{Tactics = value;}
         }//Получает или задает реакцию шлейфа.
         public override int WriteToDatabase()
@@ -476,7 +476,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _Tactics
         {
-            get{return (int)row["Tactics"];}
+            get{return Tactics;}
             set{Tactics = value;}
         }//Получает или задает реакцию шлейфа
         
@@ -492,7 +492,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _SirenDelay
         {
-            get{return (int)row["SirenDelay"];}
+            get{return SirenDelay;}
             set{SirenDelay = value;}
         }
         /// <summary>Получает или задает StillAlarm.
@@ -507,7 +507,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _StillAlarm
         {
-            get{return (int)row["StillAlarm"];}
+            get{return StillAlarm;}
             set{StillAlarm = value;}
         }
         /// <summary>Получает или задает время задержки отключения УО.
@@ -524,7 +524,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _Delay
         {
-            get{return (int)row["Delay"];}
+            get{return Delay;}
             set{Delay = value;}
         }
         /// <summary>Сохраняет данные в базе данных.
@@ -670,7 +670,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDClass
         {
-            get{return (int)row["IDClass"];}
+            get{return IDClass;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckLineOutputIDClass]("+param+")");
@@ -682,7 +682,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override short _Number
         {
-            get{return (short)row["Number"];}
+            get{return Number;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckLineOutputNumber]("+param+")");
@@ -786,7 +786,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDModule
         {
-            get{return (int)row["IDModule"];}
+            get{return IDModule;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckPCNIDModule]("+param+")");
@@ -803,7 +803,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _Regime
         {
-            get{return (int)row["Regime"];}
+            get{return Regime;}
             set{Regime = value;}
         }//Получает или задает режим.
         public override int WriteToDatabase()
@@ -924,7 +924,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDModule
         {
-            get{return (int)row["IDModule"];}
+            get{return IDModule;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckRelayIDModule]("+param+")");
@@ -936,7 +936,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _IDPart
         {
-            get{return (int)row["IDPart"];}
+            get{return IDPart;}
             set{
                 string param = ID+", "+value;
                 int l_result = db.ExecuteProcedure("Select [dbo].[CheckRelayIDPart]("+param+")");
@@ -964,7 +964,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _Delay
         {
-            get{return (int)row["Delay"];}
+            get{return Delay;}
             set{Delay = value;}
         }//Получает или задает наличие/отсутствие задержки.
         /// <summary>Получает или задает наличие/отсутствие длительности.
@@ -976,7 +976,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _Duration
         {
-            get{return (int)row["Duration"];}
+            get{return Duration;}
             set{Duration = value;}
         }//Получает или задает наличие/отсутствие длительности.
         /// <summary>Получает или задает реакцию.
@@ -988,7 +988,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _Reaction
         {
-            get{return (int)row["Regime"];}
+            get{return Reaction;}
             set{Reaction = value;}
         }//Получает или задает реакцию.
         /// <summary>Получает или задает управляемость.
@@ -996,7 +996,7 @@ namespace Ixtario.Classes
         /// </summary>
         public byte _Controllability
         {
-            get{return (byte)row["Controllability"];}
+            get{return Controllability;}
             set{Controllability = value;}
         }//Получает или задает управляемость.
             

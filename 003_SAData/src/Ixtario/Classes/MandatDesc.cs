@@ -35,7 +35,7 @@ namespace Ixtario.Classes
 
         public int _IDDesc
         {
-            get { return (int)row["IDDesc"]; }
+            get { return IDDesc; }
             set
             {
                 string Variables = ID + ", " + value;

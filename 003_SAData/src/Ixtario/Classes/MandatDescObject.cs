@@ -37,7 +37,7 @@ namespace Ixtario.Classes
 
         public int _IDObject
         {
-            get { return (int)row["IDObject"]; }
+            get { return IDObject; }
             set
             {
                 string Variables = ID + ", " + value;

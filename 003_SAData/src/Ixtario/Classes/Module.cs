@@ -80,7 +80,7 @@ namespace Ixtario.Classes
 		/// Системный номер модуля
 		/// </summary>
 		public virtual   short _Number {
-			get { return (short)row["Number"];}
+			get { return Number;}
 			set { 
 				string strCheck = ID + ", " + value;
 				int result = db.ExecuteProcedure("Select [dbo].[CheckModuleNumber](" + strCheck + ")");
@@ -91,14 +91,14 @@ namespace Ixtario.Classes
 		/// Устройство, в составе которого модуль
 		/// </summary>
 		public virtual   int _IDDevice {
-			get { return (int)row["IDDevice"];}
+			get { return IDDevice;}
 			set { }
 		}
 		/// <summary>
 		/// Адрес модуля
 		/// </summary>
 		public virtual   int _Address {
-			get { return (int)row["Address"];}
+			get { return Address;}
 		}
 	} // Module
 } // Ixtario.Classes

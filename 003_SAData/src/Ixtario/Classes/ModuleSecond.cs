@@ -41,12 +41,12 @@ namespace Ixtario.Classes
         }
         public override int _IDClass 
 	    {
-            get { return (int)row["IDClass"]; }
+            get { return IDClass; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckModuleSecondIDClass](" + checkparams + ")"); if (result > 0) { IDClass = value; } } 
         }
         public override int _IDDevice 
 	    {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckModuleSecondIDDevice](" + checkparams + ")"); if (result > 0) { IDDevice = value; } } 
         }
     }
@@ -88,7 +88,7 @@ namespace Ixtario.Classes
 
         public override int _IDDevice 
 	    {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckModuleBR4IDDevice](" + checkparams + ")"); if (result > 0) { IDDevice = value; } } 
         }
         public override int WriteToDatabase()
@@ -141,7 +141,7 @@ namespace Ixtario.Classes
 
         public override int _IDDevice 
 	    {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckModuleBS4IDDevice](" + checkparams + ")"); if (result > 0) { IDDevice = value; } } 
         }
         public override int WriteToDatabase()

@@ -66,17 +66,17 @@ namespace Ixtario.Classes
         }
         public override int _Condition 
 	    {
-            get { return (int)row["Condition"]; }
+            get { return Condition; }
             set { Condition = value; } 
         }
             public short _Number 
 	    {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckObjectNumber](" + checkparams + ")"); if (result > 0) { Number = value; } } 
         }
             public int _IDLocation 
 	    {
-            get { return (int)row["IDLocation"]; }
+            get { return IDLocation; }
             set { string checkparams = ID + ", " + value; int result = db.ExecuteProcedure("Select [dbo].[CheckObjectIDLocation](" + checkparams + ")"); if (result > 0) { IDLocation = value; } } 
         }
             public Location _Parent_Location 
@@ -93,7 +93,7 @@ namespace Ixtario.Classes
         }
             public int _IDParent 
 	    { 
-            get { return (int)row["IDParent"]; }
+            get { return IDParent; }
             set { } 
         }
             public string _Address 
@@ -102,17 +102,17 @@ namespace Ixtario.Classes
         }
             public string _Acronym 
 	    {
-            get { return (string)row["Acronym"]; }
+            get { return Acronym; }
             set { Acronym = value; } 
         }
             public string _ObjectName 
 	    {
-            get { return (string)row["ObjectName"]; }
+            get { return ObjectName; }
             set { ObjectName = value; } 
         }
             public string _Place 
 	    {
-            get { return (string)row["Place"]; }
+            get { return Place; }
             set { Place = value; } 
         }
 

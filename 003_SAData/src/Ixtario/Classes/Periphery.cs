@@ -33,7 +33,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override short _Number
         {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -48,7 +48,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDDevice
         {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -97,7 +97,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDClass
         {
-            get { return (int)row["IDClass"]; }
+            get { return IDClass; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -112,7 +112,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _Condition
         {
-            get { return (int)row["Condition"]; }
+            get { return Condition; }
             set
             {
                 Condition = value;
@@ -124,7 +124,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override short _Number
         {
-            get { return (short)row["Number"]; }
+            get { return Number; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -139,7 +139,7 @@ namespace Ixtario.Classes
         /// </summary>
         public virtual int _Identificator
         {
-            get { return (int)row["Identificator"]; }
+            get { return Identificator; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -195,7 +195,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDClass
         {
-            get { return (int)row["IDClass"]; }
+            get { return IDClass; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -210,7 +210,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _IDDevice
         {
-            get { return (int)row["IDDevice"]; }
+            get { return IDDevice; }
             set
             {
                 string paraml = ID + ", " + value;
@@ -225,7 +225,7 @@ namespace Ixtario.Classes
         /// </summary>
         public override int _Identificator
         {
-            get { return (int)row["Identificator"]; }
+            get { return Identificator; }
             set
             {
                 string paraml = ID + ", " + value;

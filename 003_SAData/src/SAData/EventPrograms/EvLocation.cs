@@ -43,7 +43,7 @@ namespace Ixtario.Classes
         /// </summary>
         public int _IDMobile
         {
-            get { return (int)row["IDMobile"]; }
+            get { return IDMobile; }
             set
             {
                 string sqlParams = this.ID + ", " + value;
@@ -71,7 +71,7 @@ namespace Ixtario.Classes
         /// </summary>
         public float _Longitude
         {
-            get { return (float)row["Longitude"]; }
+            get { return Longitude; }
             set { Longitude  = (float)value; }
         }
 
@@ -80,7 +80,7 @@ namespace Ixtario.Classes
         /// </summary>
         public float _Latitude
         {
-            get { return (float)row["Latitude"]; }
+            get { return Latitude; }
             set { Latitude = (float)value; }
         }
         #region Public Methods

@@ -60,7 +60,7 @@ namespace Ixtario.Classes
 
         public int _IDObject
         {
-            get { return (int)row["IDObject"]; }
+            get { return IDObject; }
             set
             {
                 string strName = ID + ", " + value;

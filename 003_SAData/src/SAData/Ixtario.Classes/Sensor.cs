@@ -35,7 +35,7 @@ namespace Ixtario.Classes
 
         public int _IDLine
         {
-            get { return (int)row["IDLine"]; }
+            get { return IDLine; }
             set
             {
                 string strName = ID + ", " + value;

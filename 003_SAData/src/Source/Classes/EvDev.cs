@@ -75,7 +75,7 @@ namespace Ixtario.Classes
 		
 		public int _IDDevice
 		{
-			get { return (int)row["IDDevice"]; }
+			get { return IDDevice; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -103,7 +103,7 @@ namespace Ixtario.Classes
 		
 		public int _IDCommunicator
 		{
-			get { return (int)row["IDCommunicator"]; }
+			get { return IDCommunicator; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -131,7 +131,7 @@ namespace Ixtario.Classes
 		
 		public int _IDChannel
 		{
-			get { return (int)row["IDChannel"]; }
+			get { return IDChannel; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -159,7 +159,7 @@ namespace Ixtario.Classes
 		
 		public int _IDObject
 		{
-			get { return (int)row["IDObject"]; }
+			get { return IDObject; }
 			set
 			{
 				string param = ID + ", " + value;

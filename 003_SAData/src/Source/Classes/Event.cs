@@ -57,7 +57,7 @@ namespace Ixtario.Classes
 		
 		public int _ID
 		{
-			get { return (int)row["ID"]; }
+			get { return ID; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -72,7 +72,7 @@ namespace Ixtario.Classes
 		
 		public int _IDClass
 		{
-			get { return (int)row["IDClass"]; }
+			get { return IDClass; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -87,18 +87,18 @@ namespace Ixtario.Classes
 		
 		public String _Caption
 		{
-			get { return (String)row["Caption"]; }
+			get { return Caption; }
 		}
 		
 		public byte _State
 		{
-			get { return (byte)row["State"]; }
+			get { return State; }
 			set { State = value; }
 		}
 		
 		public DateTime _EventTime
 		{
-			get { return (DateTime)row["EventTime"]; }
+			get { return EventTime; }
 			set { EventTime = value; }
 		}
 

@@ -61,7 +61,7 @@ namespace Ixtario.Classes
 		
 		public int _IDDepartment
 		{
-			get { return (int)row["IDDepartment"]; }
+			get { return IDDepartment; }
 			set
 			{
 				string param = ID + ", " + value;
@@ -89,7 +89,7 @@ namespace Ixtario.Classes
 		
 		public String _Name
 		{
-			get { return (String)row["Name"]; }
+			get { return Name; }
 			set { Name = value; }
 		}
 

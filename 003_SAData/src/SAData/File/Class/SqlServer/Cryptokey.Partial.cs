@@ -59,7 +59,7 @@ namespace Ixtario.Classes
         
         public Byte _Number
         {
-            get { return (Byte)this.row["Number"]; }
+            get { return Number; }
             set
             {
                 String chkquery = this.ID + ", " + value;

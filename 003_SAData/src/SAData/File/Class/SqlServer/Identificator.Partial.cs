@@ -67,7 +67,7 @@ namespace Ixtario.Classes
         
         public String _Descriptor
         {
-            get { return (String)this.row["Descriptor"]; }
+            get { return Descriptor; }
             set
             {
                 String chkquery = this.ID + ", '" + (value ?? "").Replace("'", "''") + "'";
@@ -81,7 +81,7 @@ namespace Ixtario.Classes
         
         public Int32 _IDPersona
         {
-            get { return (Int32)this.row["IDPersona"]; }
+            get { return IDPersona; }
             set
             {
                 String chkquery = this.ID + ", " + value;
@@ -102,7 +102,7 @@ namespace Ixtario.Classes
         
         public Int32 _IDPost
         {
-            get { return (Int32)this.row["IDPost"]; }
+            get { return IDPost; }
             set
             {
                 String chkquery = this.ID + ", " + value;

@@ -59,13 +59,13 @@ namespace Ixtario.Classes
         
         public String _Name
         {
-            get { return (String)this.row["Name"]; }
+            get { return Name; }
             set { this.Name = value; }
         }
         
         public String _Code
         {
-            get { return (String)this.row["Code"]; }
+            get { return Code; }
             set { this.Code = value; }
         }
         

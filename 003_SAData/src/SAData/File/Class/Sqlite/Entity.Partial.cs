@@ -58,7 +58,7 @@ namespace Ixtario.Classes
         
         public int _ID
         {
-            get { return (Int32)this.row["ID"]; }
+            get { return ID; }
             set
             {
                 String chkquery = this.ID + ", " + value;
@@ -72,7 +72,7 @@ namespace Ixtario.Classes
         
         public virtual int _IDClass
         {
-            get { return (Int32)this.row["IDClass"]; }
+            get { return IDClass; }
             set
             {
                 String chkquery = this.ID + ", " + value;
@@ -86,23 +86,23 @@ namespace Ixtario.Classes
         
         public virtual String _Caption
         {
-            get { return (String)this.row["Caption"]; }
+            get { return Caption; }
         }
         
         public virtual Byte _State
         {
-            get { return (Byte)this.row["State"]; }
+            get { return State; }
             set { this.State = value; }
         }
         
         public DateTime _ChangeDate
         {
-            get { return (DateTime)this.row["ChangeDate"]; }
+            get { return ChangeDate; }
         }
         
         public DateTime _CreateDate
         {
-            get { return (DateTime)this.row["CreateDate"]; }
+            get { return CreateDate; }
         }
         
         public virtual int WriteToDatabase()            { return -1; }
